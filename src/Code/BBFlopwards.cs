@@ -1,0 +1,6 @@
+namespace TreasureHunt
+{
+    public class BBFlopwards
+    {
+    }
+}

@@ -1,0 +1,4 @@
+using Microsoft.Xna.Framework.Graphics;
+using Base;
+
+public delegate void DrawHandler(SpriteBatch spriteBatch, DisplayWindow displayWindow);

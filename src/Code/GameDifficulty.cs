@@ -1,0 +1,6 @@
+public enum GameDifficulty
+{
+    Normal = 0,
+    Hardcore = 1,
+    Ironman = 2
+}

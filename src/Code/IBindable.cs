@@ -1,0 +1,5 @@
+public interface IBindable
+{
+    Projectile GetBinding(GameObjectPools pools);
+    Projectile GetDefault();
+}

@@ -1,0 +1,5 @@
+public interface IFrameProgress
+{
+    void SetFrame(int frame);
+    float GetProgress();
+}

@@ -1,0 +1,4 @@
+public interface IOpacityable
+{
+    void SetOpacity(float opacity);
+}

@@ -1,0 +1,5 @@
+public interface ISpeedControl
+{
+    void SetSpeed(float speed);
+    float GetSpeedValue();
+}

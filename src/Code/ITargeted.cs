@@ -1,0 +1,5 @@
+public interface ITargeted
+{
+    void SetIndex(int index);
+    TintedObject GetTarget();
+}

@@ -1,0 +1,5 @@
+public interface IVolumeControl
+{
+    void SetVolume(int volume);
+    float GetVolume();
+}

@@ -1,0 +1,5 @@
+public enum ScreenMode
+{
+    Windowed = 0,
+    FullScreen = 1
+}

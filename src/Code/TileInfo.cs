@@ -1,0 +1,7 @@
+using Microsoft.Xna.Framework;
+
+public struct TileInfo
+{
+    public PathState State;
+    public Point Position;
+}

@@ -1,0 +1,8 @@
+namespace TreasureHunt
+{
+    public enum VolumeStates
+    {
+        Off = 0,
+        On = 1
+    }
+}

@@ -1,0 +1,10 @@
+using Base;
+
+public sealed class FlagState
+{
+    public FlagState()
+    {
+    }
+
+    public bool IsActive;
+}

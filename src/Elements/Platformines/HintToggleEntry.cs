@@ -1,0 +1,55 @@
+using Base;
+using PlatformBase;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+
+public sealed class HintToggleEntry : MenuEntryText
+{
+    public static string DisplayedText = "displayed";
+
+    public static string NotDisplayedText = "not displayed";
+
+    public static string PartiallyDisplayedText = "partially displayed";
+
+    private TreasureHero hero;
+
+    public HintToggleEntry(SpriteFont font, int size, TreasureHero hero) : base(HintToggleEntry.BuildText(hero), font, size)
+    {
+        this.hero = hero;
+        base.Selected += this.OnSelected;
+    }
+
+    private static string BuildText(TreasureHero hero)
+    {
+        string text = string.Empty;
+        TutorialProgress progress = HelpScreen.GetTutorialProgress(hero.Upgrades());
+        switch (progress)
+        {
+            case TutorialProgress.NotStarted:
+                text = HintToggleEntry.DisplayedText;
+                break;
+            case TutorialProgress.InProgress:
+                text = HintToggleEntry.PartiallyDisplayedText;
+                break;
+            case TutorialProgress.Completed:
+                text = HintToggleEntry.NotDisplayedText;
+                break;
+        }
+        return "提示" + text;
+    }
+
+    private void OnSelected(object sender, PlayerIndexEventArgs e)
+    {
+        TutorialProgress progress = HelpScreen.GetTutorialProgress(this.hero.Upgrades());
+        if (progress == TutorialProgress.Completed)
+        {
+            this.hero.LoadUpgrades();
+        }
+        else
+        {
+            this.hero.SaveUpgrades();
+        }
+        base.Text = HintToggleEntry.BuildText(this.hero);
+    }
+}

@@ -1,0 +1,31 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Content;
+
+using Base;
+using PlatformBase;
+
+public sealed class CircularTrap : TexturedPlatform
+{
+	public CircularTrap(ContentManager contentManager_a, ClusterSet clusterSet_a, Collider collider_a, TexturedPlatform.MotionKind type_a) :
+		base(contentManager_a, clusterSet_a, collider_a, type_a)
+	{
+		initialize(contentManager_a);
+	}
+
+	public CircularTrap(ContentManager contentManager_a, Texture2D texture_a, Texture2D texture2_a, Color[] color_a, ClusterSet clusterSet_a, Collider collider_a, TexturedPlatform.MotionKind type_a) :
+		base(contentManager_a, texture_a, texture2_a, color_a, clusterSet_a, collider_a, type_a)
+	{
+		initialize(contentManager_a);
+	}
+
+	private void initialize(ContentManager contentManager_a)
+	{
+		PositionUpdater = new CircularPositionUpdater(null);
+	}
+
+	public override void Draw(SpriteBatch spriteBatch, DisplayWindow displayWindow_a)
+	{
+		base.Draw(spriteBatch, displayWindow_a);
+	}
+}

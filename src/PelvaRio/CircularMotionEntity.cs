@@ -1,0 +1,6 @@
+using PlatformBaseDataTypes;
+
+public sealed class CircularMotionEntity: CellInfo
+{
+    public CircularPositionUpdaterParams motionParams;
+}
