@@ -1,13 +1,9 @@
 using System.IO;
-using Base.Screens;
 using TreasureHunt;
 using Base;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Base.Sound;
 using PlatformBase;
-using PlatformBase.Controls;
-using PlatformBase.Screens;
 
 public struct BlockCannon2 : IPlaceable, IDescriptible, IDescriptibleBase, IBuildable, IBinaryWritable, IBindable
 {
@@ -77,7 +73,7 @@ public struct BlockCannon2 : IPlaceable, IDescriptible, IDescriptibleBase, IBuil
 		this.tier = ((tierValue == GameTuning.RandomSeed) ? GameTuning.RandomSeed : (tierValue - 1));
 		this.stack = stackValue;
 		this.holder = null;
-		this.mode = HeroMode.Default;
+		this.mode = HeroMode.Unequipped;
 		this.amount = -1;
 		this.binding = null;
 		this.thumbnail = null;
@@ -126,11 +122,11 @@ public struct BlockCannon2 : IPlaceable, IDescriptible, IDescriptibleBase, IBuil
 		{
 			TitleFont = GameplayScreen.ms_frontEndFont,
 			TextFont = GameplayScreen.ms_frontEndTitleFont,
-			texture2D_0 = GameplayScreen.ms_frontEndBackTextureSelection,
-			texture2D_1 = GameplayScreen.ms_buttonA,
-			texture2D_2 = GameplayScreen.ms_buttonB,
-			texture2D_3 = GameplayScreen.ms_buttonX,
-			texture2D_4 = GameplayScreen.ms_buttonY,
+			BackgroundTexture = GameplayScreen.ms_frontEndBackTextureSelection,
+			ButtonATexture = GameplayScreen.ms_buttonA,
+			ButtonBTexture = GameplayScreen.ms_buttonB,
+			ButtonXTexture = GameplayScreen.ms_buttonX,
+			ButtonYTexture = GameplayScreen.ms_buttonY,
 			Title = this.GetLabel(),
 			Description = ((this.GetState() == ItemKind.DiggerRemover) ? BlockCannon2.ShortDescription : BlockCannon2.GoalDescription)
 		};
@@ -138,7 +134,7 @@ public struct BlockCannon2 : IPlaceable, IDescriptible, IDescriptibleBase, IBuil
 
 	public Texture2D GetThumbnail()
 	{
-		return GameServices.GetContent().Load<Texture2D>("Textures/sprites/Blocks/" + this.GetBlockType().ToString() + "大炮");
+		return GameServices.GetContent().Load<Texture2D>("Textures/sprites/Blocks/" + this.GetBlockType().ToString() + "Canon");
 	}
 
 	public bool IsReady()

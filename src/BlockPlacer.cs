@@ -3,12 +3,7 @@ using TreasureHunt;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework;
-using PlatformBase.Screens;
-using Base.Screens;
-using Base.Screen;
 using Base;
-using PlatformBase.InputMan;
-using Base.Sound;
 
 public sealed class BlockPlacer : Bullet2
 {
@@ -29,9 +24,9 @@ public sealed class BlockPlacer : Bullet2
 		this.OffsetAgainstVelocity(ref point);
 		if (!((TreasureHero) ((LevelBase) this.GetManager().GetLevel()).CurrentHero).IsOnTile(point))
 		{
-			int num = CaveBankManager.GetCellGrid()[point.X][point.Y].method_18();
+			int num = CaveBankManager.GetCellGrid()[point.X][point.Y].GetExtra();
 			bool flag = num != 10 && this.GetBlockKind() == (BlockType)(112 + num);
-			bool flag2 = num == 10 && (this.GetBlockKind() < BlockType.BigCanonBlue || this.GetBlockKind() > BlockType.BigCanonTrees);
+			bool flag2 = num == 10 && (this.GetBlockKind() < BlockType.BuildDigger01 || this.GetBlockKind() > BlockType.BuildDigger10);
 			if (flag || flag2)
 			{
 				MapMarker a_mapChange = new MapMarker(point, this.GetBlockKind());
@@ -39,7 +34,7 @@ public sealed class BlockPlacer : Bullet2
 				GameAudio.Instance.PlaySoundEffect(71);
 				if (flag)
 				{
-					HomeLevel.genum36_0 = PendingAction.Explosion;
+					HomeLevel.CompletionState = PendingAction.None;
 				}
 			}
 		}

@@ -19,8 +19,8 @@ internal sealed class CreditsScreen : MenuScreen
     this.creditsTexture = this.Content.Load<Texture2D>("textures/backgrounds/creditsImage");
     this.topTexture = this.Content.Load<Texture2D>("textures/backgrounds/storyTop");
     this.scrollAnimation = new AnimationFloat(70f, -680f, 25000);
-    this.scrollAnimation.PlayingMode = Animation.PlayMode.LOOP;
-    this.scrollAnimation.InterpolationType = Animation.Interpolation.LINEAR;
+    this.scrollAnimation.PlayingMode = Animation.PlayMode.Loop;
+    this.scrollAnimation.InterpolationType = Animation.Interpolation.Linear;
     this.scrollAnimation.Play();
   }
 

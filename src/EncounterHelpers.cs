@@ -260,7 +260,7 @@ public static class EncounterHelpers
 		{
 			float factor = (float)(weaponStats.grade / EncounterHelpers.Period + 1);
 			factor = (positive ? factor : (-factor));
-			return 1f + factor * ((float)weaponStats.potency / (1000f / (GameTuning.Padding / 10f)));
+			return 1f + factor * ((float)weaponStats.roll / (1000f / (GameTuning.Padding / 10f)));
 		}
 		return 1f;
 	}

@@ -74,12 +74,12 @@ public class HeroCompanionActor : EnergyCollider
     int seed = this.GetGridPosition().X + this.GetGridPosition().Y * 100 + GameTuning.SeedHash();
     this.SetMovement(ItemHelpers.GenerateRandomItem(index, seed, 40, 91, false));
     int variant = new Random(seed).Next(0, 2);
-    this.hairStyle = GameServices.GetRenderService().method_1(ref animator, this.GetMovement().GetFirearm(), index, seed, variant);
+    this.hairStyle = GameServices.GetRenderService().BuildCharacterFrame(ref animator, this.GetMovement().GetFirearm(), index, seed, variant);
   }
 
   public void ReloadTilePose()
   {
-    this.SetIndex(CaveBankManager.GetCellGrid()[this.GetGridPosition().X][this.GetGridPosition().Y].method_4());
+    this.SetIndex(CaveBankManager.GetCellGrid()[this.GetGridPosition().X][this.GetGridPosition().Y].GetCost());
   }
 
   public override TintedObject GetTarget()
@@ -99,10 +99,10 @@ public class HeroCompanionActor : EnergyCollider
   {
     if (!base.Kill(index))
       return false;
-    ((HomeLevel) this.GetOwner().GetLevel2().CurrentLevel).GetEffectManager().method_2(GameTuning.TierCount, this.GetMovement().GetFirearm(), new Vector2((float) this.WorldPosition.X, (float) this.WorldPosition.Y));
+    ((HomeLevel) this.GetOwner().GetLevel2().CurrentLevel).GetEffectManager().TrySpawn(GameTuning.TierCount, this.GetMovement().GetFirearm(), new Vector2((float) this.WorldPosition.X, (float) this.WorldPosition.Y));
     if (this.hairStyle != null)
     {
-      ((HomeLevel) this.GetOwner().GetLevel2().CurrentLevel).GetEffectManager().method_2(GameTuning.RetryLimit, (IBindable) new InventoryItem(this.hairStyle), new Vector2((float) this.WorldPosition.X, (float) this.WorldPosition.Y));
+      ((HomeLevel) this.GetOwner().GetLevel2().CurrentLevel).GetEffectManager().TrySpawn(GameTuning.RetryLimit, (IBindable) new InventoryItem(this.hairStyle), new Vector2((float) this.WorldPosition.X, (float) this.WorldPosition.Y));
       ((TreasureHero) this.GetOwnerHero()).RecordTick();
     }
     return true;
@@ -118,7 +118,7 @@ public class HeroCompanionActor : EnergyCollider
     if (this.TextureUpdater is HeroSpriteAnimator)
     {
       HeroSpriteAnimator animator = (HeroSpriteAnimator) this.TextureUpdater;
-      if (animator.method_3()[0].IsContentLost)
+      if (animator.GetRenderTargets()[0].IsContentLost)
         this.ReloadTilePose();
     }
     base.Update(gameTime);
@@ -168,7 +168,7 @@ public class HeroCompanionActor : EnergyCollider
     Vector2 a = new Vector2((float) (location2.X - location1.X), (float) (location2.Y - location1.Y));
     if ((double) Math.Abs(a.Y) > 60.0)
       return false;
-    if ((double) Math.Abs(a.X) > (double) this.GetMovement().GetFirearm().imethod_17())
+    if ((double) Math.Abs(a.X) > (double) this.GetMovement().GetFirearm().GetWeight())
       return false;
     return (double) Vector2.Dot(a, this.Direction) >= 0.0;
   }
@@ -188,7 +188,7 @@ public class HeroCompanionActor : EnergyCollider
     float speed = 2f;
     UpgradeStats stats = EncounterHelpers.GetEntryAfter(this.GetStyleValue());
     this.GetMovement().Fire(this.GetOwner(), false, this, this.Direction, speed, true, stats);
-    int level = (int) this.GetMovement().GetFirearm().imethod_11();
+    int level = (int) this.GetMovement().GetFirearm().GetState();
     if (level > 3)
       level = 3;
     this.shotEffect = this.shotEffects[level];
@@ -234,8 +234,8 @@ public class HeroCompanionActor : EnergyCollider
     this.movement = firearm;
     if (this.movement == null || this.movement.GetFirearm() == null || (firearm == null || firearm.GetFirearm() == null))
       return;
-    this.movement.GetFirearm().imethod_26(firearm.GetFirearm().imethod_24());
-    this.movement.GetFirearm().imethod_27(firearm.GetFirearm().imethod_25());
+    this.movement.GetFirearm().SetTier(firearm.GetFirearm().GetTier());
+    this.movement.GetFirearm().SetStack(firearm.GetFirearm().GetStack());
   }
 
   public bool IsActivated()

@@ -30,7 +30,7 @@ internal sealed class OptionsMenuScreen : MenuScreen
 
   private void OnControlsSelected(object sender, PlayerIndexEventArgs e)
   {
-    GridMenuLayouter gridMenuLayouter = new GridMenuLayouter(1, 180, 180, LayoutConstants.vector2_0);
+    GridMenuLayouter gridMenuLayouter = new GridMenuLayouter(1, 180, 180, LayoutConstants.OkPopup1);
     this.ScreenManager.AddScreen(new KeyboardControlsScreen(gridMenuLayouter), new PlayerIndex?(e.PlayerIndex));
   }
 }

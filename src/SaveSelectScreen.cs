@@ -76,8 +76,8 @@ internal sealed partial class SaveSelectScreen : MenuScreen
   private void CreateMenuControl()
   {
     this.SetMenuControl(new DifficultyListControl(this.ScreenManager.GraphicsDevice, this.ScreenManager.Game.Content, this.ScreenManager, this.smallFont, this.playerIndex, 1f, 1f, this.listPosition, SaveSelectScreen.visibleRows));
-    this.GetMenuControl().ScrollTracker.UpKey = KeyBindings.keys_0[0];
-    this.GetMenuControl().ScrollTracker.DownKey = KeyBindings.keys_0[1];
+    this.GetMenuControl().ScrollTracker.UpKey = KeyBindings.Keys[0];
+    this.GetMenuControl().ScrollTracker.DownKey = KeyBindings.Keys[1];
     this.PopulateSlots();
     this.OnSlotChosen(null, null);
   }
@@ -120,7 +120,7 @@ internal sealed partial class SaveSelectScreen : MenuScreen
     tips.Add("离家越远，\n越危险");
     string loadingText = "读取中…";
     string cacheContentFolder = string.Empty;
-    SaveStorage.gstruct22_0 = rewardCode;
+    SaveStorage.CurrentSave = rewardCode;
     GameplayScreen gameplayScreen = new GameplayScreen(e.PlayerIndex);
     GameScreen[] nextScreens = new GameScreen[1];
     nextScreens[0] = gameplayScreen;

@@ -1,12 +1,8 @@
-using Base.Screens;
 using TreasureHunt;
 using Base;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Base.Sound;
 using PlatformBase;
-using PlatformBase.Controls;
-using PlatformBase.Screens;
 using System.IO;
 
 public struct ShotgunWeapon2 : IPlaceable, IDescriptible, IDescriptibleBase, IBuildable, IBinaryWritable, IBindable
@@ -47,7 +43,7 @@ public struct ShotgunWeapon2 : IPlaceable, IDescriptible, IDescriptibleBase, IBu
 		this.tier = ((tierValue == GameTuning.RandomSeed) ? GameTuning.RandomSeed : (tierValue - 1));
 		this.stack = stackValue;
 		this.holder = null;
-		this.mode = HeroMode.Default;
+		this.mode = HeroMode.Unequipped;
 		this.amount = -1;
 		this.binding = null;
 		this.thumbnail = null;
@@ -348,7 +344,7 @@ public struct ShotgunWeapon2 : IPlaceable, IDescriptible, IDescriptibleBase, IBu
 
 	public byte GetPrimaryLevel()
 	{
-		return this.primaryStats.byte_1;
+		return this.primaryStats.roll;
 	}
 
 	public MetalType GetSecondaryKind()
@@ -358,17 +354,17 @@ public struct ShotgunWeapon2 : IPlaceable, IDescriptible, IDescriptibleBase, IBu
 
 	public byte GetSecondaryLevel()
 	{
-		return this.secondaryStats.byte_1;
+		return this.secondaryStats.roll;
 	}
 
 	public byte GetThirdLevel()
 	{
-		return this.thirdStats.byte_1;
+		return this.thirdStats.roll;
 	}
 
 	public byte GetFourthLevel()
 	{
-		return this.fourthStats.byte_1;
+		return this.fourthStats.roll;
 	}
 
 	public byte GetAverageLevel()
@@ -383,6 +379,6 @@ public struct ShotgunWeapon2 : IPlaceable, IDescriptible, IDescriptibleBase, IBu
 
 	public byte GetFifthLevel()
 	{
-		return this.fifthStats.byte_1;
+		return this.fifthStats.roll;
 	}
 }

@@ -310,7 +310,7 @@ public sealed class TeleportMapScreen : GameScreen
 
         private void CenterOnPortal()
         {
-            Point point = CaveBankManager.WorldToCell(new Point((int)this.hero.CurrentLevel().GetPortal().method_1().LocalPosition.X, (int)this.hero.CurrentLevel().GetPortal().method_1().LocalPosition.Y));
+            Point point = CaveBankManager.WorldToCell(new Point((int)this.hero.CurrentLevel().GetPortal().GetLinkedPortal().LocalPosition.X, (int)this.hero.CurrentLevel().GetPortal().GetLinkedPortal().LocalPosition.Y));
             this.SetViewCenter(new Vector2((float)point.X, (float)point.Y));
         }
 
@@ -328,8 +328,8 @@ public sealed class TeleportMapScreen : GameScreen
                 {
                     Point cell = new Point(x, y);
                     Point point = CaveBankManager.CellToWorld(cell);
-                    this.hero.CurrentLevel().GetPortal().method_1().LocalPosition = new Vector2((float)point.X, (float)point.Y);
-                    this.hero.MoveIntoPortal(this.hero.CurrentLevel().GetPortal().method_1(), false, false);
+                    this.hero.CurrentLevel().GetPortal().GetLinkedPortal().LocalPosition = new Vector2((float)point.X, (float)point.Y);
+                    this.hero.MoveIntoPortal(this.hero.CurrentLevel().GetPortal().GetLinkedPortal(), false, false);
                     HelpScreen.CompletePortalTutorial(this.ScreenManager, this.ControllingPlayer, this.hero);
                     this.ExitScreen();
                 }
@@ -372,12 +372,12 @@ public sealed class TeleportMapScreen : GameScreen
             this.heroTexture = this.Content.Load<Texture2D>("textures/frontend/map/hero");
             this.questionMarkTexture = this.Content.Load<Texture2D>("textures/frontend/map/questionMark");
             this.puzzlePieceTexture = this.Content.Load<Texture2D>("textures/frontend/map/puzzlePieceMark");
-            this.buttonBTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.FN0_textures_frontend_shopDialog_Input_B));
-            this.buttonXTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.FN0_textures_frontend_shopDialog_Swap_backpack_Input_X));
-            this.buttonYTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.FN0_textures_frontend_shopDialog_Segment_5_Input_Y));
-            this.buttonATexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.FN0_textures_frontend_shopDialog_Input_A));
-            this.zoomButtonTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.FN0_textures_frontend_shopDialog_Zoom_in_Input_LT_LEFT_TRIGGER));
-            this.metersTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.FN0_textures_backdrops_meters_Art));
+            this.buttonBTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ACTION));
+            this.buttonXTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonX));
+            this.buttonYTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonY));
+            this.buttonATexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonA));
+            this.zoomButtonTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.DEBUG_MODIFIER));
+            this.metersTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.FN0_textures_backdrops_meters_Art));
             this.horizontalArrowTexture = this.Content.Load<Texture2D>("textures/frontend/Hud/horArrow");
             this.verticalArrowTexture = this.Content.Load<Texture2D>("textures/frontend/Hud/vertArrow");
             if (this.teleportMode)
@@ -391,7 +391,7 @@ public sealed class TeleportMapScreen : GameScreen
             }
             if (this.teleportMode)
             {
-                if (this.hero.Bag().method_68() >= 5)
+                if (this.hero.Bag().GetLiveCount() >= 5)
                 {
                     HelpScreen.ShowHelpScreen(this.ScreenManager, this.ControllingPlayer, this.hero, TreasureHunt.EHelpMode.SellBagContent);
                 }
@@ -419,8 +419,8 @@ public sealed class TeleportMapScreen : GameScreen
         /// </summary>
         private Texture2D BuildMapTexture(GraphicsDevice graphicsDevice, ContentManager content)
         {
-            int width = SaveStorage.gclass59_0.int_0;
-            int height = SaveStorage.gclass59_0.int_1;
+            int width = SaveStorage.World.width;
+            int height = SaveStorage.World.height;
             int num = width * height;
             int num2 = 0;
             Color[] array = new Color[num];
@@ -428,7 +428,7 @@ public sealed class TeleportMapScreen : GameScreen
             {
                 for (int j = 1; j < height - 1; j++)
                 {
-                    if ((byte)SaveStorage.gclass59_0.gstruct12_0[i][j].method_2() != 0)
+                    if ((byte)SaveStorage.World.cells[i][j].GetSurface() != 0)
                     {
                         num2++;
                     }
@@ -436,11 +436,11 @@ public sealed class TeleportMapScreen : GameScreen
                     {
                         array[j * width + i] = this.blockedColor;
                     }
-                    else if ((byte)SaveStorage.gclass59_0.gstruct12_0[i][j].method_0() != 0)
+                    else if ((byte)SaveStorage.World.cells[i][j].GetTerrain() != 0)
                     {
-                        if (CaveBankManager.IsTileCodeSolid(SaveStorage.gclass59_0.gstruct12_0[i][j].method_0()))
+                        if (CaveBankManager.IsTileCodeSolid(SaveStorage.World.cells[i][j].GetTerrain()))
                         {
-                            array[j * width + i] = this.tileColors[(byte)SaveStorage.gclass59_0.gstruct12_0[i][j].method_0() - 102];
+                            array[j * width + i] = this.tileColors[(byte)SaveStorage.World.cells[i][j].GetTerrain() - 102];
                         }
                         else
                         {
@@ -449,21 +449,21 @@ public sealed class TeleportMapScreen : GameScreen
                     }
                     else
                     {
-                        int paletteIndex = (int)SaveStorage.gclass59_0.gstruct12_0[i][j].method_4();
+                        int paletteIndex = (int)SaveStorage.World.cells[i][j].GetCost();
                         array[j * width + i] = GameTuning.TertiaryPalette[paletteIndex];
-                        MarkerState marker = SaveStorage.gclass59_0.gstruct12_0[i][j].method_2();
+                        MarkerState marker = SaveStorage.World.cells[i][j].GetSurface();
                         if (marker == MarkerState.PressureSwitch || marker == MarkerState.HalfPressureSwitch)
                         {
                             array[j * width + i].R = (byte)((int)GameTuning.TertiaryPalette[paletteIndex].R + 60);
                             array[j * width + i].G = (byte)((int)GameTuning.TertiaryPalette[paletteIndex].G + 60);
                             array[j * width + i].B = (byte)((int)GameTuning.TertiaryPalette[paletteIndex].B + 60);
                         }
-                        if (SaveStorage.gclass59_0.gstruct12_0[i][j].method_14() == 1)
+                        if (SaveStorage.World.cells[i][j].GetFrameA() == 1)
                         {
                             this.portalSpots.Add(CaveBankManager.CellToWorld(new Point(i, j)));
                         }
                     }
-                    if (SaveStorage.gclass59_0.gstruct12_0[i][j].method_14() >= 10 && SaveStorage.gclass59_0.gstruct12_0[i][j].method_14() <= 12)
+                    if (SaveStorage.World.cells[i][j].GetFrameA() >= 10 && SaveStorage.World.cells[i][j].GetFrameA() <= 12)
                     {
                         this.npcLocations.Add(CaveBankManager.CellToWorld(new Point(i, j)));
                     }
@@ -567,13 +567,13 @@ public sealed class TeleportMapScreen : GameScreen
         private bool FindPortalSpot(ref int x, ref int y)
         {
             int num = this.searchRadii[this.displayWindow.ZoomIndex];
-            if (x > num && x < SaveStorage.gclass59_0.int_0 - num && y > num && y < SaveStorage.gclass59_0.int_1 - num)
+            if (x > num && x < SaveStorage.World.width - num && y > num && y < SaveStorage.World.height - num)
             {
                 for (int i = x - num; i <= x + num; i++)
                 {
                     for (int j = y - num; j <= y + num; j++)
                     {
-                        if (!this.caveBank.IsAreaClear(i, j, this.clearRadius) && SaveStorage.gclass59_0.gstruct12_0[i][j].method_14() == 1)
+                        if (!this.caveBank.IsAreaClear(i, j, this.clearRadius) && SaveStorage.World.cells[i][j].GetFrameA() == 1)
                         {
                             x = i;
                             y = j;
@@ -633,13 +633,13 @@ public sealed class TeleportMapScreen : GameScreen
             int value = (int)this.ControllingPlayer.Value;
             KeyboardState keyboardState = input.CurrentKeyboardStates[value];
             GamePadState gamePadState = input.CurrentGamePadStates[value];
-            if (HelpScreen.closedByPlayer && HelpScreen.IsSelectPressed(keyboardState, gamePadState, KeyBindings.keys_0[6]))
+            if (HelpScreen.closedByPlayer && HelpScreen.IsSelectPressed(keyboardState, gamePadState, KeyBindings.Keys[6]))
             {
                 return;
             }
             // Exit out to level screen
             PlayerIndex playerIndex;
-            if (input.IsMenuCancel(this.ControllingPlayer, out playerIndex) || ((this.previousKeyboardState.IsKeyDown(KeyBindings.keys_0[6]) && keyboardState.IsKeyUp(KeyBindings.keys_0[6]))))
+            if (input.IsMenuCancel(this.ControllingPlayer, out playerIndex) || ((this.previousKeyboardState.IsKeyDown(KeyBindings.Keys[6]) && keyboardState.IsKeyUp(KeyBindings.Keys[6]))))
             {
                 this.ExitScreen();
             }
@@ -648,35 +648,35 @@ public sealed class TeleportMapScreen : GameScreen
                 // Zoom in
                 if ((gamePadState.IsButtonDown(Buttons.LeftShoulder) &&
                     this.previousGamePadState.IsButtonUp(Buttons.LeftShoulder)) ||
-                    (keyboardState.IsKeyDown(KeyBindings.keys_0[15]) &&
-                    this.previousKeyboardState.IsKeyUp(KeyBindings.keys_0[15])))
+                    (keyboardState.IsKeyDown(KeyBindings.Keys[15]) &&
+                    this.previousKeyboardState.IsKeyUp(KeyBindings.Keys[15])))
                 {
                     this.displayWindow.ZoomIn();
                 }
                 // Teleport if in world map view
                 if ((gamePadState.Buttons.X == ButtonState.Pressed &&
                     this.previousGamePadState.Buttons.X == ButtonState.Released) ||
-                    (keyboardState.IsKeyDown(KeyBindings.keys_0[5]) &&
-                    this.previousKeyboardState.IsKeyUp(KeyBindings.keys_0[5])))
+                    (keyboardState.IsKeyDown(KeyBindings.Keys[5]) &&
+                    this.previousKeyboardState.IsKeyUp(KeyBindings.Keys[5])))
                 {
                     this.Teleport();
                 }
                 // Movement
                 float x = gamePadState.ThumbSticks.Left.X;
                 float num = -gamePadState.ThumbSticks.Left.Y;
-                if (keyboardState.IsKeyDown(KeyBindings.keys_0[2]))
+                if (keyboardState.IsKeyDown(KeyBindings.Keys[2]))
                 {
                     x = -1f;
                 }
-                if (keyboardState.IsKeyDown(KeyBindings.keys_0[3]))
+                if (keyboardState.IsKeyDown(KeyBindings.Keys[3]))
                 {
                     x = 1f;
                 }
-                if (keyboardState.IsKeyDown(KeyBindings.keys_0[0]))
+                if (keyboardState.IsKeyDown(KeyBindings.Keys[0]))
                 {
                     num = -1f;
                 }
-                if (keyboardState.IsKeyDown(KeyBindings.keys_0[1]))
+                if (keyboardState.IsKeyDown(KeyBindings.Keys[1]))
                 {
                     num = 1f;
                 }
@@ -734,7 +734,7 @@ public sealed class TeleportMapScreen : GameScreen
             {
                 this.DrawMarker(spriteBatch, this.worldPortalTexture, point, false);
             }
-            this.DrawMarker(spriteBatch, this.worldPortalTexture, this.hero.CurrentLevel().GetPortal().method_1().WorldPosition, false);
+            this.DrawMarker(spriteBatch, this.worldPortalTexture, this.hero.CurrentLevel().GetPortal().GetLinkedPortal().WorldPosition, false);
             this.DrawMarker(spriteBatch, this.heroTexture, this.hero.WorldPosition, true);
             if (this.goalPosition != Point.Zero)
             {

@@ -16,11 +16,11 @@ internal sealed class WorldSelectScreen : MenuScreen
     string assetName = "textures/frontend/menuIconHaloControlsPAD";
     if (InputState.ms_usingKeyboard)
       assetName = "textures/frontend/menuIconHaloControlsKB";
-    MenuEntryIconWithText menuEntryIconWithText1 = new MenuEntryIconWithText(this.Content.Load<Texture2D>("textures/frontend/menuIcon_Local"), this.Content.Load<Texture2D>(assetName), "-矿井- 世界名字", this.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13);
+    MenuEntryIconWithText menuEntryIconWithText1 = new MenuEntryIconWithText(this.Content.Load<Texture2D>("textures/frontend/menuIcon_Local"), this.Content.Load<Texture2D>(assetName), "-矿井- 世界名字", this.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1);
     menuEntryIconWithText1.TextOnlyIfSelected = true;
     menuEntryIconWithText1.FontScale = 1f;
     menuEntryIconWithText1.SelectedColor = Color.White;
-    MenuEntryIconWithText menuEntryIconWithText2 = new MenuEntryIconWithText(this.Content.Load<Texture2D>("textures/frontend/menuIcon_Online"), this.Content.Load<Texture2D>(assetName), "所有世界的名字", this.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13);
+    MenuEntryIconWithText menuEntryIconWithText2 = new MenuEntryIconWithText(this.Content.Load<Texture2D>("textures/frontend/menuIcon_Online"), this.Content.Load<Texture2D>(assetName), "所有世界的名字", this.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1);
     menuEntryIconWithText2.TextOnlyIfSelected = true;
     menuEntryIconWithText2.FontScale = 1f;
     menuEntryIconWithText2.SelectedColor = Color.White;
@@ -32,13 +32,13 @@ internal sealed class WorldSelectScreen : MenuScreen
 
   private void OnLocalWorldSelected(object sender, PlayerIndexEventArgs e)
   {
-    GridMenuLayouter gridMenuLayouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.vector2_1);
-    this.ScreenManager.AddScreen(new Class78(GameMode.Local, gridMenuLayouter), new PlayerIndex?(e.PlayerIndex));
+    GridMenuLayouter gridMenuLayouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2);
+    this.ScreenManager.AddScreen(new DifficultyMenuScreen(GameMode.Local, gridMenuLayouter), new PlayerIndex?(e.PlayerIndex));
   }
 
   private void OnAllWorldsSelected(object sender, PlayerIndexEventArgs e)
   {
-    GridMenuLayouter gridMenuLayouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.vector2_1);
-    this.ScreenManager.AddScreen(new Class78(GameMode.Online, gridMenuLayouter), new PlayerIndex?(e.PlayerIndex));
+    GridMenuLayouter gridMenuLayouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2);
+    this.ScreenManager.AddScreen(new DifficultyMenuScreen(GameMode.Online, gridMenuLayouter), new PlayerIndex?(e.PlayerIndex));
   }
 }

@@ -4,9 +4,9 @@ public sealed class DescendingNameComparer : Comparer<SaveSlot>
 {
     override public int Compare(SaveSlot x, SaveSlot y)
     {
-        if (string.Compare(x.GetSaveData().SaveName, y.GetSaveData().SaveName) > 0)
+        if (string.Compare(x.GetSaveData().Key, y.GetSaveData().Key) > 0)
             return -1;
-        else if (string.Compare(x.GetSaveData().SaveName, y.GetSaveData().SaveName) < 0)
+        else if (string.Compare(x.GetSaveData().Key, y.GetSaveData().Key) < 0)
             return 1;
         else
             return 0;

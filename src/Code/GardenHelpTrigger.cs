@@ -36,11 +36,11 @@ public sealed class GardenHelpTrigger : LinearTextureUpdater
             return;
         }
 
-        IMenuEntriesLayouter menuLayouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.GameOverMenuPosition);
+        IMenuEntriesLayouter menuLayouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2);
         GameServices.GetDynamicMenuManager().ScreenManager.AddScreen(new GameOverScreen(menuLayouter), null);
 
         Serializer serializer = new Serializer();
-        serializer.TestDeleteDir(SaveStorage.CurrentSave.SaveDirectory);
+        serializer.TestDeleteDir(SaveStorage.CurrentSave.Key);
     }
 
     public Drawable GetDrawable()

@@ -7,7 +7,6 @@ using Base;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
-using Base.Misc;
 
 public sealed class ItemPickupTrigger : HeroContactTrigger
 {
@@ -21,6 +20,10 @@ public sealed class ItemPickupTrigger : HeroContactTrigger
 		{
 			ItemPickupTrigger.CollectItem(null, item, hero);
 		}
+	}
+
+	public ItemPickupTrigger(IDescriptible item, TreasureHero hero) : base(hero, new ItemPickupContext { item = item, hero = hero }.Execute)
+	{
 	}
 
 	private static void CollectItem(System.Nullable<PlayerIndex> a_controllingPlayer, IDescriptible a_objectOfInterest, HeroBase a_player)

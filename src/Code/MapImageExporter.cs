@@ -11,8 +11,8 @@ public static class MapImageExporter
     {
         string saveFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), fileName);
 
-        int width = SaveStorage.CurrentMap.Width;
-        int height = SaveStorage.CurrentMap.Height;
+        int width = SaveStorage.World.width;
+        int height = SaveStorage.World.height;
 
         using (var map_image = new Bitmap(width, height))
         {
@@ -21,7 +21,7 @@ public static class MapImageExporter
             {
                 for (int y = 0; y < height; y++)
                 {
-                    BlockType blockType = SaveStorage.CurrentMap.Blocks[x][y].GetBlockType();
+                    BlockType blockType = SaveStorage.World.cells[x][y].GetTerrain();
                     Microsoft.Xna.Framework.Color pixelColor = Microsoft.Xna.Framework.Color.Black; // start out as black; might as well set the color to something so it can't fail
 
                     switch (blockType)

@@ -6,7 +6,6 @@ using System.IO;
 using System.Security.Principal;
 using System.Security.Permissions;
 using Base;
-using Base.Misc;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
@@ -100,10 +99,10 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 			TitleFont = TreasureHunt.GameplayScreen.ms_frontEndFont,
 			TextFont = TreasureHunt.GameplayScreen.ms_frontEndTitleFont,
 			BackgroundTexture = TreasureHunt.GameplayScreen.ms_frontEndBackTextureSelection,
-			ButtonA = TreasureHunt.GameplayScreen.ms_buttonA,
-			ButtonB = TreasureHunt.GameplayScreen.ms_buttonB,
-			ButtonX = TreasureHunt.GameplayScreen.ms_buttonX,
-			ButtonY = TreasureHunt.GameplayScreen.ms_buttonY,
+			ButtonATexture = TreasureHunt.GameplayScreen.ms_buttonA,
+			ButtonBTexture = TreasureHunt.GameplayScreen.ms_buttonB,
+			ButtonXTexture = TreasureHunt.GameplayScreen.ms_buttonX,
+			ButtonYTexture = TreasureHunt.GameplayScreen.ms_buttonY,
 			Title = GetKind().ToString(),
 			Description = descriptions[(int)GetKind()]
 		};
@@ -111,7 +110,7 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 
 	public Texture2D GetThumbnail()
 	{
-		return GameServices.GetContent().Load<Texture2D>(MetalBlock.TexturePaths[(int)stats.grade]);
+		return GameServices.GetContent().Load<Texture2D>(MetalBlock.MetalTextures[(int)stats.grade]);
 	}
 
 	public Texture2D GetThumbnailBackground()
@@ -123,8 +122,8 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 	{
 		a_pos.Y += 90f;
 		a_pos.Y += 20f;
-		a_spriteBatch.DrawString(a_spriteFont, "貴重的金属：卖掉它！", new Vector2(a_pos.X + (float)detailsOffsetX, a_pos.Y), new Color(0, 255, 0), 0f, Vector2.Zero, MenuEntry.TextScale, SpriteEffects.None, 0f);
-		a_spriteBatch.DrawString(a_spriteFont, "\n质量： " + GetQuantity().ToString(), new Vector2(a_pos.X + (float)detailsOffsetX, a_pos.Y), Color.White, 0f, Vector2.Zero, MenuEntry.TextScale, SpriteEffects.None, 0f);
+		a_spriteBatch.DrawString(a_spriteFont, "貴重的金属：卖掉它！", new Vector2(a_pos.X + (float)detailsOffsetX, a_pos.Y), new Color(0, 255, 0), 0f, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
+		a_spriteBatch.DrawString(a_spriteFont, "\n质量： " + GetQuantity().ToString(), new Vector2(a_pos.X + (float)detailsOffsetX, a_pos.Y), Color.White, 0f, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 		a_pos.Y -= 20f;
 	}
 
@@ -136,27 +135,27 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 	public PlatformBase.DynamicMenu CreateMenu(TreasureHero hero, MenuKind context, MenuKind action)
 	{
 		MenuKind kind = context;
-		if (kind == MenuKind.LeftTriggerDown)
+		if (kind == MenuKind.Inventory)
 		{
 			return DropMenu;
 		}
-		if (kind == MenuKind.LeftShoulderUp)
+		if (kind == MenuKind.Storage)
 		{
 			switch (action)
 			{
-			case MenuKind.LeftTriggerDown:
+			case MenuKind.Inventory:
 				return StoreMenu;
-			case MenuKind.LeftShoulderUp:
+			case MenuKind.Storage:
 				return PickUpMenu;
 			}
 		}
-		else if (kind == MenuKind.RightTriggerDown)
+		else if (kind == MenuKind.Shop)
 		{
 			switch (action)
 			{
-			case MenuKind.LeftTriggerDown:
+			case MenuKind.Inventory:
 				return SellMenu;
-			case MenuKind.RightTriggerDown:
+			case MenuKind.Shop:
 				return BuyMenu;
 			}
 		}
@@ -192,7 +191,7 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 	{
 		int minValue = GameTuning.GetBonusStat(stats.grade, StatIndex.Min);
 		int maxValue = GameTuning.GetBonusStat(stats.grade, StatIndex.Max);
-		int quality = (int)stats.quality;
+		int quality = (int)stats.roll;
 		return (int)((float)minValue + (float)quality / 100f * (float)(maxValue - minValue));
 	}
 
@@ -267,7 +266,7 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 
 	public byte GetQuantity()
 	{
-		return stats.quality;
+		return stats.roll;
 	}
 
 	public static string[] GetDescriptions()

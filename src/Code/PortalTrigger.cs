@@ -24,6 +24,10 @@ public sealed class PortalTrigger : HeroContactTrigger
 
 	private static MenuEntry portalMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "移动传送门", null, PortalTrigger.OpenPortal, null);
 
+	public PortalTrigger(IDescriptible item, TreasureHero hero) : base(hero, new PortalMenuContext { item = item, hero = hero }.Execute)
+	{
+	}
+
 	public static void OpenPortal(System.Nullable<PlayerIndex> a_controllingPlayer, IDescriptible a_objectOfInterest, PlatformBase.HeroBase a_player)
 	{
 		TreasureHero hero = (TreasureHero)a_player;

@@ -2,7 +2,6 @@ using System.CodeDom.Compiler;
 using System.Security.Principal;
 using System.Security.Permissions;
 using Base;
-using Base.Misc;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;

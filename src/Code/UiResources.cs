@@ -5,10 +5,10 @@ public struct UiResources : Base.IObjectDescription
     public SpriteFont TitleFont;
     public SpriteFont TextFont;
     public Texture2D BackgroundTexture;
-    public Texture2D FrameTexture;
-    public Texture2D IconTexture;
-    public Texture2D HighlightTexture;
-    public Texture2D ButtonTexture;
+    public Texture2D ButtonATexture;
+    public Texture2D ButtonBTexture;
+    public Texture2D ButtonXTexture;
+    public Texture2D ButtonYTexture;
     public string Title;
     public string Description;
 }

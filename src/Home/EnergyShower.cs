@@ -26,11 +26,11 @@ public sealed class EnergyShower : SimpleCollisionActor, IDescriptible
 		{
 			TitleFont = GameplayScreen.ms_frontEndFont,
 			TextFont = GameplayScreen.ms_frontEndTitleFont,
-			texture2D_0 = GameplayScreen.ms_frontEndBackVerboseTexture,
-			texture2D_1 = GameplayScreen.ms_buttonA,
-			texture2D_2 = GameplayScreen.ms_buttonB,
-			texture2D_3 = GameplayScreen.ms_buttonX,
-			texture2D_4 = GameplayScreen.ms_buttonY,
+			BackgroundTexture = GameplayScreen.ms_frontEndBackVerboseTexture,
+			ButtonATexture = GameplayScreen.ms_buttonA,
+			ButtonBTexture = GameplayScreen.ms_buttonB,
+			ButtonXTexture = GameplayScreen.ms_buttonX,
+			ButtonYTexture = GameplayScreen.ms_buttonY,
 			Title = EnergyShower.title,
 			Description = EnergyShower.description
 		};

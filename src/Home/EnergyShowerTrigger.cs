@@ -8,6 +8,10 @@ public sealed partial class EnergyShowerTrigger : HeroContactTrigger
 {
 	private static MenuEntry refillMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), null, null, null, null);
 
+	public EnergyShowerTrigger(IDescriptible source, TreasureHero hero) : base(hero, new EnergyRefillAction { Source = source, Hero = hero }.Apply)
+	{
+	}
+
 	private sealed class EnergyRefillAction
 	{
 		public IDescriptible Source;

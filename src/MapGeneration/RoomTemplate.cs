@@ -210,8 +210,8 @@ public class RoomTemplate {
 		Random random = new Random(GameTuning.SeedHash() + 8 * seedOffset);
 		Random random2 = new Random(GameTuning.SeedHash() + 23 * seedOffset);
 		for (int i = 0; i < attempts; i++) {
-			int x = random.Next(0, SaveStorage.World.Width - TemplateBounds.Width - 1);
-			int y = random2.Next(0, SaveStorage.World.Height - TemplateBounds.Height - 1);
+			int x = random.Next(0, SaveStorage.World.width - TemplateBounds.Width - 1);
+			int y = random2.Next(0, SaveStorage.World.height - TemplateBounds.Height - 1);
 			TryPlace(new Point(x, y));
 		}
 	}
@@ -259,7 +259,7 @@ public class RoomTemplate {
 				int x = i + origin.X;
 				int y = j + origin.Y;
 				if (tiles[j * width + i] != TileKind.Space) {
-					SaveStorage.World.Tiles[x][y].SetBlock(BlockType.None);
+					SaveStorage.World.cells[x][y].SetTerrain(BlockType.None);
 					CaveBankManager.MarkCellCarved(x, y);
 				}
 			}
@@ -301,128 +301,128 @@ public class RoomTemplate {
 				case TileKind.Platform_End:
 					break;
 				case TileKind.Grass_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(0);
+					SaveStorage.World.cells[num][num2].SetLight(0);
 					break;
 				case TileKind.Ice_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(1);
+					SaveStorage.World.cells[num][num2].SetLight(1);
 					break;
 				case TileKind.BadLand_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(2);
+					SaveStorage.World.cells[num][num2].SetLight(2);
 					break;
 				case TileKind.Jungle_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(4);
+					SaveStorage.World.cells[num][num2].SetLight(4);
 					break;
 				case TileKind.Cloud_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(5);
+					SaveStorage.World.cells[num][num2].SetLight(5);
 					break;
 				case TileKind.Desert_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(7);
+					SaveStorage.World.cells[num][num2].SetLight(7);
 					break;
 				case TileKind.PalmTree_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(8);
+					SaveStorage.World.cells[num][num2].SetLight(8);
 					break;
 				case TileKind.Plateau_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(9);
+					SaveStorage.World.cells[num][num2].SetLight(9);
 					break;
 				case TileKind.Tree_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(11);
+					SaveStorage.World.cells[num][num2].SetLight(11);
 					break;
 				case TileKind.SnowyTree_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(12);
+					SaveStorage.World.cells[num][num2].SetLight(12);
 					break;
 				case TileKind.BadLandTree_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(13);
+					SaveStorage.World.cells[num][num2].SetLight(13);
 					break;
 				case TileKind.DrylandTree_Default:
-					SaveStorage.World.Tiles[num][num2].SetTerrainStyle(14);
+					SaveStorage.World.cells[num][num2].SetLight(14);
 					break;
 				case TileKind.Platform:
 				case TileKind.WaterPlatform:
-					SaveStorage.World.Tiles[num][num2].SetBlock(BlockType.None);
-					SaveStorage.World.Tiles[num][num2].SetObject(52);
-					SaveStorage.World.Tiles[num][num2].SetMarkerState(MarkerState.UnitySolid);
+					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.None);
+					SaveStorage.World.cells[num][num2].SetFrameA(52);
+					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
 					break;
 				case TileKind.LavaSource:
-					SaveStorage.World.Tiles[num][num2].SetMarkerState(MarkerState.UnitySolid);
-					SaveStorage.World.Tiles[num][num2].SetObject(2);
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
+					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
+					SaveStorage.World.cells[num][num2].SetFrameA(2);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
 					break;
 				case TileKind.Torch:
-					SaveStorage.World.Tiles[num][num2].SetMarkerState(MarkerState.UnitySolid);
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetObject(3);
+					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetFrameA(3);
 					break;
 				case TileKind.Fire:
-					SaveStorage.World.Tiles[num][num2].SetMarkerState(MarkerState.Platform);
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetObject(4);
+					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.Platform);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetFrameA(4);
 					break;
 				case TileKind.WhiteTorch:
-					SaveStorage.World.Tiles[num][num2].SetMarkerState(MarkerState.UnitySolid);
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetObject(5);
+					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetFrameA(5);
 					break;
 				case TileKind.BlueTorch:
-					SaveStorage.World.Tiles[num][num2].SetMarkerState(MarkerState.UnitySolid);
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetObject(6);
+					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetFrameA(6);
 					break;
 				case TileKind.RedTorch:
-					SaveStorage.World.Tiles[num][num2].SetMarkerState(MarkerState.UnitySolid);
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetObject(7);
+					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetFrameA(7);
 					break;
 				case TileKind.Plant:
-					SaveStorage.World.Tiles[num][num2].SetObject(8);
+					SaveStorage.World.cells[num][num2].SetFrameA(8);
 					break;
 				case TileKind.RockPlant:
-					SaveStorage.World.Tiles[num][num2].SetObject(9);
+					SaveStorage.World.cells[num][num2].SetFrameA(9);
 					break;
 				case TileKind.LongGrass:
-					SaveStorage.World.Tiles[num][num2].SetObject(10);
+					SaveStorage.World.cells[num][num2].SetFrameA(10);
 					break;
 				case TileKind.SpikyPlant:
-					SaveStorage.World.Tiles[num][num2].SetObject(11);
+					SaveStorage.World.cells[num][num2].SetFrameA(11);
 					break;
 				case TileKind.ThornGrass:
-					SaveStorage.World.Tiles[num][num2].SetObject(12);
+					SaveStorage.World.cells[num][num2].SetFrameA(12);
 					break;
 				case TileKind.Wall:
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetBlock(BlockType.UndefinedBlock);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.UndefinedBlock);
 					break;
 				case TileKind.Rock_Default_1:
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetBlock(BlockType.Dungeon_Default_1);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Dungeon_Default_1);
 					break;
 				case TileKind.Earth_Default_1:
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetBlock(BlockType.Earth_Default_1);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Earth_Default_1);
 					break;
 				case TileKind.Heaven_Default_1:
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetBlock(BlockType.Heaven_Default_1);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Heaven_Default_1);
 					break;
 				case TileKind.Ruins_Default_1:
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetBlock(BlockType.Ruins_Default_1);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Ruins_Default_1);
 					break;
 				case TileKind.Techno_Default_1:
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetBlock(BlockType.Techno_Default_1);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Techno_Default_1);
 					break;
 				case TileKind.ElectricBlock01:
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetBlock(BlockType.ElectricBlock01);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.ElectricBlock01);
 					break;
 				case TileKind.BiomeMix:
-					SaveStorage.World.Tiles[num][num2].SetBiome(CaveBankManager.GetBiomeRange(SaveStorage.World.Tiles[num][num2].GetStratum(), ColumnKind.Normal));
+					SaveStorage.World.cells[num][num2].SetSideHeight(CaveBankManager.GetBiomeRange(SaveStorage.World.cells[num][num2].GetCost(), ColumnKind.Normal));
 					break;
 				case TileKind.BiomeMixInverted:
-					if (SaveStorage.World.Tiles[num][num2].GetStratum() == CaveBankManager.GetStratumCount() - 1) {
-						SaveStorage.World.Tiles[num][num2].SetBiome(CaveBankManager.GetBiomeRange(SaveStorage.World.Tiles[num][num2].GetStratum(), ColumnKind.Normal));
+					if (SaveStorage.World.cells[num][num2].GetCost() == CaveBankManager.GetStratumCount() - 1) {
+						SaveStorage.World.cells[num][num2].SetSideHeight(CaveBankManager.GetBiomeRange(SaveStorage.World.cells[num][num2].GetCost(), ColumnKind.Normal));
 					} else {
-						SaveStorage.World.Tiles[num][num2].SetBiome(CaveBankManager.GetBiomeRange(SaveStorage.World.Tiles[num][num2].GetStratum() + 1, ColumnKind.Normal));
+						SaveStorage.World.cells[num][num2].SetSideHeight(CaveBankManager.GetBiomeRange(SaveStorage.World.cells[num][num2].GetCost() + 1, ColumnKind.Normal));
 					}
 					break;
 				case TileKind.UndefinedFont:
@@ -435,7 +435,7 @@ public class RoomTemplate {
 				case TileKind.UndefinedFont7:
 				case TileKind.UndefinedFont8:
 				case TileKind.UndefinedFont9:
-					SaveStorage.World.Tiles[num][num2].SetGlyph((byte)(tiles[l * width + k] - 185));
+					SaveStorage.World.cells[num][num2].SetExtra((byte)(tiles[l * width + k] - 185));
 					break;
 				case TileKind.FoliageSoft_Default_1:
 				case TileKind.FoliageSoft_Default_2:
@@ -447,48 +447,48 @@ public class RoomTemplate {
 				case TileKind.FoliageSoft_Default_8:
 				case TileKind.FoliageSoft_Default_9:
 				case TileKind.FoliageSoft_Default_10:
-					SaveStorage.World.Tiles[num][num2].SetGlyph((byte)(tiles[l * width + k] - 195));
-					SaveStorage.World.Tiles[num][num2].SetBlock((BlockType)(byte)(112 + (tiles[l * width + k] - 195)));
+					SaveStorage.World.cells[num][num2].SetExtra((byte)(tiles[l * width + k] - 195));
+					SaveStorage.World.cells[num][num2].SetTerrain((BlockType)(byte)(112 + (tiles[l * width + k] - 195)));
 					break;
 				case TileKind.TreeSoft_Default_1:
 				case TileKind.TreeSoft_Default_2:
 				case TileKind.TreeSoft_Default_3:
 				case TileKind.TreeSoft_Default_4:
 				case TileKind.TreeSoft_Default_5:
-					SaveStorage.World.Tiles[num][num2].SetObject((byte)(46 + (tiles[l * width + k] - 205)));
+					SaveStorage.World.cells[num][num2].SetFrameA((byte)(46 + (tiles[l * width + k] - 205)));
 					break;
 				case TileKind.CoinEarth:
-					SaveStorage.World.Tiles[num][num2].SetPickup(1);
+					SaveStorage.World.cells[num][num2].SetFrameB(1);
 					break;
 				case TileKind.CoinSunken:
-					SaveStorage.World.Tiles[num][num2].SetPickup(6);
+					SaveStorage.World.cells[num][num2].SetFrameB(6);
 					break;
 				case TileKind.CoinSky:
-					SaveStorage.World.Tiles[num][num2].SetPickup(8);
+					SaveStorage.World.cells[num][num2].SetFrameB(8);
 					break;
 				case TileKind.CoinFloating:
-					SaveStorage.World.Tiles[num][num2].SetPickup(14);
+					SaveStorage.World.cells[num][num2].SetFrameB(14);
 					break;
 				case TileKind.CoinCastle:
-					SaveStorage.World.Tiles[num][num2].SetPickup(15);
+					SaveStorage.World.cells[num][num2].SetFrameB(15);
 					break;
 				case TileKind.CoinGrass:
-					SaveStorage.World.Tiles[num][num2].SetPickup(16);
+					SaveStorage.World.cells[num][num2].SetFrameB(16);
 					break;
 				case TileKind.CoinIce:
-					SaveStorage.World.Tiles[num][num2].SetPickup(17);
+					SaveStorage.World.cells[num][num2].SetFrameB(17);
 					break;
 				case TileKind.CoinDesert:
-					SaveStorage.World.Tiles[num][num2].SetPickup(18);
+					SaveStorage.World.cells[num][num2].SetFrameB(18);
 					break;
 				case TileKind.CoinSand:
-					SaveStorage.World.Tiles[num][num2].SetPickup(19);
+					SaveStorage.World.cells[num][num2].SetFrameB(19);
 					break;
 				case TileKind.CoinLava:
-					SaveStorage.World.Tiles[num][num2].SetPickup(20);
+					SaveStorage.World.cells[num][num2].SetFrameB(20);
 					break;
 				case TileKind.CoinOcean:
-					SaveStorage.World.Tiles[num][num2].SetPickup(21);
+					SaveStorage.World.cells[num][num2].SetFrameB(21);
 					break;
 				case TileKind.SandBlock:
 				case TileKind.SandDarkBlock:
@@ -499,12 +499,12 @@ public class RoomTemplate {
 				case TileKind.OrganicBreakableBlock:
 				case TileKind.BlackVine:
 				case TileKind.RedBlock:
-					SaveStorage.World.Tiles[num][num2].SetMarkerState(MarkerState.UnitySolid);
-					SaveStorage.World.Tiles[num][num2].SetBiome(10);
-					SaveStorage.World.Tiles[num][num2].SetObject((byte)(tiles[l * width + k] - 66));
+					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
+					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetFrameA((byte)(tiles[l * width + k] - 66));
 					break;
 				case TileKind.IceBreakableBlock:
-					SaveStorage.World.Tiles[num][num2].SetObject(45);
+					SaveStorage.World.cells[num][num2].SetFrameA(45);
 					break;
 				}
 			}

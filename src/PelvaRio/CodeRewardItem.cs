@@ -11,11 +11,11 @@ using TreasureHunt;
 
 public sealed class CodeRewardItem : RewardItemIntCode
 {
-    private CodeKind codeKind_m;
+    private AchievementIndex codeKind_m;
 
     public CodeRewardItem(string a_header, Color a_headerColor, Point a_gridSize, 
         string a_gridContentID, string a_rewardId, string a_descriptionFile, Point a_headerGridCellOffset,
-        IntClass a_currentScore, int a_requiredScore, IntClass parZScore, CodeKind a_codeKind)
+        IntClass a_currentScore, int a_requiredScore, IntClass parZScore, AchievementIndex a_codeKind)
         : base(a_header, a_headerColor, a_gridSize, a_gridContentID, a_rewardId, a_descriptionFile, a_headerGridCellOffset,
         a_currentScore, a_requiredScore, parZScore)
     {

@@ -10,11 +10,15 @@ public sealed class HeroContactMenuTrigger : HeroContactTrigger
     private static MenuEntry dynamicMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), null, null, null, null);
     private static MenuEntry dynamicMenu_Enter = new MenuEntry(GameServices.GetDynamicMenuManager(), "进入", null, new MenuAction(EnterDoor), null);
 
+    public HeroContactMenuTrigger(IDescriptible target, TreasureHero hero, PieceKind kind, PieceVariant variant) : base(hero, new ContactMenuHandler { target = target, hero = hero }.Activate)
+    {
+    }
+
     private static void EnterDoor(PlayerIndex? player, IDescriptible entity, HeroBase a_heroBase)
     {
         Base.IMenuEntriesLayouter t_MenuEntryLayouter = null;
 
-        t_MenuEntryLayouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.GridMenuPosition);
+        t_MenuEntryLayouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2);
         
         GameServices.GetDynamicMenuManager().ScreenManager.AddScreen(new EndStoryScreen(t_MenuEntryLayouter, (TreasureHero)a_heroBase), player);
     }

@@ -9,6 +9,10 @@ public sealed class OpenContactTrigger : HeroContactTrigger
 {
     private static MenuEntry dynamicMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "打开", null, new MenuAction(OpenDoor), null);
 
+    public OpenContactTrigger(IDescriptible target, TreasureHero hero) : base(hero, new OpenMenuHandler { target = target, hero = hero }.Show)
+    {
+    }
+
     private static void OpenDoor(PlayerIndex? player, IDescriptible entity, HeroBase a_heroBase)
     {
         TreasureHero t_hero = ((TreasureHero)a_heroBase);
@@ -31,7 +35,7 @@ public sealed class OpenContactTrigger : HeroContactTrigger
 
         GameAudio.Instance.PlaySoundEffect(62);
 
-        GameServices.GetDynamicMenuManager().ScreenManager.AddScreen(new InventoryScreen(player, t_hero, MenuKind.Energy), player);
+        GameServices.GetDynamicMenuManager().ScreenManager.AddScreen(new InventoryScreen(player, t_hero, MenuKind.Storage), player);
     }
 
     private sealed class OpenMenuHandler

@@ -36,7 +36,6 @@ public sealed class TreasureHuntGame: PlatformanceBaseGame
         base.Initialize();
 
         GameAudio.InitializeAudio(this.Content);
-        SaveStorage.LoadProgression();
 
         SetRealMarketPlace(true);
         if (!Base.GameStateManagementGame.IsTrialMode())
@@ -72,7 +71,7 @@ public sealed class TreasureHuntGame: PlatformanceBaseGame
         return DefaultHighscoreStorage.Create(this, false);
     }
 
-    protected override void OnExiting(object sender, EventArgs args)
+    protected override void OnExiting(object sender, ExitingEventArgs args)
     {
         base.OnExiting(sender, args);
 
@@ -81,17 +80,17 @@ public sealed class TreasureHuntGame: PlatformanceBaseGame
 
     private void Create_Difficulty_Screen(TreasureHunt.EDifficulty a_diff)
     {
-        SaveStorage.RewardCode = new RewardCodeInfo(a_diff, string.Empty, GameTuning.ProjectName, string.Empty, null, null, EntryKind.None);
+        SaveStorage.CurrentSave = new RewardCodeInfo(a_diff, string.Empty, GameTuning.ProjectName, string.Empty, null, null, EntryKind.None);
 
         IMenuEntriesLayouter t_MenuEntryLayouter = null;
-        t_MenuEntryLayouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.GridMenuPosition);
+        t_MenuEntryLayouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2);
 
         bool lockTaken = false;
         object o = null;
         try
         {
             System.Threading.Monitor.Enter((o = GameTuning.SeedText), ref lockTaken);
-            GameTuning.SeedText = SaveStorage.RewardCode.Seed;
+            GameTuning.SeedText = SaveStorage.CurrentSave.Seed;
         }
         finally
         {
@@ -113,14 +112,14 @@ public sealed class TreasureHuntGame: PlatformanceBaseGame
             t_MenuEntryLayouter = new GridMenuLayouter(1,
                 220,
                 LayoutConstants.DefaultRowSpacing,
-                LayoutConstants.MainMenuPosition);
+                LayoutConstants.OkPopup2);
         }
         else
         {
             t_MenuEntryLayouter = new GridMenuLayouter(1, 
                 220,
                 LayoutConstants.DefaultRowSpacing,
-                LayoutConstants.MainMenuPosition);
+                LayoutConstants.OkPopup2);
         }
         screenManager.AddScreen(new MainMenuScreen(t_MenuEntryLayouter), null);
 

@@ -1,6 +1,5 @@
 using System;
 using Base;
-using Base.Verbose;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;

@@ -1,5 +1,4 @@
 using Base;
-using Base.EventCore;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using PlatformBase;

@@ -61,11 +61,11 @@ public struct EnergyGem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
         UiResources genericDescription = new UiResources ();
         genericDescription.TitleFont = GameplayScreen.ms_frontEndFont;
         genericDescription.TextFont = GameplayScreen.ms_frontEndTitleFont;
-        genericDescription.texture2D_0 = GameplayScreen.ms_frontEndBackTextureSelection;
-        genericDescription.texture2D_1 = GameplayScreen.ms_buttonA;
-        genericDescription.texture2D_2 = GameplayScreen.ms_buttonB;
-        genericDescription.texture2D_3 = GameplayScreen.ms_buttonX;
-        genericDescription.texture2D_4 = GameplayScreen.ms_buttonY;
+        genericDescription.BackgroundTexture = GameplayScreen.ms_frontEndBackTextureSelection;
+        genericDescription.ButtonATexture = GameplayScreen.ms_buttonA;
+        genericDescription.ButtonBTexture = GameplayScreen.ms_buttonB;
+        genericDescription.ButtonXTexture = GameplayScreen.ms_buttonX;
+        genericDescription.ButtonYTexture = GameplayScreen.ms_buttonY;
         genericDescription.Title = this.GetGemKind() + "能量宝石";
         genericDescription.Description = "宝石可以以不同的价格出售。\n\n也可以用来恢复\n你腰带的一些能量。";
         return genericDescription;
@@ -84,9 +84,9 @@ public struct EnergyGem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
     public void DrawSpecificDetails(ref Vector2 a_pos, SpriteBatch a_spriteBatch, SpriteFont a_spriteFont)
     {
         a_pos.Y += 90f;
-        a_spriteBatch.DrawString(a_spriteFont, ("质量：" + this.GetQuality()), new Vector2(a_pos.X + EnergyGem.QualityOffsetX, a_pos.Y), Color.White, 0f, Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+        a_spriteBatch.DrawString(a_spriteFont, ("质量：" + this.GetQuality()), new Vector2(a_pos.X + EnergyGem.QualityOffsetX, a_pos.Y), Color.White, 0f, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
         a_pos.Y += 53f;
-        a_spriteBatch.DrawString(a_spriteFont, ("( +" + this.GetHealthRestore() + "生命值 )"), new Vector2(a_pos.X + EnergyGem.HealthOffsetX, a_pos.Y), Color.LightCyan, 0f, Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+        a_spriteBatch.DrawString(a_spriteFont, ("( +" + this.GetHealthRestore() + "生命值 )"), new Vector2(a_pos.X + EnergyGem.HealthOffsetX, a_pos.Y), Color.LightCyan, 0f, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
     }
     
     public int GetLayer()
@@ -155,7 +155,7 @@ public struct EnergyGem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
     {
         int num = GameTuning.GetFinalStat(this.stats.grade, StatIndex.Min);
         int num2 = GameTuning.GetFinalStat(this.stats.grade, StatIndex.Max);
-        int num3 = this.stats.byte_1;
+        int num3 = this.stats.roll;
         return ((int) (num + ((num3 / 100f) * (num2 - num))));
     }
     
@@ -250,7 +250,7 @@ public struct EnergyGem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
     
     public byte GetQuality()
     {
-        return this.stats.byte_1;
+        return this.stats.roll;
     }
     
     public static string[] GetDescriptions()

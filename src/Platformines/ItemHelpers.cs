@@ -82,7 +82,7 @@ public static class ItemHelpers
 		case ItemKind.MachineGun:
 			ItemHelpers.RollFivePartStats(level, random, ref stats1, ref stats3, ref stats4, ref stats5, ref stats7, minRoll, maxRoll);
 			return new Firearm(new MachineGunWeapon2(stats1, stats3, stats4, stats5, stats7, GameTuning.LetterSeed, GameTuning.AlphabetSize));
-		case ItemKind.Rifle:
+		case ItemKind.Bazooka:
 			ItemHelpers.RollSevenPartStats(level, random, ref stats1, ref stats2, ref stats3, ref stats4, ref stats5, ref stats6, ref stats7, minRoll, maxRoll);
 			return new Firearm(new WeaponItem(stats1, stats2, stats3, stats4, stats5, stats6, stats7, GameTuning.DifficultySeed, GameTuning.DifficultyLevel));
 		}
@@ -108,13 +108,13 @@ public static class ItemHelpers
 		byte bonusGrade = 0;
 		ItemHelpers.RollBaseStats(level, random, ref primaryGrade, ref secondaryGrade, ref bonusGrade, forceBest);
 		stats1.grade = primaryGrade;
-		stats1.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats1.roll = (byte)random.Next(minRoll, maxRoll);
 		stats2.grade = secondaryGrade;
-		stats2.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats2.roll = (byte)random.Next(minRoll, maxRoll);
 		stats3.grade = secondaryGrade;
-		stats3.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats3.roll = (byte)random.Next(minRoll, maxRoll);
 		stats4.grade = bonusGrade;
-		stats4.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats4.roll = (byte)random.Next(minRoll, maxRoll);
 	}
 
 	public static void RollFivePartStats(int level, Random random, ref WeaponStats stats1, ref WeaponStats stats2, ref WeaponStats stats3, ref WeaponStats stats4, ref WeaponStats stats5, int minRoll, int maxRoll)
@@ -124,15 +124,15 @@ public static class ItemHelpers
 		byte bonusGrade = 0;
 		ItemHelpers.RollBaseStats(level, random, ref primaryGrade, ref secondaryGrade, ref bonusGrade, false);
 		stats1.grade = primaryGrade;
-		stats1.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats1.roll = (byte)random.Next(minRoll, maxRoll);
 		stats2.grade = secondaryGrade;
-		stats2.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats2.roll = (byte)random.Next(minRoll, maxRoll);
 		stats3.grade = secondaryGrade;
-		stats3.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats3.roll = (byte)random.Next(minRoll, maxRoll);
 		stats4.grade = secondaryGrade;
-		stats4.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats4.roll = (byte)random.Next(minRoll, maxRoll);
 		stats5.grade = bonusGrade;
-		stats5.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats5.roll = (byte)random.Next(minRoll, maxRoll);
 	}
 
 	public static void RollSevenPartStats(int level, Random random, ref WeaponStats stats1, ref WeaponStats stats2, ref WeaponStats stats3, ref WeaponStats stats4, ref WeaponStats stats5, ref WeaponStats stats6, ref WeaponStats stats7, int minRoll, int maxRoll)
@@ -142,19 +142,19 @@ public static class ItemHelpers
 		byte bonusGrade = 0;
 		ItemHelpers.RollBaseStats(level, random, ref primaryGrade, ref secondaryGrade, ref bonusGrade, false);
 		stats1.grade = primaryGrade;
-		stats1.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats1.roll = (byte)random.Next(minRoll, maxRoll);
 		stats2.grade = primaryGrade;
-		stats2.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats2.roll = (byte)random.Next(minRoll, maxRoll);
 		stats3.grade = secondaryGrade;
-		stats3.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats3.roll = (byte)random.Next(minRoll, maxRoll);
 		stats4.grade = secondaryGrade;
-		stats4.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats4.roll = (byte)random.Next(minRoll, maxRoll);
 		stats5.grade = secondaryGrade;
-		stats5.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats5.roll = (byte)random.Next(minRoll, maxRoll);
 		stats6.grade = secondaryGrade;
-		stats6.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats6.roll = (byte)random.Next(minRoll, maxRoll);
 		stats7.grade = bonusGrade;
-		stats7.byte_1 = (byte)random.Next(minRoll, maxRoll);
+		stats7.roll = (byte)random.Next(minRoll, maxRoll);
 	}
 
 	public static IBuildable CreateItemOfKind(ItemKind kind)
@@ -170,7 +170,7 @@ public static class ItemHelpers
 			return new MachineGunWeapon2();
 		case ItemKind.Pistol:
 			return new PistolItem();
-		case ItemKind.Rifle:
+		case ItemKind.Bazooka:
 			return new WeaponItem();
 		}
 	}
@@ -187,7 +187,7 @@ public static class ItemHelpers
 			{
 			default:
 			{
-				bool isSpecialCannon = kind == ItemKind.SpecialCannon;
+				bool isSpecialCannon = kind == ItemKind.DiggerRemover;
 				Microsoft.Xna.Framework.Vector2 velocity = item.GetHealth() * direction;
 				TileKind shotKind = ((!isSpecialCannon) ? TileKind.BlockCannonShot : TileKind.SpecialCannonShot);
 				Bullet2 bullet = bulletManager.Fire(shotKind, origin, velocity, range);
@@ -244,7 +244,7 @@ public static class ItemHelpers
 				bullet.SetSpeed(item.GetSpeed() * upgrades.GetAmmoScale());
 				break;
 			}
-			case ItemKind.Rifle:
+			case ItemKind.Bazooka:
 			{
 				Microsoft.Xna.Framework.Vector2 velocity = item.GetHealth() * direction * upgrades.GetPowerScale();
 				TileKind shotKind = ((!isHeroShot) ? TileKind.EnemyRifleShot : TileKind.HeroRifleShot);
@@ -271,11 +271,11 @@ public static class ItemHelpers
 		{
 			TitleFont = TreasureHunt.GameplayScreen.ms_frontEndFont,
 			TextFont = TreasureHunt.GameplayScreen.ms_frontEndTitleFont,
-			texture2D_0 = TreasureHunt.GameplayScreen.ms_frontEndBackTextureSelection,
-			texture2D_1 = TreasureHunt.GameplayScreen.ms_buttonA,
-			texture2D_2 = TreasureHunt.GameplayScreen.ms_buttonB,
-			texture2D_3 = TreasureHunt.GameplayScreen.ms_buttonX,
-			texture2D_4 = TreasureHunt.GameplayScreen.ms_buttonY,
+			BackgroundTexture = TreasureHunt.GameplayScreen.ms_frontEndBackTextureSelection,
+			ButtonATexture = TreasureHunt.GameplayScreen.ms_buttonA,
+			ButtonBTexture = TreasureHunt.GameplayScreen.ms_buttonB,
+			ButtonXTexture = TreasureHunt.GameplayScreen.ms_buttonX,
+			ButtonYTexture = TreasureHunt.GameplayScreen.ms_buttonY,
 			Title = title.ToString(),
 			Description = null
 		};
@@ -294,11 +294,11 @@ public static class ItemHelpers
 			float damage = item.GetSpeed();
 			comparison = ((equippedItem != null) ? ItemHelpers.CompareStats(damage, equippedItem.GetSpeed()) : StatComparison.Better);
 			colorIndex = (int)comparison;
-			spriteBatch.DrawString(font, "伤害：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
-			spriteBatch.DrawString(font, damage.ToString("F0") + "生命值", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+			spriteBatch.DrawString(font, "伤害：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
+			spriteBatch.DrawString(font, damage.ToString("F0") + "生命值", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 			if (equippedItem != null)
 			{
-				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedItem.GetSpeed(), damage, "F0"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedItem.GetSpeed(), damage, "F0"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 			}
 			position.Y += (float)lineHeight;
 		}
@@ -309,11 +309,11 @@ public static class ItemHelpers
 			colorIndex = (int)comparison;
 			if (equippedItem != null)
 			{
-				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedItem.GetRadius(), loadTime, "F0"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedItem.GetRadius(), loadTime, "F0"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 			}
 		}
-		spriteBatch.DrawString(font, "装载：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
-		spriteBatch.DrawString(font, loadTime.ToString("F0") + " 毫秒", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+		spriteBatch.DrawString(font, "装载：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
+		spriteBatch.DrawString(font, loadTime.ToString("F0") + " 毫秒", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 		position.Y += (float)lineHeight;
 		float reloadTime = item.GetCharge();
 		if (!hideComparison)
@@ -322,11 +322,11 @@ public static class ItemHelpers
 			colorIndex = (int)comparison;
 			if (equippedItem != null)
 			{
-				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedItem.GetCharge(), reloadTime, "F0"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedItem.GetCharge(), reloadTime, "F0"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 			}
 		}
-		spriteBatch.DrawString(font, "装弹：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
-		spriteBatch.DrawString(font, reloadTime.ToString("F0") + " 毫秒", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+		spriteBatch.DrawString(font, "装弹：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
+		spriteBatch.DrawString(font, reloadTime.ToString("F0") + " 毫秒", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 		position.Y += (float)lineHeight;
 		float equippedShotSpeed = 0f;
 		if (equippedItem != null)
@@ -339,11 +339,11 @@ public static class ItemHelpers
 			colorIndex = (int)comparison;
 			if (equippedItem != null)
 			{
-				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedShotSpeed, shotSpeed, "F1"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedShotSpeed, shotSpeed, "F1"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 			}
 		}
-		spriteBatch.DrawString(font, "射速：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
-		spriteBatch.DrawString(font, shotSpeed.ToString("F1") + " m/s", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+		spriteBatch.DrawString(font, "射速：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
+		spriteBatch.DrawString(font, shotSpeed.ToString("F1") + " m/s", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 		position.Y += (float)lineHeight;
 		float equippedRange = 0f;
 		if (equippedItem != null)
@@ -356,16 +356,16 @@ public static class ItemHelpers
 			colorIndex = (int)comparison;
 			if (equippedItem != null)
 			{
-				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedRange, range, "F1"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+				spriteBatch.DrawString(font, ItemHelpers.FormatDifference(equippedRange, range, "F1"), new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset + (float)differenceOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 			}
 		}
-		spriteBatch.DrawString(font, "射程：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
-		spriteBatch.DrawString(font, range.ToString("F1") + " 米", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+		spriteBatch.DrawString(font, "射程：", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
+		spriteBatch.DrawString(font, range.ToString("F1") + " 米", new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset + (float)valueOffset, position.Y), comparisonColors[colorIndex], 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 		position.Y += (float)lineHeight;
 		if (!hideComparison)
 		{
 			string bonusText = ItemHelpers.BuildBonusText(item);
-			spriteBatch.DrawString(font, bonusText, new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), Microsoft.Xna.Framework.Color.Turquoise, 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+			spriteBatch.DrawString(font, bonusText, new Microsoft.Xna.Framework.Vector2(position.X + (float)labelOffset, position.Y), Microsoft.Xna.Framework.Color.Turquoise, 0f, Microsoft.Xna.Framework.Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 		}
 	}
 
@@ -439,7 +439,7 @@ public static class ItemHelpers
 		if (texture == null)
 		{
 			RenderTarget2D[] renderTargets = new Microsoft.Xna.Framework.Graphics.RenderTarget2D[3];
-			GameServices.GetSpriteService().method_1(ref renderTargets, item);
+			GameServices.GetSpriteService().CreateTargets(ref renderTargets, item);
 			texture = renderTargets[0];
 		}
 		return texture;
@@ -450,7 +450,7 @@ public static class ItemHelpers
 		if (((RenderTarget2D)texture).IsContentLost)
 		{
 			RenderTarget2D[] renderTargets = new Microsoft.Xna.Framework.Graphics.RenderTarget2D[3];
-			GameServices.GetSpriteService().method_1(ref renderTargets, item);
+			GameServices.GetSpriteService().CreateTargets(ref renderTargets, item);
 			return renderTargets[0];
 		}
 		return null;
@@ -482,26 +482,26 @@ public static class ItemHelpers
 		{
 		default:
 			return null;
-		case MenuKind.Bag:
+		case MenuKind.Inventory:
 			if (mode != HeroMode.Unequipped)
 			{
 				return ItemHelpers.EmptyMenu;
 			}
 			return ItemHelpers.InventoryMenu;
-		case MenuKind.Chest:
+		case MenuKind.Storage:
 		{
 			MenuKind source = context;
 			switch (source)
 			{
 			default:
 				return null;
-			case MenuKind.Bag:
+			case MenuKind.Inventory:
 				if (mode != HeroMode.Unequipped)
 				{
 					return ItemHelpers.EmptyMenu;
 				}
 				return ItemHelpers.StoreMenu;
-			case MenuKind.Chest:
+			case MenuKind.Storage:
 				return ItemHelpers.PickUpMenu;
 			}
 		}
@@ -510,13 +510,13 @@ public static class ItemHelpers
 			MenuKind source = context;
 			switch (source)
 			{
-			case MenuKind.Bag:
+			case MenuKind.Inventory:
 				if (mode != HeroMode.Unequipped || (int)hero.HelpMode() < 9)
 				{
 					return ItemHelpers.EmptyMenu;
 				}
 				return ItemHelpers.SellMenu;
-			case MenuKind.Chest:
+			case MenuKind.Storage:
 			default:
 				return null;
 			case MenuKind.Shop:

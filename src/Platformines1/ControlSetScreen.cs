@@ -52,7 +52,7 @@ internal sealed class KeyboardControlsScreen : MenuScreen
         m_actionBindingTextures = new Texture2D[25];
         for (int i = 0; i < 25; i++)
         {
-            m_actionBindingTextures[i] = Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexture((TextureKey)i));
+            m_actionBindingTextures[i] = Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath((TextureKey)i));
         }
         m_mouseRightTexture = Content.Load<Texture2D>(@"textures/frontend/InputButtons/MouseRight");
         m_mouseLeftTexture = Content.Load<Texture2D>(@"textures/frontend/InputButtons/MouseLeft");
@@ -91,7 +91,7 @@ internal sealed class KeyboardControlsScreen : MenuScreen
                     KeyBindings.buttonSetup();
                     for (int i = 0; i < 25; i++)
                     {
-                        m_actionBindingTextures[i] = Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexture((TextureKey)i));
+                        m_actionBindingTextures[i] = Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath((TextureKey)i));
                     }
                 }
             }
@@ -185,21 +185,21 @@ internal sealed class KeyboardControlsScreen : MenuScreen
             aKey == (Keys)Keys.Enter && shortcutNum != 5)
             return false;
 
-        KeyBindings.keys[shortcutNum] = aKey;
+        KeyBindings.Keys[shortcutNum] = aKey;
         GameAudio.Instance.PlaySoundEffect(69);
-        m_actionBindingTextures[shortcutNum] = Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexture((TextureKey)shortcutNum));
+        m_actionBindingTextures[shortcutNum] = Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath((TextureKey)shortcutNum));
         return true;
     }
 
     private void SaveAllData()
     {
         GameplayScreen.LoadDynamicMenuButtonsTextures(GameServices.GetContent());
-        Hud.m_inventoryButtonTex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexture(TextureKey.INVENTORY_BUTTON));
-        Hud.m_mapButtonTex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexture(TextureKey.MAP_BUTTON));
-        Hud.m_selectEquipmentButton1Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexture(TextureKey.SELECT_BUTTON1));
-        Hud.m_selectEquipmentButton2Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexture(TextureKey.SELECT_BUTTON2));
-        Hud.m_selectEquipmentButton3Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexture(TextureKey.SELECT_BUTTON3));
-        Hud.m_selectEquipmentButton4Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexture(TextureKey.SELECT_BUTTON4));
+        Hud.m_inventoryButtonTex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.INVENTORY_BUTTON));
+        Hud.m_mapButtonTex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.MAP_BUTTON));
+        Hud.m_selectEquipmentButton1Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON1));
+        Hud.m_selectEquipmentButton2Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON2));
+        Hud.m_selectEquipmentButton3Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON3));
+        Hud.m_selectEquipmentButton4Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON4));
     }
 
     public override void Draw(GameTime gameTime)

@@ -44,14 +44,14 @@ public sealed class GameObjectPools : MemoryPool
 		}
 		CodeProfiling.End();
 		CodeProfiling.Start("MakeHalfBlockPool");
-		this.CreateBlockPool(this.contentManager, 1000, TileKind.const_9, TexturedPlatform.MotionKind.const_0);
+		this.CreateBlockPool(this.contentManager, 1000, TileKind.Floor01Orange, TexturedPlatform.MotionKind.const_0);
 		CodeProfiling.End();
 		CodeProfiling.Start("MakeBlockPool");
-		this.CreateBlockPool(this.contentManager, 2500, TileKind.const_8, TexturedPlatform.MotionKind.const_5);
+		this.CreateBlockPool(this.contentManager, 2500, TileKind.FloorHorisontal01, TexturedPlatform.MotionKind.const_5);
 		CodeProfiling.End();
 		CodeProfiling.Start("MakeColorableBlockPool");
 		int colorableBlockCount = (int)(num * 200f);
-		this.CreateColorableBlockPool(this.contentManager, colorableBlockCount, TileKind.const_15, TexturedPlatform.MotionKind.const_6);
+		this.CreateColorableBlockPool(this.contentManager, colorableBlockCount, TileKind.ElectricBlock01, TexturedPlatform.MotionKind.ElectricBlock);
 		CodeProfiling.End();
 		this.CreateRocketDiggerPools(this.contentManager);
 		this.FillPoolFromFirst(111, 1, () => new PilotZone(this.contentManager, this.clusterSet, this.hero)
@@ -88,12 +88,12 @@ public sealed class GameObjectPools : MemoryPool
 		this.CreateSnakePools(this.contentManager, 40, spawnManager);
 		CodeProfiling.End();
 		CodeProfiling.Start("HeroBullet_Pool");
-		BulletManager heroBullets = this.hero.CurrentLevel().method_10();
-		this.CreateBulletPools(this.contentManager, heroBullets, 52, BulletKind.const_0, num);
+		BulletManager heroBullets = this.hero.CurrentLevel().GetActorGroup();
+		this.CreateBulletPools(this.contentManager, heroBullets, 52, BulletKind.Hero, num);
 		CodeProfiling.End();
 		CodeProfiling.Start("NpcBullet_Pool");
 		BulletManager npcBullets = spawnManager;
-		this.CreateBulletPools(this.contentManager, npcBullets, 59, BulletKind.const_1, num);
+		this.CreateBulletPools(this.contentManager, npcBullets, 59, BulletKind.Enemy, num);
 		CodeProfiling.End();
 		CodeProfiling.Start("Portal_Pool");
 		TeleportPortal portalOpen = null;
@@ -388,7 +388,7 @@ public sealed class GameObjectPools : MemoryPool
 	private void CreateBulletPools(ContentManager contentManager, BulletManager bulletManager, int firstPoolIndex, BulletKind bulletKind, float float_0)
 	{
 		int num = (int)(float_0 * 15f);
-		int num2 = (bulletKind == BulletKind.const_0) ? 7 : 5;
+		int num2 = (bulletKind == BulletKind.Hero) ? 7 : 5;
 		for (int i = 0; i < num2; i++)
 		{
 			num = ((i == 1) ? (GameTuning.ComboLimit * (int)(float_0 * 15f)) : ((int)(float_0 * 15f)));
@@ -401,16 +401,16 @@ public sealed class GameObjectPools : MemoryPool
 				default:
 					firstBullet = new Bullet2(contentManager, subtype, bulletManager, bulletKind);
 					break;
-				case BlockSubtype.const_3:
+				case BlockSubtype.Explosion:
 					firstBullet = new ExplosionTrigger(contentManager, bulletManager, bulletKind);
 					break;
-				case BlockSubtype.const_4:
+				case BlockSubtype.Magnet:
 					firstBullet = new MagnetField(contentManager, bulletManager, bulletKind);
 					break;
-				case BlockSubtype.const_5:
+				case BlockSubtype.Gem:
 					firstBullet = new GemPickup(contentManager, bulletManager);
 					break;
-				case BlockSubtype.const_6:
+				case BlockSubtype.BlockPlacer:
 					firstBullet = new BlockPlacer(contentManager, bulletManager);
 					break;
 				}
@@ -424,16 +424,16 @@ public sealed class GameObjectPools : MemoryPool
 				default:
 					bullet = new Bullet2(contentManager, subtype, firstBullet.PictureTex, firstBullet.CollisionTex, firstBullet.CollisionColorArray, bulletManager, bulletKind);
 					break;
-				case BlockSubtype.const_3:
+				case BlockSubtype.Explosion:
 					bullet = new ExplosionTrigger(contentManager, firstBullet.PictureTex, firstBullet.CollisionTex, firstBullet.CollisionColorArray, bulletManager, bulletKind);
 					break;
-				case BlockSubtype.const_4:
+				case BlockSubtype.Magnet:
 					bullet = new MagnetField(contentManager, firstBullet.PictureTex, firstBullet.CollisionTex, firstBullet.CollisionColorArray, bulletManager, bulletKind);
 					break;
-				case BlockSubtype.const_5:
+				case BlockSubtype.Gem:
 					bullet = new GemPickup(contentManager, firstBullet.PictureTex, firstBullet.CollisionTex, firstBullet.CollisionColorArray, bulletManager);
 					break;
-				case BlockSubtype.const_6:
+				case BlockSubtype.BlockPlacer:
 					bullet = new BlockPlacer(contentManager, firstBullet.PictureTex, firstBullet.CollisionTex, firstBullet.CollisionColorArray, bulletManager);
 					break;
 				}
@@ -560,12 +560,12 @@ public sealed class GameObjectPools : MemoryPool
 		WigSprite firstWig = null;
 		this.FillPoolFromFirst(122, count, delegate
 		{
-			firstWig = new WigSprite(contentManager, this.hero.CurrentLevel().method_11(), this.hero)
+			firstWig = new WigSprite(contentManager, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 			{
 				Layer = 11
 			};
 			return firstWig;
-		}, () => new WigSprite(contentManager, firstWig.PictureTex, firstWig.CollisionTex, firstWig.CollisionColorArray, this.hero.CurrentLevel().method_11(), this.hero)
+		}, () => new WigSprite(contentManager, firstWig.PictureTex, firstWig.CollisionTex, firstWig.CollisionColorArray, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 		{
 			Layer = 11
 		});
@@ -576,12 +576,12 @@ public sealed class GameObjectPools : MemoryPool
 		RevolverWeapon firstWeapon = null;
 		this.FillPoolFromFirst(113, count, delegate
 		{
-			firstWeapon = new RevolverWeapon(contentManager, this.hero.CurrentLevel().method_11(), this.hero)
+			firstWeapon = new RevolverWeapon(contentManager, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 			{
 				Layer = 10
 			};
 			return firstWeapon;
-		}, () => new RevolverWeapon(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().method_11(), this.hero)
+		}, () => new RevolverWeapon(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 		{
 			Layer = 10
 		});
@@ -592,12 +592,12 @@ public sealed class GameObjectPools : MemoryPool
 		ShotgunWeapon firstWeapon = null;
 		this.FillPoolFromFirst(114, count, delegate
 		{
-			firstWeapon = new ShotgunWeapon(contentManager, this.hero.CurrentLevel().method_11(), this.hero)
+			firstWeapon = new ShotgunWeapon(contentManager, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 			{
 				Layer = 10
 			};
 			return firstWeapon;
-		}, () => new ShotgunWeapon(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().method_11(), this.hero)
+		}, () => new ShotgunWeapon(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 		{
 			Layer = 10
 		});
@@ -608,12 +608,12 @@ public sealed class GameObjectPools : MemoryPool
 		MachineGunWeapon firstWeapon = null;
 		this.FillPoolFromFirst(115, count, delegate
 		{
-			firstWeapon = new MachineGunWeapon(contentManager, this.hero.CurrentLevel().method_11(), this.hero)
+			firstWeapon = new MachineGunWeapon(contentManager, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 			{
 				Layer = 10
 			};
 			return firstWeapon;
-		}, () => new MachineGunWeapon(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().method_11(), this.hero)
+		}, () => new MachineGunWeapon(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 		{
 			Layer = 10
 		});
@@ -624,12 +624,12 @@ public sealed class GameObjectPools : MemoryPool
 		BazookaSprite firstWeapon = null;
 		this.FillPoolFromFirst(116, count, delegate
 		{
-			firstWeapon = new BazookaSprite(contentManager, this.hero.CurrentLevel().method_11(), this.hero)
+			firstWeapon = new BazookaSprite(contentManager, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 			{
 				Layer = 10
 			};
 			return firstWeapon;
-		}, () => new BazookaSprite(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().method_11(), this.hero)
+		}, () => new BazookaSprite(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 		{
 			Layer = 10
 		});
@@ -640,12 +640,12 @@ public sealed class GameObjectPools : MemoryPool
 		BlockCannon firstWeapon = null;
 		this.FillPoolFromFirst(117, count, delegate
 		{
-			firstWeapon = new BlockCannon(contentManager, this.hero.CurrentLevel().method_11(), this.hero)
+			firstWeapon = new BlockCannon(contentManager, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 			{
 				Layer = 10
 			};
 			return firstWeapon;
-		}, () => new BlockCannon(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().method_11(), this.hero)
+		}, () => new BlockCannon(contentManager, firstWeapon.PictureTex, firstWeapon.CollisionTex, firstWeapon.CollisionColorArray, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 		{
 			Layer = 10
 		});
@@ -656,12 +656,12 @@ public sealed class GameObjectPools : MemoryPool
 		CashPickup firstCash = null;
 		this.FillPoolProfiled(120, count, delegate
 		{
-			firstCash = new CashPickup(contentManager, this.hero.CurrentLevel().method_11(), this.hero)
+			firstCash = new CashPickup(contentManager, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 			{
 				Layer = 17
 			};
 			return firstCash;
-		}, () => new CashPickup(contentManager, firstCash.PictureTex, firstCash.CollisionTex, firstCash.CollisionColorArray, this.hero.CurrentLevel().method_11(), this.hero)
+		}, () => new CashPickup(contentManager, firstCash.PictureTex, firstCash.CollisionTex, firstCash.CollisionColorArray, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 		{
 			Layer = 17
 		});
@@ -672,12 +672,12 @@ public sealed class GameObjectPools : MemoryPool
 		GroundGem firstGem = null;
 		this.FillPoolProfiled(118, count, delegate
 		{
-			firstGem = new GroundGem(contentManager, this.hero.CurrentLevel().method_11(), this.hero)
+			firstGem = new GroundGem(contentManager, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 			{
 				Layer = 16
 			};
 			return firstGem;
-		}, () => new GroundGem(contentManager, firstGem.CollisionTex, firstGem.CollisionColorArray, this.hero.CurrentLevel().method_11(), this.hero)
+		}, () => new GroundGem(contentManager, firstGem.CollisionTex, firstGem.CollisionColorArray, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 		{
 			Layer = 16
 		});
@@ -693,12 +693,12 @@ public sealed class GameObjectPools : MemoryPool
 		MineralGround firstGround = null;
 		this.FillPoolProfiled(119, count, delegate
 		{
-			firstGround = new MineralGround(contentManager, this.hero.CurrentLevel().method_11(), this.hero)
+			firstGround = new MineralGround(contentManager, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 			{
 				Layer = 16
 			};
 			return firstGround;
-		}, () => new MineralGround(contentManager, firstGround.CollisionTex, firstGround.CollisionColorArray, this.hero.CurrentLevel().method_11(), this.hero)
+		}, () => new MineralGround(contentManager, firstGround.CollisionTex, firstGround.CollisionColorArray, this.hero.CurrentLevel().GetEffectManager(), this.hero)
 		{
 			Layer = 16
 		});
@@ -726,14 +726,14 @@ public sealed class GameObjectPools : MemoryPool
 		{
 			for (int j = 0; j < TileMap.TileRows; j++)
 			{
-				TileKind tileKind = TileMap.genum28_81[j * TileMap.TileColumns + i];
-				if (tileKind >= TileKind.const_185 && tileKind <= TileKind.const_194)
+				TileKind tileKind = TileMap.Tiles[j * TileMap.TileColumns + i];
+				if (tileKind >= TileKind.UndefinedFont && tileKind <= TileKind.UndefinedFont9)
 				{
-					array[tileKind - TileKind.const_185]++;
+					array[tileKind - TileKind.UndefinedFont]++;
 				}
-				else if (tileKind >= TileKind.const_195 && tileKind <= TileKind.const_204)
+				else if (tileKind >= TileKind.FoliageSoft_Default_1 && tileKind <= TileKind.FoliageSoft_Default_10)
 				{
-					array[tileKind - TileKind.const_195]++;
+					array[tileKind - TileKind.FoliageSoft_Default_1]++;
 				}
 			}
 		}
@@ -871,17 +871,17 @@ public sealed class GameObjectPools : MemoryPool
 			{
 				switch ((HeroKind)kind)
 				{
-				case HeroKind.const_0:
-				case HeroKind.const_1:
+				case HeroKind.TurretLeft:
+				case HeroKind.TurretRight:
 					firstWalker = new Turret(contentManager, "textures/sprites/Hero/hero_idle", Turret.TurretCollisionTexture, spawnManager, 0f, this.hero, Vector2.Zero, Vector2.Zero, 9f, CollisionStruct.DefaultGravity, 0.9f, 10f, 15f);
 					break;
-				case HeroKind.const_2:
+				case HeroKind.MonsterVariantOne:
 					firstWalker = new MonsterVariantOne(contentManager, "textures/sprites/Hero/hero_idle", "textures/sprites/Hero/hero_COL", spawnManager, 0f, this.hero, Vector2.Zero, Vector2.Zero, 9f, CollisionStruct.DefaultGravity, 0.9f, 10f, 15f);
 					break;
-				case HeroKind.const_3:
+				case HeroKind.MonsterVariantTwo:
 					firstWalker = new MonsterVariantTwo(contentManager, "textures/sprites/Hero/hero_idle", "textures/sprites/Hero/hero_COL", spawnManager, 0f, this.hero, Vector2.Zero, Vector2.Zero, 9f, CollisionStruct.DefaultGravity, 0.9f, 10f, 15f);
 					break;
-				case HeroKind.const_4:
+				case HeroKind.MonsterVariantThree:
 					firstWalker = new MonsterVariantThree(contentManager, "textures/sprites/Hero/hero_idle", "textures/sprites/Hero/hero_COL", spawnManager, 0f, this.hero, Vector2.Zero, Vector2.Zero, 9f, CollisionStruct.DefaultGravity, 0.9f, 10f, 15f);
 					break;
 				}
@@ -901,17 +901,17 @@ public sealed class GameObjectPools : MemoryPool
 				EnergyCollider walker = null;
 				switch ((HeroKind)kind)
 				{
-				case HeroKind.const_0:
-				case HeroKind.const_1:
+				case HeroKind.TurretLeft:
+				case HeroKind.TurretRight:
 					walker = new Turret(contentManager, firstWalker.PictureTex, firstWalker.CollisionTex, firstWalker.CollisionColorArray, spawnManager, 0f, this.hero, Vector2.Zero, Vector2.Zero, 9f, CollisionStruct.DefaultGravity, 0.9f, 10f, 15f);
 					break;
-				case HeroKind.const_2:
+				case HeroKind.MonsterVariantOne:
 					walker = new MonsterVariantOne(contentManager, firstWalker.PictureTex, firstWalker.CollisionTex, firstWalker.CollisionColorArray, spawnManager, 0f, this.hero, Vector2.Zero, Vector2.Zero, 9f, CollisionStruct.DefaultGravity, 0.9f, 10f, 15f);
 					break;
-				case HeroKind.const_3:
+				case HeroKind.MonsterVariantTwo:
 					walker = new MonsterVariantTwo(contentManager, firstWalker.PictureTex, firstWalker.CollisionTex, firstWalker.CollisionColorArray, spawnManager, 0f, this.hero, Vector2.Zero, Vector2.Zero, 9f, CollisionStruct.DefaultGravity, 0.9f, 10f, 15f);
 					break;
-				case HeroKind.const_4:
+				case HeroKind.MonsterVariantThree:
 					walker = new MonsterVariantThree(contentManager, firstWalker.PictureTex, firstWalker.CollisionTex, firstWalker.CollisionColorArray, spawnManager, 0f, this.hero, Vector2.Zero, Vector2.Zero, 9f, CollisionStruct.DefaultGravity, 0.9f, 10f, 15f);
 					break;
 				}

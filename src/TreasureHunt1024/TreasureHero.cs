@@ -28,8 +28,8 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     private Firearm[] guns = new Firearm[4];
     private Firearm[] items = new Firearm[4];
     private TutorialStatus[] tutorialStates = new TutorialStatus[30];
-    private FireMode activeItemSlot = FireMode.const_0;
-    private ItemKind activeGunSlot = ItemKind.const_0;
+    private FireMode activeItemSlot = FireMode.SlotUp;
+    private ItemKind activeGunSlot = ItemKind.Pistol;
     private AimMode mode;
     private Movable jumpEffect;
     private Movable currentShotEffect;
@@ -216,13 +216,13 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     {
         if (!this.isDead)
         {
-            Firearm gun = (this.Mode() == AimMode.const_0) ? this.GetActiveGun() : this.GetActiveItem();
+            Firearm gun = (this.Mode() == AimMode.Walking) ? this.GetActiveGun() : this.GetActiveItem();
             if (gun.HasAmmo(force))
             {
                 float num = 1f;
                 gun.Fire(this.CurrentLevel().GetActorGroup(), true, this, base.Direction, num, charged, EncounterHelpers.GetEntryAfter(this.GetProgressionStage()));
                 this.SetComboCount(this.ComboCount() + 1);
-                int index = (int) gun.GetFirearm().imethod_11();
+                int index = (int) gun.GetFirearm().GetState();
                 if (index > 3)
                 {
                     index = 3;
@@ -241,23 +241,23 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         this.SetJumpCount(this.JumpCount() + 1);
         switch (this.ActiveGunSlot())
         {
-            case ItemKind.const_0:
+            case ItemKind.Pistol:
                 this.SetShotCount(this.ShotCount() + 1);
                 break;
 
-            case ItemKind.const_1:
+            case ItemKind.Shotgun:
                 this.SetHitCount(this.HitCount() + 1);
                 break;
 
-            case ItemKind.const_2:
+            case ItemKind.MachineGun:
                 this.SetFallCount(this.FallCount() + 1);
                 break;
 
-            case ItemKind.const_3:
+            case ItemKind.Bazooka:
                 this.SetClimbCount(this.ClimbCount() + 1);
                 break;
         }
-        GameServices.GetAchievementManager().method_1(this);
+        GameServices.GetAchievementManager().CheckStatsRewards(this);
     }
 
     private void HandleDeath()
@@ -373,7 +373,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
                 this.boostFrames = 0;
             }
             this.airJumps++;
-            if (this.airJumps < (this.LandingWindow() + EncounterHelpers.GetEntryAfter(this.GetProgressionStage()).method_0()))
+            if (this.airJumps < (this.LandingWindow() + EncounterHelpers.GetEntryAfter(this.GetProgressionStage()).GetId()))
             {
                 GameAudio.Instance.PlaySoundEffect(0x2e);
             }
@@ -394,7 +394,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
 
     public void ReleaseJump()
     {
-        if ((this.airJumps < (this.LandingWindow() + EncounterHelpers.GetEntryAfter(this.GetProgressionStage()).method_0())) && !this.airJumpPending)
+        if ((this.airJumps < (this.LandingWindow() + EncounterHelpers.GetEntryAfter(this.GetProgressionStage()).GetId())) && !this.airJumpPending)
         {
             this.airJumpPending = true;
         }
@@ -478,7 +478,8 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         HeroFxTextureUpdater updater = this.CurrentHitFx.TextureUpdater as HeroFxTextureUpdater;
         updater.Clock = 0;
         this.CurrentHitFx.Visible = true;
-        this.SetEnergy(this.Energy() - (damage * EncounterHelpers.GetEntryAfter(this.GetProgressionStage()).method_1()));
+        base.NbHits++;
+        this.SetEnergy(this.Energy() - (damage * EncounterHelpers.GetEntryAfter(this.GetProgressionStage()).GetDamageScale()));
         this.SetWarningLevel(0);
         GameAudio.Instance.PlaySoundEffect(0x30 + (DateTime.Now.Millisecond % 4));
     }
@@ -486,7 +487,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     public void MoveIntoPortal(TeleportPortal portal, bool atStart, bool returning)
     {
         Vector2 vector = portal.LocalPosition;
-        if ((this.HelpMode() == EHelpMode.Begin) || atStart)
+        if ((this.HelpMode() == EHelpMode.Tuto_0_Jump) || atStart)
         {
             vector += StartOffset;
         }
@@ -499,7 +500,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         {
             base.Parent = null;
         }
-        base.LocalPosition = vector + TeleportPortal.vector2_0;
+        base.LocalPosition = vector + TeleportPortal.playerPositionOffsetInFrontOfPortal;
         base.ResetSpeed();
         if (portal.IsHomePortal())
         {
@@ -524,7 +525,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
 
     public int GetProgressionStage()
     {
-        return GetSave().method_1().int_0[5];
+        return GetSave().GetStyle().Values[5];
     }
 
     public void OnPortalScrolled(object sender, EventArgs e)
@@ -550,7 +551,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         }
         if ((ticks - this.tickTimes[this.tickIndex]) < GameTuning.TimeLimitTicks)
         {
-            GameServices.GetAchievementManager().method_8();
+            GameServices.GetAchievementManager().GrantFirstAchievement();
         }
     }
 
@@ -593,16 +594,16 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         fxCounter = value;
         if (fxCounter >= GameTuning.MaxWaves)
         {
-            GameServices.GetAchievementManager().method_12();
+            GameServices.GetAchievementManager().GrantEyeOfTheTigerReward();
         }
     }
 
     public override bool Update(GameTime gameTime)
     {
         HeroSpriteAnimator updater = base.TextureUpdater as HeroSpriteAnimator;
-        if (updater.method_3()[0].IsContentLost)
+        if (updater.GetRenderTargets()[0].IsContentLost)
         {
-            GameServices.GetRenderService().method_2(ref updater, this.GetActiveGun().GetFirearm(), CurrentSave.method_1(), 0);
+            GameServices.GetRenderService().BuildRenderedParts(ref updater, this.GetActiveGun().GetFirearm(), CurrentSave.GetStyle(), 0);
         }
         base.Update(gameTime);
         double totalMilliseconds = gameTime.ElapsedGameTime.TotalMilliseconds;
@@ -622,7 +623,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         this.energyGainDisplay.UpdateTime(gameTime);
         this.coinLossDisplay.UpdateTime(gameTime);
         this.coinGainDisplay.UpdateTime(gameTime);
-        Firearm gun = (this.Mode() == AimMode.const_0) ? this.GetActiveGun() : this.GetActiveItem();
+        Firearm gun = (this.Mode() == AimMode.Walking) ? this.GetActiveGun() : this.GetActiveItem();
         gun.Update(gameTime);
         this.jumpEffect.Update(gameTime);
         this.currentShotEffect.Update(gameTime);
@@ -635,7 +636,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
             {
                 int num3;
                 Microsoft.Xna.Framework.Point worldPosition = base.WorldPosition;
-                if (base.Hor == PlatformBase.HorizontalDirection.const_1)
+                if (base.Hor == PlatformBase.HorizontalDirection.Left)
                 {
                     num3 = -5;
                 }
@@ -676,7 +677,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         }
         this.previousTile = this.tile;
         this.tile = cell;
-        int num = SaveStorage.gclass59_0.gstruct12_0[this.tile.X][this.tile.Y].method_4();
+        int num = SaveStorage.World.cells[this.tile.X][this.tile.Y].GetCost();
         this.previousTileIndex = this.tileIndex;
         this.tileIndex = num;
         if (this.TileIndex() != this.PreviousTileIndex())
@@ -690,8 +691,8 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
                 this.ToggleMode();
             }
         }
-        this.horizontalDirection = PlatformBase.HorizontalDirection.const_0;
-        this.verticalDirection = EVert.const_0;
+        this.horizontalDirection = PlatformBase.HorizontalDirection.None;
+        this.verticalDirection = EVert.None;
         if (HomeLevel.GetActiveSlot() != -1)
         {
             Microsoft.Xna.Framework.Point point3 = HomeLevel.GetSlotPoints()[HomeLevel.GetActiveSlot()];
@@ -711,27 +712,27 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     {
         if (deltaX > 10f)
         {
-            this.horizontalDirection = PlatformBase.HorizontalDirection.const_1;
+            this.horizontalDirection = PlatformBase.HorizontalDirection.Left;
         }
         else if (deltaX < -10f)
         {
-            this.horizontalDirection = PlatformBase.HorizontalDirection.const_2;
+            this.horizontalDirection = PlatformBase.HorizontalDirection.Right;
         }
         if (deltaY > 10f)
         {
-            this.verticalDirection = EVert.const_2;
+            this.verticalDirection = EVert.Up;
         }
         else if (deltaY < -10f)
         {
-            this.verticalDirection = EVert.const_1;
+            this.verticalDirection = EVert.Down;
         }
     }
 
     private void ToggleMode()
     {
-        if (this.Mode() == AimMode.const_0)
+        if (this.Mode() == AimMode.Walking)
         {
-            this.mode = AimMode.const_1;
+            this.mode = AimMode.UsingTurbo;
             this.EquipItem(this.GetActiveItem());
             GameAudio.PlayLastTrack();
             GameplayScreen.ms_displayGardenHelp = TreasureHunt.EHelpMode.Garden;
@@ -739,7 +740,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         }
         else
         {
-            this.mode = AimMode.const_0;
+            this.mode = AimMode.Walking;
             this.EquipGun(this.GetActiveGun());
             GameAudio.Instance.StopMusic();
         }
@@ -855,12 +856,12 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
 
     public void EquipGun(Firearm gun)
     {
-        if (this.HasGun(gun.GetFirearm().imethod_11()))
+        if (this.HasGun(gun.GetFirearm().GetState()))
         {
-            this.guns[(int) gun.GetShotKind()].GetFirearm().imethod_30(HeroMode.const_0);
+            this.guns[(int) gun.GetShotKind()].GetFirearm().SetMode(HeroMode.Unequipped);
         }
         this.guns[(int) gun.GetShotKind()] = gun;
-        gun.GetFirearm().imethod_30(HeroMode.const_1);
+        gun.GetFirearm().SetMode(HeroMode.Equipped);
         if (gun.GetShotKind() == this.ActiveGunSlot())
         {
             this.SetActiveGunSlot(gun.GetShotKind());
@@ -886,14 +887,14 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     {
         if (this.guns[(int) this.ActiveGunSlot()] != null)
         {
-            this.guns[(int) this.ActiveGunSlot()].GetFirearm().imethod_30(HeroMode.const_1);
+            this.guns[(int) this.ActiveGunSlot()].GetFirearm().SetMode(HeroMode.Equipped);
         }
         this.activeGunSlot = slot;
-        this.guns[(int) this.ActiveGunSlot()].GetFirearm().imethod_30(HeroMode.const_2);
+        this.guns[(int) this.ActiveGunSlot()].GetFirearm().SetMode(HeroMode.Current);
         HeroSpriteAnimator textureUpdater = base.TextureUpdater as HeroSpriteAnimator;
-        if ((textureUpdater != null) && (this.Mode() == AimMode.const_0))
+        if ((textureUpdater != null) && (this.Mode() == AimMode.Walking))
         {
-            GameServices.GetRenderService().method_2(ref textureUpdater, this.GetActiveGun().GetFirearm(), CurrentSave.method_1(), 0);
+            GameServices.GetRenderService().BuildRenderedParts(ref textureUpdater, this.GetActiveGun().GetFirearm(), CurrentSave.GetStyle(), 0);
         }
         if (this.activeSlotChanged != null)
         {
@@ -916,10 +917,10 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     {
         if (this.HasItem(item.GetFireMode()))
         {
-            this.items[(int) item.GetFireMode()].GetFirearm().imethod_30(HeroMode.const_0);
+            this.items[(int) item.GetFireMode()].GetFirearm().SetMode(HeroMode.Unequipped);
         }
         this.items[(int) item.GetFireMode()] = item;
-        item.GetFirearm().imethod_30(HeroMode.const_1);
+        item.GetFirearm().SetMode(HeroMode.Equipped);
         if (item.GetFireMode() == this.ActiveItemSlot())
         {
             this.SetActiveItemSlot(item.GetFireMode());
@@ -945,14 +946,14 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     {
         if (this.items[(int) this.ActiveItemSlot()] != null)
         {
-            this.items[(int) this.ActiveItemSlot()].GetFirearm().imethod_30(HeroMode.const_1);
+            this.items[(int) this.ActiveItemSlot()].GetFirearm().SetMode(HeroMode.Equipped);
         }
         this.activeItemSlot = slot;
-        this.items[(int) this.ActiveItemSlot()].GetFirearm().imethod_30(HeroMode.const_2);
+        this.items[(int) this.ActiveItemSlot()].GetFirearm().SetMode(HeroMode.Current);
         HeroSpriteAnimator textureUpdater = base.TextureUpdater as HeroSpriteAnimator;
-        if ((textureUpdater != null) && (this.Mode() == AimMode.const_1))
+        if ((textureUpdater != null) && (this.Mode() == AimMode.UsingTurbo))
         {
-            GameServices.GetRenderService().method_2(ref textureUpdater, this.GetActiveItem().GetFirearm(), CurrentSave.method_1(), 0);
+            GameServices.GetRenderService().BuildRenderedParts(ref textureUpdater, this.GetActiveItem().GetFirearm(), CurrentSave.GetStyle(), 0);
         }
         if (this.activeSlotChanged != null)
         {
@@ -973,15 +974,15 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
 
     public void EquipStartingGear()
     {
-        Firearm gun = ItemMenus.CreateGemItem(ItemKind.const_14 + TreasurePiece.pieceOrder[0]);
-        gun.SetFireMode(FireMode.const_0);
+        Firearm gun = ItemMenus.CreateGemItem(ItemKind.FirstBlock + TreasurePiece.pieceOrder[0]);
+        gun.SetFireMode(FireMode.SlotUp);
         this.Bag().AddQueuedStateWithCapacityCheck(gun, false);
-        gun.SetFireMode(FireMode.const_0);
+        gun.SetFireMode(FireMode.SlotUp);
         this.EquipItem(gun);
-        this.SetActiveItemSlot(FireMode.const_0);
-        Firearm gun2 = ItemMenus.CreateGemItem(ItemKind.const_13);
+        this.SetActiveItemSlot(FireMode.SlotUp);
+        Firearm gun2 = ItemMenus.CreateGemItem(ItemKind.DiggerRemover);
         this.Bag().AddQueuedStateWithCapacityCheck(gun2, false);
-        gun2.SetFireMode(FireMode.const_1);
+        gun2.SetFireMode(FireMode.SlotRight);
         this.EquipItem(gun2);
     }
 
@@ -1079,7 +1080,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
 
     public string GetSaveName()
     {
-        return CurrentSave.method_5();
+        return CurrentSave.GetName();
     }
 
     public float MoveScale()
@@ -1242,7 +1243,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         this.gemCount = value;
         if (this.gemCount == GetGemTarget())
         {
-            GameServices.GetAchievementManager().method_9();
+            GameServices.GetAchievementManager().GrantTreasureHunterReward();
         }
     }
 
@@ -1264,7 +1265,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     public void SetTreasureCount(int value)
     {
         this.treasureCount = value;
-        GameServices.GetAchievementManager().method_2(this.treasureCount);
+        GameServices.GetAchievementManager().CheckMilestoneReward1(this.treasureCount);
     }
 
     public int KeyCount()
@@ -1275,7 +1276,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     public void SetKeyCount(int value)
     {
         this.keyCount = value;
-        GameServices.GetAchievementManager().method_3(this.keyCount);
+        GameServices.GetAchievementManager().CheckMilestoneReward2(this.keyCount);
     }
 
     public int ShieldCount()
@@ -1286,7 +1287,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     public void SetShieldCount(int value)
     {
         this.shieldCount = value;
-        GameServices.GetAchievementManager().method_4(this.shieldCount);
+        GameServices.GetAchievementManager().CheckMilestoneReward3(this.shieldCount);
     }
 
     public int CrystalCount()
@@ -1297,7 +1298,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     public void SetCrystalCount(int value)
     {
         this.crystalCount = value;
-        GameServices.GetAchievementManager().method_5(this.crystalCount);
+        GameServices.GetAchievementManager().CheckMilestoneReward4(this.crystalCount);
     }
 
     public int JumpCount()
@@ -1358,7 +1359,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     public void SetWaterCount(int value)
     {
         this.waterCount = value;
-        GameServices.GetAchievementManager().method_6(this.waterCount);
+        GameServices.GetAchievementManager().CheckMilestoneReward10(this.waterCount);
     }
 
     public int ComboCount()
@@ -1391,7 +1392,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         this.warningLevel = value;
         if (this.warningLevel >= GameTuning.WaveSize)
         {
-            GameServices.GetAchievementManager().method_11();
+            GameServices.GetAchievementManager().GrantPistolSniperReward();
         }
     }
 
@@ -1464,9 +1465,9 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         for (int i = 0; i < this.Bag().GetCategoryCounts()[2]; i++)
         {
             Firearm gun = this.Bag().GetStateBlocks()[i];
-            if (gun.GetFirearm().imethod_29() != HeroMode.const_0)
+            if (gun.GetFirearm().GetMode() != HeroMode.Unequipped)
             {
-                this.guns[(int) gun.GetFirearm().imethod_11()] = gun;
+                this.guns[(int) gun.GetFirearm().GetState()] = gun;
             }
         }
     }
@@ -1510,7 +1511,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         for (int i = 0; i < this.Bag().GetCategoryCounts()[6]; i++)
         {
             Firearm item = this.Bag().GetQueuedStates()[i];
-            if (item.GetFirearm().imethod_29() != HeroMode.const_0)
+            if (item.GetFirearm().GetMode() != HeroMode.Unequipped)
             {
                 this.items[(int) item.GetFireMode()] = item;
             }
@@ -1594,6 +1595,6 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
 
     public void SaveGame()
     {
-        CurrentSave.method_2(this);
+        CurrentSave.AttachHero(this);
     }
 }

@@ -38,11 +38,11 @@ public struct BackpackItem : IPlaceable, IDescriptible, IDescriptibleBase, IBina
 		{
 			TextFont = GameplayScreen.ms_frontEndTitleFont,
 			TitleFont = GameplayScreen.ms_frontEndFont,
-			texture2D_0 = GameplayScreen.ms_frontEndBackTextureSelection,
-			texture2D_1 = GameplayScreen.ms_buttonA,
-			texture2D_2 = GameplayScreen.ms_buttonB,
-			texture2D_3 = GameplayScreen.ms_buttonX,
-			texture2D_4 = GameplayScreen.ms_buttonY,
+			BackgroundTexture = GameplayScreen.ms_frontEndBackTextureSelection,
+			ButtonATexture = GameplayScreen.ms_buttonA,
+			ButtonBTexture = GameplayScreen.ms_buttonB,
+			ButtonXTexture = GameplayScreen.ms_buttonX,
+			ButtonYTexture = GameplayScreen.ms_buttonY,
 			Title = this.GetLabel(),
 			Description = BackpackItem.descriptionText
 		};
@@ -66,12 +66,12 @@ public struct BackpackItem : IPlaceable, IDescriptible, IDescriptibleBase, IBina
 	public void DrawSpecificDetails(ref Vector2 a_pos, SpriteBatch a_spriteBatch, SpriteFont a_spriteFont)
 	{
 		a_pos.Y += 90f;
-		a_spriteBatch.DrawString(a_spriteFont, "包含：" + this.GetItemCount() + "道具", new Vector2(a_pos.X + (float)BackpackItem.detailsOffsetX, a_pos.Y), Microsoft.Xna.Framework.Color.White, 0f, Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+		a_spriteBatch.DrawString(a_spriteFont, "包含：" + this.GetItemCount() + "道具", new Vector2(a_pos.X + (float)BackpackItem.detailsOffsetX, a_pos.Y), Microsoft.Xna.Framework.Color.White, 0f, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 	}
 
 	public DynamicMenu CreateMenu(TreasureHero hero, MenuKind menuKind, MenuKind parentMenuKind)
 	{
-		if (this.GetItemCount() <= hero.Bag().method_51())
+		if (this.GetItemCount() <= hero.Bag().GetCapacity())
 		{
 			return BackpackItem.EmptyMenu;
 		}
@@ -121,7 +121,7 @@ public struct BackpackItem : IPlaceable, IDescriptible, IDescriptibleBase, IBina
 		if ((float)hero.Coins() >= cost)
 		{
 			hero.SetCoins(hero.Coins() - (int)cost);
-			hero.CurrentLevel().method_29().method_45(backpack.GetAmount());
+			hero.CurrentLevel().GetSecondarySlots().RemoveIndexedHandleByIndex(backpack.GetAmount());
 			hero.CreateBag(backpack.GetItemCount());
 			GameAudio.Instance.PlaySoundEffect(61);
 			return;

@@ -69,7 +69,7 @@ public sealed class TreasurePiece : SimpleCollisionActor, IDescriptible
         }
         TreasureHero caller = (TreasureHero)hero;
         TreasurePiece callee = (TreasurePiece)description;
-        SaveStorage.World.Cells[callee.GetGridPosition().X][callee.GetGridPosition().Y].SetContent(54);
+        SaveStorage.World.cells[callee.GetGridPosition().X][callee.GetGridPosition().Y].SetFrameA(54);
         GameAudio.Instance.PlaySoundEffect(0x43);
         if (isStartingSlot)
         {
@@ -109,7 +109,7 @@ public sealed class TreasurePiece : SimpleCollisionActor, IDescriptible
         if (!isStartingSlot)
         {
             int kind = 14 + TreasurePiece.pieceOrder[(int)callee.GetPieceVariant()];
-            caller.Bag().AddFirearm(new Firearm(new BlockCannon2((ItemKind)kind, GameTuning.ResetSeed, GameTuning.ResetCount)));
+            caller.Bag().AddQueuedState(new Firearm(new BlockCannon2((ItemKind)kind, GameTuning.ResetSeed, GameTuning.ResetCount)));
         }
     }
 

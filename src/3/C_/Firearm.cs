@@ -44,15 +44,15 @@ public sealed class Firearm : IBinaryWritable
 
     public Firearm()
     {
-        this.shotKind = ItemKind.Revolver;
-        this.fireMode = FireMode.Single;
+        this.shotKind = ItemKind.Pistol;
+        this.fireMode = FireMode.SlotUp;
         this.firearm = null;
     }
 
     public Firearm(IBuildable weapon)
     {
         this.shotKind = weapon.GetState();
-        this.fireMode = FireMode.Single;
+        this.fireMode = FireMode.SlotUp;
         this.firearm = weapon;
     }
 

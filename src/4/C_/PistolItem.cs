@@ -45,7 +45,7 @@ public sealed class PistolItem : IPlaceable, IDescriptible, IDescriptibleBase, I
         this.tier = (startTier == GameTuning.RandomSeed ? GameTuning.RandomSeed : startTier - 1);
         this.stack = startStack;
         this.holder = null;
-        this.mode = HeroMode.Normal;
+        this.mode = HeroMode.Unequipped;
         this.amount = -1;
         this.projectile = null;
         this.thumbnail = null;
@@ -176,7 +176,7 @@ public sealed class PistolItem : IPlaceable, IDescriptible, IDescriptibleBase, I
 
     public ItemKind GetState()
     {
-        return ItemKind.Revolver;
+        return ItemKind.Pistol;
     }
 
     public string GetLabel()
@@ -219,7 +219,7 @@ public sealed class PistolItem : IPlaceable, IDescriptible, IDescriptibleBase, I
 
     public byte GetDamageAmount()
     {
-        return this.damageStats.quality;
+        return this.damageStats.roll;
     }
 
     public MetalType GetAccuracyKind()
@@ -229,12 +229,12 @@ public sealed class PistolItem : IPlaceable, IDescriptible, IDescriptibleBase, I
 
     public byte GetAccuracyValue()
     {
-        return this.accuracyStats.quality;
+        return this.accuracyStats.roll;
     }
 
     public byte GetSpeedValue()
     {
-        return this.speedStats.quality;
+        return this.speedStats.roll;
     }
 
     public byte GetAverageStat()
@@ -249,7 +249,7 @@ public sealed class PistolItem : IPlaceable, IDescriptible, IDescriptibleBase, I
 
     public byte GetRangeValue()
     {
-        return this.gemStats.quality;
+        return this.gemStats.roll;
     }
 
     public float GetSpeed()

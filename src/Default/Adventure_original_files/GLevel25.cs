@@ -151,11 +151,11 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 			{
 				int num = point.X + i;
 				int num2 = point.Y + j;
-				byte b = CaveBankManager.GetCellGrid()[num][num2].GetTileCode();
+				byte b = CaveBankManager.GetCellGrid()[num][num2].GetExtra();
 				if (b < 10)
 				{
 					HomeLevel.tileCount++;
-					BlockType blockType = CaveBankManager.GetCellGrid()[num][num2].GetBlockType();
+					BlockType blockType = CaveBankManager.GetCellGrid()[num][num2].GetTerrain();
 					if (blockType != BlockType.None)
 					{
 						HomeLevel.filledTileCount++;
@@ -257,8 +257,8 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 		a_binaryWriter.Write(this.homeDoor.LocalPosition.X);
 		a_binaryWriter.Write(this.homeDoor.LocalPosition.Y);
 
-		a_binaryWriter.Write(GameObjectPools.SavedOffset.X);
-		a_binaryWriter.Write(GameObjectPools.SavedOffset.Y);
+		a_binaryWriter.Write(GameObjectPools.SecondaryPosition.X);
+		a_binaryWriter.Write(GameObjectPools.SecondaryPosition.Y);
 
 		this.GetPrimarySlots().BinaryWrite(a_binaryWriter);
 		this.GetSecondarySlots().BinaryWrite(a_binaryWriter);
@@ -296,8 +296,8 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 		zero4.Y = a_binaryReader.ReadSingle();
 		this.homeDoor.LocalPosition = zero4;
 
-		GameObjectPools.SavedOffset.X = a_binaryReader.ReadSingle();
-		GameObjectPools.SavedOffset.Y = a_binaryReader.ReadSingle();
+		GameObjectPools.SecondaryPosition.X = a_binaryReader.ReadSingle();
+		GameObjectPools.SecondaryPosition.Y = a_binaryReader.ReadSingle();
 
 		this.SetPrimarySlots(new SlotContainer());
 		this.GetPrimarySlots().BinaryRead(a_binaryReader);

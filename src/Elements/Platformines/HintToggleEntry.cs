@@ -26,13 +26,13 @@ public sealed class HintToggleEntry : MenuEntryText
         TutorialProgress progress = HelpScreen.GetTutorialProgress(hero.Upgrades());
         switch (progress)
         {
-            case TutorialProgress.NotStarted:
+            case TutorialProgress.On:
                 text = HintToggleEntry.DisplayedText;
                 break;
-            case TutorialProgress.InProgress:
+            case TutorialProgress.Both:
                 text = HintToggleEntry.PartiallyDisplayedText;
                 break;
-            case TutorialProgress.Completed:
+            case TutorialProgress.Never:
                 text = HintToggleEntry.NotDisplayedText;
                 break;
         }
@@ -42,7 +42,7 @@ public sealed class HintToggleEntry : MenuEntryText
     private void OnSelected(object sender, PlayerIndexEventArgs e)
     {
         TutorialProgress progress = HelpScreen.GetTutorialProgress(this.hero.Upgrades());
-        if (progress == TutorialProgress.Completed)
+        if (progress == TutorialProgress.Never)
         {
             this.hero.LoadUpgrades();
         }

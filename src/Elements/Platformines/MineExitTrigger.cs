@@ -11,9 +11,13 @@ public sealed class MineExitTrigger : HeroContactTrigger
 
     private static MenuEntry exitMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "逃出矿井", null, new MenuAction(MineExitTrigger.OnEscapeSelected), null);
 
+    public MineExitTrigger(IDescriptible target, TreasureHero hero) : base(hero, new MenuContext { target = target, hero = hero }.ShowMenu)
+    {
+    }
+
     private static void OnEscapeSelected(PlayerIndex? playerIndex, IDescriptible descriptible, HeroBase hero)
     {
-        IMenuEntriesLayouter layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.vector2_8);
+        IMenuEntriesLayouter layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2);
         GameServices.GetDynamicMenuManager().ScreenManager.AddScreen(new EndStoryScreen(layouter, (TreasureHero)hero), playerIndex);
     }
 

@@ -53,13 +53,13 @@ internal sealed class PauseMenuScreen : BuyGameMenuScreen
 
     private void OnControlsSelected(object sender, PlayerIndexEventArgs e)
     {
-        IMenuEntriesLayouter layouter = new GridMenuLayouter(1, 180, 180, LayoutConstants.vector2_0);
+        IMenuEntriesLayouter layouter = new GridMenuLayouter(1, 180, 180, LayoutConstants.OkPopup1);
         base.ScreenManager.AddScreen(new KeyboardControlsScreen(layouter), e.PlayerIndex);
     }
 
     private void OnAchievementsSelected(object sender, PlayerIndexEventArgs e)
     {
-        IMenuEntriesLayouter layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.vector2_9);
+        IMenuEntriesLayouter layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoAbovePopup1);
         base.ScreenManager.AddScreen(new AchievementsScreen(e.PlayerIndex, layouter), e.PlayerIndex);
     }
 
@@ -86,11 +86,11 @@ internal sealed class PauseMenuScreen : BuyGameMenuScreen
         IMenuEntriesLayouter layouter;
         if (GameStateManagementGame.IsTrialMode())
         {
-            layouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.vector2_1);
+            layouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2);
         }
         else
         {
-            layouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.vector2_1);
+            layouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2);
         }
         LoadingScreen.Load(base.ScreenManager, false, default(PlayerIndex?), string.Empty, "TreasureHuntFONT_100", new GameScreen[]
         {

@@ -6,26 +6,26 @@ internal sealed class SupportBeamRule : RoomTemplate
 {
     private TileKind[] beamTiles = new TileKind[]
     {
-        RoomTemplate.genum28_16,
-        RoomTemplate.genum28_16,
-        RoomTemplate.genum28_0,
-        RoomTemplate.genum28_16,
-        RoomTemplate.genum28_7,
-        RoomTemplate.genum28_7,
-        RoomTemplate.genum28_1,
-        RoomTemplate.genum28_2
+        RoomTemplate.AirTile,
+        RoomTemplate.AirTile,
+        RoomTemplate.PlayerSpawnTile,
+        RoomTemplate.AirTile,
+        RoomTemplate.TechnoTile,
+        RoomTemplate.TechnoTile,
+        RoomTemplate.SpaceTile,
+        RoomTemplate.WallTile
     };
 
     private TileKind[] pillarTiles = new TileKind[]
     {
-        RoomTemplate.genum28_16,
-        RoomTemplate.genum28_16,
-        RoomTemplate.genum28_16,
-        RoomTemplate.genum28_16,
-        RoomTemplate.genum28_7,
-        RoomTemplate.genum28_16,
-        RoomTemplate.genum28_1,
-        RoomTemplate.genum28_16
+        RoomTemplate.AirTile,
+        RoomTemplate.AirTile,
+        RoomTemplate.AirTile,
+        RoomTemplate.AirTile,
+        RoomTemplate.TechnoTile,
+        RoomTemplate.AirTile,
+        RoomTemplate.SpaceTile,
+        RoomTemplate.AirTile
     };
 
     public SupportBeamRule() : base(new Rectangle(0, 0, 2, 4), false)

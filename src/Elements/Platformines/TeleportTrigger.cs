@@ -11,6 +11,10 @@ public sealed class TeleportTrigger : HeroContactTrigger
 
     private static MenuEntry teleportHomeMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "传送回家", null, new MenuAction(TeleportTrigger.OnTeleportSelected), null, false);
 
+    public TeleportTrigger(IDescriptible target, TreasureHero hero) : base(hero, new TeleportMenuContext { target = target, hero = hero }.ShowMenu)
+    {
+    }
+
     private static void OnTeleportSelected(PlayerIndex? playerIndex, IDescriptible descriptible, HeroBase hero)
     {
         TeleportPortal portal = (TeleportPortal)descriptible;

@@ -54,29 +54,29 @@ public sealed class WeaponSlotSelectScreen : GameScreen
         ContentManager content = base.ScreenManager.Game.Content;
         this.gradientTexture = content.Load<Texture2D>("gradient");
         this.font = content.Load<SpriteFont>(this.fontName);
-        this.upKeyTexture = content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.SlotUpKey));
-        this.rightKeyTexture = content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.SlotRightKey));
-        this.downKeyTexture = content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.SlotDownKey));
-        this.leftKeyTexture = content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.SlotLeftKey));
+        this.upKeyTexture = content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON1));
+        this.rightKeyTexture = content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON2));
+        this.downKeyTexture = content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON3));
+        this.leftKeyTexture = content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON4));
     }
 
     public override void HandleInput(InputState input)
     {
         KeyboardState currentKeyboardState = input.CurrentKeyboardStates[(int)base.ControllingPlayer.Value];
         GamePadState currentGamePadState = input.CurrentGamePadStates[(int)base.ControllingPlayer.Value];
-        if ((currentKeyboardState.IsKeyDown(KeyBindings.keys_0[11]) && this.previousKeyboardState.IsKeyUp(KeyBindings.keys_0[11])) || (currentGamePadState.IsButtonUp(Buttons.DPadUp) && this.previousGamePadState.IsButtonDown(Buttons.DPadUp)))
+        if ((currentKeyboardState.IsKeyDown(KeyBindings.Keys[11]) && this.previousKeyboardState.IsKeyUp(KeyBindings.Keys[11])) || (currentGamePadState.IsButtonUp(Buttons.DPadUp) && this.previousGamePadState.IsButtonDown(Buttons.DPadUp)))
         {
             this.SelectSlot(FireMode.SlotUp);
         }
-        if ((currentKeyboardState.IsKeyDown(KeyBindings.keys_0[12]) && this.previousKeyboardState.IsKeyUp(KeyBindings.keys_0[12])) || (currentGamePadState.IsButtonUp(Buttons.DPadRight) && this.previousGamePadState.IsButtonDown(Buttons.DPadRight)))
+        if ((currentKeyboardState.IsKeyDown(KeyBindings.Keys[12]) && this.previousKeyboardState.IsKeyUp(KeyBindings.Keys[12])) || (currentGamePadState.IsButtonUp(Buttons.DPadRight) && this.previousGamePadState.IsButtonDown(Buttons.DPadRight)))
         {
             this.SelectSlot(FireMode.SlotRight);
         }
-        if ((currentKeyboardState.IsKeyDown(KeyBindings.keys_0[13]) && this.previousKeyboardState.IsKeyUp(KeyBindings.keys_0[13])) || (currentGamePadState.IsButtonUp(Buttons.DPadDown) && this.previousGamePadState.IsButtonDown(Buttons.DPadDown)))
+        if ((currentKeyboardState.IsKeyDown(KeyBindings.Keys[13]) && this.previousKeyboardState.IsKeyUp(KeyBindings.Keys[13])) || (currentGamePadState.IsButtonUp(Buttons.DPadDown) && this.previousGamePadState.IsButtonDown(Buttons.DPadDown)))
         {
             this.SelectSlot(FireMode.SlotDown);
         }
-        if ((currentKeyboardState.IsKeyDown(KeyBindings.keys_0[14]) && this.previousKeyboardState.IsKeyUp(KeyBindings.keys_0[14])) || (currentGamePadState.IsButtonUp(Buttons.DPadLeft) && this.previousGamePadState.IsButtonDown(Buttons.DPadLeft)))
+        if ((currentKeyboardState.IsKeyDown(KeyBindings.Keys[14]) && this.previousKeyboardState.IsKeyUp(KeyBindings.Keys[14])) || (currentGamePadState.IsButtonUp(Buttons.DPadLeft) && this.previousGamePadState.IsButtonDown(Buttons.DPadLeft)))
         {
             this.SelectSlot(FireMode.SlotLeft);
         }

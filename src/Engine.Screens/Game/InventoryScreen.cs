@@ -91,11 +91,11 @@ public sealed partial class InventoryScreen : GameScreen
 		base.TransitionOnTime = System.TimeSpan.FromSeconds(0.0);
 		base.TransitionOffTime = System.TimeSpan.FromSeconds(0.0);
 		this.openInteriorCount = CaveBankManager.CountOpenInterior();
-		if (SaveStorage.gstruct22_0.edifficulty_0 == TreasureHunt.EDifficulty.Easy)
+		if (SaveStorage.CurrentSave.Difficulty == TreasureHunt.EDifficulty.Normal)
 		{
 			this.DifficultyLabel = " * 普通难度";
 		}
-		else if (SaveStorage.gstruct22_0.edifficulty_0 == TreasureHunt.EDifficulty.Hardcore)
+		else if (SaveStorage.CurrentSave.Difficulty == TreasureHunt.EDifficulty.Hardcore)
 		{
 			this.DifficultyLabel = " ** 专家难度";
 		}
@@ -125,8 +125,8 @@ public sealed partial class InventoryScreen : GameScreen
 
 	public void BuildTargetMenu(object sender, System.EventArgs e)
 	{
-		this.targetMenu = ((IPlaceable)this.hero.GetActiveGun().method_11()).CreateMenu(this.hero, MenuKind.const_3, MenuKind.const_3);
-		this.targetMenu.Object = this.hero.GetActiveGun().method_11();
+		this.targetMenu = ((IPlaceable)this.hero.GetActiveGun().GetFirearm()).CreateMenu(this.hero, MenuKind.Weapons, MenuKind.Weapons);
+		this.targetMenu.Object = this.hero.GetActiveGun().GetFirearm();
 		this.targetMenu.Hero = this.hero;
 		this.targetMenu.Position = this.targetMenuPosition;
 		this.BuildGlobalMenu(null, null);
@@ -135,7 +135,7 @@ public sealed partial class InventoryScreen : GameScreen
 	public void BuildGlobalMenu(object sender, System.EventArgs e)
 	{
 		this.hero.SaveGame();
-		this.globalMenu = TreasureHero.GetSave().CreateMenu(this.hero, MenuKind.const_3, MenuKind.const_3);
+		this.globalMenu = TreasureHero.GetSave().CreateMenu(this.hero, MenuKind.Weapons, MenuKind.Weapons);
 		this.globalMenu.Object = TreasureHero.GetSave();
 		this.globalMenu.Hero = this.hero;
 		this.globalMenu.Position = this.globalMenuPosition;
@@ -145,11 +145,11 @@ public sealed partial class InventoryScreen : GameScreen
 	{
 		switch (this.focusedMode)
 		{
-		case MenuKind.const_0:
+		case MenuKind.Inventory:
 			selectedItem = this.GetBagControl().GetSelectedItem(ref selectedIndex);
 			break;
-		case MenuKind.const_1:
-		case MenuKind.const_2:
+		case MenuKind.Storage:
+		case MenuKind.Shop:
 			selectedItem = this.GetSecondaryControl().GetSelectedItem(ref selectedIndex);
 			break;
 		}
@@ -161,13 +161,13 @@ public sealed partial class InventoryScreen : GameScreen
 		string path = null;
 		switch (this.screenMode)
 		{
-		case MenuKind.const_0:
+		case MenuKind.Inventory:
 			path = "textures/backgrounds/InventoryScreenBag";
 			break;
-		case MenuKind.const_1:
+		case MenuKind.Storage:
 			path = "textures/backgrounds/InventoryScreenSafe";
 			break;
-		case MenuKind.const_2:
+		case MenuKind.Shop:
 			path = "textures/backgrounds/InventoryScreenShop";
 			break;
 		}
@@ -234,18 +234,18 @@ public sealed partial class InventoryScreen : GameScreen
 		int value = (int)base.ControllingPlayer.Value;
 		KeyboardState keyboardState = input.CurrentKeyboardStates[value];
 		GamePadState state = input.CurrentGamePadStates[value];
-		if (state.IsConnected && HelpScreen.closedByPlayer && HelpScreen.IsSelectPressed(keyboardState, state, KeyBindings.keys_0[7]))
+		if (state.IsConnected && HelpScreen.closedByPlayer && HelpScreen.IsSelectPressed(keyboardState, state, KeyBindings.Keys[7]))
 		{
 			return;
 		}
-		if (input.IsMenuCancel(base.ControllingPlayer, out playerIndex) || (this.previousKeyboardState.IsKeyDown(KeyBindings.keys_0[7]) && keyboardState.IsKeyUp(KeyBindings.keys_0[7])))
+		if (input.IsMenuCancel(base.ControllingPlayer, out playerIndex) || (this.previousKeyboardState.IsKeyDown(KeyBindings.Keys[7]) && keyboardState.IsKeyUp(KeyBindings.Keys[7])))
 		{
 			base.ExitScreen();
 		}
 		else
 		{
 			this.HandleFocusSwitch(ref keyboardState, ref state);
-			if (this.focusedMode == MenuKind.const_0)
+			if (this.focusedMode == MenuKind.Inventory)
 			{
 				this.GetBagControl().HandleInput(input, base.ControllingPlayer.Value);
 			}
@@ -264,22 +264,22 @@ public sealed partial class InventoryScreen : GameScreen
 
 	private void HandleFocusSwitch(ref KeyboardState keyboardState, ref GamePadState gamePadState)
 	{
-		if (this.screenMode == MenuKind.const_0)
+		if (this.screenMode == MenuKind.Inventory)
 		{
 			return;
 		}
 		float num = gamePadState.ThumbSticks.Left.X;
-		if (keyboardState.IsKeyDown(KeyBindings.keys_0[2]) || keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Left))
+		if (keyboardState.IsKeyDown(KeyBindings.Keys[2]) || keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Left))
 		{
 			num = -1f;
 		}
-		if (keyboardState.IsKeyDown(KeyBindings.keys_0[3]) || keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Right))
+		if (keyboardState.IsKeyDown(KeyBindings.Keys[3]) || keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Right))
 		{
 			num = 1f;
 		}
 		if (num < -0.8f)
 		{
-			if (this.focusedMode == MenuKind.const_0)
+			if (this.focusedMode == MenuKind.Inventory)
 			{
 				this.focusedMode = this.screenMode;
 				this.GetBagControl().SetRowSelected(false);
@@ -288,9 +288,9 @@ public sealed partial class InventoryScreen : GameScreen
 				BaseAudio.Instance.PlaySoundEffect(0);
 			}
 		}
-		else if (num > 0.8f && this.focusedMode != MenuKind.const_0)
+		else if (num > 0.8f && this.focusedMode != MenuKind.Inventory)
 		{
-			this.focusedMode = MenuKind.const_0;
+			this.focusedMode = MenuKind.Inventory;
 			this.GetBagControl().SetRowSelected(true);
 			this.GetSecondaryControl().SetRowSelected(false);
 			this.RebuildItemMenu(null, null);
@@ -318,11 +318,11 @@ public sealed partial class InventoryScreen : GameScreen
 			this.itemMenu.Draw(gameTime, null);
 		}
 		this.DrawContainerCount(spriteBatch, InventoryScreen.BagCountPosition, this.hero.Bag());
-		if (this.GetScreenMode() == MenuKind.const_1)
+		if (this.GetScreenMode() == MenuKind.Storage)
 		{
 			this.DrawContainerCount(spriteBatch, InventoryScreen.SafeCountPosition, this.homeLevel.GetPrimarySlots());
 		}
-		if (this.GetScreenMode() == MenuKind.const_0)
+		if (this.GetScreenMode() == MenuKind.Inventory)
 		{
 			this.DrawStatistics(spriteBatch);
 		}
@@ -332,7 +332,7 @@ public sealed partial class InventoryScreen : GameScreen
 		}
 		spriteBatch.Begin();
 		spriteBatch.DrawString(this.largeFont, ((object)this.hero.Coins()).ToString() + " $", new Microsoft.Xna.Framework.Vector2(850f, 442f), Microsoft.Xna.Framework.Color.White, 0f, new Microsoft.Xna.Framework.Vector2(0.0f, 0.0f), 1f, (SpriteEffects)0, 0.5f);
-		int num = TreasureHero.GetSave().method_1().int_0[5];
+		int num = TreasureHero.GetSave().GetStyle().Values[5];
 		Microsoft.Xna.Framework.Color white = Microsoft.Xna.Framework.Color.White;
 		string text = InventoryItem.BuildStatDescription(ref white, num);
 		spriteBatch.DrawString(this.smallFont, text, new Microsoft.Xna.Framework.Vector2(842f, 495f), white, 0f, new Microsoft.Xna.Framework.Vector2(0.0f, 0.0f), 1f, (SpriteEffects)0, 0.5f);
@@ -351,21 +351,21 @@ public sealed partial class InventoryScreen : GameScreen
 		switch (this.hero.HelpMode())
 		{
 		case EHelpMode.Tuto_4_PreSafe:
-			if (this.GetScreenMode() != MenuKind.const_1)
+			if (this.GetScreenMode() != MenuKind.Storage)
 			{
 				break;
 			}
 			spriteBatch.ScaledDraw(this.preSafeTexture, new Microsoft.Xna.Framework.Rectangle(0, 0, this.preSafeTexture.Width, this.preSafeTexture.Height), Microsoft.Xna.Framework.Color.White);
 			break;
 		case EHelpMode.Tuto_6_PreInventory:
-			if (this.preInventoryTexture == null || this.GetScreenMode() != MenuKind.const_0)
+			if (this.preInventoryTexture == null || this.GetScreenMode() != MenuKind.Inventory)
 			{
 				break;
 			}
 			spriteBatch.ScaledDraw(this.preInventoryTexture, new Microsoft.Xna.Framework.Rectangle(0, 0, this.preInventoryTexture.Width, this.preInventoryTexture.Height), Microsoft.Xna.Framework.Color.White);
 			break;
 		case EHelpMode.Tuto_1_PreShop:
-			if (this.GetScreenMode() != MenuKind.const_2)
+			if (this.GetScreenMode() != MenuKind.Shop)
 			{
 				break;
 			}
@@ -391,7 +391,7 @@ public sealed partial class InventoryScreen : GameScreen
 		position += lineOffset;
 		this.textBuilder.Length = 0;
 		this.textBuilder.Append("世界的名称：");
-		this.textBuilder.Append(SaveStorage.gstruct22_0.string_1);
+		this.textBuilder.Append(SaveStorage.CurrentSave.Seed);
 		spriteBatch.DrawString(this.smallFont, this.textBuilder, position, white, 0f, new Microsoft.Xna.Framework.Vector2(0.0f, 0.0f), 1f, (SpriteEffects)0, 0.5f);
 		position += lineOffset;
 		this.textBuilder.Length = 0;
@@ -515,19 +515,19 @@ public sealed partial class InventoryScreen : GameScreen
 	private void CreateControls(SlotContainer container)
 	{
 		int upDown = (container.GetAllocatedCount() != 0) ? 0 : -1;
-		this.SetBagControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, container, this.bagControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.const_1, this.hero, true));
+		this.SetBagControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, container, this.bagControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.Inventory, this.hero, true));
 		this.GetBagControl().SetRowSelected(true);
 		this.ApplyScrollKeys(this.GetBagControl());
-		if (this.GetScreenMode() == MenuKind.const_1)
+		if (this.GetScreenMode() == MenuKind.Storage)
 		{
 			upDown = ((this.homeLevel.GetPrimarySlots().GetAllocatedCount() != 0) ? 0 : -1);
-			this.SetSecondaryControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, this.homeLevel.GetPrimarySlots(), this.secondaryControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.const_1, this.hero, false));
+			this.SetSecondaryControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, this.homeLevel.GetPrimarySlots(), this.secondaryControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.Inventory, this.hero, false));
 			this.ApplyScrollKeys(this.GetSecondaryControl());
 		}
-		else if (this.GetScreenMode() == MenuKind.const_2)
+		else if (this.GetScreenMode() == MenuKind.Shop)
 		{
 			upDown = ((this.homeLevel.GetSecondarySlots().GetAllocatedCount() != 0) ? 0 : -1);
-			this.SetSecondaryControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, this.homeLevel.GetSecondarySlots(), this.secondaryControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.const_0, this.hero, false));
+			this.SetSecondaryControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, this.homeLevel.GetSecondarySlots(), this.secondaryControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.Shop, this.hero, false));
 			this.ApplyScrollKeys(this.GetSecondaryControl());
 		}
 		this.SubscribeEvents();
@@ -537,14 +537,14 @@ public sealed partial class InventoryScreen : GameScreen
 
 	private void ApplyScrollKeys(SaveListControl control)
 	{
-		control.ScrollTracker.UpKey = KeyBindings.keys_0[0];
-		control.ScrollTracker.DownKey = KeyBindings.keys_0[1];
+		control.ScrollTracker.UpKey = KeyBindings.Keys[0];
+		control.ScrollTracker.DownKey = KeyBindings.Keys[1];
 	}
 
 	private void OnContainerChanged(object sender, System.EventArgs e)
 	{
 		this.ReleaseControls();
-		this.CreateControls(((ProgressEventArgs)e).gclass139_0);
+		this.CreateControls(((ProgressEventArgs)e).Container);
 	}
 
 	private void ReleaseControls()

@@ -586,7 +586,7 @@ public sealed class WeaponTextureBuilder : TextureBuilder
             this.frontPart2,
             this.frontGem
         };
-        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, out renderTarget);
+        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, ref renderTarget);
     }
     public void DrawPartB(SpriteBatch batch, ref RenderTarget2D renderTarget)
     {
@@ -596,7 +596,7 @@ public sealed class WeaponTextureBuilder : TextureBuilder
             this.upPart2,
             this.upGem
         };
-        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, out renderTarget, 1.57079637f, this.rotationOrigin);
+        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, ref renderTarget, 1.57079637f, this.rotationOrigin);
     }
     public void DrawPartC(SpriteBatch batch, ref RenderTarget2D renderTarget)
     {
@@ -606,7 +606,7 @@ public sealed class WeaponTextureBuilder : TextureBuilder
             this.downPart2,
             this.downGem
         };
-        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, out renderTarget, -1.57079637f, this.rotationOrigin);
+        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, ref renderTarget, -1.57079637f, this.rotationOrigin);
     }
     public void DrawGem(SpriteBatch batch, ref RenderTarget2D renderTarget)
     {
@@ -615,7 +615,7 @@ public sealed class WeaponTextureBuilder : TextureBuilder
             this.frontBlock,
             this.frontCanon
         };
-        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, out renderTarget, 0f, this.rotationOrigin);
+        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, ref renderTarget, 0f, this.rotationOrigin);
     }
     public void DrawBlockA(SpriteBatch batch, ref RenderTarget2D renderTarget)
     {
@@ -624,7 +624,7 @@ public sealed class WeaponTextureBuilder : TextureBuilder
             this.upBlock,
             this.upCanon
         };
-        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, out renderTarget, 1.57079637f, this.rotationOrigin);
+        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, ref renderTarget, 1.57079637f, this.rotationOrigin);
     }
     public void DrawBlockB(SpriteBatch batch, ref RenderTarget2D renderTarget)
     {
@@ -633,7 +633,7 @@ public sealed class WeaponTextureBuilder : TextureBuilder
             this.downBlock,
             this.downCanon
         };
-        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, out renderTarget, -1.57079637f, this.rotationOrigin);
+        base.BuildTexture(tiles, batch, this.partSize.X, this.partSize.Y, ref renderTarget, -1.57079637f, this.rotationOrigin);
     }
     public void SetSpriteBatch(SpriteBatch batch)
     {
@@ -669,7 +669,7 @@ public sealed class GridBulletManager : BulletManager
         {
             Point worldPosition = collidable.WorldPosition;
             Point cell = CaveBankManager.WorldToCell(new Point(worldPosition.X + CaveBankManager.roomWidth / 2, worldPosition.Y + CaveBankManager.roomWidth / 2));
-            SaveStorage.CaveMap.Cells[cell.X][cell.Y].SetBlockType(BlockType.None);
+            SaveStorage.World.cells[cell.X][cell.Y].SetTerrain(BlockType.None);
             this.blockedCells.Add(collidable);
         }
     }
@@ -677,7 +677,7 @@ public sealed class GridBulletManager : BulletManager
     {
         if (!this.changedCells.Contains(marker))
         {
-            SaveStorage.CaveMap.Cells[marker.Location.X][marker.Location.Y].SetBlockType(marker.Block);
+            SaveStorage.World.cells[marker.Position.X][marker.Position.Y].SetTerrain(marker.Block);
             this.changedCells.Add(marker);
         }
     }
@@ -693,7 +693,7 @@ public sealed class GridBulletManager : BulletManager
             GameObjectPools gClass = base.GetLevel().GetResourcePool();
             TexturedPlatform gClass2 = (TexturedPlatform)gClass.GetLockObject(8);
             gClass2.Parent = null;
-            Point cellPosition = CaveBankManager.CellToWorld(current2.Location);
+            Point cellPosition = CaveBankManager.CellToWorld(current2.Position);
             gClass2.LocalPosition = new Vector2((float)cellPosition.X, (float)cellPosition.Y);
             gClass2.PictureTex = gClass.GetBlockTexture(current2.Block);
             ((IVolumeControl)gClass2).SetVolume(0);

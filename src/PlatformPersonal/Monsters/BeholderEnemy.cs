@@ -204,8 +204,8 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
                 spawnInfo.Index = ((this.variant == BeholderVariant.Emperor) ? 38 : 22);
                 spawnInfo.Origin = gridPosition;
                 spawnInfo.Size = targetCell;
-                spawnInfo.Layer = SaveStorage.Level.Tiles[gridPosition.X][gridPosition.Y].GetLayer();
-                spawnInfo.Center = new Vector2((float)(base.WorldPosition.X + this.CollisionTex.Width / 2), (float)(base.WorldPosition.Y + this.CollisionTex.Height / 2));
+                spawnInfo.Layer = SaveStorage.World.cells[gridPosition.X][gridPosition.Y].GetCost();
+                spawnInfo.Offset = new Vector2((float)(base.WorldPosition.X + this.CollisionTex.Width / 2), (float)(base.WorldPosition.Y + this.CollisionTex.Height / 2));
                 this.GetOwner().QueueSpawn(spawnInfo);
                 return base.Kill(0);
             }
@@ -225,7 +225,7 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
             this.AdvanceTileState();
             return;
         case BeholderVariant.Emperor:
-            SaveStorage.Level.Tiles[this.GetGridPosition().X][this.GetGridPosition().Y].SetContent(8);
+            SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetLight(8);
             return;
         default:
             return;
@@ -241,9 +241,9 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
     {
         int monster_object = 0;
         int facing_dir = 0;
-        if (SaveStorage.Level.Tiles[this.GetGridPosition().X][this.GetGridPosition().Y].GetContent() != 16)
+        if (SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetLight() != 16)
         {
-            BeholderEnemy.DecodeTileIndex((HeroKind)SaveStorage.Level.Tiles[this.GetGridPosition().X][this.GetGridPosition().Y].GetContent(), ref monster_object, ref facing_dir);
+            BeholderEnemy.DecodeTileIndex((HeroKind)SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetLight(), ref monster_object, ref facing_dir);
         }
         switch (this.variant)
         {
@@ -262,7 +262,7 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
             monster_object++;
             break;
         }
-        SaveStorage.Level.Tiles[this.GetGridPosition().X][this.GetGridPosition().Y].SetContent((byte)(18 + monster_object * 5 + facing_dir));
+        SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetLight((byte)(18 + monster_object * 5 + facing_dir));
     }
 
     public static string[][] GetPictureTexturePaths()

@@ -163,8 +163,8 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
                 spawnInfo.Index = ((this.variant == CrabVariant.Emperor) ? 63 : 47);
                 spawnInfo.Origin = gridPosition;
                 spawnInfo.Size = targetCell;
-                spawnInfo.Layer = SaveStorage.Level.Tiles[gridPosition.X][gridPosition.Y].GetLayer();
-                spawnInfo.Center = new Vector2((float)(base.WorldPosition.X + this.CollisionTex.Width / 2), (float)(base.WorldPosition.Y + this.CollisionTex.Height / 2));
+                spawnInfo.Layer = SaveStorage.World.cells[gridPosition.X][gridPosition.Y].GetCost();
+                spawnInfo.Offset = new Vector2((float)(base.WorldPosition.X + this.CollisionTex.Width / 2), (float)(base.WorldPosition.Y + this.CollisionTex.Height / 2));
                 this.GetOwner().QueueSpawn(spawnInfo);
                 return base.Kill(0);
             }
@@ -184,7 +184,7 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
             this.AdvanceTileState();
             return;
         case CrabVariant.Emperor:
-            SaveStorage.Level.Tiles[this.GetGridPosition().X][this.GetGridPosition().Y].SetContent(12);
+            SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetLight(12);
             return;
         default:
             return;
@@ -200,9 +200,9 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
     {
         int type = 0;
         int facing_dir = 0;
-        if (SaveStorage.Level.Tiles[this.GetGridPosition().X][this.GetGridPosition().Y].GetContent() != 16)
+        if (SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetLight() != 16)
         {
-            CrabEnemy.DecodeTileIndex((HeroKind)SaveStorage.Level.Tiles[this.GetGridPosition().X][this.GetGridPosition().Y].GetContent(), ref type, ref facing_dir);
+            CrabEnemy.DecodeTileIndex((HeroKind)SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetLight(), ref type, ref facing_dir);
         }
         switch (this.variant)
         {
@@ -221,7 +221,7 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
             type++;
             break;
         }
-        SaveStorage.Level.Tiles[this.GetGridPosition().X][this.GetGridPosition().Y].SetContent((byte)(43 + type * 5 + facing_dir));
+        SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetLight((byte)(43 + type * 5 + facing_dir));
     }
 
     public static string[][] GetPictureTexturePaths()

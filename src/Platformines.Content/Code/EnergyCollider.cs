@@ -3,7 +3,6 @@ using PlatformBase;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Base;
-using PlatformBase.Data;
 
 public class EnergyCollider : Collider, IOpacityable, IFrameProgress, ITargeted, IVolumeControl {
 	private DrawHandler drawBaseHandler;
@@ -59,7 +58,7 @@ public class EnergyCollider : Collider, IOpacityable, IFrameProgress, ITargeted,
 	}
 
 	public virtual void ClearGridCell() {
-		SaveStorage.CurrentGrid.cells[GetGridPosition().X][GetGridPosition().Y].SetLight(this.GetCellType());
+		SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetLight(this.GetCellType());
 	}
 
 	public virtual void SetFrame(int level) {
@@ -88,7 +87,7 @@ public class EnergyCollider : Collider, IOpacityable, IFrameProgress, ITargeted,
 
 	public override bool HandleContact(Collider a_collider, ref CollisionStruct collisionStruct) {
 		base.HandleContact(a_collider, ref collisionStruct);
-		if (a_collider is Bullet2 && ((Bullet2)a_collider).GetFaction() == BulletFaction.Player) {
+		if (a_collider is Bullet2 && ((Bullet2)a_collider).GetFaction() == BulletKind.Hero) {
 			((Bullet2)a_collider).OnHit(this);
 		} else if (a_collider is TreasureHero) {
 			OnHitBy((TreasureHero)a_collider);
@@ -114,7 +113,7 @@ public class EnergyCollider : Collider, IOpacityable, IFrameProgress, ITargeted,
 		SetDisabled(true);
 		if (deathIndex > 0) {
 			int a_hp = (int)(GetMaxHealth() * (double)GameTuning.DerivedScale * (float)GameTuning.HitChance);
-			((HomeLevel)GetOwner().GetLevel2().CurrentLevel).GetEffectManager().SpawnDrop(deathIndex, new CasingSlot(a_hp), new Vector2((float)base.WorldPosition.X, (float)base.WorldPosition.Y));
+			((HomeLevel)GetOwner().GetLevel2().CurrentLevel).GetEffectManager().TrySpawn(deathIndex, new CasingSlot(a_hp), new Vector2((float)base.WorldPosition.X, (float)base.WorldPosition.Y));
 		}
 		return true;
 	}
@@ -162,7 +161,7 @@ public class EnergyCollider : Collider, IOpacityable, IFrameProgress, ITargeted,
 		base.Draw(spriteBatch, a_displayWindow);
 		if (invulnerableTime > 0.0 && GetHealth() > 0.0) {
 			Rectangle a_rectangle = new Rectangle(base.WorldPosition.X, base.WorldPosition.Y - 16, (int)((double)EnergyCollider.BarWidth * GetHealth() / GetMaxHealth()), 2);
-			a_displayWindow.TransformSpriteRectangle(a_rectangle, ref a_rectangle, false);
+			a_displayWindow.TransformSpriteRectangle(a_rectangle, out a_rectangle, false);
 			Rectangle backRectangle = a_rectangle;
 			backRectangle.Width = EnergyCollider.BarWidth;
 			backRectangle.Inflate(0, 1);

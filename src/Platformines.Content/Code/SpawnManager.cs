@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Base;
 using PlatformBase;
 
 public sealed class SpawnManager : BulletManager {
@@ -36,7 +37,7 @@ public sealed class SpawnManager : BulletManager {
 			enemy.SetGridPosition(gridPosition);
 			enemy.SetTargetCell(targetCell);
 			enemy.SetCellType((byte)kind);
-			SaveStorage.CurrentGrid.cells[gridPosition.X][gridPosition.Y].SetLight(16);
+			SaveStorage.World.cells[gridPosition.X][gridPosition.Y].SetLight(16);
 			this.GetActiveEnemies().Add(enemy);
 			((HomeLevel)GetLevel2().CurrentLevel).AddCollider(enemy);
 			((LevelBase)GetLevel2().CurrentLevel).LayerObjectsList.Add(enemy);
@@ -68,10 +69,10 @@ public sealed class SpawnManager : BulletManager {
 		int a_ySideCount = 0;
 		BeholderEnemy.DecodeTileIndex((HeroKind)kind, ref a_xSideCount, ref a_ySideCount);
 		for (int i = 0; i < a_xSideCount; i++) {
-			SpawnBeholder(HeroKind.BeholderHorizontal, gridPosition, targetCell, level, i, position + BeholderEnemy.SpawnOffsets[i]);
+			SpawnBeholder(HeroKind.BeholderHorizontal, gridPosition, targetCell, level, i, position + BeholderEnemy.Directions[i]);
 		}
 		for (int j = 0; j < a_ySideCount; j++) {
-			SpawnBeholder(HeroKind.BeholderVertical, gridPosition, targetCell, level, j, position + BeholderEnemy.SpawnOffsets[j]);
+			SpawnBeholder(HeroKind.BeholderVertical, gridPosition, targetCell, level, j, position + BeholderEnemy.Directions[j]);
 		}
 	}
 	
@@ -87,10 +88,10 @@ public sealed class SpawnManager : BulletManager {
 		int a_ySideCount = 0;
 		CrabEnemy.DecodeTileIndex((HeroKind)kind, ref a_xSideCount, ref a_ySideCount);
 		for (int i = 0; i < a_xSideCount; i++) {
-			SpawnCrab(HeroKind.CrabHorizontal, gridPosition, targetCell, level, i, position + CrabEnemy.SpawnOffsets[i]);
+			SpawnCrab(HeroKind.CrabHorizontal, gridPosition, targetCell, level, i, position + CrabEnemy.Directions[i]);
 		}
 		for (int j = 0; j < a_ySideCount; j++) {
-			SpawnCrab(HeroKind.CrabVertical, gridPosition, targetCell, level, j, position + CrabEnemy.SpawnOffsets[j]);
+			SpawnCrab(HeroKind.CrabVertical, gridPosition, targetCell, level, j, position + CrabEnemy.Directions[j]);
 		}
 	}
 
@@ -141,7 +142,7 @@ public sealed class SpawnManager : BulletManager {
 	public override bool Update(GameTime gameTime) {
 		Rectangle region = this.GetLevel2().GetUpdatedRegion();
 		foreach (SelectionInfo spawn in this.pendingSpawns) {
-			this.Spawn((int)spawn.Index, spawn.Origin, spawn.Size, (int)spawn.Layer, spawn.Position);
+			this.Spawn((int)spawn.Index, spawn.Origin, spawn.Size, (int)spawn.Layer, spawn.Offset);
 		}
 		this.pendingSpawns.Clear();
 		foreach (EnergyCollider enemy in this.GetActiveEnemies()) {

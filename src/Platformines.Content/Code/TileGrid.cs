@@ -1,7 +1,6 @@
 using Base;
 using Microsoft.Xna.Framework;
 using System.IO;
-using Base.Data;
 
 public sealed class TileGrid : IBinaryWritable {
 	public TileCell[][] cells;

@@ -67,7 +67,7 @@ public sealed class InputButtonIcons
     public string GetButtonTexturePath(TextureKey a_key)
     {
         if (InputState.ms_usingKeyboard)
-            return KeyBindings.GetKeyTexturePath(KeyBindings.BoundKeys[(int)a_key]);
+            return KeyBindings.GetKeyTexturePath(KeyBindings.Keys[(int)a_key]);
         return padButtonTextures[(int)a_key];
     }
 }

@@ -91,17 +91,17 @@ public sealed class TeleportPortal : SimpleCollisionActor, IDescriptible
 
         if (IsHomePortal())
         {
-            description.background = TreasureHunt.GameplayScreen.ms_frontEndBackVerboseTexture;
+            description.BackgroundTexture = TreasureHunt.GameplayScreen.ms_frontEndBackVerboseTexture;
         }
         else
         {
-            description.background = TreasureHunt.GameplayScreen.ms_frontEndBackTexture;
+            description.BackgroundTexture = TreasureHunt.GameplayScreen.ms_frontEndBackTexture;
         }
 
-        description.aButton = TreasureHunt.GameplayScreen.ms_buttonA;
-        description.bButton = TreasureHunt.GameplayScreen.ms_buttonB;
-        description.xButton = TreasureHunt.GameplayScreen.ms_buttonX;
-        description.yButton = TreasureHunt.GameplayScreen.ms_buttonY;
+        description.ButtonATexture = TreasureHunt.GameplayScreen.ms_buttonA;
+        description.ButtonBTexture = TreasureHunt.GameplayScreen.ms_buttonB;
+        description.ButtonXTexture = TreasureHunt.GameplayScreen.ms_buttonX;
+        description.ButtonYTexture = TreasureHunt.GameplayScreen.ms_buttonY;
 
         if (IsHomePortal())
         {

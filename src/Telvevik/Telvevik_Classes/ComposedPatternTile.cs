@@ -6,41 +6,41 @@ public sealed class ComposedPatternTile : RoomTemplate
     #region Variables
 
     TileKind[] topRows = new TileKind[]{
-            genum28_16,genum28_16,genum28_16,genum28_16,genum28_16,genum28_16,genum28_16,genum28_16,
-            genum28_16,genum28_16,genum28_16,genum28_1,genum28_16,genum28_3,genum28_16,genum28_16,
-            genum28_0,genum28_16,genum28_16,genum28_3,genum28_16,genum28_1,genum28_1,genum28_1,
-            genum28_3,genum28_16,genum28_3,genum28_16,genum28_3,genum28_16,genum28_3,genum28_1,
-            genum28_1,genum28_1,genum28_1,genum28_2,genum28_21,genum28_2,genum28_21,genum28_2,
-            genum28_21,genum28_2,genum28_1,genum28_1,genum28_2,genum28_2,genum28_2,genum28_22,
-            genum28_2,genum28_22,genum28_2,genum28_22,genum28_2,genum28_2,genum28_2};
+            AirTile,AirTile,AirTile,AirTile,AirTile,AirTile,AirTile,AirTile,
+            AirTile,AirTile,AirTile,SpaceTile,AirTile,RockTile,AirTile,AirTile,
+            PlayerSpawnTile,AirTile,AirTile,RockTile,AirTile,SpaceTile,SpaceTile,SpaceTile,
+            RockTile,AirTile,RockTile,AirTile,RockTile,AirTile,RockTile,SpaceTile,
+            SpaceTile,SpaceTile,SpaceTile,WallTile,CoinIceTile,WallTile,CoinIceTile,WallTile,
+            CoinIceTile,WallTile,SpaceTile,SpaceTile,WallTile,WallTile,WallTile,CoinCastleTile,
+            WallTile,CoinCastleTile,WallTile,CoinCastleTile,WallTile,WallTile,WallTile};
     TileKind[] bottomRows = new TileKind[]{
-            genum28_1,genum28_2,genum28_2,genum28_16,genum28_16,genum28_16,genum28_2,
-            genum28_2,genum28_2,genum28_2,genum28_1,genum28_1,genum28_2,genum28_2,genum28_16,
-            genum28_2,genum28_2,genum28_2,genum28_16,genum28_2,genum28_2,genum28_1,
-            genum28_1,genum28_2,genum28_2,genum28_16,genum28_16,genum28_16,genum28_30,
-            genum28_16,genum28_2,genum28_2,genum28_1,genum28_1,genum28_2,genum28_2,
-            genum28_2,genum28_2,genum28_2,genum28_2,genum28_2,genum28_2,genum28_2,genum28_1,
-            genum28_1,genum28_1,genum28_2,genum28_2,genum28_2,genum28_2,genum28_2,
-            genum28_2,genum28_2,genum28_1,genum28_1};
+            SpaceTile,WallTile,WallTile,AirTile,AirTile,AirTile,WallTile,
+            WallTile,WallTile,WallTile,SpaceTile,SpaceTile,WallTile,WallTile,AirTile,
+            WallTile,WallTile,WallTile,AirTile,WallTile,WallTile,SpaceTile,
+            SpaceTile,WallTile,WallTile,AirTile,AirTile,AirTile,RockPlantTile,
+            AirTile,WallTile,WallTile,SpaceTile,SpaceTile,WallTile,WallTile,
+            WallTile,WallTile,WallTile,WallTile,WallTile,WallTile,WallTile,SpaceTile,
+            SpaceTile,SpaceTile,WallTile,WallTile,WallTile,WallTile,WallTile,
+            WallTile,WallTile,SpaceTile,SpaceTile};
 
     TileKind[][] middleVariants = new TileKind[][]{new TileKind[]{
-            genum28_1,genum28_2,genum28_2,genum28_16,genum28_2,genum28_16,genum28_2,
-            genum28_16,genum28_2,genum28_2,genum28_1,genum28_1,genum28_2,genum28_2,
-            genum28_27,genum28_2,genum28_16,genum28_2,genum28_27,genum28_2,genum28_2,
-            genum28_1,genum28_1,genum28_2,genum28_2,genum28_28,genum28_2,genum28_16,
-            genum28_2,genum28_28,genum28_2,genum28_2,genum28_1},
+            SpaceTile,WallTile,WallTile,AirTile,WallTile,AirTile,WallTile,
+            AirTile,WallTile,WallTile,SpaceTile,SpaceTile,WallTile,WallTile,
+            CoinEarthTile,WallTile,AirTile,WallTile,CoinEarthTile,WallTile,WallTile,
+            SpaceTile,SpaceTile,WallTile,WallTile,ElectricBlockTile,WallTile,AirTile,
+            WallTile,ElectricBlockTile,WallTile,WallTile,SpaceTile},
         new TileKind[]{
-            genum28_1,genum28_2,genum28_2,genum28_16,genum28_2, genum28_27,genum28_2,
-            genum28_16,genum28_2,genum28_2,genum28_1,genum28_1, genum28_2,genum28_2,
-            genum28_27,genum28_2,genum28_28, genum28_2,genum28_16,genum28_2,
-            genum28_2,genum28_1,genum28_1,genum28_2,genum28_2,genum28_28,genum28_2,
-            genum28_16,genum28_16,genum28_16,genum28_2,genum28_2,genum28_1},
+            SpaceTile,WallTile,WallTile,AirTile,WallTile, CoinEarthTile,WallTile,
+            AirTile,WallTile,WallTile,SpaceTile,SpaceTile, WallTile,WallTile,
+            CoinEarthTile,WallTile,ElectricBlockTile, WallTile,AirTile,WallTile,
+            WallTile,SpaceTile,SpaceTile,WallTile,WallTile,ElectricBlockTile,WallTile,
+            AirTile,AirTile,AirTile,WallTile,WallTile,SpaceTile},
         new TileKind[]{
-            genum28_1,genum28_2,genum28_2,genum28_16,genum28_2,genum28_27,genum28_2,
-            genum28_16,genum28_2,genum28_2,genum28_1,genum28_1,genum28_2,genum28_2,
-            genum28_16,genum28_16,genum28_28,genum28_2, genum28_27,genum28_2, 
-            genum28_2,genum28_1,genum28_1,genum28_2,genum28_2,genum28_16,genum28_2,
-            genum28_2,genum28_2,genum28_28,genum28_2,genum28_2,genum28_1}};
+            SpaceTile,WallTile,WallTile,AirTile,WallTile,CoinEarthTile,WallTile,
+            AirTile,WallTile,WallTile,SpaceTile,SpaceTile,WallTile,WallTile,
+            AirTile,AirTile,ElectricBlockTile,WallTile, CoinEarthTile,WallTile, 
+            WallTile,SpaceTile,SpaceTile,WallTile,WallTile,AirTile,WallTile,
+            WallTile,WallTile,ElectricBlockTile,WallTile,WallTile,SpaceTile}};
 
     #endregion
 

@@ -127,7 +127,7 @@ internal sealed class HelpScreen : MenuScreen
                 gameInfo.AdvanceHelp();
             }
         }
-        else if (gameInfo.HelpMode() >= EHelpMode.Tuto_9_Save)
+        else if (gameInfo.HelpMode() >= EHelpMode.Tuto_9_Garden)
         {
             ShowHelpScreen(screenManager, playerIndex, gameInfo, EHelpMode.HelpMate);
         }
@@ -138,14 +138,14 @@ internal sealed class HelpScreen : MenuScreen
         if (gameInfo.HelpMode() < EHelpMode.HelpMate)
         {
             if ((gameInfo.HelpMode() == EHelpMode.Tuto_0_Jump && res == MenuKind.Shop)
-                || (gameInfo.HelpMode() == EHelpMode.Tuto_3_PostSave && res == MenuKind.Safe)
+                || (gameInfo.HelpMode() == EHelpMode.Tuto_3_PostSave && res == MenuKind.Storage)
                 || (gameInfo.HelpMode() == EHelpMode.Tuto_5_PostSafe && res == MenuKind.Inventory))
             {
                 gameInfo.AdvanceHelp();
             }
 
             if ((gameInfo.HelpMode() == EHelpMode.Tuto_1_PreShop && res == MenuKind.Shop)
-                || (gameInfo.HelpMode() == EHelpMode.Tuto_4_PreSafe && res == MenuKind.Safe)
+                || (gameInfo.HelpMode() == EHelpMode.Tuto_4_PreSafe && res == MenuKind.Storage)
                 || (gameInfo.HelpMode() == EHelpMode.Tuto_6_PreInventory && res == MenuKind.Inventory))
             {
                 ShowHelpScreen(screenManager, playerIndex, gameInfo, gameInfo.HelpMode());
@@ -263,7 +263,7 @@ internal sealed class HelpScreen : MenuScreen
     {
         if (ms_pendingHelpRequest != null)
         {
-            IMenuEntriesLayouter layouter = new GridMenuLayouter(3, 100 + 95 + 80, 100 + 95 + 80, LayoutConstants.MenuCenter);
+            IMenuEntriesLayouter layouter = new GridMenuLayouter(3, 100 + 95 + 80, 100 + 95 + 80, LayoutConstants.YesNoCancelPopup1);
             ms_pendingHelpRequest.Screens.AddScreen(new HelpScreen(layouter, ms_pendingHelpRequest.Hero, ms_pendingHelpRequest.Help), ms_pendingHelpRequest.ControllingPlayer);
             ms_pendingHelpRequest = null;
         }
@@ -286,7 +286,7 @@ internal sealed class HelpScreen : MenuScreen
             }
             else
             {
-                IMenuEntriesLayouter layouter = new GridMenuLayouter(3, 100 + 95 + 80, 100 + 95 + 80, LayoutConstants.MenuCenter);
+                IMenuEntriesLayouter layouter = new GridMenuLayouter(3, 100 + 95 + 80, 100 + 95 + 80, LayoutConstants.YesNoCancelPopup1);
                 screenManager.AddScreen(new HelpScreen(layouter, gameInfo, helpMode), playerIndex);
             }
         }
@@ -366,7 +366,7 @@ internal sealed class HelpScreen : MenuScreen
         }
         else
         {
-            if (obj.GetDamage() > gameInfo.GetGun(itemType).GetItem().GetDamage())
+            if (obj.GetDamage() > gameInfo.GetGun(itemType).GetFirearm().GetDamage())
             {
                 GameplayScreen.ms_displayGardenHelp = EHelpMode.BestWeapon;
             }
@@ -449,7 +449,7 @@ internal sealed class HelpScreen : MenuScreen
                     this.Content.Load<Texture2D>("textures/frontend/helpIconHalo"),
                     "",
                     this.Content.Load<SpriteFont>("TreasureHuntFONT_33"),
-                    LayoutConstants.HelpButtonPosition);
+                    LayoutConstants.OptionsHeading2);
             menuButtonNext.TextOnlyIfSelected = true;
             menuButtonNext.FontScale = 1.00f;
             menuButtonNext.SelectedColor = Color.White;
@@ -464,7 +464,7 @@ internal sealed class HelpScreen : MenuScreen
                     this.Content.Load<Texture2D>("textures/frontend/helpIconHalo"),
                     "关闭",
                     this.Content.Load<SpriteFont>("TreasureHuntFONT_33"),
-                    LayoutConstants.HelpButtonPosition);
+                    LayoutConstants.OptionsHeading2);
             menuButtonContinue.TextOnlyIfSelected = true;
             menuButtonContinue.FontScale = 1.00f;
             menuButtonContinue.SelectedColor = Color.White;
@@ -479,7 +479,7 @@ internal sealed class HelpScreen : MenuScreen
                     this.Content.Load<Texture2D>("textures/frontend/helpIconHalo"),
                     "关闭并\n永不显示",
                     this.Content.Load<SpriteFont>("TreasureHuntFONT_33"),
-                    LayoutConstants.HelpButtonPosition);
+                    LayoutConstants.OptionsHeading2);
             menuButtonContinue.TextOnlyIfSelected = true;
             menuButtonContinue.FontScale = 1.00f;
             menuButtonContinue.SelectedColor = Color.White;
@@ -556,7 +556,7 @@ internal sealed class HelpScreen : MenuScreen
 
         spriteBatch.Draw(m_texture[GetPageIndex()], Vector2.Zero, new Rectangle(0, 0, ScreenManager.GraphicsDevice.Viewport.Width, ScreenManager.GraphicsDevice.Viewport.Height), Color.White);
 
-        Vector2 optionalSSPosition = m_helpTextureData[(int)m_helpMode].ScreenshotPositions[GetPageIndex()];
+        Vector2 optionalSSPosition = m_helpTextureData[(int)m_helpMode].HintPositions[GetPageIndex()];
 
         if (m_optionalScreenShot[GetPageIndex()] != null)
         {
@@ -564,9 +564,9 @@ internal sealed class HelpScreen : MenuScreen
                             new Rectangle(0, 0, m_optionalScreenShot[GetPageIndex()].Width, m_optionalScreenShot[GetPageIndex()].Height), Color.White);
         }
 
-        for (int i = 0; i < m_helpTextureData[(int)m_helpMode].ExtraPositions[GetPageIndex()].Length; i++)
+        for (int i = 0; i < m_helpTextureData[(int)m_helpMode].LinePositions[GetPageIndex()].Length; i++)
         {
-            Vector2 optionalSSPositionN = m_helpTextureData[(int)m_helpMode].ExtraPositions[GetPageIndex()][i];
+            Vector2 optionalSSPositionN = m_helpTextureData[(int)m_helpMode].LinePositions[GetPageIndex()][i];
 
             if (m_optionalScreenShotExtra[GetPageIndex()][i] != null)
             {
@@ -578,14 +578,14 @@ internal sealed class HelpScreen : MenuScreen
         spriteBatch.DrawString(
             m_fontTitle,
             m_helpTextureData[(int)m_helpMode].Descriptions[GetPageIndex()],
-            m_helpTextureData[(int)m_helpMode].TitlePositions[GetPageIndex()],
+            m_helpTextureData[(int)m_helpMode].DescriptionPositions[GetPageIndex()],
             Color.White,
             0, Vector2.Zero, 1f, SpriteEffects.None, 0.5f);
 
         spriteBatch.DrawString(
             m_fontText,
             m_helpTextureData[(int)m_helpMode].Labels[GetPageIndex()],
-            m_helpTextureData[(int)m_helpMode].TextPositions[GetPageIndex()],
+            m_helpTextureData[(int)m_helpMode].LabelPositions[GetPageIndex()],
             Color.White,
             0, Vector2.Zero, 1f, SpriteEffects.None, 0.5f);
 
@@ -696,7 +696,7 @@ internal sealed class HelpScreen : MenuScreen
                                     },
             new string[][] {
                                         new string[1],
-                                        new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.Jump) }
+                                        new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.JUMP) }
                                     },
             new Vector2[][] {
                                         new Vector2[] { new Vector2(0, 0) },
@@ -797,7 +797,7 @@ internal sealed class HelpScreen : MenuScreen
             new Vector2[] { new Vector2(190, 280) },
             new string[1],
             new Vector2[] { new Vector2(0, 0) },
-            new string[][] { new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.Fire) } },
+            new string[][] { new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.FIRE) } },
             new Vector2[][] { new Vector2[] { new Vector2(470, 446) } }
         ),
         new TextLayout(new string[] { "textures/backgrounds/Help/HelpDefault" },
@@ -927,23 +927,23 @@ internal sealed class HelpScreen : MenuScreen
                                     },
             new string[][] {
                                         new string[1],
-                                        new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.Menu) },
+                                        new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.GAME_OPTIONS) },
                                         new string[1],
-                                        new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.Map) },
+                                        new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.MAP_BUTTON) },
                                         new string[1],
                                         new string[] {
-                                            GameServices.GetInputIcons().GetTexturePath(TextureKey.SelectWeapon1),
-                                            GameServices.GetInputIcons().GetTexturePath(TextureKey.SelectWeapon2),
-                                            GameServices.GetInputIcons().GetTexturePath(TextureKey.SelectWeapon3),
-                                            GameServices.GetInputIcons().GetTexturePath(TextureKey.SelectWeapon4)
+                                            GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON1),
+                                            GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON2),
+                                            GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON3),
+                                            GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON4)
                                         },
                                         new string[1],
                                         new string[1],
                                         new string[1],
                                         new string[1],
                                         new string[1],
-                                        new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.Drop) },
-                                        new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.UseGem) }
+                                        new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.DROP_SELECTED_SLOT) },
+                                        new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonY) }
                                     },
             new Vector2[][] {
                                         new Vector2[] { new Vector2(0, 0) },
@@ -1040,7 +1040,7 @@ internal sealed class HelpScreen : MenuScreen
             new Vector2[] { new Vector2(590, 320) },
             new string[] { "textures/backgrounds/Help/ExtraGemRecycle" },
             new Vector2[] { new Vector2(190, 320) },
-            new string[][] { new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.UseGem) } },
+            new string[][] { new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonY) } },
             new Vector2[][] { new Vector2[] { new Vector2(190, 320) + new Vector2(27, 200) } }
         ),
         new TextLayout(new string[] { "textures/backgrounds/Help/HelpDefaultTip" },
@@ -1050,7 +1050,7 @@ internal sealed class HelpScreen : MenuScreen
             new Vector2[] { new Vector2(190, 360) },
             new string[] { "textures/backgrounds/Help/ExtraFull" },
             new Vector2[] { new Vector2(760, 280) },
-            new string[][] { new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.Inventory) } },
+            new string[][] { new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.INVENTORY_BUTTON) } },
             new Vector2[][] { new Vector2[] { new Vector2(760, 280) + new Vector2(10, 42) } }
         ),
         new TextLayout(new string[] { "textures/backgrounds/Help/HelpDefaultTip" },
@@ -1112,10 +1112,10 @@ internal sealed class HelpScreen : MenuScreen
             new Vector2[] { new Vector2(900, 170) },
             new string[][] {
                                         new string[] {
-                                            GameServices.GetInputIcons().GetTexturePath(TextureKey.SelectWeapon1),
-                                            GameServices.GetInputIcons().GetTexturePath(TextureKey.SelectWeapon2),
-                                            GameServices.GetInputIcons().GetTexturePath(TextureKey.SelectWeapon3),
-                                            GameServices.GetInputIcons().GetTexturePath(TextureKey.SelectWeapon4)
+                                            GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON1),
+                                            GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON2),
+                                            GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON3),
+                                            GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON4)
                                         }
                                     },
             new Vector2[][] {
@@ -1129,7 +1129,7 @@ internal sealed class HelpScreen : MenuScreen
             new Vector2[] { new Vector2(290, 260) },
             new string[1],
             new Vector2[] { new Vector2(0, 0) },
-            new string[][] { new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.Map) } },
+            new string[][] { new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.MAP_BUTTON) } },
             new Vector2[][] { new Vector2[] { new Vector2(521, 400) } }
         ),
         new TextLayout(new string[] { "textures/backgrounds/Help/HelpDefaultTip" },
@@ -1179,7 +1179,7 @@ internal sealed class HelpScreen : MenuScreen
             new Vector2[] { new Vector2(750, 360) },
             new string[] { "textures/backgrounds/Help/ExtraDrop" },
             new Vector2[] { new Vector2(190, 320) },
-            new string[][] { new string[] { GameServices.GetInputIcons().GetTexturePath(TextureKey.Drop) } },
+            new string[][] { new string[] { GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.DROP_SELECTED_SLOT) } },
             new Vector2[][] { new Vector2[] { new Vector2(190, 320) + new Vector2(39, 169) } }
         ),
         new TextLayout(new string[] { "textures/backgrounds/Help/HelpDefaultTip" },

@@ -109,7 +109,7 @@ namespace Treasure_Hunt10
             for (int i = 0; i < 20; i++)
             {
                 ref AchievementEntry entry = ref this.entries[i];
-                entry = new AchievementEntry((CodeKind)i);
+                entry = new AchievementEntry((AchievementIndex)i);
                 this.entries[i].SetAmount(i);
             }
 
@@ -141,7 +141,7 @@ namespace Treasure_Hunt10
 
             ScaledIconControl icon = new ScaledIconControl();
             icon.SetBackgroundTexture(GameServices.GetContent().Load<Texture2D>("Textures/Frontend/Inventory/BackThumb_Misc"));
-            icon.SetOverlayTexture(GameServices.GetAchievementManager().RewardArrayS[row].IsDone()
+            icon.SetOverlayTexture(GameServices.GetAchievementManager().ms_rewardsArray[row].IsDone()
                         ? GameServices.GetContent().Load<Texture2D>("Textures/Frontend/Inventory/BackThumb_Misc_Check")
                         : GameServices.GetContent().Load<Texture2D>("Textures/Frontend/Inventory/BackThumb_Misc_Uncheck"));
             icon.Position = new Vector2(0, rowHeight * row);

@@ -32,9 +32,9 @@ public sealed class MineralGround : Projectile
 
 	public override void OnTarget(TreasureHero hero_a)
 	{
-		hero_a.Bag().AddMetal((MetalItem)GetOwner());
+		hero_a.Bag().AddQueuedCommand((MetalItem)GetOwner());
 		
-		if (hero_a.TowerTipArmed() && hero_a.Bag().GetMetalCounts()[5] >= 7) {
+		if (hero_a.TowerTipArmed() && hero_a.Bag().GetCategoryCounts()[5] >= 7) {
 			GameplayScreen.ms_displayGardenHelp = EHelpMode.SellMinerals;
 			hero_a.SetTowerTipArmed(false);
 		}

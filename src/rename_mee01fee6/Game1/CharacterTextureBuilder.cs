@@ -113,7 +113,7 @@ public sealed class CharacterTextureBuilder : global::Base.TextureBuilder
 	public void BuildRenderedParts(ref HeroSpriteAnimator animator, global::IBuildable buildable, HairStyle hairStyle, int palette)
 	{
 		BuildEntries(hairStyle, buildable, palette);
-		RenderTarget2D[] frames = animator.method_3();
+		RenderTarget2D[] frames = animator.GetRenderTargets();
 		SpriteBatch batch = GetSpriteBatch();
 		GameServices.GetRenderService().RenderFallSide(batch, ref frames[0]);
 		GameServices.GetRenderService().RenderFallDown(batch, ref frames[1]);
@@ -150,7 +150,7 @@ public sealed class CharacterTextureBuilder : global::Base.TextureBuilder
 	private void BuildGunEntries(global::IBuildable buildable)
 	{
 		RenderTarget2D[] value = new RenderTarget2D[3];
-		GameServices.GetSpriteService().method_1(ref value, buildable);
+		GameServices.GetSpriteService().CreateTargets(ref value, buildable);
 		m_textures[13] = value[0];
 		m_textures[14] = value[1];
 		m_textures[15] = value[2];

@@ -33,49 +33,49 @@ internal sealed class MainMenuScreen : BuyGameMenuScreen
 			path = "textures/frontend/menuIconHaloControlsKB";
 		}
 		this.keyboardHintTexture = base.Content.Load<Texture2D>("textures/frontend/playBestGamepad");
-		MenuEntryIconWithText menuEntryIconWithText = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Play"), base.Content.Load<Texture2D>(path), "开始冒险", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13)
+		MenuEntryIconWithText menuEntryIconWithText = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Play"), base.Content.Load<Texture2D>(path), "开始冒险", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1)
 		{
 			TextOnlyIfSelected = true,
 			FontScale = 1f,
 			SelectedColor = Color.White
 		};
-		MenuEntryIconWithText menuEntryIconWithText2 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Score"), base.Content.Load<Texture2D>(path), "排行榜", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13)
+		MenuEntryIconWithText menuEntryIconWithText2 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Score"), base.Content.Load<Texture2D>(path), "排行榜", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1)
 		{
 			TextOnlyIfSelected = true,
 			FontScale = 1f,
 			SelectedColor = Color.White
 		};
-		MenuEntryIconWithText menuEntryIconWithText3 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Options"), base.Content.Load<Texture2D>(path), "音乐，控制，全屏", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13)
+		MenuEntryIconWithText menuEntryIconWithText3 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Options"), base.Content.Load<Texture2D>(path), "音乐，控制，全屏", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1)
 		{
 			TextOnlyIfSelected = true,
 			FontScale = 1f,
 			SelectedColor = Color.White
 		};
-		MenuEntryIconWithText menuEntryIconWithText4 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Eldanex"), base.Content.Load<Texture2D>(path), "Eldanex Gaming介绍", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13)
+		MenuEntryIconWithText menuEntryIconWithText4 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Eldanex"), base.Content.Load<Texture2D>(path), "Eldanex Gaming介绍", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1)
 		{
 			TextOnlyIfSelected = true,
 			FontScale = 1f,
 			SelectedColor = Color.White
 		};
-		MenuEntryIconWithText menuEntryIconWithText5 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Rewards"), base.Content.Load<Texture2D>(path), "查看你的成就", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13)
+		MenuEntryIconWithText menuEntryIconWithText5 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Rewards"), base.Content.Load<Texture2D>(path), "查看你的成就", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1)
 		{
 			TextOnlyIfSelected = true,
 			FontScale = 1f,
 			SelectedColor = Color.White
 		};
-		MenuEntryIconWithText menuEntryIconWithText6 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Steam"), base.Content.Load<Texture2D>(path), "在Steam上矿井激战", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13)
+		MenuEntryIconWithText menuEntryIconWithText6 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Steam"), base.Content.Load<Texture2D>(path), "在Steam上矿井激战", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1)
 		{
 			TextOnlyIfSelected = true,
 			FontScale = 1f,
 			SelectedColor = Color.White
 		};
-		MenuEntryIconWithText menuEntryIconWithText7 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Credits"), base.Content.Load<Texture2D>(path), "晨风汉化", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13)
+		MenuEntryIconWithText menuEntryIconWithText7 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Credits"), base.Content.Load<Texture2D>(path), "晨风汉化", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1)
 		{
 			TextOnlyIfSelected = true,
 			FontScale = 1f,
 			SelectedColor = Color.White
 		};
-		MenuEntryIconWithText menuEntryIconWithText8 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Exit"), base.Content.Load<Texture2D>(path), "退出游戏", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13)
+		MenuEntryIconWithText menuEntryIconWithText8 = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_Exit"), base.Content.Load<Texture2D>(path), "退出游戏", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1)
 		{
 			TextOnlyIfSelected = true,
 			FontScale = 1f,
@@ -107,14 +107,14 @@ internal sealed class MainMenuScreen : BuyGameMenuScreen
 	private void menuEntryIconWithText_Selected(object sender, PlayerIndexEventArgs e)
 	{
 		IMenuEntriesLayouter layouter;
-		layouter = new GridMenuLayouter(1, 180, 180, LayoutConstants.vector2_0);
+		layouter = new GridMenuLayouter(1, 180, 180, LayoutConstants.OkPopup1);
 		base.ScreenManager.AddScreen(new SaveSelectScreen(e.PlayerIndex, layouter), e.PlayerIndex);
 	}
 
 	private void OnOptionsSelected(object sender, PlayerIndexEventArgs e)
 	{
 		IMenuEntriesLayouter layouter;
-		layouter = new GridMenuLayouter(1, 100, 164, LayoutConstants.vector2_0);
+		layouter = new GridMenuLayouter(1, 100, 164, LayoutConstants.OkPopup1);
 		base.ScreenManager.AddScreen(new OptionsMenuScreen(layouter), e.PlayerIndex);
 	}
 
@@ -128,7 +128,7 @@ internal sealed class MainMenuScreen : BuyGameMenuScreen
 	private void OnAchievementsSelected(object sender, PlayerIndexEventArgs e)
 	{
 		IMenuEntriesLayouter layouter;
-		layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.vector2_9);
+		layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoAbovePopup1);
 		base.ScreenManager.AddScreen(new AchievementsScreen(e.PlayerIndex, layouter), e.PlayerIndex);
 	}
 
@@ -146,14 +146,14 @@ internal sealed class MainMenuScreen : BuyGameMenuScreen
 	private void OnCreditsSelected(object sender, PlayerIndexEventArgs e)
 	{
 		IMenuEntriesLayouter layouter;
-		layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.vector2_8);
+		layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2);
 		GameServices.GetDynamicMenuManager().ScreenManager.AddScreen(new CreditsScreen(layouter), e.PlayerIndex);
 	}
 
 	private void OnHighscoresSelected(object sender, PlayerIndexEventArgs e)
 	{
 		IMenuEntriesLayouter layouter;
-		layouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.vector2_1);
+		layouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2);
 		base.ScreenManager.AddScreen(new WorldSelectScreen(layouter), e.PlayerIndex);
 	}
 

@@ -4,13 +4,13 @@ public sealed class PlatformLayer : LevelObjectBank
 	private CellInfo cellInfo;
 	public PlatformLayer(CaveBankManager bankManager, CellInfo cell) : base(bankManager)
 	{
-		this.registry = SaveStorage.gclass59_0.gclass8_0;
+		this.registry = SaveStorage.World.entities;
 		this.cellInfo = cell;
 		this.BuildLayerObjects();
 	}
 	private void BuildLayerObjects()
 	{
-		PlatformKind kind = this.cellInfo.genum55_0;
+		PlatformKind kind = this.cellInfo.Kind;
 		switch (kind)
 		{
 		case PlatformKind.BASE_FIRESTORM_0:

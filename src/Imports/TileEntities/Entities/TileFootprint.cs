@@ -4,31 +4,31 @@ sealed class TileFootprint : RoomTemplate
 {
     TileKind[] layout = new TileKind[]
 	{
-		genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1,
-		genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1,
-		genum28_1, genum28_1, genum28_1, genum28_1, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_1, genum28_1, genum28_1, genum28_1,
-		genum28_1, genum28_1, genum28_1, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_1, genum28_1, genum28_1,
-		genum28_1, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_2, genum28_2, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_42, genum28_1,
-		genum28_1, genum28_16, genum28_16, genum28_16, genum28_2, genum28_2, genum28_2, genum28_2, genum28_9, genum28_9, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_2, genum28_2, genum28_16, genum28_16, genum28_16, genum28_1,
-		genum28_1, genum28_16, genum28_16, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_9, genum28_9, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_16, genum28_16, genum28_1,
-		genum28_16, genum28_16, genum28_4, genum28_2, genum28_2, genum28_9, genum28_9, genum28_2, genum28_7, genum28_9, genum28_9, genum28_77, genum28_7, genum28_2, genum28_9, genum28_9, genum28_2, genum28_2, genum28_2, genum28_16, genum28_16,
-		genum28_16, genum28_16, genum28_4, genum28_2, genum28_2, genum28_9, genum28_9, genum28_9, genum28_9, genum28_9, genum28_9, genum28_77, genum28_9, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_2, genum28_8, genum28_16,
-		genum28_16, genum28_16, genum28_4, genum28_2, genum28_9, genum28_9, genum28_9, genum28_9, genum28_7, genum28_2, genum28_2, genum28_2, genum28_7, genum28_9, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_2, genum28_16,
-		genum28_16, genum28_16, genum28_4, genum28_2, genum28_9, genum28_9, genum28_9, genum28_9, genum28_79, genum28_9, genum28_9, genum28_79, genum28_9, genum28_9, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_16, genum28_16,
-		genum28_16, genum28_16, genum28_16, genum28_2, genum28_9, genum28_9, genum28_9, genum28_9, genum28_79, genum28_9, genum28_9, genum28_79, genum28_9, genum28_9, genum28_9, genum28_9, genum28_9, genum28_2, genum28_16, genum28_16, genum28_16,
-		genum28_16, genum28_4, genum28_4, genum28_2, genum28_9, genum28_15, genum28_9, genum28_9, genum28_79, genum28_9, genum28_10, genum28_79, genum28_9, genum28_9, genum28_9, genum28_11, genum28_9, genum28_2, genum28_2, genum28_2, genum28_16,
-		genum28_16, genum28_7, genum28_7, genum28_7, genum28_7, genum28_7, genum28_80, genum28_80, genum28_7, genum28_7, genum28_7, genum28_7, genum28_78, genum28_78, genum28_78, genum28_7, genum28_7, genum28_2, genum28_2, genum28_16, genum28_16,
-		genum28_16, genum28_16, genum28_16, genum28_9, genum28_9, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_2, genum28_2, genum28_9, genum28_12, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_16, genum28_16,
-		genum28_16, genum28_16, genum28_16, genum28_9, genum28_9, genum28_9, genum28_9, genum28_7, genum28_2, genum28_9, genum28_9, genum28_2, genum28_9, genum28_9, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_16, genum28_16,
-		genum28_7, genum28_7, genum28_7, genum28_7, genum28_7, genum28_7, genum28_7, genum28_2, genum28_9, genum28_14, genum28_9, genum28_9, genum28_9, genum28_7, genum28_7, genum28_9, genum28_9, genum28_2, genum28_2, genum28_16, genum28_16,
-		genum28_16, genum28_4, genum28_4, genum28_4, genum28_4, genum28_2, genum28_2, genum28_2, genum28_9, genum28_7, genum28_7, genum28_7, genum28_9, genum28_9, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_16, genum28_16,
-		genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_2, genum28_2, genum28_76, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_16, genum28_16,
-		genum28_1, genum28_1, genum28_16, genum28_16, genum28_16, genum28_16, genum28_2, genum28_2, genum28_9, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_16, genum28_16, genum28_16, genum28_1,
-		genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_2, genum28_2, genum28_9, genum28_2, genum28_2, genum28_2, genum28_2, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_42, genum28_1, genum28_1,
-		genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_2, genum28_9, genum28_9, genum28_9, genum28_2, genum28_2, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_1, genum28_1, genum28_1,
-		genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_1, genum28_1, genum28_1, genum28_1,
-		genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_2, genum28_2, genum28_2, genum28_2, genum28_2, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_16, genum28_1, genum28_1, genum28_1, genum28_1,
-		genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1, genum28_1
+		SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile,
+		SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile,
+		SpaceTile, SpaceTile, SpaceTile, SpaceTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile,
+		SpaceTile, SpaceTile, SpaceTile, AirTile, AirTile, AirTile, AirTile, AirTile, WallTile, WallTile, WallTile, WallTile, WallTile, AirTile, AirTile, AirTile, AirTile, AirTile, SpaceTile, SpaceTile, SpaceTile,
+		SpaceTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, WallTile, WallTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, AirTile, AirTile, AirTile, AirTile, AirTile, BiomeMixTile, SpaceTile,
+		SpaceTile, AirTile, AirTile, AirTile, WallTile, WallTile, WallTile, WallTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, WallTile, WallTile, AirTile, AirTile, AirTile, SpaceTile,
+		SpaceTile, AirTile, AirTile, WallTile, WallTile, WallTile, WallTile, WallTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, WallTile, WallTile, WallTile, AirTile, AirTile, SpaceTile,
+		AirTile, AirTile, EarthTile, WallTile, WallTile, WaterPlatformTile, WaterPlatformTile, WallTile, TechnoTile, WaterPlatformTile, WaterPlatformTile, TreeSoft3Tile, TechnoTile, WallTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, WallTile, AirTile, AirTile,
+		AirTile, AirTile, EarthTile, WallTile, WallTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, TreeSoft3Tile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, WallTile, PlatformTile, AirTile,
+		AirTile, AirTile, EarthTile, WallTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, TechnoTile, WallTile, WallTile, WallTile, TechnoTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, WallTile, AirTile,
+		AirTile, AirTile, EarthTile, WallTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, TreeSoft4Tile, WaterPlatformTile, WaterPlatformTile, TreeSoft4Tile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, AirTile, AirTile,
+		AirTile, AirTile, AirTile, WallTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, TreeSoft4Tile, WaterPlatformTile, WaterPlatformTile, TreeSoft4Tile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, AirTile, AirTile, AirTile,
+		AirTile, EarthTile, EarthTile, WallTile, WaterPlatformTile, RedTorchTile, WaterPlatformTile, WaterPlatformTile, TreeSoft4Tile, WaterPlatformTile, TorchTile, TreeSoft4Tile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, LavaSourceTile, WaterPlatformTile, WallTile, WallTile, WallTile, AirTile,
+		AirTile, TechnoTile, TechnoTile, TechnoTile, TechnoTile, TechnoTile, TreeSoft5Tile, TreeSoft5Tile, TechnoTile, TechnoTile, TechnoTile, TechnoTile, TreeSoft2Tile, TreeSoft2Tile, TreeSoft2Tile, TechnoTile, TechnoTile, WallTile, WallTile, AirTile, AirTile,
+		AirTile, AirTile, AirTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, WallTile, WallTile, WaterPlatformTile, FireTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, AirTile, AirTile,
+		AirTile, AirTile, AirTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, TechnoTile, WallTile, WaterPlatformTile, WaterPlatformTile, WallTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, AirTile, AirTile,
+		TechnoTile, TechnoTile, TechnoTile, TechnoTile, TechnoTile, TechnoTile, TechnoTile, WallTile, WaterPlatformTile, BlueTorchTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, TechnoTile, TechnoTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, AirTile, AirTile,
+		AirTile, EarthTile, EarthTile, EarthTile, EarthTile, WallTile, WallTile, WallTile, WaterPlatformTile, TechnoTile, TechnoTile, TechnoTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, AirTile, AirTile,
+		AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, WallTile, WallTile, TreeSoft1Tile, WallTile, WallTile, WallTile, WallTile, WallTile, WallTile, WallTile, WallTile, WallTile, WallTile, AirTile, AirTile,
+		SpaceTile, SpaceTile, AirTile, AirTile, AirTile, AirTile, WallTile, WallTile, WaterPlatformTile, WallTile, WallTile, WallTile, WallTile, WallTile, WallTile, WallTile, WallTile, AirTile, AirTile, AirTile, SpaceTile,
+		SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, WallTile, WallTile, WaterPlatformTile, WallTile, WallTile, WallTile, WallTile, AirTile, AirTile, AirTile, AirTile, AirTile, BiomeMixTile, SpaceTile, SpaceTile,
+		SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, WallTile, WaterPlatformTile, WaterPlatformTile, WaterPlatformTile, WallTile, WallTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, SpaceTile, SpaceTile, SpaceTile,
+		SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, WallTile, WallTile, WallTile, WallTile, WallTile, WallTile, AirTile, AirTile, AirTile, AirTile, AirTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile,
+		SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, WallTile, WallTile, WallTile, WallTile, WallTile, AirTile, AirTile, AirTile, AirTile, AirTile, AirTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile,
+		SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile, SpaceTile
 	};
     public TileFootprint()
         : base(new Rectangle(0, 0, 21, 25), false)
@@ -58,13 +58,13 @@ sealed class TileFootprint : RoomTemplate
             for (int j = 0; j < height; j++)
             {
                 TileKind kind = tiles[j * width + i];
-                if (kind != RoomTemplate.genum28_16 && kind != RoomTemplate.genum28_1 && kind != RoomTemplate.genum28_8 && kind != RoomTemplate.genum28_42 && kind != RoomTemplate.genum28_29)
+                if (kind != RoomTemplate.AirTile && kind != RoomTemplate.SpaceTile && kind != RoomTemplate.PlatformTile && kind != RoomTemplate.BiomeMixTile && kind != RoomTemplate.PlantTile)
                 {
-                    if (!(kind == RoomTemplate.genum28_2 && tiles[(j + 1) * width + i] == RoomTemplate.genum28_8))
+                    if (!(kind == RoomTemplate.WallTile && tiles[(j + 1) * width + i] == RoomTemplate.PlatformTile))
                     {
                         int x = i + origin.X;
                         int y = j + origin.Y;
-                        SaveStorage.gclass59_0.gstruct12_0[x][y].method_5(0);
+                        SaveStorage.World.cells[x][y].SetCost(0);
                     }
                 }
             }

@@ -75,10 +75,10 @@ internal sealed class HeroCustomizeScreen : MenuScreen
         this.blackTexture = this.Content.Load<Texture2D>("textures/backgrounds/black32x32");
         this.backgroundTexture = this.Content.Load<Texture2D>("textures/backgrounds/introBackground");
         this.selectionTexture = this.Content.Load<Texture2D>("textures/frontend/skin_select");
-        this.colorButtonTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.InputButton_A));
+        this.colorButtonTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.InputButton_A));
         this.arrowKeysTexture = this.Content.Load<Texture2D>("textures/frontend/InputButtons/key_arrows");
-        this.randomizeButtonTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.InputButton_Y));
-        this.genderButtonTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().method_0(TextureKey.InputButton_X));
+        this.randomizeButtonTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonX));
+        this.genderButtonTexture = this.Content.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.InputButton_X));
 
         this.smallFont = this.Content.Load<SpriteFont>("TreasureHuntFONT_50");
         this.titleFont = this.Content.Load<SpriteFont>("TreasureHuntFONT_100");
@@ -94,12 +94,12 @@ internal sealed class HeroCustomizeScreen : MenuScreen
         startEntryIcon.Selected += new EventHandler<PlayerIndexEventArgs>(OnStartSelected);
         base.MenuEntries.Add(startEntry);
 
-        GameServices.GetRenderService().method_35(ScreenManager.SpriteBatch);
-        GameServices.GetRenderService().method_37(this.ScreenManager.Content);
+        GameServices.GetRenderService().SetSpriteBatch(ScreenManager.SpriteBatch);
+        GameServices.GetRenderService().SetContentManager(this.ScreenManager.Content);
         GameServices.GetRenderService().GraphicsDevice = this.ScreenManager.GraphicsDevice;
 
-        GameServices.GetSpriteService().method_9(base.ScreenManager.SpriteBatch);
-        GameServices.GetSpriteService().method_11(this.ScreenManager.Content);
+        GameServices.GetSpriteService().SetSpriteBatch(base.ScreenManager.SpriteBatch);
+        GameServices.GetSpriteService().SetContentManager(this.ScreenManager.Content);
         GameServices.GetSpriteService().GraphicsDevice = this.ScreenManager.GraphicsDevice;
 
         this.heroPreview = new TreasureHero(this.Content, "textures/sprites/Hero/hero_idle", "textures/sprites/Hero/hero_COL");
@@ -161,8 +161,8 @@ internal sealed class HeroCustomizeScreen : MenuScreen
 
     private void RefreshPreview()
     {
-        GameServices.GetRenderService().method_3(this.appearance, this.previewWeapon, 0);
-        GameServices.GetRenderService().method_17(base.ScreenManager.SpriteBatch, ref this.heroRenderTarget);
+        GameServices.GetRenderService().BuildEntries(this.appearance, this.previewWeapon, 0);
+        GameServices.GetRenderService().RenderIdleFacingSide(base.ScreenManager.SpriteBatch, ref this.heroRenderTarget);
 
         this.heroPreview.PictureTex = this.heroRenderTarget;
 
@@ -304,7 +304,7 @@ internal sealed class HeroCustomizeScreen : MenuScreen
 
         if (this.CanChangeColor())
         {
-            if ((keyboardState.IsKeyDown(KeyBindings.keys_0[20]) && !this.previousKeyboardState.IsKeyDown(KeyBindings.keys_0[20])) ||
+            if ((keyboardState.IsKeyDown(KeyBindings.Keys[20]) && !this.previousKeyboardState.IsKeyDown(KeyBindings.Keys[20])) ||
                 (gamePadState.IsButtonDown(Buttons.Y) && !this.previousGamePadState.IsButtonDown(Buttons.Y)))
             {
                 if (this.selectedPart == 5 && this.appearance.Values[this.selectedPart] <= 14)
@@ -398,9 +398,9 @@ internal sealed class HeroCustomizeScreen : MenuScreen
             return;
         }
 
-        TreasureHero.gstruct15_0 = new MenuItemData(this.appearance, this.heroName);
+        TreasureHero.CurrentSave = new MenuItemData(this.appearance, this.heroName);
 
-        IMenuEntriesLayouter layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.vector2_8);
+        IMenuEntriesLayouter layouter = new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2);
         base.ScreenManager.AddScreen(new StoryScreen(layouter), e.PlayerIndex);
     }
 

@@ -9,12 +9,12 @@ using Microsoft.Xna.Framework.Content;
 
 public struct AchievementEntry : IPlaceable, IDescriptible, IDescriptibleBase
 {
-    public AchievementEntry(CodeKind a_achid)
+    public AchievementEntry(AchievementIndex a_achid)
     {
         m_achid = a_achid;
         rewardId = -1;
     }
-    private CodeKind m_achid;
+    private AchievementIndex m_achid;
     private int rewardId;
     public IObjectDescription GetGenericDescription()
     {
@@ -22,17 +22,17 @@ public struct AchievementEntry : IPlaceable, IDescriptible, IDescriptibleBase
 
         a_desc.TextFont = AchievementsScreen.infoTitleFont;
         a_desc.TitleFont = AchievementsScreen.infoFont;
-        a_desc.thumb_background = AchievementsScreen.infoBackgroundTexture;
-        a_desc.thumb_main = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.Accept));
-        a_desc.thumb_overlay = AchievementsScreen.black32x32;
-        a_desc.thumb_scroller_on_background = AchievementsScreen.memButtonTexture;
-        a_desc.thumb_scroller_off_background = AchievementsScreen.memBackgroundTexture;
+        a_desc.BackgroundTexture = AchievementsScreen.infoBackgroundTexture;
+        a_desc.ButtonATexture = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonA));
+        a_desc.ButtonBTexture = AchievementsScreen.black32x32;
+        a_desc.ButtonXTexture = AchievementsScreen.memButtonTexture;
+        a_desc.ButtonYTexture = AchievementsScreen.memBackgroundTexture;
 
         return a_desc;
     }
     public Texture2D GetThumbnail()
     {
-        if (GameServices.GetAchievementManager().RewardArrayS[GetAmount()].IsDone())
+        if (GameServices.GetAchievementManager().ms_rewardsArray[GetAmount()].IsDone())
             return GameServices.GetContent().Load<Texture2D>(hardCodedThumbPaths[GetAmount()]);
         else
             return GameServices.GetContent().Load<Texture2D>(hardCodedThumbNotAchievedPaths[GetAmount()]);
@@ -163,7 +163,7 @@ public struct AchievementEntry : IPlaceable, IDescriptible, IDescriptibleBase
             hardCodedDescriptions[GetAmount()],
             new Vector2(a_pos.X + leftXPad, a_pos.Y),
              Color.White, 0, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0.0f);
-        if (GameServices.GetAchievementManager().RewardArrayS[GetAmount()].IsDone() &&
+        if (GameServices.GetAchievementManager().ms_rewardsArray[GetAmount()].IsDone() &&
             SaveStorage.GetAchievementCode(GetAmount()) != 0)
         {
             a_pos.Y += off;
@@ -195,11 +195,11 @@ public struct AchievementEntry : IPlaceable, IDescriptible, IDescriptibleBase
         GameServices.GetCurrentControl().Refresh();
     }
 
-    public CodeKind GetState()
+    public AchievementIndex GetState()
     {
         return m_achid;
     }
-    public void SetState(CodeKind a_achid)
+    public void SetState(AchievementIndex a_achid)
     {
         m_achid = a_achid;
     }

@@ -1,7 +1,7 @@
 using PlatformBase;
 using Base;
 
-public sealed class ResetAchievementsMenu : MenuEntry2
+public sealed class ResetAchievementsMenu : MenuEntry
 {
     private static int selectedIndex;
 

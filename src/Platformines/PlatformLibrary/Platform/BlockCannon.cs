@@ -32,7 +32,7 @@ public sealed class BlockCannon : Projectile
 
     public override void OnTarget(TreasureHero hero)
     {
-        hero.Bag().method_29(new Firearm((IBuildable)(BlockCannon2)(object)this.GetOwner()));
+        hero.Bag().AddQueuedState(new Firearm((IBuildable)(BlockCannon2)(object)this.GetOwner()));
         hero.PlayGrabEffect(this.m_spriteRectangle);
     }
 

@@ -46,7 +46,7 @@ public sealed class ExplosionTrigger : Bullet2
         base.Release(collidable);
         Microsoft.Xna.Framework.Point worldPosition = base.WorldPosition;
         Vector2 blastPosition = new Vector2((float)worldPosition.X, (float)worldPosition.Y) + ExplosionTrigger.CenterOffset;
-        if (this.GetFaction() == BulletKind.Player)
+        if (this.GetFaction() == BulletKind.Hero)
         {
             BulletManager actorGroup = this.GetManager().GetLevel().GetActorGroup();
             Bullet2 playerBlast = actorGroup.Fire(TileKind.PlayerExplosion, blastPosition, Vector2.Zero, 0f);

@@ -11,11 +11,11 @@ using TreasureHunt;
 
 public sealed class GemPickup : Bullet2
 {
-    public GemPickup(ContentManager contentManager, BulletManager manager) : base(contentManager, BlockSubtype.Gem, manager, BulletKind.Player)
+    public GemPickup(ContentManager contentManager, BulletManager manager) : base(contentManager, BlockSubtype.Gem, manager, BulletKind.Hero)
     {
     }
 
-    public GemPickup(ContentManager contentManager, Texture2D texture, Texture2D collisionTexture, Color[] colors, BulletManager manager) : base(contentManager, BlockSubtype.Gem, texture, collisionTexture, colors, manager, BulletKind.Player)
+    public GemPickup(ContentManager contentManager, Texture2D texture, Texture2D collisionTexture, Color[] colors, BulletManager manager) : base(contentManager, BlockSubtype.Gem, texture, collisionTexture, colors, manager, BulletKind.Hero)
     {
     }
 
@@ -27,10 +27,10 @@ public sealed class GemPickup : Bullet2
         {
             ((GridBulletManager)this.GetManager()).BlockCell(collidable);
             GameAudio.Instance.PlaySoundEffect(72);
-            int cellType = CaveBankManager.GetCellGrid()[cell.X][cell.Y].method_18();
+            int cellType = CaveBankManager.GetCellGrid()[cell.X][cell.Y].GetExtra();
             if (cellType != 10)
             {
-                HomeLevel.genum36_0 = PendingAction.None;
+                HomeLevel.CompletionState = PendingAction.None;
             }
         }
         base.Release(collidable);

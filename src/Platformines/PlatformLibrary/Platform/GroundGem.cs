@@ -32,8 +32,8 @@ public sealed class GroundGem : Projectile
 
     public override void OnTarget(TreasureHero hero)
     {
-        hero.Bag().method_14((EnergyGem)(object)this.GetOwner());
-        if (hero.TowerTipArmed() && hero.Bag().method_53()[4] >= 7)
+        hero.Bag().AddCommandSlot((EnergyGem)(object)this.GetOwner());
+        if (hero.TowerTipArmed() && hero.Bag().GetCategoryCounts()[4] >= 7)
         {
             GameplayScreen.ms_displayGardenHelp = EHelpMode.SellMinerals;
             hero.SetTowerTipArmed(false);

@@ -33,7 +33,7 @@ public sealed class MachineGunWeapon : Projectile
 
     public override void OnTarget(TreasureHero hero)
     {
-        hero.Bag().method_26(new Firearm((IBuildable)this.GetOwner()));
+        hero.Bag().AddStateBlock(new Firearm((IBuildable)this.GetOwner()));
         HelpScreen.ShowWeaponHelp(hero, (IBuildable)this.GetOwner());
         hero.PlayGrabEffect(this.m_spriteRectangle);
     }

@@ -32,7 +32,7 @@ public struct WeaponItem : IPlaceable, IDescriptible, IDescriptibleBase, IBuilda
         this.tier = tierValue == GameTuning.RandomSeed ? GameTuning.RandomSeed : (tierValue - 1);
         this.stack = stackValue;
         this.holder = null;
-        this.mode = HeroMode.Default;
+        this.mode = HeroMode.Unequipped;
         this.amount = -1;
         this.projectile = null;
         this.thumbnail = null;
@@ -141,7 +141,7 @@ public struct WeaponItem : IPlaceable, IDescriptible, IDescriptibleBase, IBuilda
     }
 
     public ItemKind GetState() {
-        return ItemKind.INVENTORY;
+        return ItemKind.Bazooka;
     }
 
     public float GetSpeed() {

@@ -137,7 +137,8 @@ namespace TreasureHunt
         /// <param name="a_playerIndex"></param>
         public GameplayScreen(PlayerIndex a_playerIndex)
         {
-            GameTuning.SeedText = SaveStorage.Profile.Seed;
+            GameTuning.SeedText = SaveStorage.CurrentSave.Seed;
+            difficulty = (GameDifficulty)SaveStorage.CurrentSave.Difficulty;
             m_PlayerIndex = a_playerIndex;
             base.TransitionOffTime = TimeSpan.FromSeconds(0.5);
             BaseAudio.Instance.StopMusic();
@@ -201,17 +202,17 @@ namespace TreasureHunt
             ((Drawable)hero).Layer = 20;
             ((Drawable)hero).Offset = new Point(-16, -11);
             GameServices.GetRenderService().SetSpriteBatch(base.ScreenManager.SpriteBatch);
-            GameServices.GetRenderService().SetContent(base.ScreenManager.Content);
+            GameServices.GetRenderService().SetContentManager(base.ScreenManager.Content);
             GameServices.GetRenderService().GraphicsDevice = ((DrawableGameComponent)base.ScreenManager).GraphicsDevice;
             GameServices.GetSpriteService().SetSpriteBatch(base.ScreenManager.SpriteBatch);
-            GameServices.GetSpriteService().SetContent(base.ScreenManager.Content);
+            GameServices.GetSpriteService().SetContentManager(base.ScreenManager.Content);
             GameServices.GetSpriteService().GraphicsDevice = ((DrawableGameComponent)base.ScreenManager).GraphicsDevice;
 
             CellGrid cellGrid = new CellGrid();
             SaveStorage.LoadWorld();
 
-            string text = ((SaveStorage.World.Stage == 0) ? "读取中... (5%)\n\n" : "读取中... (30%)\n\n");
-            string arg = ((SaveStorage.World.Stage == 0) ? "( 创造迷宫)" : "(创造迷宫，洞穴，房间)");
+            string text = ((SaveStorage.World.revision == 0) ? "读取中... (5%)\n\n" : "读取中... (30%)\n\n");
+            string arg = ((SaveStorage.World.revision == 0) ? "( 创造迷宫)" : "(创造迷宫，洞穴，房间)");
 
             // obs : ici on affiche l'écran de loading
             LoadingScreen.Present(text, arg);
@@ -234,18 +235,18 @@ namespace TreasureHunt
             caveBankManager.GetLevelRegistry().SetLevel(level);
 
             // Place le portail
-            ((Movable)level.GetPortal().GetSprite()).LocalPosition = CaveBankManager.PortalPosition;
+            ((Movable)level.GetPortal().GetLinkedPortal()).LocalPosition = CaveBankManager.PortalPosition;
 
             // Obtient le point !
             Point portalCell = CaveBankManager.WorldToCell(new Point((int)CaveBankManager.PortalPosition.X, (int)CaveBankManager.PortalPosition.Y));
-            SaveStorage.World.Cells[portalCell.X][portalCell.Y].SetItemCode(1);
+            SaveStorage.World.cells[portalCell.X][portalCell.Y].SetFrameA(1);
 
             SaveStorage.LoadLevel(level);
 
             if (hero.GetActiveGun() == null)
             {
                 EquipStartingGun();
-                hero.Bag().AddPill(default(SuicidePill));
+                hero.Bag().AddRecordEntry(default(SuicidePill));
             }
 
             hero.EnterPortal(true);
@@ -283,9 +284,9 @@ namespace TreasureHunt
             // Animateur du sprite du heros
             HeroSpriteAnimator animator =
                 new HeroSpriteAnimator(hero);
-            GameServices.GetRenderService().RegisterAnimator(
+            GameServices.GetRenderService().BuildRenderedParts(
                 ref animator,
-                hero.GetActiveGun().GetFirearm(), TreasureHero.GetSave().GetSkin(),
+                hero.GetActiveGun().GetFirearm(), TreasureHero.GetSave().GetStyle(),
                 0);
 
             ((Drawable)hero).TextureUpdater = animator;
@@ -387,10 +388,10 @@ namespace TreasureHunt
 
         public static void LoadDynamicMenuButtonsTextures(ContentManager a_content)
         {
-            ms_buttonA = a_content.Load<Texture2D>((GameServices.GetInputIcons()).method_0(TextureKey.ButtonA));
-            ms_buttonB = a_content.Load<Texture2D>((GameServices.GetInputIcons()).method_0(TextureKey.ButtonB));
-            ms_buttonX = a_content.Load<Texture2D>((GameServices.GetInputIcons()).method_0(TextureKey.ButtonX));
-            ms_buttonY = a_content.Load<Texture2D>((GameServices.GetInputIcons()).method_0(TextureKey.ButtonY));
+            ms_buttonA = a_content.Load<Texture2D>((GameServices.GetInputIcons()).GetButtonTexturePath(TextureKey.ButtonA));
+            ms_buttonB = a_content.Load<Texture2D>((GameServices.GetInputIcons()).GetButtonTexturePath(TextureKey.ButtonB));
+            ms_buttonX = a_content.Load<Texture2D>((GameServices.GetInputIcons()).GetButtonTexturePath(TextureKey.ButtonX));
+            ms_buttonY = a_content.Load<Texture2D>((GameServices.GetInputIcons()).GetButtonTexturePath(TextureKey.ButtonY));
         }
 
         private void EquipStartingGun()
@@ -404,7 +405,7 @@ namespace TreasureHunt
             {
                 firearm = new Firearm(new PistolItem(new WeaponStats(1, 54), new WeaponStats(1, 54), new WeaponStats(1, 54), new WeaponStats(2, 100), GameTuning.InitialSeed, GameTuning.MaxStacks));
             }
-            hero.Bag().AddFirearm(firearm);
+            hero.Bag().AddStateBlock(firearm);
             ItemHelpers.AssignToHero(null, firearm.GetFirearm(), hero);
             hero.SetActiveGunSlot(firearm.GetShotKind());
         }
@@ -522,7 +523,7 @@ namespace TreasureHunt
             inflation = (int)((float)inflation * (hero.Energy() / (float)hero.MaxEnergy()));
             spriteRectangle.Inflate(inflation, inflation);
             Rectangle screenRectangle = new Rectangle();
-            if (displayWindow.TransformSpriteRectangle(spriteRectangle, ref screenRectangle, false))
+            if (displayWindow.TransformSpriteRectangle(spriteRectangle, out screenRectangle, false))
             {
                 if (a_lightTexture != heroLightAddTexture && a_lightTexture != heroLightHitTexture)
                 {
@@ -552,7 +553,7 @@ namespace TreasureHunt
                 for (int y = a_leftUpCellCoord.Y - 1; y <= a_leftUpCellCoord.Y + cellRadius * CellGrid.GetRowCount() + 1; y++)
                 {
                     byte gemKind = caveBankManager.GetCellLayerA(x, y);
-                    byte itemCode = SaveStorage.World.Cells[x][y].GetItemCode();
+                    byte itemCode = SaveStorage.World.cells[x][y].GetFrameA();
                     bool isRoboPiece = itemCode >= 18 && itemCode <= 26 && HomeLevel.GetActiveSlot() == hero.TileIndex();
                     bool isChest = itemCode == 8 || itemCode == 9 || itemCode == 10;
                     bool isPortal = itemCode == 1;
@@ -563,7 +564,7 @@ namespace TreasureHunt
                         cell.Y = y;
                         Point point = CaveBankManager.CellToWorld(cell);
                         Rectangle worldRectangle = new Rectangle(point.X + 30 - radius, point.Y + 30 - radius, radius * 2, radius * 2);
-                        if (displayWindow.TransformSpriteRectangle(worldRectangle, ref screenRectangle, false))
+                        if (displayWindow.TransformSpriteRectangle(worldRectangle, out screenRectangle, false))
                         {
                             Texture2D texture = null;
                             if (a_mask)
@@ -622,7 +623,7 @@ namespace TreasureHunt
                         cell.Y = y;
                         Point point = CaveBankManager.CellToWorld(cell);
                         Rectangle worldRectangle = new Rectangle(point.X + 30 - radius, point.Y + 30 - radius, radius * 2, radius * 2);
-                        if (displayWindow.TransformSpriteRectangle(worldRectangle, ref screenRectangle, false))
+                        if (displayWindow.TransformSpriteRectangle(worldRectangle, out screenRectangle, false))
                         {
                             byte subtype = caveBankManager.GetCellSubtype(x, y);
                             int direction = 1 - 2 * (subtype % 2);
@@ -667,7 +668,7 @@ namespace TreasureHunt
         {
             int minutes = default(int);
             int seconds = default(int);
-            Base.Time.Get(ref minutes, ref seconds);
+            Base.Time.Get(out minutes, out seconds);
             int totalSeconds = 60 * minutes + seconds;
             int nbHits = hero.NbHits;
             int completion = hero.Completion.GetValue();
@@ -700,18 +701,18 @@ namespace TreasureHunt
             {
                 GameServices.GetDynamicMenuManager().HandleInput(base.ControllingPlayer, input);
                 ms_hud.HandleInput(input);
-                if ((gamePadState.IsButtonDown(Buttons.LeftShoulder) && previousGamePadState.IsButtonUp(Buttons.LeftShoulder)) || (keyboardState.IsKeyDown(KeyBindings.Bindings[15]) && previousKeyboardState.IsKeyUp(KeyBindings.Bindings[15])))
+                if ((gamePadState.IsButtonDown(Buttons.LeftShoulder) && previousGamePadState.IsButtonUp(Buttons.LeftShoulder)) || (keyboardState.IsKeyDown(KeyBindings.Keys[15]) && previousKeyboardState.IsKeyUp(KeyBindings.Keys[15])))
                 {
                     zoomRequested = true;
                 }
-                if (gamePadState.Buttons.RightShoulder == ButtonState.Pressed || keyboardState.IsKeyDown(KeyBindings.Bindings[6]))
+                if (gamePadState.Buttons.RightShoulder == ButtonState.Pressed || keyboardState.IsKeyDown(KeyBindings.Keys[6]))
                 {
                     CaveBankManager caveBankManager = (CaveBankManager)level.CurrentBankManager;
                     base.ScreenManager.AddScreen(new TeleportMapScreen(base.ControllingPlayer.Value, caveBankManager, hero, false), base.ControllingPlayer);
                 }
-                if (gamePadState.Buttons.Y == ButtonState.Pressed || keyboardState.IsKeyDown(KeyBindings.Bindings[7]))
+                if (gamePadState.Buttons.Y == ButtonState.Pressed || keyboardState.IsKeyDown(KeyBindings.Keys[7]))
                 {
-                    base.ScreenManager.AddScreen(new InventoryScreen(base.ControllingPlayer.Value, hero, MenuKind.Bag), base.ControllingPlayer);
+                    base.ScreenManager.AddScreen(new InventoryScreen(base.ControllingPlayer.Value, hero, MenuKind.Inventory), base.ControllingPlayer);
                 }
                 bool justPressed = false;
                 bool held = false;
@@ -719,9 +720,9 @@ namespace TreasureHunt
                 {
                     justPressed = previousGamePadState.IsButtonUp(Buttons.RightTrigger);
                 }
-                else if (held = keyboardState.IsKeyDown(KeyBindings.Bindings[9]))
+                else if (held = keyboardState.IsKeyDown(KeyBindings.Keys[9]))
                 {
-                    justPressed = previousKeyboardState.IsKeyUp(KeyBindings.Bindings[9]);
+                    justPressed = previousKeyboardState.IsKeyUp(KeyBindings.Keys[9]);
                 }
                 else if (held = mouseState.LeftButton == ButtonState.Pressed)
                 {
@@ -749,14 +750,14 @@ namespace TreasureHunt
                     && previousSticks.Right.X > -0.5f
                     && previousSticks.Right.Y < 0.5f
                     && previousSticks.Right.Y > -0.5f
-                    && previousKeyboardState.IsKeyUp(KeyBindings.Bindings[10]);
+                    && previousKeyboardState.IsKeyUp(KeyBindings.Keys[10]);
                 GamePadThumbSticks sticks = gamePadState.ThumbSticks;
                 bool isRightStickActive = gamePadState.IsButtonDown(Buttons.RightStick)
                     || sticks.Right.X > 0.5f
                     || sticks.Right.X < -0.5f
                     || sticks.Right.Y > 0.5f
                     || sticks.Right.Y < -0.5f
-                    || keyboardState.IsKeyDown(KeyBindings.Bindings[10])
+                    || keyboardState.IsKeyDown(KeyBindings.Keys[10])
                     || input.IsNewMouseButtonPress(GameTuning.SecondaryMouseButton);
                 if (wasRightStickIdle && isRightStickActive)
                 {
@@ -764,31 +765,31 @@ namespace TreasureHunt
                 }
                 float horizontal = sticks.Left.X;
                 float vertical = sticks.Left.Y;
-                if (keyboardState.IsKeyDown(KeyBindings.Bindings[2]))
+                if (keyboardState.IsKeyDown(KeyBindings.Keys[2]))
                 {
                     horizontal = -1f;
                 }
-                if (keyboardState.IsKeyDown(KeyBindings.Bindings[3]))
+                if (keyboardState.IsKeyDown(KeyBindings.Keys[3]))
                 {
                     horizontal = 1f;
                 }
-                if (keyboardState.IsKeyDown(KeyBindings.Bindings[0]))
+                if (keyboardState.IsKeyDown(KeyBindings.Keys[0]))
                 {
                     vertical = 1f;
                 }
-                if (keyboardState.IsKeyDown(KeyBindings.Bindings[1]))
+                if (keyboardState.IsKeyDown(KeyBindings.Keys[1]))
                 {
                     vertical = -1f;
                 }
                 hero.HandleEntry(horizontal, vertical, elapsedSeconds);
                 CenterOnHero();
-                if (gamePadState.IsButtonDown(Buttons.A) || keyboardState.IsKeyDown(KeyBindings.Bindings[4]) || mouseState.RightButton == ButtonState.Pressed)
+                if (gamePadState.IsButtonDown(Buttons.A) || keyboardState.IsKeyDown(KeyBindings.Keys[4]) || mouseState.RightButton == ButtonState.Pressed)
                 {
                     PlayerIndex pressingPlayer = PlayerIndex.One;
                     foreach (CollisionStruct collision in ((Collider)hero).CollisionStructList)
                     {
                         IInputHandler inputHandler = collision.Object as IInputHandler;
-                        if (inputHandler != null && (!inputHandler.OnlyResolveAButtonIfHasBeenReleased() || input.IsNewButtonPress(Buttons.A, base.ControllingPlayer, ref pressingPlayer) || input.IsNewKeyPress(KeyBindings.Bindings[4], base.ControllingPlayer, ref pressingPlayer) || input.IsNewMouseButtonPress(GameTuning.TertiaryMouseButton)))
+                        if (inputHandler != null && (!inputHandler.OnlyResolveAButtonIfHasBeenReleased() || input.IsNewButtonPress(Buttons.A, base.ControllingPlayer, out pressingPlayer) || input.IsNewKeyPress(KeyBindings.Keys[4], base.ControllingPlayer, out pressingPlayer) || input.IsNewMouseButtonPress(GameTuning.TertiaryMouseButton)))
                         {
                             inputHandler.HandleAPressed(hero, collision);
                             break;

@@ -34,7 +34,7 @@ public sealed class MonsterVariantOne : HeroCompanionActor
             journeyDistPareto,
             monsterDominance)
     {
-        SetFacing(FacingDirection.TURN_RIGHT);
+        SetFacing(FacingDirection.Horizontal);
     }
 
     public MonsterVariantOne( 
@@ -68,6 +68,6 @@ public sealed class MonsterVariantOne : HeroCompanionActor
             journeyDistPareto,
             monsterDominance)
     {
-        SetFacing(FacingDirection.TURN_RIGHT);
+        SetFacing(FacingDirection.Horizontal);
     }
 }

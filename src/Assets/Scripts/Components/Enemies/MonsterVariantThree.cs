@@ -34,7 +34,7 @@ public sealed class MonsterVariantThree : HeroCompanionActor
             journeyDistPareto,
             monsterDominance)
     {
-        SetFacing(FacingDirection.TURN_DOWN);
+        SetFacing(FacingDirection.All);
     }
 
     public MonsterVariantThree( 
@@ -68,6 +68,6 @@ public sealed class MonsterVariantThree : HeroCompanionActor
             journeyDistPareto,
             monsterDominance)
     {
-        SetFacing(FacingDirection.TURN_DOWN);
+        SetFacing(FacingDirection.All);
     }
 }

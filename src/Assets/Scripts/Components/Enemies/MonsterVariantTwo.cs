@@ -34,7 +34,7 @@ public sealed class MonsterVariantTwo : HeroCompanionActor
             journeyDistPareto,
             monsterDominance)
     {
-        SetFacing(FacingDirection.TURN_UP);
+        SetFacing(FacingDirection.Diagonal);
     }
 
     public MonsterVariantTwo( 
@@ -68,6 +68,6 @@ public sealed class MonsterVariantTwo : HeroCompanionActor
             journeyDistPareto,
             monsterDominance)
     {
-        SetFacing(FacingDirection.TURN_UP);
+        SetFacing(FacingDirection.Diagonal);
     }
 }

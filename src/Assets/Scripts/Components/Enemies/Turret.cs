@@ -85,7 +85,7 @@ public sealed class Turret : HeroCompanionActor
 
     private void Init(ContentManager contentManager)
     {
-        SetFacing(FacingDirection.TURN_LEFT);
+        SetFacing(FacingDirection.None);
         TextureUpdater = new LinearTextureUpdater(contentManager, TurretTextures, 150, (uint)TurretTextures.Length);
         LinearTextureUpdater textureUpdater = new LinearTextureUpdater(contentManager, TurretShotTextures, 150, (uint)TurretShotTextures.Length);
         SetVisual(new TextureUpdaterWrapper(textureUpdater));
@@ -107,7 +107,7 @@ public sealed class Turret : HeroCompanionActor
 
     public override void Draw(SpriteBatch spriteBatch, DisplayWindow a_displayWindow)
     {
-        if (Hor == HorizontalDirection.RIGHT)
+        if (Hor == HorizontalDirection.Right)
         {
             CurrentSpriteEffects = SpriteEffects.None;
         }

@@ -59,7 +59,7 @@ public sealed class TileMapLayer : LevelObjectBank
                     {
                         TileKind lockObject = this.GetFloorKind(cell);
                         platform = (TexturedPlatform)base.GetPool().GetLockObject((int)lockObject);
-                        ((Drawable)platform).PictureTex = base.GetPool().method_35(cell.GetTerrain());
+                        ((Drawable)platform).PictureTex = base.GetPool().GetBlockTexture(cell.GetTerrain());
                         ((IVolumeControl)platform).SetVolume(0);
                     }
                     platform.LocalPosition = localPosition;
@@ -77,13 +77,13 @@ public sealed class TileMapLayer : LevelObjectBank
                         {
                             if ((int)cell.GetFrameA() == 6 && (int)base.GetHero().HelpMode() == 0)
                             {
-                                localPosition += HomeLevel.vector2_1;
+                                localPosition += HomeLevel.StartOffset;
                             }
                             Movable movable = (Movable)base.GetPool().GetLockObject(66 + (int)cell.GetFrameA());
                             movable.LocalPosition = localPosition;
                             if ((int)cell.GetFrameA() == 7)
                             {
-                                ((SafeBox)movable).method_2(((HomeLevel)((CaveBankManager)base.CurrentBankManager).CurrentLevel).GetPrimarySlots());
+                                ((SafeBox)movable).SetContents(((HomeLevel)((CaveBankManager)base.CurrentBankManager).CurrentLevel).GetPrimarySlots());
                             }
                             else if ((int)cell.GetFrameA() >= 8 && (int)cell.GetFrameA() <= 17)
                             {
@@ -136,7 +136,7 @@ public sealed class TileMapLayer : LevelObjectBank
                         tilePoint.Y = j;
                         if ((int)cell.GetCost() != 0)
                         {
-                            manager.GetLevelRegistry().method_7((int)cell.GetLight(), tilePoint, cellPoint, (int)cell.GetCost());
+                            manager.GetLevelRegistry().SpawnAtCell((int)cell.GetLight(), tilePoint, cellPoint, (int)cell.GetCost());
                         }
                     }
                 }
@@ -157,7 +157,7 @@ public sealed class TileMapLayer : LevelObjectBank
         if ((int)hero.HelpMode() < (int)ehelpMode && level.GetLayeredDrawables()[num][level.GetLayeredDrawables()[num].Length - 1] == null)
         {
             TexturedPlatform platform = (TexturedPlatform)base.GetPool().GetLockObject(8);
-            ((Drawable)platform).PictureTex = base.GetPool().method_35(BlockType.BuildColorOrange);
+            ((Drawable)platform).PictureTex = base.GetPool().GetBlockTexture(BlockType.BuildColorOrange);
             int num2 = 0;
             while (num2 < level.GetLayeredDrawables()[num].Length && level.GetLayeredDrawables()[num][num2] != null)
             {
@@ -275,8 +275,8 @@ public sealed class TileMapLayer : LevelObjectBank
         if (withOffset)
         {
             platform = (LinearOffsetTrap)base.GetPool().GetLockObject(123 + (int)cell.GetFrameB());
-            localPosition += LinearOffsetTrap.vector2_0;
-            lastPosition += LinearOffsetTrap.vector2_0;
+            localPosition += LinearOffsetTrap.StartOffset;
+            lastPosition += LinearOffsetTrap.StartOffset;
         }
         else
         {
@@ -398,7 +398,7 @@ public sealed class TileMapLayer : LevelObjectBank
         Vector2 localPosition = position;
         Vector2 a = Vector2.Zero;
         int num = (int)((float)cell.GetTick() * GameTuning.ZoomMin);
-        if ((int)CaveBankManager.genum53_0[(int)cell.GetCost()] <= 7)
+        if ((int)CaveBankManager.costKinds[(int)cell.GetCost()] <= 7)
         {
             num = (int)((float)cell.GetTick() * GameTuning.ZoomMax);
         }

@@ -21,12 +21,12 @@ public sealed class BazookaSprite : Projectile
 	}
 	public override void OnTarget(TreasureHero hero)
 	{
-		hero.Bag().AddItem(new Firearm(base.GetOwner()));
-		HelpScreen.ShowWeaponHelp(hero, base.GetOwner());
+		hero.Bag().AddStateBlock(new Firearm((IBuildable)base.GetOwner()));
+		HelpScreen.ShowWeaponHelp(hero, (IBuildable)base.GetOwner());
 		hero.PlayGrabEffect(this.m_spriteRectangle);
 	}
 	public override bool CanHit(TreasureHero hero)
 	{
-		return ItemHelpers.CheckGardenDropHelp(hero, base.GetOwner());
+		return ItemHelpers.CheckGardenDropHelp(hero, (IBuildable)base.GetOwner());
 	}
 }

@@ -35,8 +35,8 @@ sealed class HeroSelectScreen : MenuScreen
 	{
 		GridMenuLayouter layouter = (
 			GameStateManagementGame.IsTrialMode() 
-			? new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.vector2_1) 
-			: new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.vector2_1)
+			? new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2) 
+			: new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2)
 			);
 		ScreenManager screenManager = base.ScreenManager;
 		bool doSomethingElse_ = false;
@@ -54,8 +54,8 @@ sealed class HeroSelectScreen : MenuScreen
 	{
 		GridMenuLayouter layouter = (
 			GameStateManagementGame.IsTrialMode()
-			? new GridMenuLayouter(6, 150, 150, LayoutConstants.vector2_6)
-			: new GridMenuLayouter(6, 150, 150, LayoutConstants.vector2_5)
+			? new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoPopup3)
+			: new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoPopup2)
 			);
 		ScreenManager screenManager = base.ScreenManager;
 		bool doSomethingElse_ = false;

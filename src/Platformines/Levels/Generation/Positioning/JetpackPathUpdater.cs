@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using Base.Data;
 using PlatformBase;
 using PlatformanceBase;
 
@@ -166,22 +165,22 @@ public sealed partial class JetpackPathUpdater : GravityJetPositionUpdater
 
 	private Point8 ChooseMove(Point cell)
 	{
-		PointGroup8 group = SaveStorage.gclass59_0.gstruct12_0[cell.X][cell.Y].gstruct11_0;
+		PointGroup8 group = SaveStorage.World.cells[cell.X][cell.Y].links;
 		int num;
 		if (this.collider.InputX < 0f)
 		{
 			num = 0;
-			if (this.IsAllowedMove(group.point8_7))
+			if (this.IsAllowedMove(group.northWest))
 			{
-				this.candidates[num++] = group.point8_7;
+				this.candidates[num++] = group.northWest;
 			}
-			if (this.IsAllowedMove(group.point8_6))
+			if (this.IsAllowedMove(group.west))
 			{
-				this.candidates[num++] = group.point8_6;
+				this.candidates[num++] = group.west;
 			}
-			if (this.IsAllowedMove(group.point8_5))
+			if (this.IsAllowedMove(group.southWest))
 			{
-				this.candidates[num++] = group.point8_5;
+				this.candidates[num++] = group.southWest;
 			}
 			switch (num)
 			{
@@ -193,17 +192,17 @@ public sealed partial class JetpackPathUpdater : GravityJetPositionUpdater
 			return this.candidates[JetpackPathUpdater.random.Next(0, num)];
 		}
 		int num2 = 0;
-		if (this.IsAllowedMove(group.point8_1))
+		if (this.IsAllowedMove(group.northEast))
 		{
-			this.candidates[num2++] = group.point8_1;
+			this.candidates[num2++] = group.northEast;
 		}
-		if (this.IsAllowedMove(group.point8_2))
+		if (this.IsAllowedMove(group.east))
 		{
-			this.candidates[num2++] = group.point8_2;
+			this.candidates[num2++] = group.east;
 		}
-		if (this.IsAllowedMove(group.point8_3))
+		if (this.IsAllowedMove(group.southEast))
 		{
-			this.candidates[num2++] = group.point8_3;
+			this.candidates[num2++] = group.southEast;
 		}
 		switch (num2)
 		{
@@ -340,7 +339,7 @@ public sealed partial class JetpackPathUpdater : GravityJetPositionUpdater
 		{
 			return;
 		}
-		if (!SaveStorage.gclass59_0.gstruct12_0[point.X][point.Y].gstruct11_0.isValid)
+		if (!SaveStorage.World.cells[point.X][point.Y].links.isValid)
 		{
 			point.X++;
 		}

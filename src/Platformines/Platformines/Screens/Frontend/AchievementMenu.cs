@@ -86,7 +86,7 @@ sealed class AchievementsScreen : MenuScreen
         MenuEntryIconWithText singleEntry = new MenuEntryIconWithText(Content.Load
             <Texture2D>("textures/frontend/menuIcon_Flopwards"),
             Content.Load<Texture2D>("textures/frontend/menuIconHalo"),
-            "Flopwards", bigFont, LayoutConstants.RecordGuiPosition);
+            "Flopwards", bigFont, LayoutConstants.OptionsHeading1);
 
         singleEntry.TextOnlyIfSelected = true;
         singleEntry.FontScale = 0.5f;
@@ -108,10 +108,10 @@ sealed class AchievementsScreen : MenuScreen
     public static void LoadIconTextures(ContentManager aScreenContent)
     {
         greyBackgroundTexture = aScreenContent.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.Texture_ButtonGrey));
-        black32x32 = aScreenContent.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.RoseB));
+        black32x32 = aScreenContent.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonB));
 
-        memButtonTexture = aScreenContent.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.GUI_MemoryById));
-        memBackgroundTexture = aScreenContent.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.GUI_MemoryBackgroundById));
+        memButtonTexture = aScreenContent.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonX));
+        memBackgroundTexture = aScreenContent.Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonY));
     }
 
     public override void UnloadContent()
@@ -127,8 +127,8 @@ sealed class AchievementsScreen : MenuScreen
             playerIndex, 1, 1, SCROLLER_POS,
             WIDTH);
 
-        m_scroller.ScrollTracker.UpKey = KeyBindings.BoundKeys[0];
-        m_scroller.ScrollTracker.DownKey = KeyBindings.BoundKeys[1];
+        m_scroller.ScrollTracker.UpKey = KeyBindings.Keys[0];
+        m_scroller.ScrollTracker.DownKey = KeyBindings.Keys[1];
 
         GameServices.SetCurrentControl(m_scroller);
 
@@ -172,7 +172,7 @@ sealed class AchievementsScreen : MenuScreen
         // clean up your mess
         ExitScreen();
 
-        IMenuEntriesLayouter a = new GridMenuLayouter(1, 100, 100, LayoutConstants.RecordGuiOptionsPosition);
+        IMenuEntriesLayouter a = new GridMenuLayouter(1, 100, 100, LayoutConstants.OkPopup3);
 
         ScreenManager.AddScreen(new AchievementsScreen2(a), e.PlayerIndex);
     }

@@ -123,11 +123,11 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
             TitleFont = TreasureHunt.GameplayScreen.ms_frontEndFont,
             TextFont = TreasureHunt.GameplayScreen.ms_frontEndTitleFont,
            
-            texture2D_0 = TreasureHunt.GameplayScreen.ms_frontEndBackTextureSelection,
-            texture2D_1 = TreasureHunt.GameplayScreen.ms_buttonA,
-            texture2D_2 = TreasureHunt.GameplayScreen.ms_buttonB,
-            texture2D_3 = TreasureHunt.GameplayScreen.ms_buttonX,
-            texture2D_4 = TreasureHunt.GameplayScreen.ms_buttonY,
+            BackgroundTexture = TreasureHunt.GameplayScreen.ms_frontEndBackTextureSelection,
+            ButtonATexture = TreasureHunt.GameplayScreen.ms_buttonA,
+            ButtonBTexture = TreasureHunt.GameplayScreen.ms_buttonB,
+            ButtonXTexture = TreasureHunt.GameplayScreen.ms_buttonX,
+            ButtonYTexture = TreasureHunt.GameplayScreen.ms_buttonY,
 
             Title=GetLabel(),
             Description=partNames[m_paletteUpdater.Values[5]]
@@ -138,10 +138,10 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
 	{
 		if(m_thumbnail == null)
 		{
-			SpriteBatch spriteBatch = GameServices.GetRenderService().method_36();
+			SpriteBatch spriteBatch = GameServices.GetRenderService().GetSpriteBatch();
 
 
-			RenderTarget2D renderTarget = GameServices.GetRenderService().method_16(spriteBatch, m_paletteUpdater);
+			RenderTarget2D renderTarget = GameServices.GetRenderService().RenderGunTexture(spriteBatch, m_paletteUpdater);
 
 			m_thumbnail = renderTarget;
 		}
@@ -169,7 +169,7 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
 	{
 		a_pos.Y += 101;
         Color white = Color.White;
-        a_spriteBatch.DrawString(a_spriteFont, BuildStatDescription(ref white, m_paletteUpdater.Values[5]), new Vector2(a_pos.X + pricePer, a_pos.Y), white, 0f, Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);     
+        a_spriteBatch.DrawString(a_spriteFont, BuildStatDescription(ref white, m_paletteUpdater.Values[5]), new Vector2(a_pos.X + pricePer, a_pos.Y), white, 0f, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);     
 	}
 
     public static string BuildStatDescription(ref Color color, int styleIndex)
@@ -189,13 +189,13 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
         styleIndex++;
 
    
-        if (GameTuning.gclass29_0[0].method_0() != GameTuning.gclass29_0[styleIndex].method_0()
+        if (GameTuning.UpgradeTable[0].GetId() != GameTuning.UpgradeTable[styleIndex].GetId()
             )
         {
             string suffix = " 额外跳跃！";
 
-            int abs = GameTuning.gclass29_0[styleIndex].method_0()
-                - GameTuning.gclass29_0[idDescby].method_0();
+            int abs = GameTuning.UpgradeTable[styleIndex].GetId()
+                - GameTuning.UpgradeTable[idDescby].GetId();
             if (abs == 1)
             {
                 suffix = " 额外跳跃！";
@@ -205,63 +205,63 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
 
         }
 
-        if (GameTuning.gclass29_0[idDescby].method_1() !=
-        GameTuning.gclass29_0[styleIndex].method_1()
+        if (GameTuning.UpgradeTable[idDescby].GetDamageScale() !=
+        GameTuning.UpgradeTable[styleIndex].GetDamageScale()
             )
         {
-            int abs = (int)(100 * GameTuning.gclass29_0[idDescby].method_1()) - (int)(100 * GameTuning.gclass29_0[styleIndex].method_1());
+            int abs = (int)(100 * GameTuning.UpgradeTable[idDescby].GetDamageScale()) - (int)(100 * GameTuning.UpgradeTable[styleIndex].GetDamageScale());
             desc = string.Concat(desc, "盔甲：", abs, " %伤害减少\n");
 
         }
 
 
-        if (GameTuning.gclass29_0[idDescby].method_2() !=
-        GameTuning.gclass29_0[styleIndex].method_2()
+        if (GameTuning.UpgradeTable[idDescby].GetRangeScaleValue() !=
+        GameTuning.UpgradeTable[styleIndex].GetRangeScaleValue()
             )
         {
-            int abs =   (int)( 100 * GameTuning.gclass29_0[styleIndex].method_2()) - (int)(100 * GameTuning.gclass29_0[idDescby].method_2());
+            int abs =   (int)( 100 * GameTuning.UpgradeTable[styleIndex].GetRangeScaleValue()) - (int)(100 * GameTuning.UpgradeTable[idDescby].GetRangeScaleValue());
             desc = string.Concat(desc, "手枪伤害： + ", abs, " % \n");
 
         }
 
     
 
-        if (GameTuning.gclass29_0[idDescby].method_3() !=
-        GameTuning.gclass29_0[styleIndex].method_3()
+        if (GameTuning.UpgradeTable[idDescby].GetCooldownScale() !=
+        GameTuning.UpgradeTable[styleIndex].GetCooldownScale()
             )
         {
-            int abs = (int)(100 *GameTuning.gclass29_0[styleIndex].method_3()) - (int) ( 100 * GameTuning.gclass29_0[idDescby].method_3());
+            int abs = (int)(100 *GameTuning.UpgradeTable[styleIndex].GetCooldownScale()) - (int) ( 100 * GameTuning.UpgradeTable[idDescby].GetCooldownScale());
             desc = string.Concat(desc, "散弹枪伤害： + ", abs, " % \n");
 
         }
 
 
 
-        if (GameTuning.gclass29_0[idDescby].method_4() !=
-        GameTuning.gclass29_0[styleIndex].method_4()
+        if (GameTuning.UpgradeTable[idDescby].GetAmmoScale() !=
+        GameTuning.UpgradeTable[styleIndex].GetAmmoScale()
             )
         {
-            int abs = (int)(100 * GameTuning.gclass29_0[styleIndex].method_4()) - (int)(100 * GameTuning.gclass29_0[idDescby].method_4());
+            int abs = (int)(100 * GameTuning.UpgradeTable[styleIndex].GetAmmoScale()) - (int)(100 * GameTuning.UpgradeTable[idDescby].GetAmmoScale());
             desc = string.Concat(desc, "机枪伤害： + ", abs, " % \n");
 
         }
 
-        if (GameTuning.gclass29_0[idDescby].method_5() !=
-        GameTuning.gclass29_0[styleIndex].method_5()
+        if (GameTuning.UpgradeTable[idDescby].GetSpreadScale() !=
+        GameTuning.UpgradeTable[styleIndex].GetSpreadScale()
             )
         {
-            int abs = (int)(100 * GameTuning.gclass29_0[styleIndex].method_5()) - (int)(100 * GameTuning.gclass29_0[idDescby].method_5());
+            int abs = (int)(100 * GameTuning.UpgradeTable[styleIndex].GetSpreadScale()) - (int)(100 * GameTuning.UpgradeTable[idDescby].GetSpreadScale());
             desc = string.Concat(desc, "火箭筒伤害： + ", abs, " % \n");
 
         }
 
 
 
-        if (GameTuning.gclass29_0[idDescby].method_6() !=
-        GameTuning.gclass29_0[styleIndex].method_6()
+        if (GameTuning.UpgradeTable[idDescby].GetRecoilScale() !=
+        GameTuning.UpgradeTable[styleIndex].GetRecoilScale()
             )
         {
-            int abs = (int)(100 * GameTuning.gclass29_0[idDescby].method_6()) - (int)(100 * GameTuning.gclass29_0[styleIndex].method_6());
+            int abs = (int)(100 * GameTuning.UpgradeTable[idDescby].GetRecoilScale()) - (int)(100 * GameTuning.UpgradeTable[styleIndex].GetRecoilScale());
 
             desc = string.Concat(desc, "武器重新装填： ", abs, " % \n");
 
@@ -269,29 +269,29 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
 
 
 
-        if (GameTuning.gclass29_0[idDescby].method_7() !=
-        GameTuning.gclass29_0[styleIndex].method_7()
+        if (GameTuning.UpgradeTable[idDescby].GetReloadScale() !=
+        GameTuning.UpgradeTable[styleIndex].GetReloadScale()
             )
         {
-            int abs =(int)( 100 * GameTuning.gclass29_0[idDescby].method_7()) - (int) ( 100 * GameTuning.gclass29_0[styleIndex].method_7());
+            int abs =(int)( 100 * GameTuning.UpgradeTable[idDescby].GetReloadScale()) - (int) ( 100 * GameTuning.UpgradeTable[styleIndex].GetReloadScale());
             desc = string.Concat(desc, "武器装填： - ", abs, " % \n");
 
         }
 
-        if (GameTuning.gclass29_0[idDescby].method_8() !=
-        GameTuning.gclass29_0[styleIndex].method_8()
+        if (GameTuning.UpgradeTable[idDescby].GetPowerScale() !=
+        GameTuning.UpgradeTable[styleIndex].GetPowerScale()
             )
         {
-            int abs = (int)(100 * GameTuning.gclass29_0[styleIndex].method_8()) - (int)(100 * GameTuning.gclass29_0[idDescby].method_8());
+            int abs = (int)(100 * GameTuning.UpgradeTable[styleIndex].GetPowerScale()) - (int)(100 * GameTuning.UpgradeTable[idDescby].GetPowerScale());
             desc = string.Concat(desc, "武器发射速度： + ", abs, " % \n");
 
         }
 
-        if (GameTuning.gclass29_0[idDescby].method_9() !=
-        GameTuning.gclass29_0[styleIndex].method_9()
+        if (GameTuning.UpgradeTable[idDescby].GetWeightScale() !=
+        GameTuning.UpgradeTable[styleIndex].GetWeightScale()
             )
         {
-            int abs = (int)(100 * GameTuning.gclass29_0[styleIndex].method_9()) - (int)(100 * GameTuning.gclass29_0[idDescby].method_9());
+            int abs = (int)(100 * GameTuning.UpgradeTable[styleIndex].GetWeightScale()) - (int)(100 * GameTuning.UpgradeTable[idDescby].GetWeightScale());
             desc = string.Concat(desc, "武器射程： + ", abs, " % \n");
 
         }
@@ -513,16 +513,16 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
 
 
 		SlotContainer inventory_part = heroData.Bag();
-        GameServices.GetAchievementManager().method_7(wigDescription.m_paletteUpdater.Values[5]);
+        GameServices.GetAchievementManager().CheckCreeperHatReward(wigDescription.m_paletteUpdater.Values[5]);
 
 
 
-        HairStyle currentStyle = TreasureHero.gstruct15_0.method_1();
+        HairStyle currentStyle = TreasureHero.CurrentSave.GetStyle();
 		int paletteColour = currentStyle.Values[5];
         int oldColor = currentStyle.Values[8];
         currentStyle.Values[5] = wigDescription.m_paletteUpdater.Values[5];
 		currentStyle.Values[8] = wigDescription.m_paletteUpdater.Values[8];
-		HairStyle createdPartsDescriptions = TreasureHero.gstruct15_0.method_0(currentStyle);
+		HairStyle createdPartsDescriptions = TreasureHero.CurrentSave.ApplyStyle(currentStyle);
 		createdPartsDescriptions.Values[5] = paletteColour;
 		createdPartsDescriptions.Values[8] = oldColor;
 
@@ -539,7 +539,7 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
         if(paletteUpdater!=null)
         {
 			Firearm colorBank = (int)heroData.Mode() == 0 ? heroData.GetActiveGun() : heroData.GetActiveItem();
-			GameServices.GetRenderService().method_2(ref paletteUpdater, colorBank.GetFirearm(), TreasureHero.gstruct15_0.method_1(), 0);
+			GameServices.GetRenderService().BuildRenderedParts(ref paletteUpdater, colorBank.GetFirearm(), TreasureHero.CurrentSave.GetStyle(), 0);
         }
 
 		GameAudio.Instance.PlaySoundEffect(45);

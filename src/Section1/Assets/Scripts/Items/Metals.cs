@@ -87,7 +87,7 @@ public sealed class MetalBlock : DescribableCollisionActor, IDescriptible, IDesc
 
     public override void OnPlayerContact(TreasureHero hero)
     {
-        SaveStorage.m_MainMapClusterSet.m_Cubes[GetGridPosition().X][GetGridPosition().Y].DecompMetalCase(10);
+        SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetSideDepth(10);
         Point lworldcoord = CaveBankManager.CellToWorld(new Point(GetGridPosition().X, GetGridPosition().Y));
         lworldcoord.X += CaveBankManager.roomWidth / 2;
         lworldcoord.Y += CaveBankManager.roomWidth / 3;
@@ -95,7 +95,7 @@ public sealed class MetalBlock : DescribableCollisionActor, IDescriptible, IDesc
         for (int i = 0; i < l_nbpopitems; ++i)
         {
             int l_rnd = GameTuning.Rng.Next(81) + 10;
-            hero.CurrentLevel().GetItemCollectables().PopItem(new MetalItem(
+            hero.CurrentLevel().GetEffectManager().SpawnRandom(new MetalItem(
                     new WeaponStats((byte)GetLayerIndex(), (byte)l_rnd)), new Vector2(lworldcoord.X, lworldcoord.Y), 0);
         }
     }
@@ -106,11 +106,11 @@ public sealed class MetalBlock : DescribableCollisionActor, IDescriptible, IDesc
         {
             TitleFont               = GameplayScreen.ms_frontEndFont, 
             TextFont                = GameplayScreen.ms_frontEndTitleFont,
-            m_texture2D0            = GameplayScreen.ms_frontEndBackTexture, 
-            m_texture2D1            = GameplayScreen.ms_buttonA, 
-            m_texture2D2            = GameplayScreen.ms_buttonB, 
-            m_texture2D3            = GameplayScreen.ms_buttonX, 
-            m_texture2D4            = GameplayScreen.ms_buttonY,
+            BackgroundTexture            = GameplayScreen.ms_frontEndBackTexture, 
+            ButtonATexture            = GameplayScreen.ms_buttonA, 
+            ButtonBTexture            = GameplayScreen.ms_buttonB, 
+            ButtonXTexture            = GameplayScreen.ms_buttonX, 
+            ButtonYTexture            = GameplayScreen.ms_buttonY,
             Title                   = ((MetalType)GetLayerIndex()).ToString(),
             Description             = MetalItem.GetDescriptions()[GetLayerIndex()]};
     }
@@ -213,7 +213,7 @@ public sealed class GemStone : DescribableCollisionActor, IDescriptible, IDescri
 
     public override void OnPlayerContact(TreasureHero hero)
     {
-        SaveStorage.m_MainMapClusterSet.m_Cubes[GetGridPosition().X][GetGridPosition().Y].DecompGemCase(10);
+        SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetSideHeight(10);
         Point lworldcoord = CaveBankManager.CellToWorld(new Point(GetGridPosition().X, GetGridPosition().Y));
         lworldcoord.X += CaveBankManager.roomWidth / 2;
         lworldcoord.Y += CaveBankManager.roomWidth / 3;
@@ -221,13 +221,13 @@ public sealed class GemStone : DescribableCollisionActor, IDescriptible, IDescri
         for (int i = 0; i < l_nbpopitems; ++i)
         {
             int l_rnd = GameTuning.Rng.Next(81) + 10;
-            hero.CurrentLevel().GetItemCollectables().PopItem(new EnergyGem(
+            hero.CurrentLevel().GetEffectManager().SpawnRandom(new EnergyGem(
                     new WeaponStats((byte)GetLayerIndex(), (byte)l_rnd)), new Vector2(lworldcoord.X, lworldcoord.Y), 0);
         }
 
         if (GetLayerIndex() == 9) 
         {
-            GameServices.GetAchievementManager().UnlockRareGemAchievement();
+            GameServices.GetAchievementManager().GrantLuckyExplorerReward();
         }
     }
 
@@ -237,11 +237,11 @@ public sealed class GemStone : DescribableCollisionActor, IDescriptible, IDescri
         {
             TitleFont = GameplayScreen.ms_frontEndFont,
             TextFont = GameplayScreen.ms_frontEndTitleFont,
-            m_texture2D0 = GameplayScreen.ms_frontEndBackTexture,
-            m_texture2D1 = GameplayScreen.ms_buttonA,
-            m_texture2D2 = GameplayScreen.ms_buttonB,
-            m_texture2D3 = GameplayScreen.ms_buttonX,
-            m_texture2D4 = GameplayScreen.ms_buttonY,
+            BackgroundTexture = GameplayScreen.ms_frontEndBackTexture,
+            ButtonATexture = GameplayScreen.ms_buttonA,
+            ButtonBTexture = GameplayScreen.ms_buttonB,
+            ButtonXTexture = GameplayScreen.ms_buttonX,
+            ButtonYTexture = GameplayScreen.ms_buttonY,
             Title = ((GemType)GetLayerIndex()).ToString(),
             Description = EnergyGem.GetDescriptions()[GetLayerIndex()]
         };

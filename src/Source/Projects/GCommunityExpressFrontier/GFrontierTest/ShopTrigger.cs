@@ -10,6 +10,9 @@ public sealed class ShopTrigger : PlatformBase.HeroContactTrigger
 		}
 	}
 	private static MenuEntry shopMenuEntry = new MenuEntry(GameServices.GetDynamicMenuManager(), "进入商店", null, new PlatformBase.MenuAction(ShopTrigger.OpenShop), null);
+	public ShopTrigger(Base.IDescriptible descriptor, TreasureHero hero) : base(hero, new ShopOpenState { descriptor = descriptor, hero = hero }.AddShopMenu)
+	{
+	}
 	private static void OpenShop(System.Nullable<Microsoft.Xna.Framework.PlayerIndex> playerIndex, Base.IDescriptible descriptor, PlatformBase.HeroBase heroBase)
 	{
 		TreasureHero hero = (TreasureHero)heroBase;
@@ -54,7 +57,7 @@ public sealed class ShopTrigger : PlatformBase.HeroContactTrigger
 		{
 			if (CaveBankManager.GetNegativeYields()[i] != 0 && !list.Contains(GameTuning.CodeValue.ITEM_DRAW_OVERLAY_ARROW_UP + (byte)i))
 			{
-				shop.AddQueuedState(ItemMenus.CreateGemItem(ItemKind.SHOP_ITEM_GEM_SCROLL_0 + i));
+				shop.AddQueuedState(ItemMenus.CreateGemItem(ItemKind.EmeraldPaint + i));
 			}
 		}
 		int num = hero.MaxTile();
@@ -66,7 +69,7 @@ public sealed class ShopTrigger : PlatformBase.HeroContactTrigger
 			{
 				if (!list.Contains(CaveBankManager.GetBlockTypesByLayer()[j][k]))
 				{
-					shop.AddQueuedState(ItemMenus.CreateGemItem(ItemKind.SHOP_ITEM_GEM_SCROLL_0 + (int)(CaveBankManager.GetBlockTypesByLayer()[j][k] - GameTuning.CodeValue.ITEM_DRAW_OVERLAY_ARROW_UP)));
+					shop.AddQueuedState(ItemMenus.CreateGemItem(ItemKind.EmeraldPaint + (int)(CaveBankManager.GetBlockTypesByLayer()[j][k] - GameTuning.CodeValue.ITEM_DRAW_OVERLAY_ARROW_UP)));
 				}
 			}
 		}

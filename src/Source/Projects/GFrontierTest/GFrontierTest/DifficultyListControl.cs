@@ -63,26 +63,26 @@ public sealed class DifficultyListControl : Controls.StepSelectScrollingPanelCon
 		string[] array = SaveStorage.GetSaveRootDirectories();
 		if (array.Length > GameTuning.StartingLives)
 		{
-			this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Normal, string.Empty, SaveSlot.NormalGameTitleAlt, string.Empty, this.GetScreenManager(), this.entries, EntryKind.EnterNewNameControlIndex)));
+			this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Normal, string.Empty, SaveSlot.NormalGameTitleAlt, string.Empty, this.GetScreenManager(), this.entries, EntryKind.Locked)));
 		}
 		else
 		{
-			this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Normal, string.Empty, SaveSlot.NormalGameTitle, string.Empty, this.GetScreenManager(), this.entries, EntryKind.EnterSpecialCharIndex)));
+			this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Normal, string.Empty, SaveSlot.NormalGameTitle, string.Empty, this.GetScreenManager(), this.entries, EntryKind.NewGame)));
 			if (SaveStorage.TreasureHuntData.EDifficulty == TreasureHunt.EDifficulty.Normal)
 			{
-				this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Hardcore, string.Empty, SaveSlot.NormalGameTitleAlt, string.Empty, this.GetScreenManager(), this.entries, EntryKind.EnterNewNameControlIndex)));
+				this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Hardcore, string.Empty, SaveSlot.NormalGameTitleAlt, string.Empty, this.GetScreenManager(), this.entries, EntryKind.Locked)));
 			}
 			else
 			{
-				this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Hardcore, string.Empty, SaveSlot.NormalGameTitle, string.Empty, this.GetScreenManager(), this.entries, EntryKind.EnterSpecialCharIndex)));
+				this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Hardcore, string.Empty, SaveSlot.NormalGameTitle, string.Empty, this.GetScreenManager(), this.entries, EntryKind.NewGame)));
 			}
 			if (SaveStorage.TreasureHuntData.EDifficulty == TreasureHunt.EDifficulty.Ironman)
 			{
-				this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Ironman, string.Empty, SaveSlot.NormalGameTitle, string.Empty, this.GetScreenManager(), this.entries, EntryKind.EnterSpecialCharIndex)));
+				this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Ironman, string.Empty, SaveSlot.NormalGameTitle, string.Empty, this.GetScreenManager(), this.entries, EntryKind.NewGame)));
 			}
 			else
 			{
-				this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Ironman, string.Empty, SaveSlot.NormalGameTitleAlt, string.Empty, this.GetScreenManager(), this.entries, EntryKind.EnterNewNameControlIndex)));
+				this.entries.Push(new SaveSlot(new RewardCodeInfo(TreasureHunt.EDifficulty.Ironman, string.Empty, SaveSlot.NormalGameTitleAlt, string.Empty, this.GetScreenManager(), this.entries, EntryKind.Locked)));
 			}
 		}
 		System.Collections.Generic.List<SaveSlot> list = new System.Collections.Generic.List<SaveSlot>();
@@ -94,7 +94,7 @@ public sealed class DifficultyListControl : Controls.StepSelectScrollingPanelCon
 				string text2 = string.Empty;
 				TreasureHunt.EDifficulty edifficulty = TreasureHunt.EDifficulty.Normal;
 				DifficultyListControl.ParseEntry(array[i], ref text, ref text2, ref edifficulty);
-				list.Add(new SaveSlot(new RewardCodeInfo(edifficulty, array[i], text, text2, this.GetScreenManager(), this.entries, EntryKind.PlayerProfile)));
+				list.Add(new SaveSlot(new RewardCodeInfo(edifficulty, array[i], text, text2, this.GetScreenManager(), this.entries, EntryKind.SavedGame)));
 			}
 		}
 		list.Sort(new DescendingNameComparer());

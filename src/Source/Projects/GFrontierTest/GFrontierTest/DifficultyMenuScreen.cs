@@ -16,7 +16,7 @@ internal sealed class DifficultyMenuScreen : Base.MenuScreen
 		string text;
 		string text2;
 		string text3;
-		if (this.gameMode == GameMode.GEM_DIAMOND_0)
+		if (this.gameMode == GameMode.Local)
 		{
 			text = "-矿井-世界";
 			text2 = "-矿井-世界";
@@ -28,15 +28,15 @@ internal sealed class DifficultyMenuScreen : Base.MenuScreen
 			text2 = "所有世界";
 			text3 = "所有世界";
 		}
-		Base.MenuEntryIconWithText menuEntryIconWithText = new Base.MenuEntryIconWithText(this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("textures/frontend/menuIcon_EasyScore"), this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(assetName), text, this.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13);
+		Base.MenuEntryIconWithText menuEntryIconWithText = new Base.MenuEntryIconWithText(this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("textures/frontend/menuIcon_EasyScore"), this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(assetName), text, this.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1);
 		menuEntryIconWithText.TextOnlyIfSelected = true;
 		menuEntryIconWithText.FontScale = 1f;
 		menuEntryIconWithText.SelectedColor = Microsoft.Xna.Framework.Color.White;
-		Base.MenuEntryIconWithText menuEntryIconWithText2 = new Base.MenuEntryIconWithText(this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("textures/frontend/menuIcon_MediumScore"), this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(assetName), text2, this.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13);
+		Base.MenuEntryIconWithText menuEntryIconWithText2 = new Base.MenuEntryIconWithText(this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("textures/frontend/menuIcon_MediumScore"), this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(assetName), text2, this.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1);
 		menuEntryIconWithText2.TextOnlyIfSelected = true;
 		menuEntryIconWithText2.FontScale = 1f;
 		menuEntryIconWithText2.SelectedColor = Microsoft.Xna.Framework.Color.White;
-		Base.MenuEntryIconWithText menuEntryIconWithText3 = new Base.MenuEntryIconWithText(this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("textures/frontend/menuIcon_HardScore"), this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(assetName), text3, this.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13);
+		Base.MenuEntryIconWithText menuEntryIconWithText3 = new Base.MenuEntryIconWithText(this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>("textures/frontend/menuIcon_HardScore"), this.Content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(assetName), text3, this.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1);
 		menuEntryIconWithText3.TextOnlyIfSelected = true;
 		menuEntryIconWithText3.FontScale = 1f;
 		menuEntryIconWithText3.SelectedColor = Microsoft.Xna.Framework.Color.White;

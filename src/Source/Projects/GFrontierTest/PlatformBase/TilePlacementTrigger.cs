@@ -14,16 +14,22 @@ public sealed class TilePlacementTrigger : PlatformBase.HeroContactTrigger
 			TilePlacementTrigger.OpenChest(this.chest, this.hero);
 		}
 	}
+	public TilePlacementTrigger(ChestActor chest, TreasureHero hero) : this(new PlacementState { chest = chest, hero = hero })
+	{
+	}
+	private TilePlacementTrigger(PlacementState state) : base(state.hero, state.IsNotDone, state.RunPlacement)
+	{
+	}
 	private static void OpenChest(ChestActor chest, TreasureHero hero)
 	{
-		SaveStorage.gclass59_0.gstruct12_0[chest.GetTilePosition().X][chest.GetTilePosition().Y].method_15((byte)(13 + (byte)chest.GetChestKind()));
+		SaveStorage.World.cells[chest.GetTilePosition().X][chest.GetTilePosition().Y].SetFrameA((byte)(13 + (byte)chest.GetChestKind()));
 		Microsoft.Xna.Framework.Point point = CaveBankManager.CellToWorld(chest.GetTilePosition());
 		point.X += CaveBankManager.roomWidth / 2;
 		point.Y += CaveBankManager.roomWidth / 3;
 		chest.GetEntityPool().Draw(hero.CurrentLevel().GetEffectManager(), new Microsoft.Xna.Framework.Vector2((float)point.X, (float)point.Y), 0);
 		chest.SetOpen(true);
 		GameAudio.Instance.PlaySoundEffect(70);
-		if (chest.GetChestKind() >= GEnum16.SHRINES_0 && chest.GetChestKind() <= GEnum16.SHRINES_2)
+		if (chest.GetChestKind() >= ChestActor.ChestKind.Big && chest.GetChestKind() <= ChestActor.ChestKind.BigDiamond)
 		{
 			hero.SetGemCount(hero.GemCount() + 1);
 		}

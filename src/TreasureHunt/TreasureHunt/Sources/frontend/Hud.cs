@@ -133,7 +133,7 @@ namespace TreasureHunt
             m_energyBackgroundTexture = GameServices.GetContent().Load<Texture2D>("textures/sprites/Energy/energyBack");
 
 
-            EDifficulty diff = SaveStorage.progression.difficulty;
+            EDifficulty diff = SaveStorage.CurrentSave.Difficulty;
             if (diff == EDifficulty.Normal)
             {
                 m_hudBackgroundTexture = GameServices.GetContent().Load<Texture2D>("textures/frontend/hudBack");
@@ -157,13 +157,13 @@ namespace TreasureHunt
             bazookaImg = GameServices.GetContent().Load<Texture2D>("textures/frontend/Hud/ammo_bazooka");
             crossNumberTextures = new Texture2D[] { ebomberImg, sprayImg, sprayShotGunImg, bazookaImg };
             weaponFrame = GameServices.GetContent().Load<Texture2D>("textures/frontend/Hud/weaponFrame");
-            m_selectEquipmentButton1Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetIconPath(TextureKey.EquipmentSelection1));
-            m_selectEquipmentButton2Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetIconPath(TextureKey.EquipmentSelection2));
-            m_selectEquipmentButton3Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetIconPath(TextureKey.EquipmentSelection3));
-            m_selectEquipmentButton4Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetIconPath(TextureKey.EquipmentSelection4));
-            m_inventoryButtonTex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetIconPath(TextureKey.Inventory));
+            m_selectEquipmentButton1Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON1));
+            m_selectEquipmentButton2Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON2));
+            m_selectEquipmentButton3Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON3));
+            m_selectEquipmentButton4Tex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.SELECT_BUTTON4));
+            m_inventoryButtonTex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.INVENTORY_BUTTON));
             m_inventoryTutoArrow = GameServices.GetContent().Load<Texture2D>("textures/frontend/Hud/tutoArrow");
-            m_mapButtonTex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetIconPath(TextureKey.Map));
+            m_mapButtonTex = GameServices.GetContent().Load<Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.MAP_BUTTON));
             m_rightUpArrow = GameServices.GetContent().Load<Texture2D>("textures/frontend/Hud/RightUpArrow");
             m_rightDownArrow = GameServices.GetContent().Load<Texture2D>("textures/frontend/Hud/RightDownArrow");
 
@@ -181,7 +181,7 @@ namespace TreasureHunt
                 Firearm equipment = (Hero.Mode() == AimMode.Walking) ? Hero.GetGun((ItemKind)i) : Hero.GetItem((FireMode)i);
                 if (equipment != null)
                 {
-                    equipment.GetFirearm().ApplyCycleEffect();
+                    equipment.GetFirearm().IsReady();
 
                 }
             }
@@ -207,25 +207,25 @@ namespace TreasureHunt
         private void UpdateMenuSelection(ref KeyboardState keyboardState, ref MouseState mouseState, ref GamePadState gamePadState)
         {
             bool playCashSound = true;
-            if (keyboardState.IsKeyDown(KeyBindings.keys[(int)TextureKey.EquipmentSelection1]) && this.keyboardState.IsKeyUp(KeyBindings.keys[(int)TextureKey.EquipmentSelection1]) ||
+            if (keyboardState.IsKeyDown(KeyBindings.Keys[(int)TextureKey.SELECT_BUTTON1]) && this.keyboardState.IsKeyUp(KeyBindings.Keys[(int)TextureKey.SELECT_BUTTON1]) ||
                 gamePadState.IsButtonDown(Buttons.DPadUp) && this.gamePadState.IsButtonUp(Buttons.DPadUp))
             {
-                SelectEquipement(FireMode.Slot1, playCashSound);
+                SelectEquipement(FireMode.SlotUp, playCashSound);
             }
-            if (keyboardState.IsKeyDown(KeyBindings.keys[(int)TextureKey.EquipmentSelection2]) && this.keyboardState.IsKeyUp(KeyBindings.keys[(int)TextureKey.EquipmentSelection2]) ||
+            if (keyboardState.IsKeyDown(KeyBindings.Keys[(int)TextureKey.SELECT_BUTTON2]) && this.keyboardState.IsKeyUp(KeyBindings.Keys[(int)TextureKey.SELECT_BUTTON2]) ||
                 gamePadState.IsButtonDown(Buttons.DPadRight) && this.gamePadState.IsButtonUp(Buttons.DPadRight))
             {
-                SelectEquipement(FireMode.Slot2, playCashSound);
+                SelectEquipement(FireMode.SlotRight, playCashSound);
             }
-            if (keyboardState.IsKeyDown(KeyBindings.keys[(int)TextureKey.EquipmentSelection3]) && this.keyboardState.IsKeyUp(KeyBindings.keys[(int)TextureKey.EquipmentSelection3]) ||
+            if (keyboardState.IsKeyDown(KeyBindings.Keys[(int)TextureKey.SELECT_BUTTON3]) && this.keyboardState.IsKeyUp(KeyBindings.Keys[(int)TextureKey.SELECT_BUTTON3]) ||
                 gamePadState.IsButtonDown(Buttons.DPadDown) && this.gamePadState.IsButtonUp(Buttons.DPadDown))
             {
-                SelectEquipement(FireMode.Slot3, playCashSound);
+                SelectEquipement(FireMode.SlotDown, playCashSound);
             }
-            if (keyboardState.IsKeyDown(KeyBindings.keys[(int)TextureKey.EquipmentSelection4]) && this.keyboardState.IsKeyUp(KeyBindings.keys[(int)TextureKey.EquipmentSelection4]) ||
+            if (keyboardState.IsKeyDown(KeyBindings.Keys[(int)TextureKey.SELECT_BUTTON4]) && this.keyboardState.IsKeyUp(KeyBindings.Keys[(int)TextureKey.SELECT_BUTTON4]) ||
                 gamePadState.IsButtonDown(Buttons.DPadLeft) && this.gamePadState.IsButtonUp(Buttons.DPadLeft))
             {
-                SelectEquipement(FireMode.Slot4, playCashSound);
+                SelectEquipement(FireMode.SlotLeft, playCashSound);
             }
             if (mouseState.ScrollWheelValue != this.mouseState.ScrollWheelValue)
             {
@@ -351,7 +351,7 @@ namespace TreasureHunt
         {
             #region "Inventory"
             Color c = Color.White;
-            if (m_hero.Bag().GetItemCount() == m_hero.Bag().GetMaxItemCount())
+            if (m_hero.Bag().GetLiveCount() == m_hero.Bag().GetCapacity())
             {
                 c = Color.Red;
 
@@ -361,17 +361,17 @@ namespace TreasureHunt
             else
             {
                 moneyStringBuilder.Length = 0;
-                moneyStringBuilder.Concat(m_hero.Bag().GetItemCount());
+                moneyStringBuilder.Concat(m_hero.Bag().GetLiveCount());
                 spriteBatch.DrawString(spriteFont, moneyStringBuilder, ms_bagPos + ms_HudOffset, c, 0, Vector2.Zero, ms_fontScale, SpriteEffects.None, 1f);
                 spriteBatch.DrawString(spriteFont, "/", ms_bagPos + new Vector2(24, 0) + ms_HudOffset, c, 0, Vector2.Zero, ms_fontScale, SpriteEffects.None, 1f);
                 moneyStringBuilder.Length = 0;
-                moneyStringBuilder.Concat(m_hero.Bag().GetMaxItemCount());
+                moneyStringBuilder.Concat(m_hero.Bag().GetCapacity());
                 spriteBatch.DrawString(spriteFont, moneyStringBuilder, ms_bagPos + new Vector2(37, 0) + ms_HudOffset, c, 0, Vector2.Zero, ms_fontScale, SpriteEffects.None, 1f);
             }
             spriteBatch.Draw(m_inventoryButtonTex, new Rectangle((int)(ms_bagPos.X + ms_HudOffset.X + ms_inventoryButtonOffset.X), (int)(ms_bagPos.Y + ms_HudOffset.Y + ms_inventoryButtonOffset.Y), m_inventoryButtonTex.Width, m_inventoryButtonTex.Height), Color.White);
             spriteBatch.DrawString(SpriteFontSmall, "物品栏", ms_bagPos + ms_inventoryTextOffset + ms_inventoryButtonOffset + ms_HudOffset, Color.White, 0, Vector2.Zero, ms_fontScale, SpriteEffects.None, 1f);
 
-            if (a_drawTutoArrow && (int)m_hero.HelpMode() <= (int)EHelpMode.Tuto_8_PostInventory)
+            if (a_drawTutoArrow && (int)m_hero.HelpMode() <= (int)EHelpMode.Tuto_7_PostInventory)
             {
                 if (gameTime.TotalGameTime.Milliseconds / 500 % 2 == 0)
                 {
@@ -414,7 +414,7 @@ namespace TreasureHunt
             }
             else
             {
-                int i = (int)(Hero.ActiveGunSlot()), count = m_hero.GetActiveGun().GetFirearm().GetAmmoLeft();
+                int i = (int)(Hero.ActiveGunSlot()), count = m_hero.GetActiveGun().GetFirearm().GetStack();
                 for (int x = 0; x < count; x++)
                 {
                     spriteBatch.Draw(crossNumberTextures[i], ms_ammoLeftPos + new Vector2(x * bombImgOffset[i], 0) + ms_HudOffset, Color.White);

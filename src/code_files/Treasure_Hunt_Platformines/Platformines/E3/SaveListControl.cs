@@ -120,7 +120,7 @@ public sealed class SaveListControl : StepSelectScrollingPanelControl
         int num = 0;
         for (int i = 0; i < this.GetSaveRepository().GetCategoryCounts()[0]; i++)
         {
-            this.GetSaveRepository().GetSizedHandles()[i].SetHolder(this.GetDetailContext());
+            this.GetSaveRepository().GetSizedHandles()[i].SetOwner(this.GetDetailContext());
             this.AddRow(ref panel, this.GetSaveRepository().GetSizedHandles()[i], num);
             num++;
         }
@@ -131,8 +131,8 @@ public sealed class SaveListControl : StepSelectScrollingPanelControl
         }
         for (int i = 0; i < this.GetSaveRepository().GetCategoryCounts()[2]; i++)
         {
-            this.GetSaveRepository().GetStateBlocks()[i].GetItem().SetHolder(this.GetDetailContext());
-            this.AddRow(ref panel, this.GetSaveRepository().GetStateBlocks()[i].GetItem(), num);
+            this.GetSaveRepository().GetStateBlocks()[i].GetFirearm().SetHolder(this.GetDetailContext());
+            this.AddRow(ref panel, this.GetSaveRepository().GetStateBlocks()[i].GetFirearm(), num);
             num++;
         }
         for (int i = 0; i < this.GetSaveRepository().GetCategoryCounts()[3]; i++)
@@ -152,7 +152,7 @@ public sealed class SaveListControl : StepSelectScrollingPanelControl
         }
         for (int i = 0; i < this.GetSaveRepository().GetCategoryCounts()[6]; i++)
         {
-            this.AddRow(ref panel, this.GetSaveRepository().GetQueuedStates()[i].GetItem(), num);
+            this.AddRow(ref panel, this.GetSaveRepository().GetQueuedStates()[i].GetFirearm(), num);
             num++;
         }
         for (int i = 0; i < this.GetSaveRepository().GetCategoryCounts()[7]; i++)
@@ -203,7 +203,7 @@ public sealed class SaveListControl : StepSelectScrollingPanelControl
         textControl.Position = new Vector2(60f, this.rowHeight * row);
         textControl.FontScale = this.fontScale;
         panelControl.AddChild(textControl);
-        if (!(item is BlockCannon2) && !(item is SuicidePill) && (!(item is IBuildable) || ((IBuildable)item).GetMode() == PlacementMode.Normal))
+        if (!(item is BlockCannon2) && !(item is SuicidePill) && (!(item is IBuildable) || ((IBuildable)item).GetMode() == HeroMode.Unequipped))
         {
             if (this.GetListMode() == ControlKind.Inventory)
             {

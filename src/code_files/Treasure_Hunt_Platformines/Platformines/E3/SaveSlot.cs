@@ -25,11 +25,11 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
     public static string IronmanGameTitleAlt = "--> 开始铁人游戏";
     public static int MaxWorldNameLength = 32;
     private static int detailsOffsetX = 225;
-    public static MenuEntry2 SavedGameMenu = new MenuEntry2(GameServices.GetDynamicMenuManager(), "开始游戏", "删除", new PlatformBase.MenuAction(OnStartGame), new PlatformBase.MenuAction(OnDeleteRequested));
-    public static MenuEntry2 NewNormalMenu = new MenuEntry2(GameServices.GetDynamicMenuManager(), "新", null, new PlatformBase.MenuAction(OnNewNormal), null);
-    public static MenuEntry2 NewHardcoreMenu = new MenuEntry2(GameServices.GetDynamicMenuManager(), "新(困难模式)", null, new PlatformBase.MenuAction(OnNewHardcore), null);
-    public static MenuEntry2 NewIronmanMenu = new MenuEntry2(GameServices.GetDynamicMenuManager(), "新(永久死亡！)", null, new PlatformBase.MenuAction(OnNewIronman), null);
-    public static MenuEntry2 LockedMenu = new MenuEntry2(GameServices.GetDynamicMenuManager(), null, null, null, null);
+    public static MenuEntry SavedGameMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "开始游戏", "删除", new PlatformBase.MenuAction(OnStartGame), new PlatformBase.MenuAction(OnDeleteRequested));
+    public static MenuEntry NewNormalMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "新", null, new PlatformBase.MenuAction(OnNewNormal), null);
+    public static MenuEntry NewHardcoreMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "新(困难模式)", null, new PlatformBase.MenuAction(OnNewHardcore), null);
+    public static MenuEntry NewIronmanMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "新(永久死亡！)", null, new PlatformBase.MenuAction(OnNewIronman), null);
+    public static MenuEntry LockedMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), null, null, null, null);
     private static string defaultDescription = string.Empty;
     private static string lockedDescription = string.Empty;
     private static string saveFullMessage = "存档已满：\n删除存档\n才能创建新存档。";
@@ -62,11 +62,11 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
             TitleFont = TreasureHunt.GameplayScreen.ms_frontEndFont,
             TextFont = TreasureHunt.GameplayScreen.ms_frontEndTitleFont,
             BackgroundTexture = TreasureHunt.GameplayScreen.ms_frontEndBackTextureLoading,
-            ButtonATexture = GameServices.GetContent().Load<Microsoft.Xna.Framework.Graphics.Texture2D>(GameServices.GetInputIcons().GetIconPath(TextureKey.ButtonA)),
+            ButtonATexture = GameServices.GetContent().Load<Microsoft.Xna.Framework.Graphics.Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonA)),
             ButtonBTexture = TreasureHunt.GameplayScreen.ms_buttonB,
             ButtonXTexture = TreasureHunt.GameplayScreen.ms_buttonX,
-            ButtonYTexture = GameServices.GetContent().Load<Microsoft.Xna.Framework.Graphics.Texture2D>(GameServices.GetInputIcons().GetIconPath(TextureKey.ButtonY)),
-            Description = GetSaveData().Kind == EntryKind.Locked ? SaveSlot.lockedDescription : SaveSlot.defaultDescription
+            ButtonYTexture = GameServices.GetContent().Load<Microsoft.Xna.Framework.Graphics.Texture2D>(GameServices.GetInputIcons().GetButtonTexturePath(TextureKey.ButtonY)),
+            Description = GetSaveData().CharacterSelected == EntryKind.Locked ? SaveSlot.lockedDescription : SaveSlot.defaultDescription
         };
     }
 
@@ -88,7 +88,7 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
     public void DrawSpecificDetails(ref Vector2 a_pos, SpriteBatch a_spriteBatch, SpriteFont a_spriteFont)
     {
         a_pos.Y += 90;
-        if (GetSaveData().Kind == EntryKind.SavedGame)
+        if (GetSaveData().CharacterSelected == EntryKind.SavedGame)
         {
             string text = GetSaveData().CodePart2 + "/" + GetSaveData().CodePart3 + "/" + GetSaveData().CodePart1;
             string text2 = GetSaveData().CodePart4 + ":" + GetSaveData().CodePart5 + ":" + GetSaveData().CodePart6;
@@ -104,10 +104,10 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
                 default:
                 break;
             }
-            a_spriteBatch.DrawString(a_spriteFont, "保存在" + text + "\n位于 " + text2 + text3, new Vector2(a_pos.X + detailsOffsetX, a_pos.Y), Color.White, 0f, Vector2.Zero, MenuEntry.TextScale, SpriteEffects.None, 0f);
+            a_spriteBatch.DrawString(a_spriteFont, "保存在" + text + "\n位于 " + text2 + text3, new Vector2(a_pos.X + detailsOffsetX, a_pos.Y), Color.White, 0f, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
         }
         a_pos.Y += 10;
-        if (GetSaveData().Kind == EntryKind.Locked)
+        if (GetSaveData().CharacterSelected == EntryKind.Locked)
         {
             string text4 = saveFullMessage;
             if (GetSaveData().Difficulty == EDifficulty.Hardcore)
@@ -118,14 +118,14 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
             {
                 text4 = ironmanLockedMessage;
             }
-            a_spriteBatch.DrawString(a_spriteFont, text4, new Vector2(a_pos.X + detailsOffsetX, a_pos.Y), Color.Yellow, 0f, Vector2.Zero, MenuEntry.TextScale, SpriteEffects.None, 0f);
+            a_spriteBatch.DrawString(a_spriteFont, text4, new Vector2(a_pos.X + detailsOffsetX, a_pos.Y), Color.Yellow, 0f, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
         }
     }
 
     public PlatformBase.DynamicMenu CreateMenu(TreasureHero hero, MenuKind menuKind, MenuKind parentMenuKind)
     {
         DynamicMenu result;
-        if (GetSaveData().Kind == EntryKind.NewGame)
+        if (GetSaveData().CharacterSelected == EntryKind.NewGame)
         {
             switch (GetSaveData().Difficulty)
             {
@@ -143,7 +143,7 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
                 break;
             }
         }
-        else if (GetSaveData().Kind == EntryKind.Locked)
+        else if (GetSaveData().CharacterSelected == EntryKind.Locked)
         {
             result = SaveSlot.LockedMenu;
         }
@@ -176,11 +176,11 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
 
     public string GetLabel()
     {
-        if (GetSaveData().Kind == EntryKind.SavedGame)
+        if (GetSaveData().CharacterSelected == EntryKind.SavedGame)
         {
             return GetSaveData().Seed;
         }
-        if (GetSaveData().Kind == EntryKind.Locked)
+        if (GetSaveData().CharacterSelected == EntryKind.Locked)
         {
             switch (GetSaveData().Difficulty)
             {
@@ -224,7 +224,7 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
     {
         SaveSlot slot = (SaveSlot)item;
         SaveSlot.pendingDeletePath = slot.GetSaveData().Key;
-        SaveSlot.pendingDeleteBuffer = slot.GetSaveData().Items;
+        SaveSlot.pendingDeleteBuffer = slot.GetSaveData().HandleParent;
         SaveSlot.pendingDeleteIndex = slot.GetAmount();
         Base.ScreenManager screenManager = slot.GetSaveData().Screen;
         MessageMenuScreen confirmScreen = new MessageMenuScreen("你真的要\n删除这个存档吗？", "TreasureHuntFONT_100");
@@ -243,7 +243,7 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
     {
         SaveSlot slot = (SaveSlot)item;
         Base.ScreenManager screenManager = slot.GetSaveData().Screen;
-        IMenuEntriesLayouter gridLayouter = new Base.GridMenuLayouter(6, 150, 150, LayoutConstants.GridSpacing);
+        IMenuEntriesLayouter gridLayouter = new Base.GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2);
         screenManager.AddScreen(new HeroCustomizeScreen(GameDifficulty.Normal, gridLayouter), playerIndex);
         string defaultName = GameTuning.ProjectName;
         if (!GameServices.GetCoreService().ShowGamepadTextInput("世界名字：不同的没名字会生成不同的世界。\n(只限字母和数字)", SaveSlot.OnGamepadTextEntered))
@@ -303,7 +303,7 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
     public static void CreateWorld(System.IAsyncResult result)
     {
         string text = NameInputScreen.Value;
-        lock (HeroCustomizeScreen.WorldCreatedFlag)
+        lock (HeroCustomizeScreen.RandomizeRequest)
         {
             if (text == null)
             {
@@ -315,7 +315,7 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
             {
                 GameTuning.SeedText = SaveStorage.CurrentSave.Seed;
             }
-            HeroCustomizeScreen.WorldCreatedFlag.IsActive = true;
+            HeroCustomizeScreen.RandomizeRequest.IsActive = true;
         }
     }
 }

@@ -11,32 +11,32 @@ using PlatformBase;
     internal sealed class PatternTile : RoomTemplate
     {
         private TileKind[] firstPattern = new TileKind[] {
-            RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1,
-            RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1,
-            RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1,
-            RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1,
-            RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_0, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_2,
-            RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_2,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_2,
-            RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_2, RoomTemplate.genum28_2,
-            RoomTemplate.genum28_16};
+            RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile,
+            RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile,
+            RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile,
+            RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile,
+            RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.PlayerSpawnTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile,
+            RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile,
+            RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.WallTile,
+            RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile,
+            RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile,
+            RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.WallTile, RoomTemplate.WallTile,
+            RoomTemplate.AirTile};
 
         private TileKind[] secondPattern = new TileKind[] {
-            RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_16, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_16, RoomTemplate.genum28_0, RoomTemplate.genum28_1, RoomTemplate.genum28_1, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_16,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_2,
-            RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_1, RoomTemplate.genum28_16, RoomTemplate.genum28_16, RoomTemplate.genum28_2, RoomTemplate.genum28_2, RoomTemplate.genum28_2,
-            RoomTemplate.genum28_1};
+            RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile, RoomTemplate.PlayerSpawnTile, RoomTemplate.SpaceTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.AirTile,
+            RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.WallTile,
+            RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.SpaceTile, RoomTemplate.AirTile, RoomTemplate.AirTile, RoomTemplate.WallTile, RoomTemplate.WallTile, RoomTemplate.WallTile,
+            RoomTemplate.SpaceTile};
         #region Constructors
 
         public PatternTile()

@@ -59,11 +59,11 @@ using Base;
             IObjectDescription object1 = new UiResources() {
                 TextFont = TreasureHunt.GameplayScreen.ms_frontEndTitleFont,
                 TitleFont = TreasureHunt.GameplayScreen.ms_frontEndFont,
-                texture2D_0 = TreasureHunt.GameplayScreen.ms_frontEndBackTextureSelection,
-                texture2D_1 = TreasureHunt.GameplayScreen.ms_buttonA,
-                texture2D_2 = TreasureHunt.GameplayScreen.ms_buttonB,
-                texture2D_3 = TreasureHunt.GameplayScreen.ms_buttonX,
-                texture2D_4 = TreasureHunt.GameplayScreen.ms_buttonY,
+                BackgroundTexture = TreasureHunt.GameplayScreen.ms_frontEndBackTextureSelection,
+                ButtonATexture = TreasureHunt.GameplayScreen.ms_buttonA,
+                ButtonBTexture = TreasureHunt.GameplayScreen.ms_buttonB,
+                ButtonXTexture = TreasureHunt.GameplayScreen.ms_buttonX,
+                ButtonYTexture = TreasureHunt.GameplayScreen.ms_buttonY,
                 Title = this.GetLabel(),
                 Description = description
             };

@@ -7,6 +7,14 @@ using Base;
 
 public sealed class HeroTriggerHandler : HeroContactTrigger
 {
+    public HeroTriggerHandler(Projectile projectile, TreasureHero hero) : this(new TriggerContext { projectile = projectile, hero = hero })
+    {
+    }
+
+    private HeroTriggerHandler(TriggerContext context) : base(context.hero, context.IsFalling, context.ApplyTrigger)
+    {
+    }
+
     private static void Activate(Nullable<Microsoft.Xna.Framework.PlayerIndex> playerIndex, IBindable bindable, HeroBase heroBase)
   {
     TreasureHero hero = (TreasureHero) heroBase;
@@ -14,7 +22,7 @@ public sealed class HeroTriggerHandler : HeroContactTrigger
     if (projectile.CanHit(hero))
     {
       GameAudio.Instance.PlaySoundEffect(66);
-      CasingSpawner spawner = hero.CurrentLevel().method_11();
+      CasingSpawner spawner = hero.CurrentLevel().GetEffectManager();
       spawner.QueueRemoval(projectile);
       projectile.OnTarget(hero);
     }

@@ -60,7 +60,7 @@ internal sealed class StoryScreen : MenuScreen
 
     private void OnStartSelected(object sender, PlayerIndexEventArgs e)
     {
-        SaveSelectScreen.BeginGameLoading(base.ScreenManager, sender, e, SaveStorage.gstruct22_0);
+        SaveSelectScreen.BeginGameLoading(base.ScreenManager, sender, e, SaveStorage.CurrentSave);
     }
 
     public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)

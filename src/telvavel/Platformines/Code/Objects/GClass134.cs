@@ -49,7 +49,7 @@ public sealed class GravityJetUpdater : GravityJetPositionUpdater
         if (f > 0f)
         {
             this.hero.SetOpacity(GameTuning.ChanceRoll * (1f + f));
-            GameServices.GetAchievementManager().method_13(this.hero);
+            GameServices.GetAchievementManager().CheckHighJumpReward(this.hero);
         }
         this.NotifyLanding(handlePosition);
         this.SpeedY = 0f;

@@ -46,7 +46,7 @@ public sealed class MovingBodyUpdater : IUpdatable, IPositionUpdater
 
     public void HandleCollision(Collidable a_collidable)
     {
-        if (this.bullet.GetFaction() == EHeroType.BIGBRO && !(a_collidable is BeholderEnemy))
+        if (this.bullet.GetFaction() == BulletKind.Hero && !(a_collidable is BeholderEnemy))
         {
             TreasureHero.SetFxCounter(0);
         }

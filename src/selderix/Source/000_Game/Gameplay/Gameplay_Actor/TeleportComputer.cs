@@ -23,6 +23,7 @@ public sealed class TeleportComputer : SimpleCollisionActor, IDescriptible, IDes
 			"textures/sprites/Home/teleport_CPU06"
 		};
 		base.TextureUpdater = new LinearTextureUpdater(contentManager, configNames, 100, (uint)configNames.Length);
+		base.CurrentContactTrigger = new PortalTrigger(this, hero);
 	}
 
 	public Base.IObjectDescription GetGenericDescription()

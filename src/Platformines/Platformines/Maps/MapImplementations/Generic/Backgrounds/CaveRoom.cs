@@ -21,54 +21,54 @@ public sealed class CaveRoom : RoomTemplate
 	private int shaftHeight = 10;
 	private TileKind[] entryTiles = new TileKind[]
 	{
-		genum28_16, genum28_16, genum28_16, genum28_0, genum28_16, genum28_3,
-		genum28_16, genum28_16, genum28_16, genum28_16, genum28_7, genum28_3,
-		genum28_3, genum28_3, genum28_3, genum28_16, genum28_16, genum28_16,
-		genum28_3, genum28_3, genum28_3, genum28_3, genum28_3, genum28_3,
-		genum28_3, genum28_3, genum28_3, genum28_3, genum28_3, genum28_3
+		AirTile, AirTile, AirTile, PlayerSpawnTile, AirTile, RockTile,
+		AirTile, AirTile, AirTile, AirTile, TechnoTile, RockTile,
+		RockTile, RockTile, RockTile, AirTile, AirTile, AirTile,
+		RockTile, RockTile, RockTile, RockTile, RockTile, RockTile,
+		RockTile, RockTile, RockTile, RockTile, RockTile, RockTile
 	};
 	private TileKind[] corridorTiles = new TileKind[]
 	{
-		genum28_3, genum28_3, genum28_3, genum28_3, genum28_3, genum28_3,
-		genum28_18, genum28_16, genum28_18, genum28_16, genum28_18, genum28_16,
-		genum28_17, genum28_16, genum28_17, genum28_16, genum28_17, genum28_16,
-		genum28_3, genum28_3, genum28_3, genum28_3, genum28_3, genum28_3,
-		genum28_3, genum28_3, genum28_3, genum28_3, genum28_3, genum28_3
+		RockTile, RockTile, RockTile, RockTile, RockTile, RockTile,
+		CoinSunkenTile, AirTile, CoinSunkenTile, AirTile, CoinSunkenTile, AirTile,
+		CoinSkyTile, AirTile, CoinSkyTile, AirTile, CoinSkyTile, AirTile,
+		RockTile, RockTile, RockTile, RockTile, RockTile, RockTile,
+		RockTile, RockTile, RockTile, RockTile, RockTile, RockTile
 	};
 	private TileKind[] exitTiles = new TileKind[]
 	{
-		genum28_3, genum28_3, genum28_3, genum28_3, genum28_3, genum28_3,
-		genum28_3, genum28_3, genum28_16, genum28_55, genum28_16, genum28_3,
-		genum28_3, genum28_3, genum28_16, genum28_30, genum28_16, genum28_16,
-		genum28_3, genum28_3, genum28_42, genum28_3, genum28_42, genum28_16,
-		genum28_1, genum28_3, genum28_3, genum28_3, genum28_3, genum28_3,
-		genum28_1, genum28_1, genum28_3, genum28_3, genum28_3, genum28_3
+		RockTile, RockTile, RockTile, RockTile, RockTile, RockTile,
+		RockTile, RockTile, AirTile, JungleTile, AirTile, RockTile,
+		RockTile, RockTile, AirTile, RockPlantTile, AirTile, AirTile,
+		RockTile, RockTile, BiomeMixTile, RockTile, BiomeMixTile, AirTile,
+		SpaceTile, RockTile, RockTile, RockTile, RockTile, RockTile,
+		SpaceTile, SpaceTile, RockTile, RockTile, RockTile, RockTile
 	};
 	private TileKind[] descendTiles = new TileKind[]
 	{
-		genum28_3, genum28_3, genum28_3, genum28_3, genum28_3, genum28_1,
-		genum28_16, genum28_16, genum28_16, genum28_3, genum28_3, genum28_1,
-		genum28_16, genum28_27, genum28_16, genum28_3, genum28_3, genum28_1,
-		genum28_16, genum28_16, genum28_16, genum28_3, genum28_3, genum28_1,
-		genum28_7, genum28_16, genum28_16, genum28_3, genum28_3, genum28_1,
-		genum28_16, genum28_16, genum28_3, genum28_3, genum28_3, genum28_1,
-		genum28_16, genum28_16, genum28_3, genum28_3, genum28_2, genum28_1,
-		genum28_16, genum28_3, genum28_3, genum28_2, genum28_1, genum28_1,
-		genum28_3, genum28_3, genum28_3, genum28_1, genum28_1, genum28_1,
-		genum28_3, genum28_3, genum28_2, genum28_1, genum28_1, genum28_1
+		RockTile, RockTile, RockTile, RockTile, RockTile, SpaceTile,
+		AirTile, AirTile, AirTile, RockTile, RockTile, SpaceTile,
+		AirTile, CoinEarthTile, AirTile, RockTile, RockTile, SpaceTile,
+		AirTile, AirTile, AirTile, RockTile, RockTile, SpaceTile,
+		TechnoTile, AirTile, AirTile, RockTile, RockTile, SpaceTile,
+		AirTile, AirTile, RockTile, RockTile, RockTile, SpaceTile,
+		AirTile, AirTile, RockTile, RockTile, WallTile, SpaceTile,
+		AirTile, RockTile, RockTile, WallTile, SpaceTile, SpaceTile,
+		RockTile, RockTile, RockTile, SpaceTile, SpaceTile, SpaceTile,
+		RockTile, RockTile, WallTile, SpaceTile, SpaceTile, SpaceTile
 	};
 	private TileKind[] ascendTiles = new TileKind[]
 	{
-		genum28_1, genum28_3, genum28_3, genum28_3, genum28_3, genum28_3,
-		genum28_1, genum28_3, genum28_3, genum28_16, genum28_16, genum28_16,
-		genum28_1, genum28_3, genum28_3, genum28_16, genum28_27, genum28_16,
-		genum28_1, genum28_3, genum28_3, genum28_16, genum28_16, genum28_16,
-		genum28_1, genum28_3, genum28_3, genum28_16, genum28_16, genum28_7,
-		genum28_1, genum28_3, genum28_3, genum28_3, genum28_16, genum28_16,
-		genum28_1, genum28_2, genum28_3, genum28_3, genum28_16, genum28_16,
-		genum28_1, genum28_1, genum28_2, genum28_3, genum28_3, genum28_16,
-		genum28_1, genum28_1, genum28_2, genum28_3, genum28_3, genum28_3,
-		genum28_1, genum28_1, genum28_1, genum28_2, genum28_3, genum28_3
+		SpaceTile, RockTile, RockTile, RockTile, RockTile, RockTile,
+		SpaceTile, RockTile, RockTile, AirTile, AirTile, AirTile,
+		SpaceTile, RockTile, RockTile, AirTile, CoinEarthTile, AirTile,
+		SpaceTile, RockTile, RockTile, AirTile, AirTile, AirTile,
+		SpaceTile, RockTile, RockTile, AirTile, AirTile, TechnoTile,
+		SpaceTile, RockTile, RockTile, RockTile, AirTile, AirTile,
+		SpaceTile, WallTile, RockTile, RockTile, AirTile, AirTile,
+		SpaceTile, SpaceTile, WallTile, RockTile, RockTile, AirTile,
+		SpaceTile, SpaceTile, WallTile, RockTile, RockTile, RockTile,
+		SpaceTile, SpaceTile, SpaceTile, WallTile, RockTile, RockTile
 	};
 	#endregion
 	#region constructors

@@ -11,25 +11,25 @@ public sealed class TowerRoom : RoomTemplate
 	#region fields
 	private TileKind[] layoutA = new TileKind[] 
 	{
-		genum28_1, genum28_16, genum28_0, genum28_16, genum28_1, genum28_16,
-		genum28_16, genum28_16, genum28_16, genum28_1, genum28_2, genum28_16,
-		genum28_16, genum28_2, genum28_1, genum28_2, genum28_21, genum28_22,
-		genum28_2, genum28_1, genum28_2, genum28_28, genum28_22, genum28_2,
-		genum28_1, genum28_2, genum28_21, genum28_16, genum28_2, genum28_1,
-		genum28_2, genum28_21, genum28_2, genum28_2, genum28_1, genum28_2,
-		genum28_21, genum28_22, genum28_2, genum28_1, genum28_2, genum28_28,
-		genum28_16, genum28_2, genum28_1
+		SpaceTile, AirTile, PlayerSpawnTile, AirTile, SpaceTile, AirTile,
+		AirTile, AirTile, AirTile, SpaceTile, WallTile, AirTile,
+		AirTile, WallTile, SpaceTile, WallTile, CoinIceTile, CoinCastleTile,
+		WallTile, SpaceTile, WallTile, ElectricBlockTile, CoinCastleTile, WallTile,
+		SpaceTile, WallTile, CoinIceTile, AirTile, WallTile, SpaceTile,
+		WallTile, CoinIceTile, WallTile, WallTile, SpaceTile, WallTile,
+		CoinIceTile, CoinCastleTile, WallTile, SpaceTile, WallTile, ElectricBlockTile,
+		AirTile, WallTile, SpaceTile
 	};
 	private TileKind[] layoutB = new TileKind[] 
 	{
-		genum28_1, genum28_16, genum28_0, genum28_16, genum28_1, genum28_16,
-		genum28_16, genum28_16, genum28_16, genum28_16, genum28_2, genum28_16,
-		genum28_16, genum28_16, genum28_2, genum28_2, genum28_16, genum28_16,
-		genum28_16, genum28_2, genum28_2, genum28_27, genum28_16, genum28_27,
-		genum28_2, genum28_2, genum28_16, genum28_7, genum28_16, genum28_2,
-		genum28_2, genum28_27, genum28_16, genum28_27, genum28_2, genum28_2,
-		genum28_16, genum28_16, genum28_16, genum28_2, genum28_2, genum28_16,
-		genum28_16, genum28_16, genum28_2
+		SpaceTile, AirTile, PlayerSpawnTile, AirTile, SpaceTile, AirTile,
+		AirTile, AirTile, AirTile, AirTile, WallTile, AirTile,
+		AirTile, AirTile, WallTile, WallTile, AirTile, AirTile,
+		AirTile, WallTile, WallTile, CoinEarthTile, AirTile, CoinEarthTile,
+		WallTile, WallTile, AirTile, TechnoTile, AirTile, WallTile,
+		WallTile, CoinEarthTile, AirTile, CoinEarthTile, WallTile, WallTile,
+		AirTile, AirTile, AirTile, WallTile, WallTile, AirTile,
+		AirTile, AirTile, WallTile
 	};
 	#endregion
 	#region constructors

@@ -6,6 +6,10 @@ public sealed class HelpMenuTrigger : HeroContactTrigger
 {
     private static MenuEntry helpMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "打开帮助", null, new MenuAction(OpenHelp), null);
 
+    public HelpMenuTrigger(IDescriptible target, TreasureHero hero) : base(hero, new HelpMenuOpener { target = target, hero = hero }.ShowMenuIfActive)
+    {
+    }
+
     private static void OpenHelp(PlayerIndex? playerIndex, IDescriptible descriptible, HeroBase heroBase)
     {
         TreasureHero hero = (TreasureHero)heroBase;

@@ -6,6 +6,10 @@ public sealed class SaveGameTrigger : HeroContactTrigger
 {
 	private static MenuEntry saveMenu = new MenuEntry(GameServices.GetDynamicMenuManager(), "储存游戏", null, new PlatformBase.MenuAction(SaveGameTrigger.SaveGame), null);
 
+	public SaveGameTrigger(Base.IDescriptible item, TreasureHero hero) : base(hero, new SaveMenuClosure { item = item, hero = hero }.AddSaveMenu)
+	{
+	}
+
 	public static void SaveGame(PlayerIndex? playerIndex, Base.IDescriptible item, HeroBase heroBase)
 	{
 		HelpScreen.TryShowPostShopHelp(GameServices.GetDynamicMenuManager().ScreenManager, playerIndex, (TreasureHero)heroBase);

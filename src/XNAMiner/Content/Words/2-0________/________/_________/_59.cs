@@ -8,24 +8,24 @@ internal sealed class EndStoryScreen : MenuScreen
     public EndStoryScreen(IMenuEntriesLayouter a_layouter, TreasureHero a_hero) : base(a_layouter)
     {
         this.hero = a_hero;
-        if (TreasureHunt.EDifficulty.Normal.Equals(SaveStorage.gstruct22_0.edifficulty_0) && SaveStorage.TreasureHuntData.EDifficulty == TreasureHunt.EDifficulty.Normal)
+        if (TreasureHunt.EDifficulty.Normal.Equals(SaveStorage.CurrentSave.Difficulty) && SaveStorage.TreasureHuntData.EDifficulty == TreasureHunt.EDifficulty.Normal)
         {
             this.unlockedHardcore = true;
             SaveStorage.TreasureHuntData.EDifficulty = TreasureHunt.EDifficulty.Hardcore;
             SaveStorage.SaveProgression();
         }
-        else if (TreasureHunt.EDifficulty.Hardcore.Equals(SaveStorage.gstruct22_0.edifficulty_0) && SaveStorage.TreasureHuntData.EDifficulty == TreasureHunt.EDifficulty.Hardcore)
+        else if (TreasureHunt.EDifficulty.Hardcore.Equals(SaveStorage.CurrentSave.Difficulty) && SaveStorage.TreasureHuntData.EDifficulty == TreasureHunt.EDifficulty.Hardcore)
         {
             this.unlockedIronman = true;
             SaveStorage.TreasureHuntData.EDifficulty = TreasureHunt.EDifficulty.Ironman;
             SaveStorage.SaveProgression();
         }
-        else if (TreasureHunt.EDifficulty.Ironman.Equals(SaveStorage.gstruct22_0.edifficulty_0))
+        else if (TreasureHunt.EDifficulty.Ironman.Equals(SaveStorage.CurrentSave.Difficulty))
         {
             this.finishedIronman = true;
         }
         this.SubmitScore();
-        GameServices.GetAchievementManager().method_14();
+        GameServices.GetAchievementManager().GrantEndGameReward();
     }
 
     protected override void OnCancel(PlayerIndex playerIndex)
@@ -44,8 +44,8 @@ internal sealed class EndStoryScreen : MenuScreen
         this.storyTop = base.Content.Load<Texture2D>("textures/backgrounds/storyTop");
         this.storyFont = base.Content.Load<SpriteFont>("TreasureHuntFONT_50");
         this.scrollAnimation = new AnimationFloat(-680f, 70f, 15000);
-        this.scrollAnimation.PlayingMode = Base.Animation.PlayMode.const_0;
-        this.scrollAnimation.InterpolationType = Base.Animation.Interpolation.IDENTITY;
+        this.scrollAnimation.PlayingMode = Base.Animation.PlayMode.Once;
+        this.scrollAnimation.InterpolationType = Base.Animation.Interpolation.Linear;
         this.scrollAnimation.Play();
         if (!this.finishedIronman)
         {
@@ -69,7 +69,7 @@ internal sealed class EndStoryScreen : MenuScreen
         {
             str = "textures/frontend/menuIconHaloControlsKB";
         }
-        MenuEntryIconWithText menuEntryIconWithText = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_SaveAndQuit"), base.Content.Load<Texture2D>(str), "保存并退出\n（你一直可以 \n读取这个存档）", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.vector2_13);
+        MenuEntryIconWithText menuEntryIconWithText = new MenuEntryIconWithText(base.Content.Load<Texture2D>("textures/frontend/menuIcon_SaveAndQuit"), base.Content.Load<Texture2D>(str), "保存并退出\n（你一直可以 \n读取这个存档）", base.Content.Load<SpriteFont>("TreasureHuntFONT_33"), LayoutConstants.OptionsHeading1);
         menuEntryIconWithText.TextOnlyIfSelected = true;
         menuEntryIconWithText.FontScale = 1f;
         menuEntryIconWithText.SelectedColor = Color.White;
@@ -80,7 +80,7 @@ internal sealed class EndStoryScreen : MenuScreen
     private void OnSaveAndQuitSelected(object sender, PlayerIndexEventArgs e)
     {
         SaveGameTrigger.SaveGame(new PlayerIndex?(e.PlayerIndex), null, this.hero);
-        IMenuEntriesLayouter iMenuEntriesLayouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.vector2_1);
+        IMenuEntriesLayouter iMenuEntriesLayouter = new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2);
         LoadingScreen.Load(base.ScreenManager, false, null, string.Empty, "TreasureHuntFONT_100", new GameScreen[]
         {
             new MainMenuScreen2(),

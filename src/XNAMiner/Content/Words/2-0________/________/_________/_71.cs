@@ -39,48 +39,48 @@ public static class ItemMenus
 		{
 		default:
 			return null;
-		case MenuKind.ITEM:
-			if (a_heroMode == HeroMode.NEITHER_MERDO_NOR_GINZO && aimMode != AimMode.const_0)
+		case MenuKind.Inventory:
+			if (a_heroMode == HeroMode.Unequipped && aimMode != AimMode.Walking)
 			{
 				return ItemMenus.EquipMenu;
 			}
 			return ItemMenus.EmptyMenu;
-		case MenuKind.ITEM_INVENTORY:
+		case MenuKind.Storage:
 		{
 			MenuKind targetKind = a_targetKind;
 			switch (targetKind)
 			{
 			default:
 				return null;
-			case MenuKind.ITEM:
-				if (a_heroMode != HeroMode.NEITHER_MERDO_NOR_GINZO)
+			case MenuKind.Inventory:
+				if (a_heroMode != HeroMode.Unequipped)
 				{
 					return ItemMenus.EmptyMenu;
 				}
 				return ItemMenus.StoreMenu;
-			case MenuKind.ITEM_INVENTORY:
+			case MenuKind.Storage:
 				return ItemMenus.PickUpMenu;
 			}
 		}
-		case MenuKind.ITEM_SHOP:
+		case MenuKind.Shop:
 		{
 			MenuKind targetKind = a_targetKind;
 			switch (targetKind)
 			{
-			case MenuKind.ITEM:
-				if (a_heroMode != HeroMode.NEITHER_MERDO_NOR_GINZO)
+			case MenuKind.Inventory:
+				if (a_heroMode != HeroMode.Unequipped)
 				{
 					return ItemMenus.EmptyMenu;
 				}
 				return ItemMenus.EmptyShopMenu;
 			default:
 				return null;
-			case MenuKind.ITEM_SHOP:
+			case MenuKind.Shop:
 				return ItemMenus.BuyMenu;
 			}
 		}
-		case MenuKind.HEALTH_FILL:
-			return ItemHelpers.gclass0_6;
+		case MenuKind.Weapons:
+			return ItemHelpers.WeaponMenu;
 		}
 	}
 

@@ -58,11 +58,11 @@ public struct BeltItem : IPlaceable, Base.IDescriptible, Base.IDescriptibleBase,
 		{
 			TextFont = TreasureHunt.GameplayScreen.ms_frontEndTitleFont,
 			TitleFont = TreasureHunt.GameplayScreen.ms_frontEndFont,
-			texture2D_0 = TreasureHunt.GameplayScreen.ms_frontEndBackTextureSelection,
-			texture2D_1 = TreasureHunt.GameplayScreen.ms_buttonA,
-			texture2D_2 = TreasureHunt.GameplayScreen.ms_buttonB,
-			texture2D_3 = TreasureHunt.GameplayScreen.ms_buttonX,
-			texture2D_4 = TreasureHunt.GameplayScreen.ms_buttonY,
+			BackgroundTexture = TreasureHunt.GameplayScreen.ms_frontEndBackTextureSelection,
+			ButtonATexture = TreasureHunt.GameplayScreen.ms_buttonA,
+			ButtonBTexture = TreasureHunt.GameplayScreen.ms_buttonB,
+			ButtonXTexture = TreasureHunt.GameplayScreen.ms_buttonX,
+			ButtonYTexture = TreasureHunt.GameplayScreen.ms_buttonY,
 			Title = ((IPlaceable)this).GetLabel(),
 			Description = BeltItem.BeltDescription
 		};
@@ -98,7 +98,7 @@ public struct BeltItem : IPlaceable, Base.IDescriptible, Base.IDescriptibleBase,
 	public void DrawSpecificDetails(ref Vector2 a_pos, SpriteBatch a_spriteBatch, SpriteFont a_spriteFont)
 	{
 		a_pos.Y += 90f;
-		a_spriteBatch.DrawString(a_spriteFont, "包含：" + GameTuning.GetBaseReward(this.GetLevel3()).ToString() + " 能量单位", new Vector2(a_pos.X + (float)BeltItem.DetailsOffsetX, a_pos.Y), Color.White, 0f, Vector2.Zero, MenuEntry.float_1, SpriteEffects.None, 0f);
+		a_spriteBatch.DrawString(a_spriteFont, "包含：" + GameTuning.GetBaseReward(this.GetLevel3()).ToString() + " 能量单位", new Vector2(a_pos.X + (float)BeltItem.DetailsOffsetX, a_pos.Y), Color.White, 0f, Vector2.Zero, MenuEntry.menuScaleFont, SpriteEffects.None, 0f);
 	}
 
 	public PlatformBase.DynamicMenu CreateMenu(TreasureHero a_hero, MenuKind a_sourceKind, MenuKind a_targetKind)

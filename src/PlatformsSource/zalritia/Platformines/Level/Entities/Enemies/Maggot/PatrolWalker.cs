@@ -18,7 +18,7 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
 
     public void ResetDirection()
     {
-        MyDirection = Direction2.const_0;
+        MyDirection = Direction2.None;
     }
 
     public Vector2 GetPosition()
@@ -54,7 +54,7 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
 
     public bool Update(GameTime gameTime)
     {
-        if (this.GetDirection() == Direction2.const_0)
+        if (this.GetDirection() == Direction2.None)
         {
             var _position = CaveBankManager.WorldToCell(new Point((int)this.GetX(), (int)this.GetY()));
             var _topLeft = CaveBankManager.CellToWorld(_position);
@@ -62,7 +62,7 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
                 SetY(GetY() + 1);
             else if (!CaveBankManager.IsOpenCell(_position.X, _position.Y + 1))
             {
-                SetDirection(_position.Y % 2 == 0 ? Direction2.const_1 : Direction2.const_2);
+                SetDirection(_position.Y % 2 == 0 ? Direction2.FloorRight : Direction2.FloorLeft);
                 SetCurrentTile(_position.X, _position.Y + 1);
             }
             else
@@ -72,18 +72,18 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
         {
             switch (this.GetDirection())
             {
-                case Direction2.const_1: // Pos X
+                case Direction2.FloorRight: // Pos X
                     {
                         if (GetX() < tileTopLeft.X + CaveBankManager.roomWidth - bodySize)
                             SetX(GetX() + 1);
                         else if (!this.IsBlocked(currentTile.X + 1, currentTile.Y - 1))
                         {
-                            SetDirection(Direction2.const_7);
+                            SetDirection(Direction2.LeftWallUp);
                             SetCurrentTile(currentTile.X + 1, currentTile.Y - 1);
                         }
                         else if (this.IsBlocked(currentTile.X + 1, currentTile.Y))
                         {
-                            SetDirection(Direction2.const_3);
+                            SetDirection(Direction2.RightWallDown);
                         }
                         else
                         {
@@ -95,18 +95,18 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
                     }
                     break;
 
-                case Direction2.const_2: // Neg X
+                case Direction2.FloorLeft: // Neg X
                     {
                         if (GetX() > tileTopLeft.X - bodySize)
                             SetX(GetX() - 1);
                         else if (!this.IsBlocked(currentTile.X - 1, currentTile.Y - 1))
                         {
-                            SetDirection(Direction2.const_4);
+                            SetDirection(Direction2.RightWallUp);
                             SetCurrentTile(currentTile.X - 1, currentTile.Y - 1);
                         }
                         else if (this.IsBlocked(currentTile.X - 1, currentTile.Y))
                         {
-                            SetDirection(Direction2.const_8);
+                            SetDirection(Direction2.LeftWallDown);
                         }
                         else
                         {
@@ -118,18 +118,18 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
                     }
                     break;
 
-                case Direction2.const_3: // Pos Y
+                case Direction2.RightWallDown: // Pos Y
                     {
                         if (GetY() < tileTopLeft.Y + CaveBankManager.roomWidth - bodySize)
                             SetY(GetY() + 1);
                         else if (!this.IsBlocked(currentTile.X + 1, currentTile.Y + 1))
                         {
-                            SetDirection(Direction2.const_1);
+                            SetDirection(Direction2.FloorRight);
                             SetCurrentTile(currentTile.X + 1, currentTile.Y + 1);
                         }
                         else if (this.IsBlocked(currentTile.X, currentTile.Y + 1))
                         {
-                            SetDirection(Direction2.const_5);
+                            SetDirection(Direction2.CeilingLeft);
                         }
                         else
                         {
@@ -141,7 +141,7 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
                     }
                     break;
 
-                case Direction2.const_4: // Neg Y
+                case Direction2.RightWallUp: // Neg Y
                     {
                         if (GetY() > tileTopLeft.Y - bodySize)
                         {
@@ -149,12 +149,12 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
                         }
                         else if (!this.IsBlocked(currentTile.X + 1, currentTile.Y - 1))
                         {
-                            SetDirection(Direction2.const_6);
+                            SetDirection(Direction2.CeilingRight);
                             SetCurrentTile(currentTile.X + 1, currentTile.Y - 1);
                         }
                         else if (this.IsBlocked(currentTile.X, currentTile.Y - 1))
                         {
-                            SetDirection(Direction2.const_2);
+                            SetDirection(Direction2.FloorLeft);
                         }
                         else
                         {
@@ -166,18 +166,18 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
                     }
                     break;
 
-                case Direction2.const_5:
+                case Direction2.CeilingLeft:
                     {
                         if (GetX() > tileTopLeft.X - bodySize)
                             SetX(GetX() - 1);
                         else if (!this.IsBlocked(currentTile.X - 1, currentTile.Y + 1))
                         {
-                            SetDirection(Direction2.const_3);
+                            SetDirection(Direction2.RightWallDown);
                             SetCurrentTile(currentTile.X - 1, currentTile.Y + 1);
                         }
                         else if (this.IsBlocked(currentTile.X - 1, currentTile.Y))
                         {
-                            SetDirection(Direction2.const_7);
+                            SetDirection(Direction2.LeftWallUp);
                         }
                         else
                         {
@@ -189,18 +189,18 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
                     }
                     break;
 
-                case Direction2.const_6:
+                case Direction2.CeilingRight:
                     {
                         if (GetX() < tileTopLeft.X + CaveBankManager.roomWidth - bodySize)
                             SetX(GetX() + 1);
                         else if (!this.IsBlocked(currentTile.X + 1, currentTile.Y + 1))
                         {
-                            SetDirection(Direction2.const_8);
+                            SetDirection(Direction2.LeftWallDown);
                             SetCurrentTile(currentTile.X + 1, currentTile.Y + 1);
                         }
                         else if (this.IsBlocked(currentTile.X + 1, currentTile.Y))
                         {
-                            SetDirection(Direction2.const_4);
+                            SetDirection(Direction2.RightWallUp);
                         }
                         else
                         {
@@ -212,18 +212,18 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
                     }
                     break;
 
-                case Direction2.const_7:
+                case Direction2.LeftWallUp:
                     {
                         if (GetY() > tileTopLeft.Y - bodySize)
                             SetY(GetY() - 1);
                         else if (!this.IsBlocked(currentTile.X - 1, currentTile.Y - 1))
                         {
-                            SetDirection(Direction2.const_5);
+                            SetDirection(Direction2.CeilingLeft);
                             SetCurrentTile(currentTile.X - 1, currentTile.Y - 1);
                         }
                         else if (this.IsBlocked(currentTile.X, currentTile.Y - 1))
                         {
-                            SetDirection(Direction2.const_1);
+                            SetDirection(Direction2.FloorRight);
                         }
                         else
                         {
@@ -235,18 +235,18 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
                     }
                     break;
 
-                case Direction2.const_8:
+                case Direction2.LeftWallDown:
                     {
                         if (GetY() < tileTopLeft.Y + CaveBankManager.roomWidth - bodySize)
                             SetY(GetY() + 1);
                         else if (!this.IsBlocked(currentTile.X - 1, currentTile.Y + 1))
                         {
-                            SetDirection(Direction2.const_2);
+                            SetDirection(Direction2.FloorLeft);
                             SetCurrentTile(currentTile.X - 1, currentTile.Y + 1);
                         }
                         else if (this.IsBlocked(currentTile.X, currentTile.Y + 1))
                         {
-                            SetDirection(Direction2.const_6);
+                            SetDirection(Direction2.CeilingRight);
                         }
                         else
                         {
@@ -264,7 +264,7 @@ public sealed class PatrolWalker : IUpdatable, IPositionUpdater
 
     private bool IsBlocked(int x, int y)
     {
-        return SaveStorage.gclass59_0.gstruct12_0[x][y].method_0() == TileType.Empty || CaveBankManager.IsOpenCell(x, y);
+        return SaveStorage.World.cells[x][y].GetTerrain() == BlockType.None || CaveBankManager.IsOpenCell(x, y);
     }
 
     private void SetCurrentTile(int x, int y)

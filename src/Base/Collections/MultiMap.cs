@@ -1,0 +1,7 @@
+namespace Base.Collections
+{
+    public class MultiMap<T>
+    {
+        public delegate void Trait(T a_value);
+    }
+}

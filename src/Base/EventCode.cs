@@ -1,0 +1,7 @@
+namespace Base
+{
+    public enum EventCode
+    {
+        stepsMeasureData
+    }
+}

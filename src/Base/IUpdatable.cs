@@ -1,0 +1,9 @@
+using Microsoft.Xna.Framework;
+
+namespace Base
+{
+    public interface IUpdatable
+    {
+        bool Update(GameTime gameTime);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Base
+{
+    public struct MemoryPoolStruct
+    {
+        public Pooled CurrentPooled;
+
+        public bool IsLocked;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Base
+{
+    public enum MouseButton
+    {
+        Left,
+        Middle,
+        Right
+    }
+}

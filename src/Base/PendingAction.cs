@@ -1,0 +1,9 @@
+namespace Base
+{
+    public enum PendingAction
+    {
+        None,
+        Complete,
+        Incomplete
+    }
+}

@@ -1,0 +1,10 @@
+namespace Base
+{
+    public enum ScreenState
+    {
+        TransitionOn,
+        Active,
+        TransitionOff,
+        Hidden
+    }
+}

@@ -1,0 +1,6 @@
+namespace Controls
+{
+    public class PanelControl : Control
+    {
+    }
+}

@@ -1,0 +1,5 @@
+using PlatformanceBase;
+
+public sealed class AudioInst : PlatformanceBaseAudio
+{
+}

@@ -1,0 +1,10 @@
+public partial class BeholderEnemy
+{
+    public enum BeholderVariant
+    {
+        Zil = 0,
+        Efim = 1,
+        Commander = 2,
+        Emperor = 3
+    }
+}

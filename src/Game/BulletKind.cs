@@ -1,0 +1,5 @@
+public enum BulletKind
+{
+    Hero = 0,
+    Enemy = 1
+}

@@ -1,0 +1,7 @@
+public partial class CannonActor
+{
+    public enum CannonKind
+    {
+        const_0 = 0
+    }
+}

@@ -1,0 +1,5 @@
+public enum ControlKind
+{
+    Shop = 0,
+    Inventory = 1
+}

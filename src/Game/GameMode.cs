@@ -1,0 +1,7 @@
+// Which highscores a difficulty screen shows.
+public enum GameMode
+{
+    Local,
+    Online,
+    Steam
+}

@@ -1,0 +1,6 @@
+public enum PieceKind
+{
+    Block = 0,
+    Puzzle = 1,
+    Lack = 2
+}

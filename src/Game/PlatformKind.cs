@@ -1,0 +1,5 @@
+public enum PlatformKind
+{
+    BASE_FIRESTORM_0 = 0,
+    FIREDRAGON_E_1 = 1
+}

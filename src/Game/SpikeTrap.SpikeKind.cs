@@ -1,0 +1,8 @@
+public partial class SpikeTrap
+{
+    public enum SpikeKind
+    {
+        const_0 = 0,
+        const_1 = 1
+    }
+}

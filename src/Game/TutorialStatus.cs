@@ -1,0 +1,13 @@
+public enum TutorialStatus
+{
+    Off,
+    On,
+    Never
+}
+
+public enum TutorialProgress
+{
+    On,
+    Both,
+    Never
+}

@@ -1,0 +1,8 @@
+namespace PlatformBase
+{
+    public enum AimMode
+    {
+        Walking,
+        UsingTurbo
+    }
+}

@@ -1,0 +1,15 @@
+namespace PlatformBase
+{
+    public enum Direction2
+    {
+        None,
+        FloorRight,
+        FloorLeft,
+        RightWallDown,
+        RightWallUp,
+        CeilingLeft,
+        CeilingRight,
+        LeftWallUp,
+        LeftWallDown
+    }
+}

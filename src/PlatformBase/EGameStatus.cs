@@ -1,0 +1,9 @@
+namespace PlatformBase
+{
+    public enum EGameStatus
+    {
+        PLAYING,
+        WIN,
+        LOSE
+    }
+}

@@ -1,0 +1,9 @@
+namespace PlatformBase
+{
+    public enum EVert
+    {
+        None,
+        Down,
+        Up
+    }
+}

@@ -1,0 +1,10 @@
+namespace PlatformBase
+{
+    public enum FacingDirection
+    {
+        All,
+        Diagonal,
+        Horizontal,
+        None
+    }
+}

@@ -1,0 +1,9 @@
+namespace PlatformBase
+{
+    public enum HorizontalDirection
+    {
+        None,
+        Left,
+        Right
+    }
+}

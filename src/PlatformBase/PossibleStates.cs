@@ -1,0 +1,10 @@
+namespace PlatformBase
+{
+    public enum PossibleStates
+    {
+        Stand,
+        Running,
+        InAir,
+        Falling
+    }
+}

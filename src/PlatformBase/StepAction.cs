@@ -1,0 +1,9 @@
+namespace PlatformBase
+{
+    public enum StepAction
+    {
+        MoveLeft,
+        MoveRight,
+        SetSpeed
+    }
+}

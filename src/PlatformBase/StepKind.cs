@@ -1,0 +1,8 @@
+namespace PlatformBase
+{
+    public enum StepKind
+    {
+        Walk,
+        Jump
+    }
+}

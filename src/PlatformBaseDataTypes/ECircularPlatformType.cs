@@ -1,0 +1,7 @@
+namespace PlatformBaseDataTypes
+{
+    public enum ECircularPlatformType
+    {
+        ROTATED_90_1 = 1
+    }
+}

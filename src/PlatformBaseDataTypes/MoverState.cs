@@ -1,0 +1,6 @@
+namespace PlatformBaseDataTypes
+{
+    public enum MoverState
+    {
+    }
+}

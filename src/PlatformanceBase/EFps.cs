@@ -1,0 +1,7 @@
+namespace PlatformanceBase
+{
+    public enum EFps
+    {
+        FPS30 = 30
+    }
+}

@@ -1,0 +1,8 @@
+using Base;
+
+namespace PlatformanceBase
+{
+    public class PlatformanceBaseAudio : BaseAudio
+    {
+    }
+}
