@@ -6,7 +6,7 @@ namespace Base
 {
     public class Serializer
     {
-        public static string RootPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TreasureHunt");
+        public static string RootPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "TreasureHunt");
 
         public Serializer()
         {

@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Linq;
+using Base;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Treasure_Hunt10;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// One running TreasureHuntGame (under Xvfb) shared by the tests of the "Game" collection. Saves go to a
+// temporary folder. Input is handed to the top screen the way ScreenManager.Update does it, from an
+// InputState of the game's own kind whose keyboard states the test sets.
+public sealed class GameHarness : IDisposable
+{
+    public readonly TreasureHuntGame Game;
+    public readonly ScreenManager Screens;
+
+    public GameHarness()
+    {
+        Serializer.RootPath = Path.Combine(Path.GetTempPath(), "treasurehunt-tests-" + Guid.NewGuid().ToString("N"));
+        Game = new TreasureHuntGame();
+        Game.RunOneFrame();
+        Screens = Game.Components.OfType<ScreenManager>().Single();
+    }
+
+    public void Frames(int a_count)
+    {
+        for (int i = 0; i < a_count; i++)
+        {
+            Game.RunOneFrame();
+        }
+    }
+
+    public GameScreen Top
+    {
+        get
+        {
+            return Screens.GetScreens().Last(s => !s.IsExiting && (s.ScreenState == ScreenState.TransitionOn || s.ScreenState == ScreenState.Active));
+        }
+    }
+
+    public T Find<T>() where T : GameScreen
+    {
+        return Screens.GetScreens().OfType<T>().LastOrDefault(s => !s.IsExiting);
+    }
+
+    // A key goes down on this frame (it was up on the last one), then the game runs a few frames.
+    public void Press(params Keys[] a_keys)
+    {
+        InputState input = Screens.CreateInputState();
+        for (int i = 0; i < InputState.MaxInputs; i++)
+        {
+            input.LastKeyboardStates[i] = new KeyboardState();
+            input.CurrentKeyboardStates[i] = new KeyboardState(a_keys);
+        }
+        Top.HandleInput(input);
+        Frames(3);
+    }
+
+    // Back to what the game shows after its start: the main menu over its background.
+    public void ResetToMainMenu()
+    {
+        foreach (GameScreen screen in Screens.GetScreens())
+        {
+            Screens.RemoveScreen(screen);
+        }
+        Screens.AddScreen(new MainMenuScreen2(), null);
+        Screens.AddScreen(new MainMenuScreen(new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2)), null);
+        Frames(30);
+    }
+
+    // A new world as SaveSlot.CreateWorld makes it, loaded as SaveSelectScreen.BeginGameLoading does,
+    // run until the game screen is up.
+    public TreasureHunt.GameplayScreen StartNewGame(string a_worldName, TreasureHunt.EDifficulty a_difficulty)
+    {
+        ResetToMainMenu();
+        SaveStorage.CurrentSave = new RewardCodeInfo(a_difficulty, string.Empty, a_worldName, string.Empty, null, null, EntryKind.SavedGame);
+        GameTuning.SeedText = SaveStorage.CurrentSave.Seed;
+        SaveSelectScreen.BeginGameLoading(Screens, null, new PlayerIndexEventArgs(PlayerIndex.One), SaveStorage.CurrentSave);
+        for (int i = 0; i < 300 && !(Top is TreasureHunt.GameplayScreen); i++)
+        {
+            Frames(1);
+        }
+        return Assert.IsType<TreasureHunt.GameplayScreen>(Top);
+    }
+
+    public void Dispose()
+    {
+        Game.Dispose();
+        if (Directory.Exists(Serializer.RootPath))
+        {
+            Directory.Delete(Serializer.RootPath, true);
+        }
+    }
+}
+
+[CollectionDefinition("Game")]
+public sealed class GameCollection : ICollectionFixture<GameHarness>
+{
+}
