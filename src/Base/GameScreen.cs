@@ -81,7 +81,14 @@ namespace Base
 
         public ContentManager Content
         {
-            get { return m_content != null ? m_content : m_screenManager.Game.Content; }
+            get
+            {
+                if (m_content == null)
+                {
+                    m_content = new ContentTracker(m_screenManager.Game.Services, m_screenManager.Game.Content.RootDirectory);
+                }
+                return m_content;
+            }
             protected set { m_content = value; }
         }
 
