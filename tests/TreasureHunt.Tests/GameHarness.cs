@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Base;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -44,6 +46,12 @@ public sealed class GameHarness : IDisposable
     public T Find<T>() where T : GameScreen
     {
         return Screens.GetScreens().OfType<T>().LastOrDefault(s => !s.IsExiting);
+    }
+
+    // The entries of a menu screen (MenuScreen.MenuEntries is protected).
+    public static IList<MenuEntryBase> Entries(MenuScreen a_screen)
+    {
+        return (IList<MenuEntryBase>)typeof(MenuScreen).GetProperty("MenuEntries", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a_screen);
     }
 
     // A key goes down on this frame (it was up on the last one), then the game runs a few frames.
