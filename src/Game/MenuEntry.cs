@@ -97,7 +97,7 @@ public class MenuEntry : DynamicMenu
     public override void HandleInput(PlayerIndex? a_controllingPlayer, InputState a_input)
     {
         PlayerIndex playerIndex;
-        if (m_primaryAction != null && (a_input.IsNewKeyPress(KeyBindings.Keys[5], a_controllingPlayer, out playerIndex) || a_input.IsNewButtonPress(Buttons.A, a_controllingPlayer, out playerIndex) || a_input.IsNewButtonPress(Buttons.X, a_controllingPlayer, out playerIndex)))
+        if (m_primaryAction != null && (a_input.IsNewKeyPress(KeyBindings.Keys[5], a_controllingPlayer, out playerIndex) || a_input.IsNewKeyPress(KeyBindings.Keys[(int)TextureKey.ButtonA], a_controllingPlayer, out playerIndex) || a_input.IsNewButtonPress(Buttons.A, a_controllingPlayer, out playerIndex) || a_input.IsNewButtonPress(Buttons.X, a_controllingPlayer, out playerIndex)))
         {
             m_primaryAction(playerIndex, Object, Hero);
         }
