@@ -77,9 +77,15 @@ namespace Base
             {
                 return;
             }
-            using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+            try
             {
-                a_object.BinaryRead(reader);
+                using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+                {
+                    a_object.BinaryRead(reader);
+                }
+            }
+            catch (IOException)
+            {
             }
         }
 
