@@ -1,0 +1,74 @@
+using System.Reflection;
+using Base;
+using Treasure_Hunt10;
+using Xunit;
+
+[Collection("Game")]
+public sealed class AchievementTests
+{
+    private readonly GameHarness m_game;
+
+    public AchievementTests(GameHarness a_game)
+    {
+        m_game = a_game;
+    }
+
+    [Fact]
+    public void ReachingTheEndingShowsItsBannerAndSavesItsCodeFromTheSeed()
+    {
+        SaveStorage.ResetAchievement((int)AchievementIndex.EndNormal);
+
+        ReachEnding("Gamma");
+
+        Assert.Equal("成就解锁！通关一般模式！！！", ShownBanner().Header);
+        Assert.False(CommunityExpressNS.CommunityExpress.Instance.UnlockAchievement("EndNormal"));
+        TreasureHunt.TreasureHuntData saved = (TreasureHunt.TreasureHuntData)new Serializer().XmlDeserialize(typeof(TreasureHunt.TreasureHuntData), "T", "THProgression.dat");
+        Assert.True(saved.Rewards.EndNormal.MyBool);
+        Assert.Equal(GameTuning.HashWithSalt("Gamma", (int)AchievementIndex.EndNormal), saved.Rewards.EndNormalCode.MyInt);
+    }
+
+    [Fact]
+    public void AnAchievementIsUnlockedOnlyOnceAndKeepsItsFirstCode()
+    {
+        SaveStorage.ResetAchievement((int)AchievementIndex.EndNormal);
+        ReachEnding("Gamma");
+        m_game.Frames(200);
+        Assert.Null(ShownBanner());
+
+        ReachEnding("Delta");
+
+        Assert.Null(ShownBanner());
+        Assert.Equal(GameTuning.HashWithSalt("Gamma", (int)AchievementIndex.EndNormal), SaveStorage.GetAchievementCode((int)AchievementIndex.EndNormal));
+    }
+
+    [Fact]
+    public void HitsWithoutDamageUnlockOnlyAtTheirTarget()
+    {
+        SaveStorage.ResetAchievement((int)AchievementIndex.PistolSniper);
+        TreasureHero hero = Hero(m_game.StartNewGame("Epsilon", TreasureHunt.EDifficulty.Normal));
+
+        hero.SetWarningLevel(GameTuning.WaveSize - 1);
+        Assert.False(GameServices.GetAchievementManager().ms_rewardsArray[(int)AchievementIndex.PistolSniper].IsDone());
+
+        hero.SetWarningLevel(GameTuning.WaveSize);
+        Assert.True(GameServices.GetAchievementManager().ms_rewardsArray[(int)AchievementIndex.PistolSniper].IsDone());
+        Assert.Equal(GameTuning.HashWithSalt("Epsilon", (int)AchievementIndex.PistolSniper), SaveStorage.GetAchievementCode((int)AchievementIndex.PistolSniper));
+    }
+
+    private void ReachEnding(string a_world)
+    {
+        TreasureHero hero = Hero(m_game.StartNewGame(a_world, TreasureHunt.EDifficulty.Normal));
+        m_game.Screens.AddScreen(new EndStoryScreen(new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2), hero), null);
+        m_game.Frames(2);
+    }
+
+    private static BaseRewardItem ShownBanner()
+    {
+        return (BaseRewardItem)typeof(BaseRewardsManager).GetField("m_shownItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameServices.GetAchievementManager());
+    }
+
+    private static TreasureHero Hero(TreasureHunt.GameplayScreen a_screen)
+    {
+        return (TreasureHero)typeof(TreasureHunt.GameplayScreen).GetField("hero", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a_screen);
+    }
+}
