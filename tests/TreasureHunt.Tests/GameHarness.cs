@@ -94,6 +94,18 @@ public sealed class GameHarness : IDisposable
         return Assert.IsType<TreasureHunt.GameplayScreen>(Top);
     }
 
+    // What a new start of the program does with the saved progression: TreasureHuntGame reads it
+    // (OnGetFullscreen), GameServices.Initialize registers the rewards on it, then the options are applied.
+    // The banner component the rewards manager adds is already running: the second one is taken out.
+    public void Restart()
+    {
+        SaveStorage.LoadProgression();
+        int components = Game.Components.Count;
+        GameServices.GetAchievementManager().Initialize(Screens, Game.Content);
+        Game.Components.RemoveAt(components);
+        SaveStorage.ApplyOptions();
+    }
+
     public void Dispose()
     {
         Game.Dispose();

@@ -29,18 +29,17 @@ public sealed class OptionsTests : IDisposable
     }
 
     // The very first start: no progression file yet.
-    private static void StartWithoutSavedOptions()
+    private void StartWithoutSavedOptions()
     {
         File.Delete(Path.Combine(Serializer.RootPath, "T", "THProgression.dat"));
         Restart();
     }
 
     // A new process starts at full volume, then applies the saved options.
-    private static void Restart()
+    private void Restart()
     {
         MediaPlayer.Volume = 1f;
-        SaveStorage.LoadProgression();
-        SaveStorage.ApplyOptions();
+        m_game.Restart();
     }
 
     private OptionsMenuScreen OpenOptions()
