@@ -14,7 +14,7 @@ public sealed class AchievementTests
     }
 
     [Fact]
-    public void ReachingTheEndingShowsItsBannerAndSavesItsCodeFromTheSeed()
+    public void ReachingTheEndingShowsItsBannerAndIsStillUnlockedAfterARestartWithItsCodeFromTheSeed()
     {
         SaveStorage.ResetAchievement((int)AchievementIndex.EndNormal);
 
@@ -22,9 +22,10 @@ public sealed class AchievementTests
 
         Assert.Equal("成就解锁！通关一般模式！！！", ShownBanner().Header);
         Assert.False(CommunityExpressNS.CommunityExpress.Instance.UnlockAchievement("EndNormal"));
-        TreasureHunt.TreasureHuntData saved = (TreasureHunt.TreasureHuntData)new Serializer().XmlDeserialize(typeof(TreasureHunt.TreasureHuntData), "T", "THProgression.dat");
-        Assert.True(saved.Rewards.EndNormal.MyBool);
-        Assert.Equal(GameTuning.HashWithSalt("Gamma", (int)AchievementIndex.EndNormal), saved.Rewards.EndNormalCode.MyInt);
+
+        m_game.Restart();
+        Assert.True(GameServices.GetAchievementManager().ms_rewardsArray[(int)AchievementIndex.EndNormal].IsDone());
+        Assert.Equal(GameTuning.HashWithSalt("Gamma", (int)AchievementIndex.EndNormal), SaveStorage.GetAchievementCode((int)AchievementIndex.EndNormal));
     }
 
     [Fact]
