@@ -7,6 +7,8 @@ namespace PlatformBase
     {
         public static float NervesRatio = 1f;
 
+        private const float StepSeconds = 1f / 60f;
+
         public bool IsActive = true;
 
         protected Vector2 m_position;
@@ -113,16 +115,20 @@ namespace PlatformBase
                 m_inputY = 0f;
                 return false;
             }
-            float seconds = (float)gameTime.ElapsedGameTime.TotalSeconds;
-            float acceleration = m_inputX * m_acceleration * seconds;
-            if (m_inputX != 0f && m_speed.X != 0f && Math.Sign(m_inputX) != Math.Sign(m_speed.X))
+            // Speeds are pixels per step of 1/60 s: a frame of the 30 fps game makes two steps.
+            int steps = Math.Max(1, (int)Math.Round(gameTime.ElapsedGameTime.TotalSeconds / StepSeconds));
+            for (int i = 0; i < steps; i++)
             {
-                acceleration *= NervesRatio;
+                float acceleration = m_inputX * m_acceleration * StepSeconds;
+                if (m_inputX != 0f && m_speed.X != 0f && Math.Sign(m_inputX) != Math.Sign(m_speed.X))
+                {
+                    acceleration *= NervesRatio;
+                }
+                m_speed.X = MathHelper.Clamp(m_speed.X * m_friction + acceleration + m_gravity.X * StepSeconds, -m_maxSpeedX, m_maxSpeedX);
+                m_unclampedSpeedY += m_gravity.Y * StepSeconds;
+                m_speed.Y = Math.Min(m_unclampedSpeedY, m_maxFallSpeed);
+                m_position += m_speed;
             }
-            m_speed.X = MathHelper.Clamp(m_speed.X * m_friction + acceleration + m_gravity.X * seconds, -m_maxSpeedX, m_maxSpeedX);
-            m_unclampedSpeedY += m_gravity.Y * seconds;
-            m_speed.Y = Math.Min(m_unclampedSpeedY, m_maxFallSpeed);
-            m_position += m_speed;
             m_inputX = 0f;
             m_inputY = 0f;
             return true;
