@@ -59,6 +59,29 @@ public sealed class NewGameTests
         Assert.Equal("mine 7", SaveStorage.CurrentSave.Seed);
     }
 
+    [Fact]
+    public void TheGenderKeySwitchesTheGroupAndTheColourKeyRecoloursTheTop()
+    {
+        OpenSaveList(TreasureHunt.EDifficulty.Normal, 0);
+        m_game.Press(Keys.Enter);
+        m_game.Press(Keys.Enter);
+        HeroCustomizeScreen customize = Assert.IsType<HeroCustomizeScreen>(m_game.Top);
+        HairStyle look = (HairStyle)typeof(HeroCustomizeScreen).GetField("appearance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(customize);
+        int group = look.GetGroup();
+
+        m_game.Press(Keys.S);
+        Assert.Equal(1 - group, look.GetGroup());
+
+        for (int i = 0; i < 40 && look.Values[5] > 14; i++)
+        {
+            m_game.Press(Keys.Left);
+            m_game.Press();
+        }
+        int colour = look.Values[8];
+        m_game.Press(KeyBindings.Keys[20]);
+        Assert.Equal((colour + 1) % HairStyle.PrimaryColors.Length, look.Values[8]);
+    }
+
     private SaveSelectScreen OpenSaveList(TreasureHunt.EDifficulty a_unlocked, int a_saveFolders)
     {
         Directory.CreateDirectory(Serializer.RootPath);

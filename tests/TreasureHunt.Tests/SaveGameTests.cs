@@ -48,8 +48,10 @@ public sealed class SaveGameTests
         hero.Bag().AddCommand(GemType.Ruby, 3);
         hero.Bag().AddQueuedCommandKind(MetalType.Gold, 2);
         byte[] bag = hero.Bag().GetCategoryCounts().ToArray();
-        Vector2 portal = hero.CurrentLevel().GetPortal().LocalPosition;
-        int revision = SaveStorage.World.revision;
+        Vector2 minePortal = hero.CurrentLevel().GetPortal().GetLinkedPortal().LocalPosition + new Vector2(640f, 320f);
+        hero.CurrentLevel().GetPortal().GetLinkedPortal().LocalPosition = minePortal;
+        BlockType dug = SaveStorage.World.cells[5][5].GetTerrain() == BlockType.None ? (BlockType)1 : BlockType.None;
+        SaveStorage.World.cells[5][5].SetTerrain(dug);
 
         Time.Pause();
         long played = hero.GetPlayedTime();
@@ -59,6 +61,9 @@ public sealed class SaveGameTests
         Assert.Matches("^Tkeep[0-9]{14}N$", folder);
         Assert.True(new Serializer().FileExists(folder, "THWorld.dat"));
         Assert.True(new Serializer().FileExists(folder, "THLevel.dat"));
+        Directory.Move(Path.Combine(Serializer.RootPath, folder), Path.Combine(Serializer.RootPath, "Tkeep20200101000000N"));
+        folder = "Tkeep20200101000000N";
+        TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 1), "Other");
 
         m_game.ResetToMainMenu();
         m_game.Press(Keys.Enter);
@@ -68,7 +73,7 @@ public sealed class SaveGameTests
         m_game.Press(KeyBindings.Keys[1]);
         m_game.Press(KeyBindings.Keys[1]);
         m_game.Press(KeyBindings.Keys[1]);
-        m_game.Press(KeyBindings.Keys[5]);
+        m_game.Press(Keys.Enter);
         for (int i = 0; i < 300 && !(m_game.Top is TreasureHunt.GameplayScreen); i++)
         {
             m_game.Frames(1);
@@ -79,15 +84,20 @@ public sealed class SaveGameTests
         Assert.Equal("keep", SaveStorage.CurrentSave.Seed);
         Assert.Equal(1234, hero.Coins());
         Assert.Equal(bag, hero.Bag().GetCategoryCounts());
-        Assert.Equal(portal, hero.CurrentLevel().GetPortal().LocalPosition);
-        Assert.Equal(revision, SaveStorage.World.revision);
+        Assert.Equal(minePortal, hero.CurrentLevel().GetPortal().GetLinkedPortal().LocalPosition);
+        Assert.Equal(dug, SaveStorage.World.cells[5][5].GetTerrain());
         Assert.Equal("Bob", TreasureHero.CurrentSave.GetName());
+        Assert.Equal(new[] { 2, 3, 1, 0, 2, 4, 1, 0, 2 }, TreasureHero.CurrentSave.GetStyle().Values);
         Assert.InRange(hero.GetPlayedTime(), played, played + TimeSpan.TicksPerMinute);
         Time.Pause();
         Time.Set(played);
         Assert.Equal(File.ReadAllBytes(Path.Combine(Serializer.RootPath, folder, "THLevel.dat")), Bytes(hero.CurrentLevel()));
         Assert.Equal(File.ReadAllBytes(Path.Combine(Serializer.RootPath, folder, "THWorld.dat")), Bytes(SaveStorage.World));
-        Assert.Equal(new[] { 2, 3, 1, 0, 2, 4, 1, 0, 2 }, TreasureHero.CurrentSave.GetStyle().Values);
+
+        SaveGameTrigger.SaveGame(PlayerIndex.One, null, hero);
+
+        Assert.Matches("^Tkeep20[2-9][0-9]{11}N$", Assert.Single(SaveStorage.GetSaveRootDirectories().Where(f => f != "T")));
+        Assert.NotEqual(folder, SaveStorage.CurrentSave.Key);
     }
 
     // GameServices.Initialize hands the rewards manager the reward flags of the progression loaded at start;
