@@ -318,6 +318,8 @@ namespace TreasureHunt
             DrawEnergy(spriteBatch, gameTime, a_drawTuto);
             DrawLife(spriteBatch, gameTime);
             DrawSensorViewDistance(spriteBatch);
+            if (Hero.TileIndex() >= 0)
+                DrawSensorViewCurrrent(spriteBatch);
             DrawInventory(spriteBatch, gameTime, a_drawTuto);
             screenPos.X = (int)(ms_sensorPos.X + ms_HudOffset.X + ms_mapButtonOffset.X);
             screenPos.Y = (int)(ms_sensorPos.Y + ms_HudOffset.Y + ms_mapButtonOffset.Y);

@@ -1,0 +1,75 @@
+using Base;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Treasure_Hunt10;
+using TreasureHunt;
+using Xunit;
+
+[Collection("Game")]
+public sealed class GameScreenTests
+{
+    private readonly GameHarness m_game;
+
+    public GameScreenTests(GameHarness a_game)
+    {
+        m_game = a_game;
+    }
+
+    // Keys held down over several frames, handed to the top screen as ScreenManager does.
+    private void Hold(int a_frames, params Keys[] a_keys)
+    {
+        for (int f = 0; f < a_frames; f++)
+        {
+            InputState input = m_game.Screens.CreateInputState();
+            for (int i = 0; i < InputState.MaxInputs; i++)
+            {
+                input.LastKeyboardStates[i] = new KeyboardState(f == 0 ? new Keys[0] : a_keys);
+                input.CurrentKeyboardStates[i] = new KeyboardState(a_keys);
+            }
+            m_game.Top.HandleInput(input);
+            m_game.Frames(1);
+        }
+    }
+
+    private static Point ScreenCenterOf(DisplayWindow a_window, Point a_world)
+    {
+        Rectangle onScreen;
+        a_window.TransformSpriteRectangle(new Rectangle(a_world.X, a_world.Y, 0, 0), out onScreen, false);
+        return onScreen.Location;
+    }
+
+    [Fact]
+    public void ANewGameShowsTheHeroAtHomeTheCameraFollowsHimTheFogClearsAndTabZooms()
+    {
+        m_game.StartNewGame("alpha", EDifficulty.Normal);
+        m_game.Frames(60);
+        TreasureHero hero = GameplayScreen.ms_hud.Hero;
+        DisplayWindow window = hero.CurrentLevel().GetDisplayWindow();
+
+        Point home = hero.CurrentLevel().GetPortal().WorldPosition;
+        Assert.True(hero.Visible);
+        Assert.InRange(hero.WorldPosition.X - home.X, -3 * CaveBankManager.roomWidth, 3 * CaveBankManager.roomWidth);
+        Assert.InRange(hero.WorldPosition.Y - home.Y, 0, 10 * CaveBankManager.roomWidth);
+        Assert.Equal(CaveBankManager.WorldToCell(hero.WorldPosition), hero.Tile());
+        Point center = ScreenCenterOf(window, hero.WorldPosition);
+        Assert.InRange(center.X, 540, 740);
+        Assert.InRange(center.Y, 260, 460);
+
+        Point start = hero.Tile();
+        Point ahead = new Point(start.X + 4, start.Y);
+        Assert.True(CaveBankManager.HasMarker(start.X, start.Y));
+        Assert.False(CaveBankManager.HasMarker(ahead.X, ahead.Y));
+        Hold(60, KeyBindings.Keys[3]);
+        Hold(30);
+        Assert.True(hero.Tile().X > start.X);
+        Assert.True(CaveBankManager.HasMarker(ahead.X, ahead.Y));
+        center = ScreenCenterOf(window, hero.WorldPosition);
+        Assert.InRange(center.X, 540, 740);
+
+        float zoom = window.ZoomValues[window.ZoomIndex];
+        m_game.Press(KeyBindings.Keys[15]);
+        Assert.NotEqual(zoom, window.ZoomValues[window.ZoomIndex]);
+        m_game.Press(KeyBindings.Keys[15]);
+        Assert.Equal(zoom, window.ZoomValues[window.ZoomIndex]);
+    }
+}
