@@ -67,6 +67,40 @@ public sealed class GameHarness : IDisposable
         Frames(3);
     }
 
+    // Keys held down on MonoGame's own keyboard (the list its DesktopGL platform fills from key events), so that
+    // the game reads them through InputState.Update as it reads a player's keys, for a number of frames of
+    // exactly one update each (the game's 30 fps step; a slow draw makes no catch-up updates).
+    public void Hold(int a_frames, params Keys[] a_keys)
+    {
+        List<Keys> down = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        down.AddRange(a_keys);
+        try
+        {
+            for (int i = 0; i < a_frames; i++)
+            {
+                Game.ResetElapsedTime();
+                Game.RunOneFrame();
+            }
+        }
+        finally
+        {
+            foreach (Keys key in a_keys)
+            {
+                down.Remove(key);
+            }
+        }
+    }
+
+    // The hero of the game screen on top.
+    public TreasureHero Hero
+    {
+        get
+        {
+            FieldInfo hero = typeof(TreasureHunt.GameplayScreen).GetField("hero", BindingFlags.Instance | BindingFlags.NonPublic);
+            return (TreasureHero)hero.GetValue(Find<TreasureHunt.GameplayScreen>());
+        }
+    }
+
     // Back to what the game shows after its start: the main menu over its background.
     public void ResetToMainMenu()
     {
