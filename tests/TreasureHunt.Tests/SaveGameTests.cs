@@ -5,6 +5,7 @@ using System.Reflection;
 using Base;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using PlatformBase;
 using Treasure_Hunt10;
 using Xunit;
 
@@ -53,10 +54,18 @@ public sealed class SaveGameTests
         BlockType dug = SaveStorage.World.cells[5][5].GetTerrain() == BlockType.None ? (BlockType)1 : BlockType.None;
         SaveStorage.World.cells[5][5].SetTerrain(dug);
 
+        m_game.Frames(30);
+        MemoryPoolStruct[][] pools = (MemoryPoolStruct[][])typeof(MemoryPool).GetField("m_objectArray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hero.CurrentLevel().GetResourcePool());
+        SaveComputer computer = pools.Where(p => p != null).SelectMany(p => p).Select(p => p.CurrentPooled).OfType<SaveComputer>().Single();
+        // The hero put down at the save computer as if walked there; its menu's action key saves.
+        ((Movable)hero).Parent = null;
+        ((Movable)hero).LocalPosition = new Vector2(computer.WorldPosition.X + 10, computer.WorldPosition.Y - 40);
+        m_game.Frames(5);
         Time.Pause();
         long played = hero.GetPlayedTime();
-        SaveGameTrigger.SaveGame(PlayerIndex.One, null, hero);
+        m_game.Press(Keys.Enter);
 
+        Assert.Contains("\"keep\"", SaveComputer.ActiveHelpText);
         string folder = Assert.Single(SaveStorage.GetSaveRootDirectories().Where(f => f != "T"));
         Assert.Matches("^Tkeep[0-9]{14}N$", folder);
         Assert.True(new Serializer().FileExists(folder, "THWorld.dat"));
