@@ -15,22 +15,6 @@ public sealed class GameScreenTests
         m_game = a_game;
     }
 
-    // Keys held down over several frames, handed to the top screen as ScreenManager does.
-    private void Hold(int a_frames, params Keys[] a_keys)
-    {
-        for (int f = 0; f < a_frames; f++)
-        {
-            InputState input = m_game.Screens.CreateInputState();
-            for (int i = 0; i < InputState.MaxInputs; i++)
-            {
-                input.LastKeyboardStates[i] = new KeyboardState(f == 0 ? new Keys[0] : a_keys);
-                input.CurrentKeyboardStates[i] = new KeyboardState(a_keys);
-            }
-            m_game.Top.HandleInput(input);
-            m_game.Frames(1);
-        }
-    }
-
     private static Point ScreenCenterOf(DisplayWindow a_window, Point a_world)
     {
         Rectangle onScreen;
@@ -43,7 +27,7 @@ public sealed class GameScreenTests
     {
         m_game.StartNewGame("alpha", EDifficulty.Normal);
         m_game.Frames(60);
-        TreasureHero hero = GameplayScreen.ms_hud.Hero;
+        TreasureHero hero = m_game.Hero;
         DisplayWindow window = hero.CurrentLevel().GetDisplayWindow();
 
         Point home = hero.CurrentLevel().GetPortal().WorldPosition;
@@ -59,8 +43,8 @@ public sealed class GameScreenTests
         Point ahead = new Point(start.X + 4, start.Y);
         Assert.True(CaveBankManager.HasMarker(start.X, start.Y));
         Assert.False(CaveBankManager.HasMarker(ahead.X, ahead.Y));
-        Hold(60, KeyBindings.Keys[3]);
-        Hold(30);
+        m_game.Hold(60, KeyBindings.Keys[3]);
+        m_game.Hold(30);
         Assert.True(hero.Tile().X > start.X);
         Assert.True(CaveBankManager.HasMarker(ahead.X, ahead.Y));
         center = ScreenCenterOf(window, hero.WorldPosition);

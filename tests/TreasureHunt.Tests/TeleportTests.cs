@@ -21,19 +21,6 @@ public sealed class TeleportTests
         m_game = a_game;
     }
 
-    // The keys stay down for one more frame, handed to the top screen as ScreenManager does.
-    private void Hold(params Keys[] a_keys)
-    {
-        InputState input = m_game.Screens.CreateInputState();
-        for (int i = 0; i < InputState.MaxInputs; i++)
-        {
-            input.LastKeyboardStates[i] = new KeyboardState(a_keys);
-            input.CurrentKeyboardStates[i] = new KeyboardState(a_keys);
-        }
-        m_game.Top.HandleInput(input);
-        m_game.Frames(1);
-    }
-
     private static Point CellOf(Vector2 a_position)
     {
         return CaveBankManager.WorldToCell(new Point((int)a_position.X, (int)a_position.Y));
@@ -60,7 +47,7 @@ public sealed class TeleportTests
     {
         m_game.StartNewGame("alpha", EDifficulty.Normal);
         m_game.Frames(30);
-        TreasureHero hero = GameplayScreen.ms_hud.Hero;
+        TreasureHero hero = m_game.Hero;
 
         m_game.Press(KeyBindings.Keys[6]);
 
@@ -85,7 +72,7 @@ public sealed class TeleportTests
         SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = false;
         m_game.StartNewGame("alpha", EDifficulty.Normal);
         SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = true;
-        TreasureHero hero = GameplayScreen.ms_hud.Hero;
+        TreasureHero hero = m_game.Hero;
         TeleportPortal home = hero.CurrentLevel().GetPortal();
         TeleportPortal world = home.GetLinkedPortal();
         // back home as the world portal brings him: in front of the home portal, which shows its menu
@@ -112,7 +99,7 @@ public sealed class TeleportTests
         for (int f = 0; f < 2000 && Vector2.Distance(map.GetViewCenter(), target.ToVector2()) > 1f; f++)
         {
             Vector2 delta = target.ToVector2() - map.GetViewCenter();
-            Hold(delta.X < -0.5f ? KeyBindings.Keys[2] : (delta.X > 0.5f ? KeyBindings.Keys[3] : Keys.None),
+            m_game.Hold(1, delta.X < -0.5f ? KeyBindings.Keys[2] : (delta.X > 0.5f ? KeyBindings.Keys[3] : Keys.None),
                 delta.Y < -0.5f ? KeyBindings.Keys[0] : (delta.Y > 0.5f ? KeyBindings.Keys[1] : Keys.None));
         }
         m_game.Press(KeyBindings.Keys[5]);
