@@ -46,7 +46,8 @@ public sealed class AchievementTests
     public void HitsWithoutDamageUnlockOnlyAtTheirTarget()
     {
         SaveStorage.ResetAchievement((int)AchievementIndex.PistolSniper);
-        TreasureHero hero = Hero(m_game.StartNewGame("Epsilon", TreasureHunt.EDifficulty.Normal));
+        m_game.StartNewGame("Epsilon", TreasureHunt.EDifficulty.Normal);
+        TreasureHero hero = m_game.Hero;
 
         hero.SetWarningLevel(GameTuning.WaveSize - 1);
         Assert.False(GameServices.GetAchievementManager().ms_rewardsArray[(int)AchievementIndex.PistolSniper].IsDone());
@@ -58,18 +59,13 @@ public sealed class AchievementTests
 
     private void ReachEnding(string a_world)
     {
-        TreasureHero hero = Hero(m_game.StartNewGame(a_world, TreasureHunt.EDifficulty.Normal));
-        m_game.Screens.AddScreen(new EndStoryScreen(new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2), hero), null);
+        m_game.StartNewGame(a_world, TreasureHunt.EDifficulty.Normal);
+        m_game.Screens.AddScreen(new EndStoryScreen(new GridMenuLayouter(6, 150, 150, LayoutConstants.YesNoCancelPopup2), m_game.Hero), null);
         m_game.Frames(2);
     }
 
     private static BaseRewardItem ShownBanner()
     {
         return (BaseRewardItem)typeof(BaseRewardsManager).GetField("m_shownItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameServices.GetAchievementManager());
-    }
-
-    private static TreasureHero Hero(TreasureHunt.GameplayScreen a_screen)
-    {
-        return (TreasureHero)typeof(TreasureHunt.GameplayScreen).GetField("hero", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a_screen);
     }
 }

@@ -53,8 +53,8 @@ public sealed class HighscoreTests
 
     private void SubmitEndingScore(string a_world, TreasureHunt.EDifficulty a_difficulty, int a_deaths)
     {
-        TreasureHunt.GameplayScreen game = m_game.StartNewGame(a_world, a_difficulty);
-        TreasureHero hero = (TreasureHero)typeof(TreasureHunt.GameplayScreen).GetField("hero", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+        m_game.StartNewGame(a_world, a_difficulty);
+        TreasureHero hero = m_game.Hero;
         hero.SetDeathCount(a_deaths);
         m_game.Screens.AddScreen(new EndStoryScreen(new GridMenuLayouter(1, 220, LayoutConstants.DefaultRowSpacing, LayoutConstants.OkPopup2), hero), null);
         m_game.Frames(2);
