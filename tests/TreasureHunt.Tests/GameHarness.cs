@@ -140,6 +140,25 @@ public sealed class GameHarness : IDisposable
         SaveStorage.ApplyOptions();
     }
 
+    // The level of the game screen (GameplayScreen keeps it private).
+    public HomeLevel Level
+    {
+        get
+        {
+            FieldInfo level = typeof(TreasureHunt.GameplayScreen).GetField("level", BindingFlags.Instance | BindingFlags.NonPublic);
+            return (HomeLevel)level.GetValue(Find<TreasureHunt.GameplayScreen>());
+        }
+    }
+
+    // Closes the help popups (HelpScreen) the game shows over the game screen, as Enter does.
+    public void DismissHelp()
+    {
+        for (int i = 0; i < 10 && Top is HelpScreen; i++)
+        {
+            Press(Keys.Enter);
+        }
+    }
+
     public void Dispose()
     {
         Game.Dispose();

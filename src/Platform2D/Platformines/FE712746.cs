@@ -537,7 +537,7 @@ public sealed class WeaponTextureBuilder : TextureBuilder
         renderTargets[1] = new RenderTarget2D(base.GraphicsDevice, this.partSize.X, this.partSize.Y);
         renderTargets[2] = new RenderTarget2D(base.GraphicsDevice, this.partSize.X, this.partSize.Y);
         ItemKind genum = buildable.GetState();
-        if (genum >= ItemKind.FirstBlock)
+        if (genum >= ItemKind.EmeraldPaint)
         {
             GameServices.GetSpriteService().DrawGem(gClass, ref renderTargets[0]);
             GameServices.GetSpriteService().DrawBlockA(gClass, ref renderTargets[1]);
@@ -552,7 +552,7 @@ public sealed class WeaponTextureBuilder : TextureBuilder
     {
         IntArrayHolder gClass = buildable.GetOwner();
         ItemKind gEnum = buildable.GetState();
-        if (gEnum >= ItemKind.FirstBlock)
+        if (gEnum >= ItemKind.EmeraldPaint)
         {
             Rectangle rectangle = new Rectangle(0, 0, this.partSize.X, this.partSize.Y);
             Rectangle a_sourceRect = new Rectangle(0, 0, this.gemSize, this.gemSize);
