@@ -30,7 +30,7 @@ public sealed class WeaponTests : IDisposable
         SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = false;
         TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 0), "Hero");
         m_game.StartNewGame("Weapons", TreasureHunt.EDifficulty.Normal);
-        m_game.Frames(5);
+        m_game.Frames(10);
         m_game.DismissHelp();
         return m_game.Hero;
     }
@@ -81,7 +81,8 @@ public sealed class WeaponTests : IDisposable
         });
         PlaceHero(start);
         hero.HandleEntry(1f, 0f, 0f);
-        m_game.Frames(3);
+        m_game.Frames(10);
+        m_game.DismissHelp();
         Point monsterCell = new Point(start.X + 4, start.Y);
         Point monsterPosition = CaveBankManager.CellToWorld(monsterCell);
         SpawnManager monsters = ((CaveBankManager)m_game.Level.CurrentBankManager).GetLevelRegistry();
@@ -182,7 +183,7 @@ public sealed class WeaponTests : IDisposable
             && Open(x - 1, y) && Open(x - 2, y) && Open(x - 3, y) && Open(x - 3, y - 1) && !Open(x - 3, y + 1) && CaveBankManager.IsCellInRange(new Point(x, y)));
         PlaceHero(new Point(block.X - 3, block.Y));
         hero.HandleEntry(1f, 0f, 0f);
-        m_game.Frames(3);
+        m_game.Frames(10);
         m_game.DismissHelp();
         Assert.Equal(AimMode.UsingTurbo, hero.Mode());
         HomeLevel.IsCompleted();
