@@ -41,12 +41,12 @@ public sealed class HomeObjectTests : IDisposable
         m_game.DismissHelp();
     }
 
-    private T Near<T>() where T : Collidable
+    private T Near<T>(Func<T, bool> a_which = null) where T : Collidable
     {
         List<Collidable> near = new List<Collidable>();
         Point hero = m_game.Hero.WorldPosition;
         m_game.Level.GlobalClusterSet.GetCollidables(new Rectangle(hero.X - 1500, hero.Y - 1500, 3000, 3000), near);
-        return near.OfType<T>().First(c => c.Visible);
+        return near.OfType<T>().First(c => c.Visible && (a_which == null || a_which(c)));
     }
 
     // The hero walks up to an object: he stands on its floor, in front of it.
@@ -367,5 +367,30 @@ public sealed class HomeObjectTests : IDisposable
         m_game.Press(Keys.Q);
         Assert.Equal(1, m_game.Level.GetPrimarySlots().GetCategoryCounts()[(int)SlotKind.EnergyGem]);
         Assert.Equal(0, hero.Bag().GetCategoryCounts()[(int)SlotKind.EnergyGem]);
+    }
+
+    [Fact]
+    public void TheFirstRoboDigPieceGivesTheCannonsAndAChestSpillsItsRewards()
+    {
+        TreasureHero hero = StartGame();
+        Point piece = HomeLevel.GetSlotPoints()[HomeLevel.GetActiveSlot()];
+        Assert.Equal(2, HomeLevel.GetActiveSlot());
+        Assert.Null(hero.GetItem(FireMode.SlotUp));
+        hero.Parent = null;
+        hero.LocalPosition = new Vector2(piece.X * CaveBankManager.roomWidth, piece.Y * CaveBankManager.roomWidth);
+        m_game.Frames(3);
+        Assert.Equal(ItemKind.FirstBlock + TreasurePiece.pieceOrder[0], hero.GetItem(FireMode.SlotUp).GetShotKind());
+        Assert.Equal(ItemKind.DiggerRemover, hero.GetItem(FireMode.SlotRight).GetShotKind());
+        Assert.Equal(2, hero.Bag().GetCategoryCounts()[(int)SlotKind.QueuedFirearm]);
+        Assert.Equal(3, HomeLevel.GetActiveSlot());
+        m_game.DismissHelp();
+
+        ChestActor chest = Near<ChestActor>(c => !c.GetIsOpen());
+        Assert.NotEqual(0, chest.GetEntityPool().GetAllocatedCount());
+        chest.CurrentContactTrigger.OnContact(hero);
+        Assert.True(chest.GetIsOpen());
+        Assert.Equal(0, chest.GetEntityPool().GetAllocatedCount());
+        m_game.Frames(2);
+        Assert.NotEmpty(m_game.Level.GetEffectManager().GetCasings());
     }
 }
