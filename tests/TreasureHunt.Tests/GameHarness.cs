@@ -23,10 +23,13 @@ public sealed class GameHarness : IDisposable
     {
         Serializer.RootPath = Path.Combine(Path.GetTempPath(), "treasurehunt-tests-" + Guid.NewGuid().ToString("N"));
         Game = new TreasureHuntGame();
+        Game.MaxElapsedTime = Game.TargetElapsedTime;
         Game.RunOneFrame();
         Screens = Game.Components.OfType<ScreenManager>().Single();
     }
 
+    // Frames of exactly one update each (the game's 30 fps step; MaxElapsedTime is that step): a slow machine or a
+    // slow draw makes no catch-up updates, so that what a test sees after n frames does not depend on its speed.
     public void Frames(int a_count)
     {
         for (int i = 0; i < a_count; i++)
@@ -68,19 +71,14 @@ public sealed class GameHarness : IDisposable
     }
 
     // Keys held down on MonoGame's own keyboard (the list its DesktopGL platform fills from key events), so that
-    // the game reads them through InputState.Update as it reads a player's keys, for a number of frames of
-    // exactly one update each (the game's 30 fps step; a slow draw makes no catch-up updates).
+    // the game reads them through InputState.Update as it reads a player's keys, for a number of frames.
     public void Hold(int a_frames, params Keys[] a_keys)
     {
         List<Keys> down = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
         down.AddRange(a_keys);
         try
         {
-            for (int i = 0; i < a_frames; i++)
-            {
-                Game.ResetElapsedTime();
-                Game.RunOneFrame();
-            }
+            Frames(a_frames);
         }
         finally
         {

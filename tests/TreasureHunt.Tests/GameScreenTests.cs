@@ -26,8 +26,11 @@ public sealed class GameScreenTests
     public void ANewGameShowsTheHeroAtHomeTheCameraFollowsHimTheFogClearsAndTabZooms()
     {
         m_game.StartNewGame("alpha", EDifficulty.Normal);
-        m_game.Frames(60);
         TreasureHero hero = m_game.Hero;
+        for (int i = 0; i < 300 && !hero.Visible; i++)
+        {
+            m_game.Frames(1);
+        }
         DisplayWindow window = hero.CurrentLevel().GetDisplayWindow();
 
         Point home = hero.CurrentLevel().GetPortal().WorldPosition;

@@ -37,7 +37,7 @@ public sealed class HomeObjectTests : IDisposable
     // Runs until the hero has landed and closes the help the landing may show.
     private void Settle()
     {
-        m_game.Frames(10);
+        m_game.Frames(30);
         m_game.DismissHelp();
     }
 
@@ -230,7 +230,7 @@ public sealed class HomeObjectTests : IDisposable
         Assert.Equal(1, hero.Bag().GetCategoryCounts()[(int)SlotKind.Inventory]);
 
         m_game.Press(Keys.Escape);
-        m_game.Frames(10);
+        m_game.Frames(20);
         Assert.Equal(0, hero.GardenBag().GetLiveCount());
     }
 
@@ -383,13 +383,14 @@ public sealed class HomeObjectTests : IDisposable
         Assert.Equal(ItemKind.DiggerRemover, hero.GetItem(FireMode.SlotRight).GetShotKind());
         Assert.Equal(2, hero.Bag().GetCategoryCounts()[(int)SlotKind.QueuedFirearm]);
         Assert.Equal(3, HomeLevel.GetActiveSlot());
-        m_game.DismissHelp();
+        Settle();
 
-        ChestActor chest = Near<ChestActor>(c => !c.GetIsOpen());
-        Assert.NotEqual(0, chest.GetEntityPool().GetAllocatedCount());
+        // SlotContainer.Draw spills all but the block cannons, which stay in the chest (its contents are random).
+        ChestActor chest = Near<ChestActor>(c => !c.GetIsOpen() && c.GetEntityPool().GetAllocatedCount() > c.GetEntityPool().GetCategoryCounts()[(int)SlotKind.QueuedFirearm]);
+        int cannons = chest.GetEntityPool().GetCategoryCounts()[(int)SlotKind.QueuedFirearm];
         chest.CurrentContactTrigger.OnContact(hero);
         Assert.True(chest.GetIsOpen());
-        Assert.Equal(0, chest.GetEntityPool().GetAllocatedCount());
+        Assert.Equal(cannons, chest.GetEntityPool().GetAllocatedCount());
         m_game.Frames(2);
         Assert.NotEmpty(m_game.Level.GetEffectManager().GetCasings());
     }

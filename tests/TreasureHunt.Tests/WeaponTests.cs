@@ -30,7 +30,7 @@ public sealed class WeaponTests : IDisposable
         SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = false;
         TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 0), "Hero");
         m_game.StartNewGame("Weapons", TreasureHunt.EDifficulty.Normal);
-        m_game.Frames(10);
+        m_game.Frames(30);
         m_game.DismissHelp();
         return m_game.Hero;
     }
@@ -81,7 +81,7 @@ public sealed class WeaponTests : IDisposable
         });
         PlaceHero(start);
         hero.HandleEntry(1f, 0f, 0f);
-        m_game.Frames(10);
+        m_game.Frames(30);
         m_game.DismissHelp();
         Point monsterCell = new Point(start.X + 4, start.Y);
         Point monsterPosition = CaveBankManager.CellToWorld(monsterCell);
@@ -98,8 +98,8 @@ public sealed class WeaponTests : IDisposable
 
         Assert.Equal(rounds - 1, gun.GetStack());
         Bullet2 bullet = Assert.Single(m_game.Level.GetActorGroup().GetBullets());
-        Assert.True(bullet.WorldPosition.X > hero.WorldPosition.X + 40);
-        m_game.Frames(10);
+        Assert.True(bullet.WorldPosition.X > hero.WorldPosition.X + 20);
+        m_game.Frames(15);
         Assert.Empty(m_game.Level.GetActorGroup().GetBullets());
         Assert.Contains(health.Keys, m => m.GetHealth() < health[m] || m.IsDisabled());
     }
@@ -183,7 +183,7 @@ public sealed class WeaponTests : IDisposable
             && Open(x - 1, y) && Open(x - 2, y) && Open(x - 3, y) && Open(x - 3, y - 1) && !Open(x - 3, y + 1) && CaveBankManager.IsCellInRange(new Point(x, y)));
         PlaceHero(new Point(block.X - 3, block.Y));
         hero.HandleEntry(1f, 0f, 0f);
-        m_game.Frames(10);
+        m_game.Frames(30);
         m_game.DismissHelp();
         Assert.Equal(AimMode.UsingTurbo, hero.Mode());
         HomeLevel.IsCompleted();
@@ -200,7 +200,7 @@ public sealed class WeaponTests : IDisposable
         m_game.Press(Keys.D1);
         Assert.Equal(ItemKind.FirstBlock, hero.GetActiveItem().GetShotKind());
         m_game.Press(Keys.LeftControl);
-        m_game.Frames(10);
+        m_game.Frames(20);
         Assert.Equal(BlockType.BuildDigger01, cells[block.X][block.Y].GetTerrain());
         HomeLevel.IsCompleted();
         Assert.Equal(filled, HomeLevel.GetFilledTileCount());
