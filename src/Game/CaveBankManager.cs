@@ -784,25 +784,6 @@ public class CaveBankManager : LevelBankManager
         }
     }
 
-    private void CarveLine(Point a_from, Point a_to, int a_radius)
-    {
-        Point current = a_from;
-        while (current != a_to)
-        {
-            CarveDisc(current.X, current.Y, a_radius, true);
-            if (current.X != a_to.X)
-            {
-                current.X += Math.Sign(a_to.X - current.X);
-            }
-            if (current.Y != a_to.Y)
-            {
-                current.Y += Math.Sign(a_to.Y - current.Y);
-            }
-        }
-        CarveDisc(a_to.X, a_to.Y, a_radius, true);
-        m_anchors.Add(a_to);
-    }
-
     private void CarveHomeSurroundings()
     {
         Point c = entrancePoint;
@@ -823,11 +804,14 @@ public class CaveBankManager : LevelBankManager
                 }
             }
         }
+        // No tunnel breaks into home and garden: the hero leaves home through the portal, and enters the garden
+        // (where ToggleMode equips the block cannons of the first piece) through the home's secret passage, which
+        // the second piece opens (TreasurePiece.CollectPiece). Caves still start from these ring cells.
         int exit = ringInnerRadius + 2;
-        CarveLine(new Point(c.X, c.Y - 13), new Point(c.X, c.Y - exit), 1);
-        CarveLine(new Point(c.X - 15, c.Y - 8), new Point(c.X - exit, c.Y - 8), 1);
-        CarveLine(new Point(c.X + entranceOffset + 12, c.Y + 1), new Point(c.X + exit, c.Y + 1), 1);
-        CarveLine(new Point(c.X + 1, c.Y + 20), new Point(c.X + 1, c.Y + exit), 1);
+        m_anchors.Add(new Point(c.X, c.Y - exit));
+        m_anchors.Add(new Point(c.X - exit, c.Y - 8));
+        m_anchors.Add(new Point(c.X + exit, c.Y + 1));
+        m_anchors.Add(new Point(c.X + 1, c.Y + exit));
         Rectangle corridor = GetDragonCorridor();
         for (int i = corridor.Left; i < corridor.Right; i++)
         {

@@ -393,4 +393,43 @@ public sealed class HomeObjectTests : IDisposable
         m_game.Frames(2);
         Assert.NotEmpty(m_game.Level.GetEffectManager().GetCasings());
     }
+
+    // The garden (stratum 1, where the hero takes up the block cannons) is shut to the mine: before the first
+    // RoboDig piece, which lies in the mine, the hero leaves home through the world portal, and no open way leads
+    // him from there into the garden or home (entering the garden without cannons threw in TreasureHero.ToggleMode).
+    [Fact]
+    public void ThroughTheWorldPortalTheHeroComesIntoTheMineWithNoWayIntoTheGarden()
+    {
+        SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = true;
+        TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 0), "Hero");
+        m_game.StartNewGame("Garden", TreasureHunt.EDifficulty.Normal);
+        Settle();
+        TreasureHero hero = m_game.Hero;
+        Assert.Equal(0, hero.TileIndex());
+        TeleportPortal portal = hero.CurrentLevel().GetPortal().GetLinkedPortal();
+        hero.MoveIntoPortal(portal, false, false);
+        m_game.Hold(30);
+        Assert.True(hero.TileIndex() >= 2);
+        Assert.Null(hero.GetActiveItem());
+
+        TileCell[][] cells = SaveStorage.World.cells;
+        bool[,] reached = new bool[SaveStorage.World.width, SaveStorage.World.height];
+        Queue<Point> open = new Queue<Point>();
+        Point start = CaveBankManager.WorldToCell(portal.WorldPosition);
+        open.Enqueue(start);
+        reached[start.X, start.Y] = true;
+        while (open.Count > 0)
+        {
+            Point p = open.Dequeue();
+            Assert.True(cells[p.X][p.Y].GetCost() >= 2, "open way into stratum " + cells[p.X][p.Y].GetCost() + " at " + p);
+            foreach (Point n in new[] { new Point(p.X + 1, p.Y), new Point(p.X - 1, p.Y), new Point(p.X, p.Y + 1), new Point(p.X, p.Y - 1) })
+            {
+                if (!reached[n.X, n.Y] && cells[n.X][n.Y].GetTerrain() == BlockType.None)
+                {
+                    reached[n.X, n.Y] = true;
+                    open.Enqueue(n);
+                }
+            }
+        }
+    }
 }

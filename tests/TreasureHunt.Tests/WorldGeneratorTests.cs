@@ -50,14 +50,12 @@ public sealed class WorldGeneratorTests
     }
 
     [Fact]
-    public void FromTheHeroesStartAtHomeTheWorldPortalEveryPortalSpotAndPieceCanBeReached()
+    public void FromTheWorldPortalEveryPortalSpotAndPieceCanBeReached()
     {
         Generate("delta");
         TileGrid world = SaveStorage.World;
-        // where TreasureHero.MoveIntoPortal puts the hero at the start: in front of the home portal (HomeLevel's spawn offset)
-        Vector2 homePortal = CaveBankManager.GetCenterPoint() + new Vector2(-60f + CaveBankManager.roomWidth * CaveBankManager.GetEntranceOffset(), 0f);
-        Vector2 hero = homePortal + TreasureHero.StartOffset + TeleportPortal.playerPositionOffsetInFrontOfPortal;
-        Point start = CaveBankManager.WorldToCell(new Point((int)hero.X, (int)hero.Y));
+        // the hero leaves home through the home portal, which lets him out at the world portal
+        Point start = CaveBankManager.WorldToCell(new Point((int)CaveBankManager.PortalPosition.X, (int)CaveBankManager.PortalPosition.Y));
         Assert.Equal(BlockType.None, world.cells[start.X][start.Y].GetTerrain());
         bool[,] reached = new bool[world.width, world.height];
         Queue<Point> queue = new Queue<Point>();
