@@ -154,15 +154,16 @@ public static class GameTuning
     public static int GoldThreshold = 250000;
     public static int SpawnIntervalMs = 300;
 
-    // Monsters and traps: contact damage factors, speeds (px per frame), health factors, drop chances (1 in N).
-    public static float RecoilAmount = 1f;
-    public static float SpreadRate = 0.5f;
-    public static float DecayRate = 0.5f;
-    public static float FreezeRate = 1f;
-    public static float BurnRate = 1.5f;
-    public static float DriftRate = 1f;
-    public static float FadeAmount = 1f;
-    public static float ImpactRate = 1f;
+    // Monsters and traps: contact damage factors (the damage is taken every frame of contact: about one point a
+    // frame in the first stratum), speeds (px per frame), health factors, drop chances (1 in N).
+    public static float RecoilAmount = 0.1f;
+    public static float SpreadRate = 0.075f;
+    public static float DecayRate = 0.04f;
+    public static float FreezeRate = 0.05f;
+    public static float BurnRate = 0.1f;
+    public static float DriftRate = 0.075f;
+    public static float FadeAmount = 0.05f;
+    public static float ImpactRate = 0.05f;
     public static int MaxHealth = 100;
     public static float[] BonusWeights = new float[] { 1f, 1.5f, 2.5f, 4f };
     public static float[] CurveWeights = new float[] { 0.6f, 1f, 1.8f, 3f };
