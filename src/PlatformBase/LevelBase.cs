@@ -32,7 +32,7 @@ namespace PlatformBase
             Rectangle area = a_collider.CollisionRectangle;
             area.Inflate(2, 2);
             GlobalClusterSet.GetCollidables(area, m_candidates);
-            if (a_others != null)
+            if (a_others != null && a_collider.Visible)
             {
                 foreach (Collider other in a_others)
                 {
