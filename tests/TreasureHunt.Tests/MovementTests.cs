@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using PlatformBase;
+using Treasure_Hunt10;
 using Xunit;
 
 // The hero starts in the pit under the home (TileFootprint, the same in every world): walls one tile to his
@@ -21,6 +22,9 @@ public sealed class MovementTests
 
     private TreasureHero StartInThePit()
     {
+        SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = true;
+        TreasureHunt.GameplayScreen.ms_displayGardenHelp = TreasureHunt.EHelpMode.Count;
+        TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 0), "Hero");
         m_game.StartNewGame("movement", TreasureHunt.EDifficulty.Normal);
         m_game.Hold(10);
         TreasureHero hero = m_game.Hero;
