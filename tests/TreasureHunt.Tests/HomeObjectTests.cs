@@ -389,7 +389,9 @@ public sealed class HomeObjectTests : IDisposable
         Assert.NotEqual(0, chest.GetEntityPool().GetAllocatedCount());
         chest.CurrentContactTrigger.OnContact(hero);
         Assert.True(chest.GetIsOpen());
-        Assert.Equal(0, chest.GetEntityPool().GetAllocatedCount());
+        // The contents are random (GameTuning.Rng): queued guns stay in the chest (SlotContainer.Draw/Compact).
+        byte[] left = chest.GetEntityPool().GetCategoryCounts();
+        Assert.Equal(0, left[(int)SlotKind.Inventory] + left[(int)SlotKind.EnergyGem] + left[(int)SlotKind.Metal] + left[(int)SlotKind.Casing]);
         m_game.Frames(2);
         Assert.NotEmpty(m_game.Level.GetEffectManager().GetCasings());
     }

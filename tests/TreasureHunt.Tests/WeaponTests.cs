@@ -233,6 +233,11 @@ public sealed class WeaponTests : IDisposable
     public void AGemThatFallsOnTheHeroGoesIntoTheBagUnlessTheBagIsFull()
     {
         TreasureHero hero = StartGame();
+        // Hidden until the camera has reached him, the hero meets no other actor.
+        for (int i = 0; i < 300 && !hero.Visible; i++)
+        {
+            m_game.Frames(1);
+        }
         CasingSpawner drops = m_game.Level.GetEffectManager();
         Vector2 above = new Vector2(hero.WorldPosition.X, hero.WorldPosition.Y - 40);
         drops.Spawn(new EnergyGem(new WeaponStats(3, 50)), above, Vector2.Zero);
