@@ -159,7 +159,7 @@ public sealed class GameHarness : IDisposable
 
     public void Dispose()
     {
-        Game.Dispose();
+        Game.Exit();
         if (Directory.Exists(Serializer.RootPath))
         {
             Directory.Delete(Serializer.RootPath, true);

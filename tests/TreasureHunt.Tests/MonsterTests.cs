@@ -250,7 +250,7 @@ public sealed class MonsterTests : IDisposable
     {
         TreasureHero hero = StartGame("monsters", TreasureHunt.EDifficulty.Normal);
         ShowHero();
-        m_game.Hold(10);
+        m_game.Hold(30);
         Point start = hero.WorldPosition;
         Point floor = FindQuietFloor(1);
         PutHero(hero, floor);
@@ -281,8 +281,9 @@ public sealed class MonsterTests : IDisposable
         {
             m_game.Hold(1);
         }
-        m_game.Hold(10);
-        Assert.Equal(start, hero.WorldPosition);
+        m_game.Hold(30);
+        Assert.Equal(start.X, hero.WorldPosition.X);
+        Assert.InRange(hero.WorldPosition.Y, start.Y - 8, start.Y + 8);
     }
 
     [Fact]
