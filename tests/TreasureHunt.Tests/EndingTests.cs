@@ -20,16 +20,6 @@ public sealed class EndingTests
         m_game = a_game;
     }
 
-    private TreasureHero Hero
-    {
-        get { return (TreasureHero)typeof(TreasureHunt.GameplayScreen).GetField("hero", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_game.Find<TreasureHunt.GameplayScreen>()); }
-    }
-
-    private HomeLevel Level
-    {
-        get { return (HomeLevel)typeof(TreasureHunt.GameplayScreen).GetField("level", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_game.Find<TreasureHunt.GameplayScreen>()); }
-    }
-
     // A new game whose hero has the first piece's gear (the block cannons) and stands on the pilot zone.
     private void StartAtThePilotZone(string a_world, bool a_roboDigBuilt)
     {
@@ -37,7 +27,7 @@ public sealed class EndingTests
         TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 0), "Hero");
         m_game.StartNewGame(a_world, EDifficulty.Normal);
         m_game.Frames(20);
-        Hero.EquipStartingGear();
+        m_game.Hero.EquipStartingGear();
         if (a_roboDigBuilt)
         {
             // Every cell of the RoboDig's silhouette filled, as the block cannon fills them.
@@ -54,10 +44,10 @@ public sealed class EndingTests
             }
             HomeLevel.CompletionState = PendingAction.None;
         }
-        MemoryPoolStruct[][] pools = (MemoryPoolStruct[][])typeof(MemoryPool).GetField("m_objectArray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Level.GetResourcePool());
+        MemoryPoolStruct[][] pools = (MemoryPoolStruct[][])typeof(MemoryPool).GetField("m_objectArray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_game.Level.GetResourcePool());
         PilotZone pilotZone = pools.Where(p => p != null).SelectMany(p => p).Select(s => s.CurrentPooled).OfType<PilotZone>().Single();
-        Hero.Parent = null;
-        Hero.LocalPosition = new Vector2(pilotZone.WorldPosition.X + 10, pilotZone.WorldPosition.Y - 20);
+        m_game.Hero.Parent = null;
+        m_game.Hero.LocalPosition = new Vector2(pilotZone.WorldPosition.X + 10, pilotZone.WorldPosition.Y - 20);
         m_game.Frames(10);
         // The garden's tip, shown when the hero enters the RoboDig's area.
         while (m_game.Top is HelpScreen)

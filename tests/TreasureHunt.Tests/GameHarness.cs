@@ -148,6 +148,24 @@ public sealed class GameHarness : IDisposable
         }
     }
 
+    // A new Normal game for a plain hero without the tutorial at start (the caller puts the option back), run until
+    // he has landed.
+    public TreasureHero StartWithoutTutorial(string a_worldName)
+    {
+        SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = false;
+        TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 0), "Hero");
+        StartNewGame(a_worldName, TreasureHunt.EDifficulty.Normal);
+        Settle();
+        return Hero;
+    }
+
+    // Runs until the hero has landed and closes the help the landing may show.
+    public void Settle()
+    {
+        Frames(30);
+        DismissHelp();
+    }
+
     // Closes the help popups (HelpScreen) the game shows over the game screen, as Enter does.
     public void DismissHelp()
     {

@@ -19,16 +19,6 @@ public sealed class HelpPopupTests
         m_game = a_game;
     }
 
-    private TreasureHero Hero
-    {
-        get { return (TreasureHero)typeof(TreasureHunt.GameplayScreen).GetField("hero", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_game.Find<TreasureHunt.GameplayScreen>()); }
-    }
-
-    private HomeLevel Level
-    {
-        get { return (HomeLevel)typeof(TreasureHunt.GameplayScreen).GetField("level", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_game.Find<TreasureHunt.GameplayScreen>()); }
-    }
-
     private static T Pooled<T>(MemoryPool a_pool)
     {
         MemoryPoolStruct[][] pools = (MemoryPoolStruct[][])typeof(MemoryPool).GetField("m_objectArray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a_pool);
@@ -38,8 +28,8 @@ public sealed class HelpPopupTests
     // The hero put down at a place of the home, as if walked there.
     private void PutHero(int a_x, int a_y)
     {
-        Hero.Parent = null;
-        Hero.LocalPosition = new Vector2(a_x, a_y);
+        m_game.Hero.Parent = null;
+        m_game.Hero.LocalPosition = new Vector2(a_x, a_y);
     }
 
     // The keys of this frame and of the last one handed to a screen, with no frame run after it.
@@ -59,15 +49,15 @@ public sealed class HelpPopupTests
     {
         TreasureHunt.GameplayScreen game = m_game.StartNewGame("HelpWorld", TreasureHunt.EDifficulty.Normal);
         m_game.Frames(20);
-        HelpMate2 mate = Pooled<HelpMate2>(Level.GetResourcePool());
-        PutHero(mate.WorldPosition.X + 10, Hero.WorldPosition.Y - 10);
+        HelpMate2 mate = Pooled<HelpMate2>(m_game.Level.GetResourcePool());
+        PutHero(mate.WorldPosition.X + 10, m_game.Hero.WorldPosition.Y - 10);
         m_game.Frames(10);
 
         m_game.Press(Keys.Q);
 
         HelpScreen help = Assert.IsType<HelpScreen>(m_game.Top);
         Assert.Equal(TreasureHunt.EHelpMode.Tuto_0_Jump, help.GetMode());
-        Assert.Equal(TreasureHunt.EHelpMode.Tuto_1_PreShop, Hero.HelpMode());
+        Assert.Equal(TreasureHunt.EHelpMode.Tuto_1_PreShop, m_game.Hero.HelpMode());
         m_game.Press(Keys.Q);
         Assert.Equal(1, help.GetPageIndex());
 
@@ -87,7 +77,7 @@ public sealed class HelpPopupTests
     {
         m_game.StartNewGame("LandingWorld", TreasureHunt.EDifficulty.Normal);
         m_game.Frames(20);
-        Point ground = Hero.WorldPosition;
+        Point ground = m_game.Hero.WorldPosition;
         TreasureHunt.GameplayScreen.ms_displayGardenHelp = TreasureHunt.EHelpMode.Gem;
         m_game.Frames(5);
         Assert.Null(m_game.Find<HelpScreen>());
@@ -95,13 +85,13 @@ public sealed class HelpPopupTests
         PutHero(ground.X, ground.Y - 100);
         for (int i = 0; i < 60 && m_game.Find<HelpScreen>() == null; i++)
         {
-            Assert.True(Hero.WorldPosition.Y < ground.Y);
+            Assert.True(m_game.Hero.WorldPosition.Y < ground.Y);
             m_game.Frames(1);
         }
 
         HelpScreen help = Assert.IsType<HelpScreen>(m_game.Top);
         Assert.Equal(TreasureHunt.EHelpMode.Gem, help.GetMode());
-        Assert.Equal(ground.Y, Hero.WorldPosition.Y);
+        Assert.Equal(ground.Y, m_game.Hero.WorldPosition.Y);
 
         // A tip can't be closed in its first moments; then its one entry closes it for good.
         m_game.Press(Keys.Q);
@@ -109,7 +99,7 @@ public sealed class HelpPopupTests
         m_game.Frames(50);
         m_game.Press(Keys.Q);
         Assert.True(help.IsExiting);
-        Assert.Equal(TutorialStatus.Never, Hero.Upgrades()[(int)TreasureHunt.EHelpMode.Gem]);
+        Assert.Equal(TutorialStatus.Never, m_game.Hero.Upgrades()[(int)TreasureHunt.EHelpMode.Gem]);
 
         TreasureHunt.GameplayScreen.ms_displayGardenHelp = TreasureHunt.EHelpMode.Gem;
         PutHero(ground.X, ground.Y - 100);

@@ -27,18 +27,7 @@ public sealed class HomeObjectTests : IDisposable
 
     private TreasureHero StartGame()
     {
-        SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = false;
-        TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 0), "Hero");
-        m_game.StartNewGame("Home", TreasureHunt.EDifficulty.Normal);
-        Settle();
-        return m_game.Hero;
-    }
-
-    // Runs until the hero has landed and closes the help the landing may show.
-    private void Settle()
-    {
-        m_game.Frames(30);
-        m_game.DismissHelp();
+        return m_game.StartWithoutTutorial("Home");
     }
 
     private T Near<T>(Func<T, bool> a_which = null) where T : Collidable
@@ -56,7 +45,7 @@ public sealed class HomeObjectTests : IDisposable
         Rectangle place = a_object.CollisionRectangle;
         hero.Parent = null;
         hero.LocalPosition = new Vector2(place.Center.X - hero.CollisionTex.Width / 2, place.Bottom - hero.CollisionTex.Height - 2);
-        Settle();
+        m_game.Settle();
     }
 
     private InventoryScreen OpenAt(Collidable a_object, MenuKind a_mode)
@@ -250,7 +239,7 @@ public sealed class HomeObjectTests : IDisposable
         }
         hero.Parent = null;
         hero.LocalPosition = new Vector2(mine.X * CaveBankManager.roomWidth + 10, mine.Y * CaveBankManager.roomWidth + 2);
-        Settle();
+        m_game.Settle();
 
         m_game.Press(KeyBindings.Keys[7]);
         InventoryScreen bag = Assert.IsType<InventoryScreen>(m_game.Top);
@@ -272,7 +261,7 @@ public sealed class HomeObjectTests : IDisposable
         Point origin = TileMap.ComputeOrigin();
         hero.Parent = null;
         hero.LocalPosition = new Vector2(origin.X * CaveBankManager.roomWidth, origin.Y * CaveBankManager.roomWidth);
-        Settle();
+        m_game.Settle();
         Assert.Equal(AimMode.UsingTurbo, hero.Mode());
         Firearm cannon = ItemMenus.CreateGemItem(ItemKind.FirstBlock + 1);
         hero.Bag().AddQueuedState(cannon);
@@ -383,7 +372,7 @@ public sealed class HomeObjectTests : IDisposable
         Assert.Equal(ItemKind.DiggerRemover, hero.GetItem(FireMode.SlotRight).GetShotKind());
         Assert.Equal(2, hero.Bag().GetCategoryCounts()[(int)SlotKind.QueuedFirearm]);
         Assert.Equal(3, HomeLevel.GetActiveSlot());
-        Settle();
+        m_game.Settle();
 
         // SlotContainer.Draw spills all but the block cannons, which stay in the chest (its contents are random).
         ChestActor chest = Near<ChestActor>(c => !c.GetIsOpen() && c.GetEntityPool().GetAllocatedCount() > c.GetEntityPool().GetCategoryCounts()[(int)SlotKind.QueuedFirearm]);
@@ -404,7 +393,7 @@ public sealed class HomeObjectTests : IDisposable
         SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = true;
         TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 0), "Hero");
         m_game.StartNewGame("Garden", TreasureHunt.EDifficulty.Normal);
-        Settle();
+        m_game.Settle();
         TreasureHero hero = m_game.Hero;
         Assert.Equal(0, hero.TileIndex());
         TeleportPortal portal = hero.CurrentLevel().GetPortal().GetLinkedPortal();

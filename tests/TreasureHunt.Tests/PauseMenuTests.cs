@@ -18,11 +18,6 @@ public sealed class PauseMenuTests
         m_game = a_game;
     }
 
-    private TreasureHero Hero
-    {
-        get { return (TreasureHero)typeof(TreasureHunt.GameplayScreen).GetField("hero", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_game.Find<TreasureHunt.GameplayScreen>()); }
-    }
-
     [Fact]
     public void EscapeStopsTimeAndMusicUntilResumeIsChosen()
     {
@@ -80,7 +75,7 @@ public sealed class PauseMenuTests
         m_game.Press(Keys.Down);
         m_game.Press(Keys.Enter);
         Assert.Equal("提示" + HintToggleEntry.NotDisplayedText, ((MenuEntryText)GameHarness.Entries(pause)[2]).Text);
-        Assert.Equal(TutorialStatus.Never, Hero.Upgrades()[(int)TreasureHunt.EHelpMode.Garden]);
+        Assert.Equal(TutorialStatus.Never, m_game.Hero.Upgrades()[(int)TreasureHunt.EHelpMode.Garden]);
         m_game.Press(Keys.Escape);
         TreasureHunt.GameplayScreen.ms_displayGardenHelp = TreasureHunt.EHelpMode.Garden;
         m_game.Frames(3);
@@ -91,7 +86,7 @@ public sealed class PauseMenuTests
         m_game.Press(Keys.Down);
         m_game.Press(Keys.Down);
         m_game.Press(Keys.Enter);
-        Assert.Equal(TutorialStatus.On, Hero.Upgrades()[(int)TreasureHunt.EHelpMode.Garden]);
+        Assert.Equal(TutorialStatus.On, m_game.Hero.Upgrades()[(int)TreasureHunt.EHelpMode.Garden]);
         m_game.Press(Keys.Down);
         m_game.Press(Keys.Enter);
         Assert.IsType<KeyboardControlsScreen>(m_game.Top);

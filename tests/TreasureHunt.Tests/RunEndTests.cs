@@ -19,11 +19,6 @@ public sealed class RunEndTests
         m_game = a_game;
     }
 
-    private HeroBase Hero
-    {
-        get { return (HeroBase)typeof(TreasureHunt.GameplayScreen).GetField("hero", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_game.Find<TreasureHunt.GameplayScreen>()); }
-    }
-
     private static int HighscoreCount()
     {
         string path = Path.Combine(Serializer.RootPath, "Highscores.xml");
@@ -44,7 +39,7 @@ public sealed class RunEndTests
     {
         m_game.StartNewGame("WinWorld", TreasureHunt.EDifficulty.Normal);
         int scores = HighscoreCount();
-        Hero.GameStatus = EGameStatus.WIN;
+        m_game.Hero.GameStatus = EGameStatus.WIN;
         m_game.Frames(2);
         TrialPromptScreen prompt = Assert.IsType<TrialPromptScreen>(m_game.Top);
         Assert.Equal(2, GameHarness.Entries(prompt).Count);
@@ -69,7 +64,7 @@ public sealed class RunEndTests
         {
             Guide.LicensePurchased = true;
             m_game.StartNewGame("BoughtWorld", TreasureHunt.EDifficulty.Normal);
-            Hero.GameStatus = EGameStatus.WIN;
+            m_game.Hero.GameStatus = EGameStatus.WIN;
             m_game.Frames(2);
             TrialPromptScreen prompt = Assert.IsType<TrialPromptScreen>(m_game.Top);
             Assert.Single(GameHarness.Entries(prompt));
@@ -79,7 +74,7 @@ public sealed class RunEndTests
             m_game.Frames(10);
 
             Assert.IsType<TreasureHunt.GameplayScreen>(m_game.Top);
-            Assert.Equal(EGameStatus.PLAYING, Hero.GameStatus);
+            Assert.Equal(EGameStatus.PLAYING, m_game.Hero.GameStatus);
             Assert.True(Time.GetTotalPlayedTime() > played);
         }
         finally
@@ -92,7 +87,7 @@ public sealed class RunEndTests
     public void ALossGoesStraightToTheResultsAndBackLeadsToTheMainMenu()
     {
         m_game.StartNewGame("LoseWorld", TreasureHunt.EDifficulty.Hardcore);
-        Hero.GameStatus = EGameStatus.LOSE;
+        m_game.Hero.GameStatus = EGameStatus.LOSE;
 
         RunUntil<HeroSelectScreen>();
         Assert.NotNull(m_game.Find<EndResultScreen>());

@@ -19,11 +19,6 @@ public sealed class SaveGameTests
         m_game = a_game;
     }
 
-    private static TreasureHero HeroOf(TreasureHunt.GameplayScreen a_screen)
-    {
-        return (TreasureHero)typeof(TreasureHunt.GameplayScreen).GetField("hero", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a_screen);
-    }
-
     private static byte[] Bytes(IBinaryWritable a_object)
     {
         MemoryStream stream = new MemoryStream();
@@ -44,7 +39,8 @@ public sealed class SaveGameTests
     {
         DeleteSaves();
         TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new[] { 2, 3, 1, 0, 2, 4, 1, 0, 2 }, 0), "Bob");
-        TreasureHero hero = HeroOf(m_game.StartNewGame("keep", TreasureHunt.EDifficulty.Normal));
+        m_game.StartNewGame("keep", TreasureHunt.EDifficulty.Normal);
+        TreasureHero hero = m_game.Hero;
         hero.SetCoins(1234);
         hero.Bag().AddCommand(GemType.Ruby, 3);
         hero.Bag().AddQueuedCommandKind(MetalType.Gold, 2);
@@ -88,7 +84,8 @@ public sealed class SaveGameTests
             m_game.Frames(1);
         }
 
-        hero = HeroOf(Assert.IsType<TreasureHunt.GameplayScreen>(m_game.Top));
+        Assert.IsType<TreasureHunt.GameplayScreen>(m_game.Top);
+        hero = m_game.Hero;
         Assert.Equal(folder, SaveStorage.CurrentSave.Key);
         Assert.Equal("keep", SaveStorage.CurrentSave.Seed);
         Assert.Equal(1234, hero.Coins());

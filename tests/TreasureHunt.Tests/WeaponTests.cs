@@ -27,12 +27,7 @@ public sealed class WeaponTests : IDisposable
 
     private TreasureHero StartGame()
     {
-        SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart = false;
-        TreasureHero.CurrentSave = new MenuItemData(new HairStyle(new int[9], 0), "Hero");
-        m_game.StartNewGame("Weapons", TreasureHunt.EDifficulty.Normal);
-        m_game.Frames(30);
-        m_game.DismissHelp();
-        return m_game.Hero;
+        return m_game.StartWithoutTutorial("Weapons");
     }
 
     // The hero stands in a cell (feet on its floor), as if he had walked there.
@@ -81,8 +76,7 @@ public sealed class WeaponTests : IDisposable
         });
         PlaceHero(start);
         hero.HandleEntry(1f, 0f, 0f);
-        m_game.Frames(30);
-        m_game.DismissHelp();
+        m_game.Settle();
         Point monsterCell = new Point(start.X + 4, start.Y);
         Point monsterPosition = CaveBankManager.CellToWorld(monsterCell);
         SpawnManager monsters = ((CaveBankManager)m_game.Level.CurrentBankManager).GetLevelRegistry();
@@ -183,8 +177,7 @@ public sealed class WeaponTests : IDisposable
             && Open(x - 1, y) && Open(x - 2, y) && Open(x - 3, y) && Open(x - 3, y - 1) && !Open(x - 3, y + 1) && CaveBankManager.IsCellInRange(new Point(x, y)));
         PlaceHero(new Point(block.X - 3, block.Y));
         hero.HandleEntry(1f, 0f, 0f);
-        m_game.Frames(30);
-        m_game.DismissHelp();
+        m_game.Settle();
         Assert.Equal(AimMode.UsingTurbo, hero.Mode());
         HomeLevel.IsCompleted();
         int filled = HomeLevel.GetFilledTileCount();
