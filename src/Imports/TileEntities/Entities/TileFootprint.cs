@@ -53,7 +53,7 @@ sealed class TileFootprint : RoomTemplate
 
     public void ClearFlaggedTiles(Point origin, int width, int height, TileKind[] tiles)
     {
-        for (int i = 3; i < width; i++)
+        for (int i = 0; i < width; i++)
         {
             for (int j = 0; j < height; j++)
             {
