@@ -209,9 +209,9 @@ public sealed class SnakeHead : BouncingMonsterBase
 		((HomingPositionUpdater)PositionUpdater).SpeedX *= GameTuning.MultiplierE;
 		((HomingPositionUpdater)PositionUpdater).SpeedY *= GameTuning.MultiplierE;
 		if (Math.Abs(((BouncingPositionUpdater)PositionUpdater).SpeedX) > GameTuning.MultiplierF)
-			((BouncingPositionUpdater)PositionUpdater).SpeedX = GameTuning.MultiplierF;
+			((BouncingPositionUpdater)PositionUpdater).SpeedX = Math.Sign(((BouncingPositionUpdater)PositionUpdater).SpeedX) * GameTuning.MultiplierF;
 		if (Math.Abs(((BouncingPositionUpdater)PositionUpdater).SpeedY) > GameTuning.MultiplierF)
-			((BouncingPositionUpdater)PositionUpdater).SpeedY = GameTuning.MultiplierF;
+			((BouncingPositionUpdater)PositionUpdater).SpeedY = Math.Sign(((BouncingPositionUpdater)PositionUpdater).SpeedY) * GameTuning.MultiplierF;
 
 		UpdateLinks(frenzy_a);
 	}
