@@ -170,11 +170,11 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
         ((BouncingPositionUpdater)base.PositionUpdater).SpeedY *= GameTuning.EdgeBias;
         if (Math.Abs(((BouncingPositionUpdater)base.PositionUpdater).SpeedX) > GameTuning.EdgeSpread)
         {
-            ((BouncingPositionUpdater)base.PositionUpdater).SpeedX = GameTuning.EdgeSpread;
+            ((BouncingPositionUpdater)base.PositionUpdater).SpeedX = Math.Sign(((BouncingPositionUpdater)base.PositionUpdater).SpeedX) * GameTuning.EdgeSpread;
         }
         if (Math.Abs(((BouncingPositionUpdater)base.PositionUpdater).SpeedY) > GameTuning.EdgeSpread)
         {
-            ((BouncingPositionUpdater)base.PositionUpdater).SpeedY = GameTuning.EdgeSpread;
+            ((BouncingPositionUpdater)base.PositionUpdater).SpeedY = Math.Sign(((BouncingPositionUpdater)base.PositionUpdater).SpeedY) * GameTuning.EdgeSpread;
         }
         base.SetOpacity(opacity);
     }
