@@ -129,11 +129,11 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
         ((BouncingPositionUpdater)base.PositionUpdater).SpeedY *= GameTuning.MultiplierA;
         if (Math.Abs(((BouncingPositionUpdater)base.PositionUpdater).SpeedX) > GameTuning.MultiplierB)
         {
-            ((BouncingPositionUpdater)base.PositionUpdater).SpeedX = GameTuning.MultiplierB;
+            ((BouncingPositionUpdater)base.PositionUpdater).SpeedX = Math.Sign(((BouncingPositionUpdater)base.PositionUpdater).SpeedX) * GameTuning.MultiplierB;
         }
         if (Math.Abs(((BouncingPositionUpdater)base.PositionUpdater).SpeedY) > GameTuning.MultiplierB)
         {
-            ((BouncingPositionUpdater)base.PositionUpdater).SpeedY = GameTuning.MultiplierB;
+            ((BouncingPositionUpdater)base.PositionUpdater).SpeedY = Math.Sign(((BouncingPositionUpdater)base.PositionUpdater).SpeedY) * GameTuning.MultiplierB;
         }
         base.SetOpacity(opacity);
     }
