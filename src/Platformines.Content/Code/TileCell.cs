@@ -112,7 +112,7 @@ public struct TileCell {
 
 	public void SetFrameB(byte value) {
 		if (value != 58) {
-			SetSideHeight(10);
+			SetSideDepth(10);
 		}
 		this.frameB = value;
 	}
