@@ -264,7 +264,7 @@ internal sealed class HeroCustomizeScreen : MenuScreen
                     this.appearance.Values[this.selectedPart] = 0;
                 }
             }
-            if (this.appearance.GetGroup() == 0)
+            else if (this.appearance.GetGroup() == 0)
             {
                 if (this.appearance.Values[this.selectedPart] >= HairStyle.BaseCounts[this.selectedPart])
                 {
