@@ -82,7 +82,10 @@ public struct AchievementEntry : IPlaceable, IDescriptible, IDescriptibleBase
         "阻击手",
         "虎之眼",
         "寻宝猎人",
-        "好吧，那很高"        
+        "好吧，那很高",
+        "普通模式通关",
+        "硬核模式通关",
+        "铁人模式通关"
     };
 
     static string[] hardCodedDescriptions = 
@@ -104,6 +107,9 @@ public struct AchievementEntry : IPlaceable, IDescriptible, IDescriptibleBase
         "不浪费任何子弹\n并连续打击\n观察者（飞眼）20次",
         "打开所有能取得的 \n大型红色箱子",
         "坠落而死",
+        "在普通模式下完成游戏",
+        "在硬核模式下完成游戏",
+        "在铁人模式下完成游戏",
     };        
 
     static string[] hardCodedThumbNotAchievedPaths = 
