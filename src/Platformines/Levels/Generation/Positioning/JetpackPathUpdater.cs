@@ -431,6 +431,10 @@ public sealed partial class JetpackPathUpdater : GravityJetPositionUpdater
 	{
 		bool result = this.collider.WorldPosition == this.lastPosition;
 		this.lastPosition = this.collider.WorldPosition;
+		if (!result)
+		{
+			this.stuckFrames = 0;
+		}
 		if (result && ++this.stuckFrames > 20)
 		{
 			this.stuckFrames = 0;
