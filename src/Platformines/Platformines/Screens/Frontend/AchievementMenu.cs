@@ -93,6 +93,7 @@ sealed class AchievementsScreen : MenuScreen
         singleEntry.SelectedColor = Color.White;
 
         singleEntry.Selected += new EventHandler<PlayerIndexEventArgs>(MenuEntrySelected);
+        MenuEntries.Add(singleEntry);
 
         LoadSharedContent(Content);
     }
