@@ -150,6 +150,7 @@ public sealed class GameObjectPools : MemoryPool
 		for (int i = 0; i < 5; i++)
 		{
 			int chestIndex = i;
+			chestIsPortable = false;
 			this.FillPoolFromFirst(74 + chestIndex, chestPoolSize, delegate
 			{
 				chestOpen = new ChestActor(this.contentManager, this.clusterSet, this.hero, chestIsPortable, (ChestActor.ChestKind)chestIndex)
