@@ -54,6 +54,8 @@ public sealed class ItemBuffer
         {
             this.items[i] = this.items[i + 1];
         }
+        this.items[this.GetCapacity() - 1] = new SaveSlot();
+        this.SetCount(this.GetCount() - 1);
         this.OnChanged();
     }
 
