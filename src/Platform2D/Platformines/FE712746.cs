@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Base;
 using PlatformBase;
 using Microsoft.Xna.Framework;
@@ -396,6 +397,14 @@ public struct CasingSlot : IDescriptibleBase, IBindable
     public int GetIndex()
     {
         return this.index;
+    }
+    public void BinaryWrite(BinaryWriter a_binaryWriter)
+    {
+        a_binaryWriter.Write(this.index);
+    }
+    public void BinaryRead(BinaryReader a_binaryReader)
+    {
+        this.index = a_binaryReader.ReadInt32();
     }
 }
 public class LevelObjectBank : LevelBank

@@ -677,6 +677,10 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			suicidePills[num2].BinaryWrite(a_binaryWriter);
 		}
+		for (int num3 = 0; num3 < GetCategoryCounts()[11]; num3++)
+		{
+			casingSlots[num3].BinaryWrite(a_binaryWriter);
+		}
 	}
 
 	public void BinaryRead(BinaryReader a_binaryReader)
@@ -728,6 +732,11 @@ public sealed class SlotContainer : IBinaryWritable
 		for (int num2 = 0; num2 < GetCategoryCounts()[7]; num2++)
 		{
 			suicidePills[num2].BinaryRead(a_binaryReader);
+		}
+		casingSlots = new CasingSlot[GetCapacity()];
+		for (int num3 = 0; num3 < GetCategoryCounts()[11]; num3++)
+		{
+			casingSlots[num3].BinaryRead(a_binaryReader);
 		}
 	}
 
