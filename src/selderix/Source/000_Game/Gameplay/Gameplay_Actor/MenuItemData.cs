@@ -69,7 +69,7 @@ public struct MenuItemData : IPlaceable, IDescriptible, IDescriptibleBase, IBina
 
 	public HairStyle ApplyStyle(HairStyle hairStyle)
 	{
-		HairStyle result = new HairStyle(this.style);
+		HairStyle result = new HairStyle(this.GetStyle());
 		this.styleValue0 = (byte)hairStyle.Values[0];
 		this.styleValue1 = (byte)hairStyle.Values[1];
 		this.styleValue2 = (byte)hairStyle.Values[2];
