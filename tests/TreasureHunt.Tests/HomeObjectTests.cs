@@ -382,6 +382,15 @@ public sealed class HomeObjectTests : IDisposable
         Assert.Equal(cannons, chest.GetEntityPool().GetAllocatedCount());
         m_game.Frames(2);
         Assert.NotEmpty(m_game.Level.GetEffectManager().GetCasings());
+
+        // The mine takes closed chests of each kind from pools 74-78, opened ones from 79-83.
+        GameObjectPools pools = m_game.Level.GetResourcePool();
+        for (int kind = 0; kind < 5; kind++)
+        {
+            ChestActor closed = (ChestActor)pools.GetLockObject(74 + kind);
+            Assert.False(closed.GetIsOpen());
+            pools.UnlockObject(closed);
+        }
     }
 
     // The garden (stratum 1, where the hero takes up the block cannons) is shut to the mine: before the first
