@@ -207,7 +207,7 @@ public struct EnergyGem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
         TreasureHero treasureHero = (TreasureHero) hero;
         treasureHero.SetCoins(treasureHero.Coins() + num);
         TreasureHero seller = (TreasureHero) hero;
-        seller.SetShieldCount(seller.ShieldCount() + num);
+        seller.SetGemSales(seller.GemSales() + num);
         ((TreasureHero) hero).Bag().RemoveCommandSlotByIndex(gem.GetAmount());
     }
     

@@ -602,7 +602,7 @@ public static class ItemHelpers
 		TreasureHero treasureHero = (TreasureHero)hero;
 		treasureHero.SetCoins(treasureHero.Coins() + value);
 		TreasureHero seller = (TreasureHero)hero;
-		seller.SetCrystalCount(seller.CrystalCount() + value);
+		seller.SetWeaponSales(seller.WeaponSales() + value);
 		SlotContainer bag = ((TreasureHero)hero).Bag();
 		bag.RemoveStateBlockByIndex(((IPlaceable)buildable).GetAmount());
 	}

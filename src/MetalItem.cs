@@ -239,7 +239,7 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 		TreasureHero hero = (TreasureHero)a_player;
 		hero.SetCoins(hero.Coins() + value);
 		TreasureHero hero2 = (TreasureHero)a_player;
-		hero2.SetKeyCount(hero2.KeyCount() + value);
+		hero2.SetMetalSales(hero2.MetalSales() + value);
 		SlotContainer bag = ((TreasureHero)a_player).Bag();
 		bag.RemoveQueuedCommandByIndex(item.GetAmount());
 	}

@@ -79,9 +79,9 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
     private int gemCount;
     private double trailTimer = 500.0;
     private int treasureCount;
-    private int keyCount;
-    private int shieldCount;
-    private int crystalCount;
+    private int metalSales;
+    private int gemSales;
+    private int weaponSales;
     private int jumpCount;
     private int shotCount;
     private int hitCount;
@@ -1268,37 +1268,37 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         GameServices.GetAchievementManager().CheckMilestoneReward1(this.treasureCount);
     }
 
-    public int KeyCount()
+    public int MetalSales()
     {
-        return this.keyCount;
+        return this.metalSales;
     }
 
-    public void SetKeyCount(int value)
+    public void SetMetalSales(int value)
     {
-        this.keyCount = value;
-        GameServices.GetAchievementManager().CheckMilestoneReward2(this.keyCount);
+        this.metalSales = value;
+        GameServices.GetAchievementManager().CheckMilestoneReward2(this.metalSales);
     }
 
-    public int ShieldCount()
+    public int GemSales()
     {
-        return this.shieldCount;
+        return this.gemSales;
     }
 
-    public void SetShieldCount(int value)
+    public void SetGemSales(int value)
     {
-        this.shieldCount = value;
-        GameServices.GetAchievementManager().CheckMilestoneReward3(this.shieldCount);
+        this.gemSales = value;
+        GameServices.GetAchievementManager().CheckMilestoneReward3(this.gemSales);
     }
 
-    public int CrystalCount()
+    public int WeaponSales()
     {
-        return this.crystalCount;
+        return this.weaponSales;
     }
 
-    public void SetCrystalCount(int value)
+    public void SetWeaponSales(int value)
     {
-        this.crystalCount = value;
-        GameServices.GetAchievementManager().CheckMilestoneReward4(this.crystalCount);
+        this.weaponSales = value;
+        GameServices.GetAchievementManager().CheckMilestoneReward4(this.weaponSales);
     }
 
     public int JumpCount()
@@ -1543,9 +1543,9 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         writer.Write(this.gemCount);
         writer.Write(GemTarget);
         writer.Write(this.treasureCount);
-        writer.Write(this.keyCount);
-        writer.Write(this.shieldCount);
-        writer.Write(this.crystalCount);
+        writer.Write(this.metalSales);
+        writer.Write(this.gemSales);
+        writer.Write(this.weaponSales);
         writer.Write(this.jumpCount);
         writer.Write(this.shotCount);
         writer.Write(this.hitCount);
@@ -1563,9 +1563,9 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         this.gemCount = reader.ReadInt32();
         GemTarget = reader.ReadInt32();
         this.treasureCount = reader.ReadInt32();
-        this.keyCount = reader.ReadInt32();
-        this.shieldCount = reader.ReadInt32();
-        this.crystalCount = reader.ReadInt32();
+        this.metalSales = reader.ReadInt32();
+        this.gemSales = reader.ReadInt32();
+        this.weaponSales = reader.ReadInt32();
         this.jumpCount = reader.ReadInt32();
         this.shotCount = reader.ReadInt32();
         this.hitCount = reader.ReadInt32();

@@ -142,7 +142,7 @@ public sealed class HomeObjectTests : IDisposable
         int coins = hero.Coins();
         m_game.Press(Keys.Q);
         Assert.Equal(coins + metal.GetLevel(), hero.Coins());
-        Assert.Equal(metal.GetLevel(), hero.KeyCount());
+        Assert.Equal(metal.GetLevel(), hero.MetalSales());
         Assert.Equal(0, hero.Bag().GetCategoryCounts()[(int)SlotKind.Metal]);
     }
 
@@ -315,7 +315,7 @@ public sealed class HomeObjectTests : IDisposable
         Select(shop.GetBagControl(), item => item == gun);
         m_game.Press(Keys.Q);
         Assert.Equal(price / 3, hero.Coins());
-        Assert.Equal(price / 3, hero.CrystalCount());
+        Assert.Equal(price / 3, hero.WeaponSales());
     }
 
     [Fact]
