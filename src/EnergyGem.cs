@@ -206,9 +206,8 @@ public struct EnergyGem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
         int num = gem.GetLevel();
         TreasureHero treasureHero = (TreasureHero) hero;
         treasureHero.SetCoins(treasureHero.Coins() + num);
-        TreasureHero seller = (TreasureHero) hero;
-        seller.SetGemSales(seller.GemSales() + num);
-        ((TreasureHero) hero).Bag().RemoveCommandSlotByIndex(gem.GetAmount());
+        treasureHero.SetGemSales(treasureHero.GemSales() + num);
+        treasureHero.Bag().RemoveCommandSlotByIndex(gem.GetAmount());
     }
     
     private static void RestoreEnergy(PlayerIndex? playerIndex, IDescriptible item, HeroBase hero)

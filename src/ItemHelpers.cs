@@ -601,10 +601,8 @@ public static class ItemHelpers
 		int value = ((IPlaceable)buildable).GetLevel();
 		TreasureHero treasureHero = (TreasureHero)hero;
 		treasureHero.SetCoins(treasureHero.Coins() + value);
-		TreasureHero seller = (TreasureHero)hero;
-		seller.SetWeaponSales(seller.WeaponSales() + value);
-		SlotContainer bag = ((TreasureHero)hero).Bag();
-		bag.RemoveStateBlockByIndex(((IPlaceable)buildable).GetAmount());
+		treasureHero.SetWeaponSales(treasureHero.WeaponSales() + value);
+		treasureHero.Bag().RemoveStateBlockByIndex(((IPlaceable)buildable).GetAmount());
 	}
 
 	private static void DropItem(PlayerIndex? playerIndex, IDescriptible item, HeroBase hero)

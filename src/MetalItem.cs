@@ -238,10 +238,8 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 		int value = item.GetLevel();
 		TreasureHero hero = (TreasureHero)a_player;
 		hero.SetCoins(hero.Coins() + value);
-		TreasureHero hero2 = (TreasureHero)a_player;
-		hero2.SetMetalSales(hero2.MetalSales() + value);
-		SlotContainer bag = ((TreasureHero)a_player).Bag();
-		bag.RemoveQueuedCommandByIndex(item.GetAmount());
+		hero.SetMetalSales(hero.MetalSales() + value);
+		hero.Bag().RemoveQueuedCommandByIndex(item.GetAmount());
 	}
 
 	private static void Drop(System.Nullable<Microsoft.Xna.Framework.PlayerIndex> a_controllingPlayer, IDescriptible a_objectOfInterest, PlatformBase.HeroBase a_player)
