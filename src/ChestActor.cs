@@ -52,23 +52,23 @@ public sealed partial class ChestActor : SimpleCollisionActor
     private ChestKind m_evolutionLevel;
 
     // Token: 0x06001FA9 RID: 8105 RVA: 0x000E246C File Offset: 0x000E066C
-    public ChestActor(ContentManager contentManager, ClusterSet _clusterSet, TreasureHero _hero, bool _pictureType, ChestKind _evolutionLevel) : base(contentManager, (!_pictureType) ? m_textures[(int) _evolutionLevel] : m_texturesOpen[(int) _evolutionLevel], (!_pictureType) ? m_textures[(int) _evolutionLevel] : m_texturesOpen[(int) _evolutionLevel], _clusterSet, _hero)
+    public ChestActor(ContentManager contentManager, ClusterSet _clusterSet, TreasureHero _hero, bool _isOpened, ChestKind _evolutionLevel) : base(contentManager, (!_isOpened) ? m_textures[(int) _evolutionLevel] : m_texturesOpen[(int) _evolutionLevel], (!_isOpened) ? m_textures[(int) _evolutionLevel] : m_texturesOpen[(int) _evolutionLevel], _clusterSet, _hero)
     {
-        Initialize(_hero, contentManager, _pictureType, _evolutionLevel);
+        Initialize(_hero, contentManager, _isOpened, _evolutionLevel);
     }
 
     // Token: 0x06001FAA RID: 8106 RVA: 0x000E2588 File Offset: 0x000E0788
-    public ChestActor(ContentManager contentManager, Texture2D mapTex, Texture2D drawTex, Color[] cData, ClusterSet _clusterSet, TreasureHero _hero, bool _pictureType, ChestKind _evolutionLevel) : base(contentManager, mapTex, drawTex, cData, _clusterSet, _hero)
+    public ChestActor(ContentManager contentManager, Texture2D mapTex, Texture2D drawTex, Color[] cData, ClusterSet _clusterSet, TreasureHero _hero, bool _isOpened, ChestKind _evolutionLevel) : base(contentManager, mapTex, drawTex, cData, _clusterSet, _hero)
     {
-        Initialize(_hero, contentManager, _pictureType, _evolutionLevel);
+        Initialize(_hero, contentManager, _isOpened, _evolutionLevel);
     }
 
     // Token: 0x06001FAC RID: 8108 RVA: 0x000E2698 File Offset: 0x000E0898
-    private void  Initialize(TreasureHero _hero, ContentManager contentManager, bool _pictureType, ChestKind _evolutionLevel)
+    private void  Initialize(TreasureHero _hero, ContentManager contentManager, bool _isOpened, ChestKind _evolutionLevel)
     {
         base.CurrentContactTrigger = new TilePlacementTrigger(this, _hero);
         SetEntityPool(new SlotContainer(m_nTreasureCapacity));
-        m_isOpened = _pictureType;
+        m_isOpened = _isOpened;
         m_closedSprite = contentManager.Load<Texture2D>(m_textures[(int) _evolutionLevel]);
         m_openSprite = contentManager.Load<Texture2D>(m_texturesOpen[(int) _evolutionLevel]);
         m_evolutionLevel = _evolutionLevel;
@@ -171,9 +171,9 @@ public sealed partial class ChestActor : SimpleCollisionActor
     }
 
     // Token: 0x06001FB2 RID: 8114 RVA: 0x000E2AAD File Offset: 0x000E0CAD
-    public void SetOpen(bool _pictureType)
+    public void SetOpen(bool _isOpened)
     {
-        m_isOpened = _pictureType;
+        m_isOpened = _isOpened;
         base.PictureTex = (m_isOpened ? m_openSprite : m_closedSprite);
     }
 

@@ -145,33 +145,33 @@ public sealed class GameObjectPools : MemoryPool
 		CodeProfiling.End();
 		CodeProfiling.Start("Chest_Pool");
 		int chestPoolSize = 10;
-		ChestActor chestOpen = null;
-		bool chestIsPortable = false;
+		ChestActor firstClosedChest = null;
+		bool chestIsOpened = false;
 		for (int i = 0; i < 5; i++)
 		{
 			int chestIndex = i;
-			chestIsPortable = false;
+			chestIsOpened = false;
 			this.FillPoolFromFirst(74 + chestIndex, chestPoolSize, delegate
 			{
-				chestOpen = new ChestActor(this.contentManager, this.clusterSet, this.hero, chestIsPortable, (ChestActor.ChestKind)chestIndex)
+				firstClosedChest = new ChestActor(this.contentManager, this.clusterSet, this.hero, chestIsOpened, (ChestActor.ChestKind)chestIndex)
 				{
 					Layer = 9
 				};
-				return chestOpen;
-			}, () => new ChestActor(this.contentManager, chestOpen.PictureTex, chestOpen.CollisionTex, chestOpen.CollisionColorArray, this.clusterSet, this.hero, chestIsPortable, (ChestActor.ChestKind)chestIndex)
+				return firstClosedChest;
+			}, () => new ChestActor(this.contentManager, firstClosedChest.PictureTex, firstClosedChest.CollisionTex, firstClosedChest.CollisionColorArray, this.clusterSet, this.hero, chestIsOpened, (ChestActor.ChestKind)chestIndex)
 			{
 				Layer = 9
 			});
-			ChestActor portableChest = null;
-			chestIsPortable = true;
+			ChestActor firstOpenedChest = null;
+			chestIsOpened = true;
 			this.FillPoolFromFirst(79 + chestIndex, 10, delegate
 			{
-				portableChest = new ChestActor(this.contentManager, this.clusterSet, this.hero, chestIsPortable, (ChestActor.ChestKind)chestIndex)
+				firstOpenedChest = new ChestActor(this.contentManager, this.clusterSet, this.hero, chestIsOpened, (ChestActor.ChestKind)chestIndex)
 				{
 					Layer = 9
 				};
-				return portableChest;
-			}, () => new ChestActor(this.contentManager, portableChest.PictureTex, portableChest.CollisionTex, portableChest.CollisionColorArray, this.clusterSet, this.hero, chestIsPortable, (ChestActor.ChestKind)chestIndex)
+				return firstOpenedChest;
+			}, () => new ChestActor(this.contentManager, firstOpenedChest.PictureTex, firstOpenedChest.CollisionTex, firstOpenedChest.CollisionColorArray, this.clusterSet, this.hero, chestIsOpened, (ChestActor.ChestKind)chestIndex)
 			{
 				Layer = 9
 			});
