@@ -566,7 +566,7 @@ public class CaveBankManager : LevelBankManager
             AddBank(new TileMapLayer(this, cell, null));
         }
         m_freeEntities.Clear();
-        SaveStorage.World.entities.FindIntersecting(ref m_updatedRegion, ref m_freeEntities);
+        SaveStorage.World.entities.FindUnloadedIntersecting(ref m_updatedRegion, ref m_freeEntities);
         foreach (CellInfo entity in m_freeEntities)
         {
             AddBank(new PlatformLayer(this, entity));

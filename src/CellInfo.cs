@@ -2,7 +2,7 @@ using Microsoft.Xna.Framework;
 
 public class CellInfo
 {
-	public bool IsActive;
+	public bool IsLoaded;
 
 	public Rectangle Bounds;
 

@@ -16,7 +16,7 @@ public sealed class EntityRegistry {
 	public void Disable(CellInfo entry) {
 		foreach (CellInfo item in entries) {
 			if (item == entry) {
-				item.IsActive = false;
+				item.IsLoaded = false;
 				break;
 			}
 		}
@@ -25,15 +25,15 @@ public sealed class EntityRegistry {
 	public void Enable(CellInfo entry) {
 		foreach (CellInfo item in this.entries) {
 			if (item == entry) {
-				item.IsActive = true;
+				item.IsLoaded = true;
 				break;
 			}
 		}
 	}
 
-	public void FindIntersecting(ref Rectangle area, ref List<CellInfo> result) {
+	public void FindUnloadedIntersecting(ref Rectangle area, ref List<CellInfo> result) {
 		foreach (CellInfo item in entries) {
-			if (!item.IsActive && item.Bounds.Intersects(area)) {
+			if (!item.IsLoaded && item.Bounds.Intersects(area)) {
 				result.Add(item);
 			}
 		}
