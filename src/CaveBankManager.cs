@@ -238,7 +238,7 @@ public class CaveBankManager : LevelBankManager
         {
             return 0;
         }
-        return SaveStorage.World.cells[cell.X][cell.Y].GetCost();
+        return SaveStorage.World.cells[cell.X][cell.Y].GetStratum();
     }
 
     #endregion
@@ -500,7 +500,7 @@ public class CaveBankManager : LevelBankManager
 
     public byte GetCellLayerA(int a_x, int a_y)
     {
-        return SaveStorage.World.cells[a_x][a_y].GetSideHeight();
+        return SaveStorage.World.cells[a_x][a_y].GetGemKind();
     }
 
     public byte GetCellSubtype(int a_x, int a_y)
@@ -520,7 +520,7 @@ public class CaveBankManager : LevelBankManager
             {
                 if (IsInside(i, j))
                 {
-                    Color color = a_palette[SaveStorage.World.cells[i][j].GetCost()];
+                    Color color = a_palette[SaveStorage.World.cells[i][j].GetStratum()];
                     r += color.R;
                     g += color.G;
                     b += color.B;
@@ -1109,7 +1109,7 @@ public class CaveBankManager : LevelBankManager
                 {
                     continue;
                 }
-                int theme = GetTheme(cells[i][j].GetCost());
+                int theme = GetTheme(cells[i][j].GetStratum());
                 bool openAbove = j > 0 && cells[i][j - 1].GetTerrain() == BlockType.None;
                 bool openBelow = j < gridHeight - 1 && cells[i][j + 1].GetTerrain() == BlockType.None;
                 bool openLeft = i > 0 && cells[i - 1][j].GetTerrain() == BlockType.None;
@@ -1171,7 +1171,7 @@ public class CaveBankManager : LevelBankManager
     private bool IsFreeCell(int a_x, int a_y)
     {
         TileCell cell = SaveStorage.World.cells[a_x][a_y];
-        return reachableCells[a_x][a_y] && RoomTemplate.Occupancy[a_x][a_y] == 0 && cell.GetTerrain() == BlockType.None && cell.GetFrameA() == 54 && cell.GetFrameB() == 58 && cell.GetLight() == 16 && cell.GetSideHeight() == 10 && cell.GetSideDepth() == 10;
+        return reachableCells[a_x][a_y] && RoomTemplate.Occupancy[a_x][a_y] == 0 && cell.GetTerrain() == BlockType.None && cell.GetFrameA() == 54 && cell.GetFrameB() == 58 && cell.GetLight() == 16 && cell.GetGemKind() == 10 && cell.GetMetalKind() == 10;
     }
 
     private bool IsFloorCell(int a_x, int a_y)
@@ -1188,7 +1188,7 @@ public class CaveBankManager : LevelBankManager
             int dx = x - entrancePoint.X;
             int dy = y - entrancePoint.Y;
             int distance = (int)Math.Sqrt((double)(dx * dx + dy * dy));
-            if (distance < a_minDistance || distance > a_maxDistance || SaveStorage.World.cells[x][y].GetCost() != a_stratum)
+            if (distance < a_minDistance || distance > a_maxDistance || SaveStorage.World.cells[x][y].GetStratum() != a_stratum)
             {
                 continue;
             }
@@ -1229,7 +1229,7 @@ public class CaveBankManager : LevelBankManager
         {
             for (int j = borderSize; j < gridHeight - borderSize; j++)
             {
-                int stratum = cells[i][j].GetCost();
+                int stratum = cells[i][j].GetStratum();
                 if (stratum < 2 || !IsFreeCell(i, j))
                 {
                     continue;
@@ -1252,11 +1252,11 @@ public class CaveBankManager : LevelBankManager
                 else if (roll < 550 && IsBesideWall(i, j))
                 {
                     int gem = (m_random.Next(5) == 0) ? GetBiomeRange(Math.Min(stratum + 1, stratumCount - 1), ColumnKind.Normal) : GetBiomeRange(stratum, ColumnKind.Normal);
-                    cells[i][j].SetSideHeight((byte)gem);
+                    cells[i][j].SetGemKind((byte)gem);
                 }
                 else if (roll < 800 && floor)
                 {
-                    cells[i][j].SetSideDepth((byte)GetBiomeRange(stratum, (m_random.Next(3) == 0) ? ColumnKind.Low : ColumnKind.Normal));
+                    cells[i][j].SetMetalKind((byte)GetBiomeRange(stratum, (m_random.Next(3) == 0) ? ColumnKind.Low : ColumnKind.Normal));
                 }
             }
         }

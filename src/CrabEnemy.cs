@@ -163,7 +163,7 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
                 spawnInfo.Index = ((this.variant == CrabVariant.Emperor) ? 63 : 47);
                 spawnInfo.Origin = gridPosition;
                 spawnInfo.Size = targetCell;
-                spawnInfo.Layer = SaveStorage.World.cells[gridPosition.X][gridPosition.Y].GetCost();
+                spawnInfo.Layer = SaveStorage.World.cells[gridPosition.X][gridPosition.Y].GetStratum();
                 spawnInfo.Offset = new Vector2((float)(base.WorldPosition.X + this.CollisionTex.Width / 2), (float)(base.WorldPosition.Y + this.CollisionTex.Height / 2));
                 this.GetOwner().QueueSpawn(spawnInfo);
                 return base.Kill(0);

@@ -189,7 +189,7 @@ public static class EncounterHelpers
 		result = new Vector2(center.X, center.Y);
 		float fraction = (float)(tileCell.GetTick() - CaveBankManager.minCellValue + 1) / (float)CaveBankManager.cellValueRange;
 		double angle = 6.2831853071795862 * (double)fraction;
-		if ((int)CaveBankManager.costKinds[(int)tileCell.GetCost()] <= 7)
+		if ((int)CaveBankManager.costKinds[(int)tileCell.GetStratum()] <= 7)
 		{
 			if ((double)fraction < 0.5)
 			{

@@ -79,7 +79,7 @@ public class HeroCompanionActor : EnergyCollider
 
   public void ReloadTilePose()
   {
-    this.SetIndex(CaveBankManager.GetCellGrid()[this.GetGridPosition().X][this.GetGridPosition().Y].GetCost());
+    this.SetIndex(CaveBankManager.GetCellGrid()[this.GetGridPosition().X][this.GetGridPosition().Y].GetStratum());
   }
 
   public override TintedObject GetTarget()

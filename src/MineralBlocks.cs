@@ -87,7 +87,7 @@ public sealed class MetalBlock : DescribableCollisionActor, IDescriptible, IDesc
 
     public override void OnPlayerContact(TreasureHero hero)
     {
-        SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetSideDepth(10);
+        SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetMetalKind(10);
         Point lworldcoord = CaveBankManager.CellToWorld(new Point(GetGridPosition().X, GetGridPosition().Y));
         lworldcoord.X += CaveBankManager.roomWidth / 2;
         lworldcoord.Y += CaveBankManager.roomWidth / 3;
@@ -213,7 +213,7 @@ public sealed class GemStone : DescribableCollisionActor, IDescriptible, IDescri
 
     public override void OnPlayerContact(TreasureHero hero)
     {
-        SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetSideHeight(10);
+        SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetGemKind(10);
         Point lworldcoord = CaveBankManager.CellToWorld(new Point(GetGridPosition().X, GetGridPosition().Y));
         lworldcoord.X += CaveBankManager.roomWidth / 2;
         lworldcoord.Y += CaveBankManager.roomWidth / 3;

@@ -345,31 +345,31 @@ public class RoomTemplate {
 				case TileKind.LavaSource:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
 					SaveStorage.World.cells[num][num2].SetFrameA(2);
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					break;
 				case TileKind.Torch:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetFrameA(3);
 					break;
 				case TileKind.Fire:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.Platform);
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetFrameA(4);
 					break;
 				case TileKind.WhiteTorch:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetFrameA(5);
 					break;
 				case TileKind.BlueTorch:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetFrameA(6);
 					break;
 				case TileKind.RedTorch:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetFrameA(7);
 					break;
 				case TileKind.Plant:
@@ -388,41 +388,41 @@ public class RoomTemplate {
 					SaveStorage.World.cells[num][num2].SetFrameA(12);
 					break;
 				case TileKind.Wall:
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.UndefinedBlock);
 					break;
 				case TileKind.Rock_Default_1:
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Dungeon_Default_1);
 					break;
 				case TileKind.Earth_Default_1:
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Earth_Default_1);
 					break;
 				case TileKind.Heaven_Default_1:
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Heaven_Default_1);
 					break;
 				case TileKind.Ruins_Default_1:
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Ruins_Default_1);
 					break;
 				case TileKind.Techno_Default_1:
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.Techno_Default_1);
 					break;
 				case TileKind.ElectricBlock01:
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.ElectricBlock01);
 					break;
 				case TileKind.BiomeMix:
-					SaveStorage.World.cells[num][num2].SetSideHeight(CaveBankManager.GetBiomeRange(SaveStorage.World.cells[num][num2].GetCost(), ColumnKind.Normal));
+					SaveStorage.World.cells[num][num2].SetGemKind(CaveBankManager.GetBiomeRange(SaveStorage.World.cells[num][num2].GetStratum(), ColumnKind.Normal));
 					break;
 				case TileKind.BiomeMixInverted:
-					if (SaveStorage.World.cells[num][num2].GetCost() == CaveBankManager.GetStratumCount() - 1) {
-						SaveStorage.World.cells[num][num2].SetSideHeight(CaveBankManager.GetBiomeRange(SaveStorage.World.cells[num][num2].GetCost(), ColumnKind.Normal));
+					if (SaveStorage.World.cells[num][num2].GetStratum() == CaveBankManager.GetStratumCount() - 1) {
+						SaveStorage.World.cells[num][num2].SetGemKind(CaveBankManager.GetBiomeRange(SaveStorage.World.cells[num][num2].GetStratum(), ColumnKind.Normal));
 					} else {
-						SaveStorage.World.cells[num][num2].SetSideHeight(CaveBankManager.GetBiomeRange(SaveStorage.World.cells[num][num2].GetCost() + 1, ColumnKind.Normal));
+						SaveStorage.World.cells[num][num2].SetGemKind(CaveBankManager.GetBiomeRange(SaveStorage.World.cells[num][num2].GetStratum() + 1, ColumnKind.Normal));
 					}
 					break;
 				case TileKind.UndefinedFont:
@@ -500,7 +500,7 @@ public class RoomTemplate {
 				case TileKind.BlackVine:
 				case TileKind.RedBlock:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
-					SaveStorage.World.cells[num][num2].SetSideHeight(10);
+					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					SaveStorage.World.cells[num][num2].SetFrameA((byte)(tiles[l * width + k] - 66));
 					break;
 				case TileKind.IceBreakableBlock:

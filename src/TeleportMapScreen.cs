@@ -449,7 +449,7 @@ public sealed class TeleportMapScreen : GameScreen
                     }
                     else
                     {
-                        int paletteIndex = (int)SaveStorage.World.cells[i][j].GetCost();
+                        int paletteIndex = (int)SaveStorage.World.cells[i][j].GetStratum();
                         array[j * width + i] = GameTuning.TertiaryPalette[paletteIndex];
                         MarkerState marker = SaveStorage.World.cells[i][j].GetSurface();
                         if (marker == MarkerState.PressureSwitch || marker == MarkerState.HalfPressureSwitch)

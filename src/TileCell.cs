@@ -1,10 +1,10 @@
 public struct TileCell {
 	private BlockType terrain;
 	private MarkerState surface;
-	private byte cost;
+	private byte stratum;
 	private byte tick;
-	private byte sideHeight;
-	private byte sideDepth;
+	private byte gemKind;
+	private byte metalKind;
 	private byte light;
 	private byte frameA;
 	private byte frameB;
@@ -14,10 +14,10 @@ public struct TileCell {
 	public TileCell(int unused) {
 		this.terrain = BlockType.None;
 		this.surface = MarkerState.None;
-		this.cost = 0;
+		this.stratum = 0;
 		this.tick = 0;
-		this.sideHeight = 10;
-		this.sideDepth = 10;
+		this.gemKind = 10;
+		this.metalKind = 10;
 		this.light = 16;
 		this.frameA = 54;
 		this.frameB = 58;
@@ -25,13 +25,13 @@ public struct TileCell {
 		this.links = default(PointGroup8);
 	}
 
-	public TileCell(BlockType terrain, MarkerState surface, byte cost, byte tick, byte sideHeight, byte sideDepth, byte light, byte frameA, byte frameB, byte extra) {
+	public TileCell(BlockType terrain, MarkerState surface, byte stratum, byte tick, byte gemKind, byte metalKind, byte light, byte frameA, byte frameB, byte extra) {
 		this.terrain = terrain;
 		this.surface = surface;
-		this.cost = cost;
+		this.stratum = stratum;
 		this.tick = tick;
-		this.sideHeight = sideHeight;
-		this.sideDepth = sideDepth;
+		this.gemKind = gemKind;
+		this.metalKind = metalKind;
 		this.light = light;
 		this.frameA = frameA;
 		this.frameB = frameB;
@@ -55,12 +55,12 @@ public struct TileCell {
 		this.surface = value;
 	}
 
-	public byte GetCost() {
-		return this.cost;
+	public byte GetStratum() {
+		return this.stratum;
 	}
 
-	public void SetCost(byte value) {
-		this.cost = value;
+	public void SetStratum(byte value) {
+		this.stratum = value;
 	}
 
 	public byte GetTick() {
@@ -71,20 +71,20 @@ public struct TileCell {
 		this.tick = value;
 	}
 
-	public byte GetSideHeight() {
-		return this.sideHeight;
+	public byte GetGemKind() {
+		return this.gemKind;
 	}
 
-	public void SetSideHeight(byte value) {
-		this.sideHeight = value;
+	public void SetGemKind(byte value) {
+		this.gemKind = value;
 	}
 
-	public byte GetSideDepth() {
-		return this.sideDepth;
+	public byte GetMetalKind() {
+		return this.metalKind;
 	}
 
-	public void SetSideDepth(byte value) {
-		this.sideDepth = value;
+	public void SetMetalKind(byte value) {
+		this.metalKind = value;
 	}
 
 	public byte GetLight() {
@@ -101,7 +101,7 @@ public struct TileCell {
 
 	public void SetFrameA(byte value) {
 		if (value != 54) {
-			SetSideHeight(10);
+			SetGemKind(10);
 		}
 		this.frameA = value;
 	}
@@ -112,7 +112,7 @@ public struct TileCell {
 
 	public void SetFrameB(byte value) {
 		if (value != 58) {
-			SetSideDepth(10);
+			SetMetalKind(10);
 		}
 		this.frameB = value;
 	}

@@ -64,7 +64,7 @@ sealed class TileFootprint : RoomTemplate
                     {
                         int x = i + origin.X;
                         int y = j + origin.Y;
-                        SaveStorage.World.cells[x][y].SetCost(0);
+                        SaveStorage.World.cells[x][y].SetStratum(0);
                     }
                 }
             }

@@ -25,10 +25,10 @@ public sealed class TileGrid : IBinaryWritable {
 			for (int j = 0; j < this.height; j++) {
 				data[offset++] = (byte)this.cells[i][j].GetTerrain();
 				data[offset++] = (byte)this.cells[i][j].GetSurface();
-				data[offset++] = this.cells[i][j].GetCost();
+				data[offset++] = this.cells[i][j].GetStratum();
 				data[offset++] = this.cells[i][j].GetTick();
-				data[offset++] = this.cells[i][j].GetSideHeight();
-				data[offset++] = this.cells[i][j].GetSideDepth();
+				data[offset++] = this.cells[i][j].GetGemKind();
+				data[offset++] = this.cells[i][j].GetMetalKind();
 				data[offset++] = this.cells[i][j].GetLight();
 				data[offset++] = this.cells[i][j].GetFrameA();
 				data[offset++] = this.cells[i][j].GetFrameB();

@@ -51,9 +51,9 @@ public sealed class TileMapLayer : LevelObjectBank
                     if (cell.GetTerrain() == BlockType.ElectricBlock01)
                     {
                         platform = (AnimatedPlatform)base.GetPool().GetLockObject(15);
-                        int num = (int)((cell.GetCost() < CaveBankManager.GetStratumCount() - 1) ? (cell.GetCost() + 1u) : cell.GetCost());
+                        int num = (int)((cell.GetStratum() < CaveBankManager.GetStratumCount() - 1) ? (cell.GetStratum() + 1u) : cell.GetStratum());
                         ((IVolumeControl)platform).SetVolume(num);
-                        ((ITargeted)platform).SetIndex(cell.GetCost());
+                        ((ITargeted)platform).SetIndex(cell.GetStratum());
                     }
                     else
                     {
@@ -73,7 +73,7 @@ public sealed class TileMapLayer : LevelObjectBank
                         {
                             cell.SetFrameA((byte)(cell.GetFrameA() - 9));
                         }
-                        if ((int)cell.GetFrameA() < 18 || (int)cell.GetFrameA() > 26 || cell.GetCost() == HomeLevel.GetActiveSlot())
+                        if ((int)cell.GetFrameA() < 18 || (int)cell.GetFrameA() > 26 || cell.GetStratum() == HomeLevel.GetActiveSlot())
                         {
                             if ((int)cell.GetFrameA() == 6 && (int)base.GetHero().HelpMode() == 0)
                             {
@@ -95,7 +95,7 @@ public sealed class TileMapLayer : LevelObjectBank
                                 else
                                 {
                                     chest.SetOpen(false);
-                                    int num = (int)((byte)cell.GetCost());
+                                    int num = (int)((byte)cell.GetStratum());
                                     chest.SpawnRewards(num);
                                 }
                                 chest.SetTilePosition(new Point(i, j));
@@ -114,17 +114,17 @@ public sealed class TileMapLayer : LevelObjectBank
                 }
                 else
                 {
-                    if ((int)cell.GetSideHeight() != 10)
+                    if ((int)cell.GetGemKind() != 10)
                     {
-                        GemStone gem = (GemStone)base.GetPool().GetLockObject(16 + (int)cell.GetSideHeight());
+                        GemStone gem = (GemStone)base.GetPool().GetLockObject(16 + (int)cell.GetGemKind());
                         gem.LocalPosition = localPosition;
                         gem.SetGridX(i);
                         gem.SetGridY(j);
                         base.LayerObjectsList.Add(gem);
                     }
-                    if ((int)cell.GetSideDepth() != 10)
+                    if ((int)cell.GetMetalKind() != 10)
                     {
-                        MetalBlock block = (MetalBlock)base.GetPool().GetLockObject(26 + (int)cell.GetSideDepth());
+                        MetalBlock block = (MetalBlock)base.GetPool().GetLockObject(26 + (int)cell.GetMetalKind());
                         block.LocalPosition = localPosition;
                         block.SetGridX(i);
                         block.SetGridY(j);
@@ -134,9 +134,9 @@ public sealed class TileMapLayer : LevelObjectBank
                     {
                         tilePoint.X = i;
                         tilePoint.Y = j;
-                        if ((int)cell.GetCost() != 0)
+                        if ((int)cell.GetStratum() != 0)
                         {
-                            manager.GetLevelRegistry().SpawnAtCell((int)cell.GetLight(), tilePoint, cellPoint, (int)cell.GetCost());
+                            manager.GetLevelRegistry().SpawnAtCell((int)cell.GetLight(), tilePoint, cellPoint, (int)cell.GetStratum());
                         }
                     }
                 }
@@ -247,10 +247,10 @@ public sealed class TileMapLayer : LevelObjectBank
         }
         if (drawable != null)
         {
-            ((IVolumeControl)drawable).SetVolume(cell.GetCost());
+            ((IVolumeControl)drawable).SetVolume(cell.GetStratum());
             if (drawable is ITargeted)
             {
-                ((ITargeted)drawable).SetIndex(cell.GetCost());
+                ((ITargeted)drawable).SetIndex(cell.GetStratum());
             }
             base.LayerObjectsList.Add(drawable);
         }
@@ -382,13 +382,13 @@ public sealed class TileMapLayer : LevelObjectBank
         }
         CannonActor cannon = (CannonActor)base.GetPool().GetLockObject(112);
         cannon.LocalPosition = new Vector2((float)(x * manager.GetTileSize() + offset.X), (float)(y * manager.GetTileSize() + offset.Y));
-        cannon.SetIndex(cell.GetCost());
+        cannon.SetIndex(cell.GetStratum());
         base.LayerObjectsList.Add(cannon);
         if (CaveBankManager.IsOpenCell(num4, num5))
         {
             CannonActor cannon2 = (CannonActor)base.GetPool().GetLockObject(112);
             cannon2.LocalPosition = new Vector2((float)(num4 * manager.GetTileSize() + offset.X), (float)(num5 * manager.GetTileSize() + offset.Y));
-            cannon2.SetIndex(cell.GetCost());
+            cannon2.SetIndex(cell.GetStratum());
             base.LayerObjectsList.Add(cannon2);
         }
     }
@@ -398,7 +398,7 @@ public sealed class TileMapLayer : LevelObjectBank
         Vector2 localPosition = position;
         Vector2 a = Vector2.Zero;
         int num = (int)((float)cell.GetTick() * GameTuning.ZoomMin);
-        if ((int)CaveBankManager.costKinds[(int)cell.GetCost()] <= 7)
+        if ((int)CaveBankManager.costKinds[(int)cell.GetStratum()] <= 7)
         {
             num = (int)((float)cell.GetTick() * GameTuning.ZoomMax);
         }

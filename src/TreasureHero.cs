@@ -677,7 +677,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         }
         this.previousTile = this.tile;
         this.tile = cell;
-        int num = SaveStorage.World.cells[this.tile.X][this.tile.Y].GetCost();
+        int num = SaveStorage.World.cells[this.tile.X][this.tile.Y].GetStratum();
         this.previousTileIndex = this.tileIndex;
         this.tileIndex = num;
         if (this.TileIndex() != this.PreviousTileIndex())

@@ -232,7 +232,7 @@ public sealed class HomeObjectTests : IDisposable
         for (int y = here.Y + 10; y < here.Y + 40 && mine == Point.Zero; y++)
         {
             TileCell cell = SaveStorage.World.cells[here.X][y];
-            if (cell.GetCost() >= 2 && cell.GetTerrain() == BlockType.None)
+            if (cell.GetStratum() >= 2 && cell.GetTerrain() == BlockType.None)
             {
                 mine = new Point(here.X, y);
             }
@@ -420,7 +420,7 @@ public sealed class HomeObjectTests : IDisposable
         while (open.Count > 0)
         {
             Point p = open.Dequeue();
-            Assert.True(cells[p.X][p.Y].GetCost() >= 2, "open way into stratum " + cells[p.X][p.Y].GetCost() + " at " + p);
+            Assert.True(cells[p.X][p.Y].GetStratum() >= 2, "open way into stratum " + cells[p.X][p.Y].GetStratum() + " at " + p);
             foreach (Point n in new[] { new Point(p.X + 1, p.Y), new Point(p.X - 1, p.Y), new Point(p.X, p.Y + 1), new Point(p.X, p.Y - 1) })
             {
                 if (!reached[n.X, n.Y] && cells[n.X][n.Y].GetTerrain() == BlockType.None)

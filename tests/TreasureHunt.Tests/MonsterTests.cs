@@ -69,7 +69,7 @@ public sealed class MonsterTests : IDisposable
             for (int y = 20; y < CaveBankManager.GetGridHeight() - 20; y++)
             {
                 int distance = Math.Abs(x - entrance.X) + Math.Abs(y - entrance.Y);
-                if (distance >= bestDistance || SaveStorage.World.cells[x][y].GetCost() != 2)
+                if (distance >= bestDistance || SaveStorage.World.cells[x][y].GetStratum() != 2)
                 {
                     continue;
                 }
@@ -84,7 +84,7 @@ public sealed class MonsterTests : IDisposable
                     {
                         TileCell cell = SaveStorage.World.cells[x + i][y + j];
                         fits = cell.GetLight() == NoMonster && cell.GetFrameB() == NoTrap && cell.GetFrameA() == NoObject
-                            && cell.GetSideHeight() == NoOre && cell.GetSideDepth() == NoOre;
+                            && cell.GetGemKind() == NoOre && cell.GetMetalKind() == NoOre;
                     }
                 }
                 if (fits)
@@ -132,7 +132,7 @@ public sealed class MonsterTests : IDisposable
             for (int y = 20; y < CaveBankManager.GetGridHeight() - 20; y++)
             {
                 int light = SaveStorage.World.cells[x][y].GetLight();
-                if (light >= 18 && light <= 42 && SaveStorage.World.cells[x][y].GetCost() >= 2
+                if (light >= 18 && light <= 42 && SaveStorage.World.cells[x][y].GetStratum() >= 2
                     && (code == Point.Zero || Math.Abs(x - entrance.X) + Math.Abs(y - entrance.Y) < Math.Abs(code.X - entrance.X) + Math.Abs(code.Y - entrance.Y)))
                 {
                     code = new Point(x, y);

@@ -67,7 +67,7 @@ public sealed class WeaponTests : IDisposable
         {
             for (int i = 0; i < 5; i++)
             {
-                if (!Open(x + i, y) || !Open(x + i, y - 1) || Open(x + i, y + 1) || SaveStorage.World.cells[x + i][y].GetCost() < 2)
+                if (!Open(x + i, y) || !Open(x + i, y - 1) || Open(x + i, y + 1) || SaveStorage.World.cells[x + i][y].GetStratum() < 2)
                 {
                     return false;
                 }
