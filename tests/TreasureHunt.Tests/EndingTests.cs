@@ -8,7 +8,7 @@ using TreasureHunt;
 using Treasure_Hunt10;
 using Xunit;
 
-// The ending (issue 16, job 3): the pilot zone of a built RoboDig lets the hero escape the mine; the end story
+// The ending: the pilot zone of a built RoboDig lets the hero escape the mine; the end story
 // unlocks the next difficulty, and "save and quit" saves and goes back to the main menu.
 [Collection("Game")]
 public sealed class EndingTests

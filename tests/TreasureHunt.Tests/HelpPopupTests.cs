@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Input;
 using PlatformBase;
 using Xunit;
 
-// Help and tutorial popups (issue 16, job 2): the help mate's first tip, the tips that wait for the hero to
+// Help and tutorial popups: the help mate's first tip, the tips that wait for the hero to
 // land, and the key that closed a popup not reaching the game.
 [Collection("Game")]
 public sealed class HelpPopupTests

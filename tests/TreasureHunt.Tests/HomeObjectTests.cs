@@ -8,7 +8,7 @@ using PlatformBase;
 using Treasure_Hunt10;
 using Xunit;
 
-// Issue 12: home objects and their actions, the bag, the shop, the safe box, energy.
+// Home objects and their actions, the bag, the shop, the safe box, energy.
 [Collection("Game")]
 public sealed class HomeObjectTests : IDisposable
 {

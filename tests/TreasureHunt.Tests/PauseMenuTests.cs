@@ -6,7 +6,7 @@ using TreasureHunt;
 using Treasure_Hunt10;
 using Xunit;
 
-// The pause menu of the game screen (issue 16, job 1): Escape or a lost pad opens it over the game; its
+// The pause menu of the game screen: Escape or a lost pad opens it over the game; its
 // entries are resume, music, hints, controls list and quit.
 [Collection("Game")]
 public sealed class PauseMenuTests

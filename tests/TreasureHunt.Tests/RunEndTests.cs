@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Input;
 using PlatformBase;
 using Xunit;
 
-// The end of a run as GameplayScreen.Update has it (issue 16, job 4): a WIN asks the trial prompt, a LOSE
+// The end of a run as GameplayScreen.Update has it: a WIN asks the trial prompt, a LOSE
 // stores the highscore and shows the results, then the "next" screen leads to the main menu.
 [Collection("Game")]
 public sealed class RunEndTests

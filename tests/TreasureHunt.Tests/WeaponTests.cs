@@ -8,7 +8,7 @@ using PlatformBase;
 using Treasure_Hunt10;
 using Xunit;
 
-// Issue 10: fire, reload, switch weapons, dig and build with the block cannon, pick up what lies around.
+// Fire, reload, switch weapons, dig and build with the block cannon, pick up what lies around.
 [Collection("Game")]
 public sealed class WeaponTests : IDisposable
 {
