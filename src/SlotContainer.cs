@@ -64,11 +64,11 @@ public sealed class SlotContainer : IBinaryWritable
 	public bool UpdateStates()
 	{
 		bool flag = false;
-		for (int i = 0; i < GetCategoryCounts()[2]; i++)
+		for (int i = 0; i < GetCategoryCounts()[(int)SlotKind.Firearm]; i++)
 		{
 			flag |= firearms[i].GetFirearm().IsReady();
 		}
-		for (int j = 0; j < GetCategoryCounts()[3]; j++)
+		for (int j = 0; j < GetCategoryCounts()[(int)SlotKind.Inventory]; j++)
 		{
 			flag |= inventoryItems[j].RecreateThumbnailIfLost();
 		}
@@ -77,7 +77,7 @@ public sealed class SlotContainer : IBinaryWritable
 
 	public void CollectSensorIndices(ref System.Collections.Generic.List<int> indices)
 	{
-		for (int i = 0; i < GetCategoryCounts()[3]; i++)
+		for (int i = 0; i < GetCategoryCounts()[(int)SlotKind.Inventory]; i++)
 		{
 			InventoryItem item = inventoryItems[i];
 			int num = item.GetAppearance().Values[5] - 15;
@@ -90,7 +90,7 @@ public sealed class SlotContainer : IBinaryWritable
 
 	public void CollectCodes(ref System.Collections.Generic.List<GameTuning.CodeValue> codes)
 	{
-		for (int i = 0; i < GetCategoryCounts()[6]; i++)
+		for (int i = 0; i < GetCategoryCounts()[(int)SlotKind.QueuedFirearm]; i++)
 		{
 			BlockCannon2 cannon = (BlockCannon2)(object)queuedFirearms[i].GetFirearm();
 			ItemKind kind = cannon.GetSlotKind();
@@ -108,19 +108,19 @@ public sealed class SlotContainer : IBinaryWritable
 		System.Collections.Generic.List<Firearm> list = new System.Collections.Generic.List<Firearm>();
 		System.Collections.Generic.List<Firearm> list2 = new System.Collections.Generic.List<Firearm>();
 		System.Collections.Generic.List<SuicidePill> list3 = new System.Collections.Generic.List<SuicidePill>();
-		for (int i = 0; i < GetCategoryCounts()[0]; i++)
+		for (int i = 0; i < GetCategoryCounts()[(int)SlotKind.Belt]; i++)
 		{
 			beltItems[i] = default(BeltItem);
 		}
-		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[0]);
-		GetCategoryCounts()[0] = 0;
-		for (int j = 0; j < GetCategoryCounts()[1]; j++)
+		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[(int)SlotKind.Belt]);
+		GetCategoryCounts()[(int)SlotKind.Belt] = 0;
+		for (int j = 0; j < GetCategoryCounts()[(int)SlotKind.Backpack]; j++)
 		{
 			backpackItems[j] = default(BackpackItem);
 		}
-		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[1]);
-		GetCategoryCounts()[1] = 0;
-		for (int k = 0; k < GetCategoryCounts()[2]; k++)
+		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[(int)SlotKind.Backpack]);
+		GetCategoryCounts()[(int)SlotKind.Backpack] = 0;
+		for (int k = 0; k < GetCategoryCounts()[(int)SlotKind.Firearm]; k++)
 		{
 			if (firearms[k].GetFirearm().GetMode() != 0)
 			{
@@ -128,46 +128,46 @@ public sealed class SlotContainer : IBinaryWritable
 			}
 			firearms[k] = new Firearm();
 		}
-		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[2]);
-		GetCategoryCounts()[2] = 0;
-		for (int l = 0; l < GetCategoryCounts()[6]; l++)
+		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[(int)SlotKind.Firearm]);
+		GetCategoryCounts()[(int)SlotKind.Firearm] = 0;
+		for (int l = 0; l < GetCategoryCounts()[(int)SlotKind.QueuedFirearm]; l++)
 		{
 			list2.Add(queuedFirearms[l]);
 			queuedFirearms[l] = new Firearm();
 		}
-		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[6]);
-		GetCategoryCounts()[6] = 0;
-		for (int m = 0; m < GetCategoryCounts()[3]; m++)
+		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[(int)SlotKind.QueuedFirearm]);
+		GetCategoryCounts()[(int)SlotKind.QueuedFirearm] = 0;
+		for (int m = 0; m < GetCategoryCounts()[(int)SlotKind.Inventory]; m++)
 		{
 			inventoryItems[m] = default(InventoryItem);
 		}
-		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[3]);
-		GetCategoryCounts()[3] = 0;
-		for (int n = 0; n < GetCategoryCounts()[4]; n++)
+		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[(int)SlotKind.Inventory]);
+		GetCategoryCounts()[(int)SlotKind.Inventory] = 0;
+		for (int n = 0; n < GetCategoryCounts()[(int)SlotKind.EnergyGem]; n++)
 		{
 			energyGems[n] = default(EnergyGem);
 		}
-		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[4]);
-		GetCategoryCounts()[4] = 0;
-		for (int num = 0; num < GetCategoryCounts()[5]; num++)
+		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[(int)SlotKind.EnergyGem]);
+		GetCategoryCounts()[(int)SlotKind.EnergyGem] = 0;
+		for (int num = 0; num < GetCategoryCounts()[(int)SlotKind.Metal]; num++)
 		{
 			metalItems[num] = default(MetalItem);
 		}
-		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[5]);
-		GetCategoryCounts()[5] = 0;
-		for (int num2 = 0; num2 < GetCategoryCounts()[7]; num2++)
+		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[(int)SlotKind.Metal]);
+		GetCategoryCounts()[(int)SlotKind.Metal] = 0;
+		for (int num2 = 0; num2 < GetCategoryCounts()[(int)SlotKind.SuicidePill]; num2++)
 		{
 			list3.Add(suicidePills[num2]);
 			suicidePills[num2] = default(SuicidePill);
 		}
-		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[7]);
-		GetCategoryCounts()[7] = 0;
-		for (int num3 = 0; num3 < GetCategoryCounts()[11]; num3++)
+		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[(int)SlotKind.SuicidePill]);
+		GetCategoryCounts()[(int)SlotKind.SuicidePill] = 0;
+		for (int num3 = 0; num3 < GetCategoryCounts()[(int)SlotKind.Casing]; num3++)
 		{
 			casingSlots[num3] = default(CasingSlot);
 		}
-		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[11]);
-		GetCategoryCounts()[11] = 0;
+		SetAllocatedCount(GetAllocatedCount() - GetCategoryCounts()[(int)SlotKind.Casing]);
+		GetCategoryCounts()[(int)SlotKind.Casing] = 0;
 		OnChanged();
 		foreach (Firearm firearm in list)
 		{
@@ -185,39 +185,39 @@ public sealed class SlotContainer : IBinaryWritable
 
 	public void CopyFrom(SlotContainer source)
 	{
-		for (int i = 0; i < source.GetCategoryCounts()[0]; i++)
+		for (int i = 0; i < source.GetCategoryCounts()[(int)SlotKind.Belt]; i++)
 		{
 			AddSizedHandle(source.GetSizedHandles()[i]);
 		}
-		for (int j = 0; j < source.GetCategoryCounts()[1]; j++)
+		for (int j = 0; j < source.GetCategoryCounts()[(int)SlotKind.Backpack]; j++)
 		{
 			AddIndexedHandle(source.GetIndexedHandles()[j]);
 		}
-		for (int k = 0; k < source.GetCategoryCounts()[2]; k++)
+		for (int k = 0; k < source.GetCategoryCounts()[(int)SlotKind.Firearm]; k++)
 		{
 			AddStateBlock(source.GetStateBlocks()[k]);
 		}
-		for (int l = 0; l < source.GetCategoryCounts()[6]; l++)
+		for (int l = 0; l < source.GetCategoryCounts()[(int)SlotKind.QueuedFirearm]; l++)
 		{
 			AddQueuedState(source.GetQueuedStates()[l]);
 		}
-		for (int m = 0; m < source.GetCategoryCounts()[3]; m++)
+		for (int m = 0; m < source.GetCategoryCounts()[(int)SlotKind.Inventory]; m++)
 		{
 			AddSensorUnit(source.GetSensorUnits()[m]);
 		}
-		for (int n = 0; n < source.GetCategoryCounts()[4]; n++)
+		for (int n = 0; n < source.GetCategoryCounts()[(int)SlotKind.EnergyGem]; n++)
 		{
 			AddCommandSlot(source.GetCommandSlots()[n]);
 		}
-		for (int num = 0; num < source.GetCategoryCounts()[5]; num++)
+		for (int num = 0; num < source.GetCategoryCounts()[(int)SlotKind.Metal]; num++)
 		{
 			AddQueuedCommand(source.GetQueuedCommands()[num]);
 		}
-		for (int num2 = 0; num2 < source.GetCategoryCounts()[7]; num2++)
+		for (int num2 = 0; num2 < source.GetCategoryCounts()[(int)SlotKind.SuicidePill]; num2++)
 		{
 			AddRecordEntry(source.GetRecordEntries()[num2]);
 		}
-		for (int num3 = 0; num3 < source.GetCategoryCounts()[11]; num3++)
+		for (int num3 = 0; num3 < source.GetCategoryCounts()[(int)SlotKind.Casing]; num3++)
 		{
 			AddBufferSlot(source.GetBufferSlots()[num3]);
 		}
@@ -226,26 +226,26 @@ public sealed class SlotContainer : IBinaryWritable
 
 	public void Draw(CasingSpawner spawner, Vector2 position, int spread)
 	{
-		for (int i = 0; i < GetCategoryCounts()[2]; i++)
+		for (int i = 0; i < GetCategoryCounts()[(int)SlotKind.Firearm]; i++)
 		{
 			if (firearms[i].GetFirearm().GetMode() == 0)
 			{
 				spawner.SpawnRandom(firearms[i].GetFirearm(), position, spread);
 			}
 		}
-		for (int j = 0; j < GetCategoryCounts()[3]; j++)
+		for (int j = 0; j < GetCategoryCounts()[(int)SlotKind.Inventory]; j++)
 		{
 			spawner.SpawnRandom(inventoryItems[j], position, spread);
 		}
-		for (int k = 0; k < GetCategoryCounts()[4]; k++)
+		for (int k = 0; k < GetCategoryCounts()[(int)SlotKind.EnergyGem]; k++)
 		{
 			spawner.SpawnRandom(energyGems[k], position, spread);
 		}
-		for (int l = 0; l < GetCategoryCounts()[5]; l++)
+		for (int l = 0; l < GetCategoryCounts()[(int)SlotKind.Metal]; l++)
 		{
 			spawner.SpawnRandom(metalItems[l], position, spread);
 		}
-		for (int m = 0; m < GetCategoryCounts()[11]; m++)
+		for (int m = 0; m < GetCategoryCounts()[(int)SlotKind.Casing]; m++)
 		{
 			spawner.SpawnRandom(casingSlots[m], position, spread);
 		}
@@ -319,7 +319,7 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			return false;
 		}
-		energyGems[(int)categoryCounts[4]] = gem;
+		energyGems[(int)categoryCounts[(int)SlotKind.EnergyGem]] = gem;
 		IncrementCategory(SlotKind.EnergyGem);
 		return true;
 	}
@@ -349,7 +349,7 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			return false;
 		}
-		metalItems[(int)categoryCounts[5]] = metal;
+		metalItems[(int)categoryCounts[(int)SlotKind.Metal]] = metal;
 		IncrementCategory(SlotKind.Metal);
 		return true;
 	}
@@ -379,7 +379,7 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			return false;
 		}
-		inventoryItems[(int)categoryCounts[3]] = item;
+		inventoryItems[(int)categoryCounts[(int)SlotKind.Inventory]] = item;
 		IncrementCategory(SlotKind.Inventory);
 		return true;
 	}
@@ -409,7 +409,7 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			return false;
 		}
-		firearms[(int)categoryCounts[2]] = firearm;
+		firearms[(int)categoryCounts[(int)SlotKind.Firearm]] = firearm;
 		IncrementCategory(SlotKind.Firearm);
 		return true;
 	}
@@ -439,7 +439,7 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			return false;
 		}
-		queuedFirearms[(int)categoryCounts[6]] = firearm;
+		queuedFirearms[(int)categoryCounts[(int)SlotKind.QueuedFirearm]] = firearm;
 		IncrementCategory(SlotKind.QueuedFirearm);
 		return true;
 	}
@@ -469,7 +469,7 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			return false;
 		}
-		suicidePills[(int)categoryCounts[7]] = pill;
+		suicidePills[(int)categoryCounts[(int)SlotKind.SuicidePill]] = pill;
 		IncrementCategory(SlotKind.SuicidePill);
 		return true;
 	}
@@ -499,7 +499,7 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			return false;
 		}
-		beltItems[(int)categoryCounts[0]] = item;
+		beltItems[(int)categoryCounts[(int)SlotKind.Belt]] = item;
 		IncrementCategory(SlotKind.Belt);
 		return true;
 	}
@@ -529,7 +529,7 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			return false;
 		}
-		backpackItems[(int)categoryCounts[1]] = item;
+		backpackItems[(int)categoryCounts[(int)SlotKind.Backpack]] = item;
 		IncrementCategory(SlotKind.Backpack);
 		return true;
 	}
@@ -559,7 +559,7 @@ public sealed class SlotContainer : IBinaryWritable
 		{
 			return false;
 		}
-		casingSlots[(int)categoryCounts[11]] = slot;
+		casingSlots[(int)categoryCounts[(int)SlotKind.Casing]] = slot;
 		IncrementCategory(SlotKind.Casing);
 		return true;
 	}
@@ -588,49 +588,49 @@ public sealed class SlotContainer : IBinaryWritable
 		int end = 0;
 		int start = 0;
 		start = 0;
-		end += GetCategoryCounts()[0];
+		end += GetCategoryCounts()[(int)SlotKind.Belt];
 		if (index < end)
 		{
 			return beltItems[index - start];
 		}
 		start = end;
-		end += GetCategoryCounts()[1];
+		end += GetCategoryCounts()[(int)SlotKind.Backpack];
 		if (index < end)
 		{
 			return backpackItems[index - start];
 		}
 		start = end;
-		end += GetCategoryCounts()[2];
+		end += GetCategoryCounts()[(int)SlotKind.Firearm];
 		if (index < end)
 		{
 			return firearms[index - start].GetFirearm();
 		}
 		start = end;
-		end += GetCategoryCounts()[3];
+		end += GetCategoryCounts()[(int)SlotKind.Inventory];
 		if (index < end)
 		{
 			return inventoryItems[index - start];
 		}
 		start = end;
-		end += GetCategoryCounts()[4];
+		end += GetCategoryCounts()[(int)SlotKind.EnergyGem];
 		if (index < end)
 		{
 			return energyGems[index - start];
 		}
 		start = end;
-		end += GetCategoryCounts()[5];
+		end += GetCategoryCounts()[(int)SlotKind.Metal];
 		if (index < end)
 		{
 			return metalItems[index - start];
 		}
 		start = end;
-		end += GetCategoryCounts()[6];
+		end += GetCategoryCounts()[(int)SlotKind.QueuedFirearm];
 		if (index < end)
 		{
 			return queuedFirearms[index - start].GetFirearm();
 		}
 		start = end;
-		end += GetCategoryCounts()[7];
+		end += GetCategoryCounts()[(int)SlotKind.SuicidePill];
 		if (index < end)
 		{
 			return suicidePills[index - start];
@@ -645,39 +645,39 @@ public sealed class SlotContainer : IBinaryWritable
 		a_binaryWriter.Write(GetCategoryCounts(), 0, 12);
 		a_binaryWriter.Write(GetAllocatedCount());
 		a_binaryWriter.Write(GetFreedCount());
-		for (int i = 0; i < GetCategoryCounts()[0]; i++)
+		for (int i = 0; i < GetCategoryCounts()[(int)SlotKind.Belt]; i++)
 		{
 			beltItems[i].BinaryWrite(a_binaryWriter);
 		}
-		for (int j = 0; j < GetCategoryCounts()[1]; j++)
+		for (int j = 0; j < GetCategoryCounts()[(int)SlotKind.Backpack]; j++)
 		{
 			backpackItems[j].BinaryWrite(a_binaryWriter);
 		}
-		for (int k = 0; k < GetCategoryCounts()[2]; k++)
+		for (int k = 0; k < GetCategoryCounts()[(int)SlotKind.Firearm]; k++)
 		{
 			firearms[k].BinaryWrite(a_binaryWriter);
 		}
-		for (int l = 0; l < GetCategoryCounts()[6]; l++)
+		for (int l = 0; l < GetCategoryCounts()[(int)SlotKind.QueuedFirearm]; l++)
 		{
 			queuedFirearms[l].BinaryWrite(a_binaryWriter);
 		}
-		for (int m = 0; m < GetCategoryCounts()[3]; m++)
+		for (int m = 0; m < GetCategoryCounts()[(int)SlotKind.Inventory]; m++)
 		{
 			inventoryItems[m].BinaryWrite(a_binaryWriter);
 		}
-		for (int n = 0; n < GetCategoryCounts()[4]; n++)
+		for (int n = 0; n < GetCategoryCounts()[(int)SlotKind.EnergyGem]; n++)
 		{
 			energyGems[n].BinaryWrite(a_binaryWriter);
 		}
-		for (int num = 0; num < GetCategoryCounts()[5]; num++)
+		for (int num = 0; num < GetCategoryCounts()[(int)SlotKind.Metal]; num++)
 		{
 			metalItems[num].BinaryWrite(a_binaryWriter);
 		}
-		for (int num2 = 0; num2 < GetCategoryCounts()[7]; num2++)
+		for (int num2 = 0; num2 < GetCategoryCounts()[(int)SlotKind.SuicidePill]; num2++)
 		{
 			suicidePills[num2].BinaryWrite(a_binaryWriter);
 		}
-		for (int num3 = 0; num3 < GetCategoryCounts()[11]; num3++)
+		for (int num3 = 0; num3 < GetCategoryCounts()[(int)SlotKind.Casing]; num3++)
 		{
 			casingSlots[num3].BinaryWrite(a_binaryWriter);
 		}
@@ -692,49 +692,49 @@ public sealed class SlotContainer : IBinaryWritable
 		SetAllocatedCount(a_binaryReader.ReadInt32());
 		SetFreedCount(a_binaryReader.ReadInt32());
 		beltItems = new BeltItem[GetCapacity()];
-		for (int i = 0; i < GetCategoryCounts()[0]; i++)
+		for (int i = 0; i < GetCategoryCounts()[(int)SlotKind.Belt]; i++)
 		{
 			beltItems[i].BinaryRead(a_binaryReader);
 		}
 		backpackItems = new BackpackItem[GetCapacity()];
-		for (int j = 0; j < GetCategoryCounts()[1]; j++)
+		for (int j = 0; j < GetCategoryCounts()[(int)SlotKind.Backpack]; j++)
 		{
 			backpackItems[j].BinaryRead(a_binaryReader);
 		}
 		firearms = new Firearm[GetCapacity()];
-		for (int k = 0; k < GetCategoryCounts()[2]; k++)
+		for (int k = 0; k < GetCategoryCounts()[(int)SlotKind.Firearm]; k++)
 		{
 			firearms[k] = new Firearm();
 			firearms[k].BinaryRead(a_binaryReader);
 		}
 		queuedFirearms = new Firearm[GetCapacity()];
-		for (int l = 0; l < GetCategoryCounts()[6]; l++)
+		for (int l = 0; l < GetCategoryCounts()[(int)SlotKind.QueuedFirearm]; l++)
 		{
 			queuedFirearms[l] = new Firearm();
 			queuedFirearms[l].BinaryRead(a_binaryReader);
 		}
 		inventoryItems = new InventoryItem[GetCapacity()];
-		for (int m = 0; m < GetCategoryCounts()[3]; m++)
+		for (int m = 0; m < GetCategoryCounts()[(int)SlotKind.Inventory]; m++)
 		{
 			inventoryItems[m].BinaryRead(a_binaryReader);
 		}
 		energyGems = new EnergyGem[GetCapacity()];
-		for (int n = 0; n < GetCategoryCounts()[4]; n++)
+		for (int n = 0; n < GetCategoryCounts()[(int)SlotKind.EnergyGem]; n++)
 		{
 			energyGems[n].BinaryRead(a_binaryReader);
 		}
 		metalItems = new MetalItem[GetCapacity()];
-		for (int num = 0; num < GetCategoryCounts()[5]; num++)
+		for (int num = 0; num < GetCategoryCounts()[(int)SlotKind.Metal]; num++)
 		{
 			metalItems[num].BinaryRead(a_binaryReader);
 		}
 		suicidePills = new SuicidePill[GetCapacity()];
-		for (int num2 = 0; num2 < GetCategoryCounts()[7]; num2++)
+		for (int num2 = 0; num2 < GetCategoryCounts()[(int)SlotKind.SuicidePill]; num2++)
 		{
 			suicidePills[num2].BinaryRead(a_binaryReader);
 		}
 		casingSlots = new CasingSlot[GetCapacity()];
-		for (int num3 = 0; num3 < GetCategoryCounts()[11]; num3++)
+		for (int num3 = 0; num3 < GetCategoryCounts()[(int)SlotKind.Casing]; num3++)
 		{
 			casingSlots[num3].BinaryRead(a_binaryReader);
 		}
