@@ -164,7 +164,7 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
         this.SetMaxHealth(this.GetMaxHealth() * GameTuning.BonusWeights[(int)this.variant]);
         this.health = this.GetMaxHealth();
     }
-    public override void SetOpacity(float opacity)
+    public override void TakeDamage(float damage)
     {
         ((BouncingPositionUpdater)base.PositionUpdater).SpeedX *= GameTuning.EdgeBias;
         ((BouncingPositionUpdater)base.PositionUpdater).SpeedY *= GameTuning.EdgeBias;
@@ -176,7 +176,7 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
         {
             ((BouncingPositionUpdater)base.PositionUpdater).SpeedY = Math.Sign(((BouncingPositionUpdater)base.PositionUpdater).SpeedY) * GameTuning.EdgeSpread;
         }
-        base.SetOpacity(opacity);
+        base.TakeDamage(damage);
     }
     public override int GetDeathIndex()
     {

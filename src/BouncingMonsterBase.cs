@@ -36,6 +36,6 @@ public class BouncingMonsterBase : EnergyCollider
     }
     public override void OnHitBy(TreasureHero hero)
     {
-        hero.SetOpacity(this.GetVolume());
+        hero.TakeDamage(this.GetVolume());
     }
 }

@@ -64,9 +64,9 @@ public class Bullet2 : Collider, ISpeedControl
     {
         return this.damage;
     }
-    public virtual void OnHit(IOpacityable target)
+    public virtual void OnHit(IDamageable target)
     {
-        target.SetOpacity(this.GetSpeedValue());
+        target.TakeDamage(this.GetSpeedValue());
         if (this.GetFaction() == BulletKind.Hero)
         {
             if (target is BeholderEnemy)

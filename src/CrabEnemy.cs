@@ -123,7 +123,7 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
         this.SetMaxHealth(this.GetMaxHealth() * GameTuning.CurveWeights[(int)this.variant]);
         this.health = this.GetMaxHealth();
     }
-    public override void SetOpacity(float opacity)
+    public override void TakeDamage(float damage)
     {
         ((BouncingPositionUpdater)base.PositionUpdater).SpeedX *= GameTuning.MultiplierA;
         ((BouncingPositionUpdater)base.PositionUpdater).SpeedY *= GameTuning.MultiplierA;
@@ -135,7 +135,7 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
         {
             ((BouncingPositionUpdater)base.PositionUpdater).SpeedY = Math.Sign(((BouncingPositionUpdater)base.PositionUpdater).SpeedY) * GameTuning.MultiplierB;
         }
-        base.SetOpacity(opacity);
+        base.TakeDamage(damage);
     }
     public override int GetDeathIndex()
     {

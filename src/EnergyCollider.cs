@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Base;
 
-public class EnergyCollider : Collider, IOpacityable, IFrameProgress, ITargeted, IVolumeControl {
+public class EnergyCollider : Collider, IDamageable, IFrameProgress, ITargeted, IVolumeControl {
 	private DrawHandler drawBaseHandler;
 	private Point gridPosition;
 	private Point targetCell;
@@ -98,7 +98,7 @@ public class EnergyCollider : Collider, IOpacityable, IFrameProgress, ITargeted,
 	public virtual void OnHitBy(TreasureHero hero) {
 	}
 
-	public virtual void SetOpacity(float amount) {
+	public virtual void TakeDamage(float amount) {
 		invulnerableTime = 1000.0;
 		ChangeHealth(GetHealth() - (double)amount);
 	}

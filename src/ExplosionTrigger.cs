@@ -31,7 +31,7 @@ public sealed class ExplosionTrigger : Bullet2
         base.Lock(a_poolIndex, a_objectIndex);
     }
 
-    public override void OnHit(IOpacityable target)
+    public override void OnHit(IDamageable target)
     {
         Release(null);
     }

@@ -52,7 +52,7 @@ public sealed class GearPlatform : EnergyCollider
     public override void SetFrame(int frame)
     {
     }
-    public override void SetOpacity(float opacity)
+    public override void TakeDamage(float damage)
     {
     }
     public override int GetDeathIndex()
@@ -69,7 +69,7 @@ public sealed class GearPlatform : EnergyCollider
     }
     public override void OnHitBy(TreasureHero hero)
     {
-        hero.SetOpacity(this.GetVolume());
+        hero.TakeDamage(this.GetVolume());
     }
     public override bool ParentOnDownCollision()
     {

@@ -48,7 +48,7 @@ public sealed class GravityJetUpdater : GravityJetPositionUpdater
         float f = this.UnclampedSpeedY - 11f;
         if (f > 0f)
         {
-            this.hero.SetOpacity(GameTuning.ChanceRoll * (1f + f));
+            this.hero.TakeDamage(GameTuning.ChanceRoll * (1f + f));
             GameServices.GetAchievementManager().CheckHighJumpReward(this.hero);
         }
         this.NotifyLanding(handlePosition);

@@ -64,7 +64,7 @@ public class HeroCompanionActor : EnergyCollider
 
   public override void OnHitBy(TreasureHero hero)
   {
-    hero.SetOpacity(this.GetVolume());
+    hero.TakeDamage(this.GetVolume());
     this.SetActivated(true);
   }
 
@@ -87,9 +87,9 @@ public class HeroCompanionActor : EnergyCollider
     return null;
   }
 
-  public override void SetOpacity(float opacity)
+  public override void TakeDamage(float damage)
   {
-    base.SetOpacity(opacity * EncounterHelpers.GetEntryAfter(this.GetStyleValue()).GetDamageScale());
+    base.TakeDamage(damage * EncounterHelpers.GetEntryAfter(this.GetStyleValue()).GetDamageScale());
     this.SetActivated(true);
     TreasureHero hero = (TreasureHero) this.GetOwnerHero();
     hero.SetWarningLevel(hero.WarningLevel() + 1);

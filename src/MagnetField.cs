@@ -33,7 +33,7 @@ public sealed class MagnetField : Bullet2
         return base.Update(gameTime);
     }
 
-    public override void OnHit(IOpacityable target)
+    public override void OnHit(IDamageable target)
     {
         float radius = (float)(ExplosionTrigger.Size / 2);
         float radiusSq = radius * radius;
@@ -49,7 +49,7 @@ public sealed class MagnetField : Bullet2
         float distanceFactor = 1f - distSq / radiusSq;
         if (distanceFactor > 0f)
         {
-            target.SetOpacity(distanceFactor * this.GetSpeedValue());
+            target.TakeDamage(distanceFactor * this.GetSpeedValue());
         }
     }
 }

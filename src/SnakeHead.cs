@@ -204,7 +204,7 @@ public sealed class SnakeHead : BouncingMonsterBase
 		health = GetMaxHealth();
 	}
 	
-	public override void SetOpacity(float frenzy_a)
+	public override void TakeDamage(float damage)
 	{
 		((HomingPositionUpdater)PositionUpdater).SpeedX *= GameTuning.MultiplierE;
 		((HomingPositionUpdater)PositionUpdater).SpeedY *= GameTuning.MultiplierE;
@@ -213,7 +213,7 @@ public sealed class SnakeHead : BouncingMonsterBase
 		if (Math.Abs(((BouncingPositionUpdater)PositionUpdater).SpeedY) > GameTuning.MultiplierF)
 			((BouncingPositionUpdater)PositionUpdater).SpeedY = Math.Sign(((BouncingPositionUpdater)PositionUpdater).SpeedY) * GameTuning.MultiplierF;
 
-		UpdateLinks(frenzy_a);
+		UpdateLinks(damage);
 	}
 
 	public override int GetDeathIndex()
@@ -221,11 +221,11 @@ public sealed class SnakeHead : BouncingMonsterBase
 		return GameTuning.StartSlot;
 	}
 
-	public void UpdateLinks(float frenzy_a)
+	public void UpdateLinks(float damage)
 	{
 		((HomingPositionUpdater)PositionUpdater).SetAimPending(true);
 		
-		base.SetOpacity(frenzy_a);
+		base.TakeDamage(damage);
 
 		while (GetHealth() < GetActiveLinkCount() * GetMaxHealth() / (m_totalLinksForFirstSnake + 1))
 		{

@@ -52,9 +52,9 @@ public sealed class SnakeLink : EnergyCollider
 		return 0;
 	}
 
-	public override void SetOpacity(float frenzy_a)
+	public override void TakeDamage(float damage)
 	{
-		GetOwner2().UpdateLinks(frenzy_a);
+		GetOwner2().UpdateLinks(damage);
 	}
 
 	public override void SetVolume(int levelDepth)
@@ -79,7 +79,7 @@ public sealed class SnakeLink : EnergyCollider
 
 	public override void OnHitBy(TreasureHero hero_a)
 	{
-		hero_a.SetOpacity(GetVolume());
+		hero_a.TakeDamage(GetVolume());
 		GetOwner2().SetPositionUpdaterEnabled();
 	}
 

@@ -11,7 +11,7 @@ using Base;
 using PlatformBase;
 using PlatformanceBase;
 
-public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
+public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
 {
     // Fields
     public static MenuItemData CurrentSave;
@@ -299,7 +299,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
 
     public override bool HandleHit(Collidable a_collidable)
     {
-        this.SetOpacity(((IVolumeControl) a_collidable).GetVolume());
+        this.TakeDamage(((IVolumeControl) a_collidable).GetVolume());
         return true;
     }
 
@@ -471,7 +471,7 @@ public sealed class TreasureHero : Hero, IOpacityable, IBinaryWritable
         return false;
     }
 
-    public void SetOpacity(float damage)
+    public void TakeDamage(float damage)
     {
         Vector2 vector = new Vector2((float) (base.WorldPosition.X - 15), (float) (base.WorldPosition.Y - 0x19));
         this.CurrentHitFx.LocalPosition = vector;

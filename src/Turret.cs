@@ -91,7 +91,7 @@ public sealed class Turret : HeroCompanionActor
         SetVisual(new TextureUpdaterWrapper(textureUpdater));
     }
 
-    public override void SetOpacity(float amount)
+    public override void TakeDamage(float amount)
     {
         invulnerableTime = 1000.0;
         ChangeHealth(GetHealth() - amount);

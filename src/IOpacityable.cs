@@ -1,4 +1,0 @@
-public interface IOpacityable
-{
-    void SetOpacity(float opacity);
-}
