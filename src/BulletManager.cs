@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
-public class Bullet2 : Collider, ISpeedControl
+public class Bullet2 : Collider, IDamageDealer
 {
     private BulletManager manager;
     private BulletKind faction;
@@ -56,17 +56,17 @@ public class Bullet2 : Collider, ISpeedControl
         }
         return true;
     }
-    public virtual void SetSpeed(float value)
+    public virtual void SetHitDamage(float value)
     {
         this.damage = value;
     }
-    public virtual float GetSpeedValue()
+    public virtual float GetHitDamage()
     {
         return this.damage;
     }
     public virtual void OnHit(IDamageable target)
     {
-        target.TakeDamage(this.GetSpeedValue());
+        target.TakeDamage(this.GetHitDamage());
         if (this.GetFaction() == BulletKind.Hero)
         {
             if (target is BeholderEnemy)

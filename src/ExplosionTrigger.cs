@@ -50,11 +50,11 @@ public sealed class ExplosionTrigger : Bullet2
         {
             BulletManager actorGroup = this.GetManager().GetLevel().GetActorGroup();
             Bullet2 playerBlast = actorGroup.Fire(TileKind.PlayerExplosion, blastPosition, Vector2.Zero, 0f);
-            playerBlast.SetSpeed(this.GetSpeedValue());
+            playerBlast.SetHitDamage(this.GetHitDamage());
         }
         BulletManager levelRegistry = ((CaveBankManager)this.GetManager().GetLevel().CurrentBankManager).GetLevelRegistry();
         Bullet2 blast = levelRegistry.Fire(TileKind.Explosion, blastPosition, Vector2.Zero, 0f);
-        blast.SetSpeed(this.GetSpeedValue());
+        blast.SetHitDamage(this.GetHitDamage());
         GameAudio.Instance.PlaySoundEffect(35);
     }
 

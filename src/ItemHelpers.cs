@@ -231,7 +231,7 @@ public static class ItemHelpers
 					TileKind shotKind = ((!isHeroShot) ? TileKind.EnemyShotgunShot : TileKind.HeroShotgunShot);
 					Bullet2 bullet = bulletManager.Fire(shotKind, origin, velocity, range);
 					GameAudio.Instance.PlaySoundEffect(10 + DateTime.Now.Millisecond % 4);
-					bullet.SetSpeed(pelletSpeed);
+					bullet.SetHitDamage(pelletSpeed);
 				}
 				break;
 			}
@@ -241,7 +241,7 @@ public static class ItemHelpers
 				TileKind shotKind = ((!isHeroShot) ? TileKind.EnemyMachineGunShot : TileKind.HeroMachineGunShot);
 				Bullet2 bullet = bulletManager.Fire(shotKind, origin, velocity, range);
 				GameAudio.Instance.PlaySoundEffect(20 + DateTime.Now.Millisecond % 4);
-				bullet.SetSpeed(item.GetSpeed() * upgrades.GetAmmoScale());
+				bullet.SetHitDamage(item.GetSpeed() * upgrades.GetAmmoScale());
 				break;
 			}
 			case ItemKind.Bazooka:
@@ -250,7 +250,7 @@ public static class ItemHelpers
 				TileKind shotKind = ((!isHeroShot) ? TileKind.EnemyRifleShot : TileKind.HeroRifleShot);
 				Bullet2 bullet = bulletManager.Fire(shotKind, origin, velocity, range);
 				GameAudio.Instance.PlaySoundEffect(30 + DateTime.Now.Millisecond % 4);
-				bullet.SetSpeed(item.GetSpeed() * upgrades.GetSpreadScale());
+				bullet.SetHitDamage(item.GetSpeed() * upgrades.GetSpreadScale());
 				break;
 			}
 			}
@@ -261,7 +261,7 @@ public static class ItemHelpers
 			TileKind shotKind = ((!isHeroShot) ? TileKind.EnemyPistolShot : TileKind.HeroPistolShot);
 			Bullet2 bullet = bulletManager.Fire(shotKind, origin, velocity, range);
 			GameAudio.Instance.PlaySoundEffect(DateTime.Now.Millisecond % 4);
-			bullet.SetSpeed(item.GetSpeed() * upgrades.GetRangeScaleValue());
+			bullet.SetHitDamage(item.GetSpeed() * upgrades.GetRangeScaleValue());
 		}
 	}
 

@@ -49,7 +49,7 @@ public sealed class MagnetField : Bullet2
         float distanceFactor = 1f - distSq / radiusSq;
         if (distanceFactor > 0f)
         {
-            target.TakeDamage(distanceFactor * this.GetSpeedValue());
+            target.TakeDamage(distanceFactor * this.GetHitDamage());
         }
     }
 }

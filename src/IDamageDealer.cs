@@ -1,0 +1,5 @@
+public interface IDamageDealer
+{
+    void SetHitDamage(float damage);
+    float GetHitDamage();
+}

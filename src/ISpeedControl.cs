@@ -1,5 +1,0 @@
-public interface ISpeedControl
-{
-    void SetSpeed(float speed);
-    float GetSpeedValue();
-}
