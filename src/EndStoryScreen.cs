@@ -34,7 +34,7 @@ internal sealed class EndStoryScreen : MenuScreen
 
     private void SubmitScore()
     {
-        GameServices.GetCoreService().method_1(this.hero.DeathCount());
+        GameServices.GetCoreService().UploadScore(this.hero.DeathCount());
     }
 
     public override void LoadContent()

@@ -69,14 +69,14 @@ public sealed class HighscoreListPanel : ScrollingPanelControl
 
             if (GameMode.Online == this.mode)
             {
-                highscores = GameServices.GetCoreService().method_13(GameMode.Online, this.difficulty);
+                highscores = GameServices.GetCoreService().DownloadHighscores(GameMode.Online, this.difficulty);
                 title = "排名前" + Highscores2.Storage.MaxHighscoresPerGametypeOnline + " " + difficultyName + " 成绩 " + GameTuning.ProjectName + " 服务器";
             }
             else
             {
                 if (GameMode.Steam == this.mode)
                 {
-                    highscores = GameServices.GetCoreService().method_13(GameMode.Steam, this.difficulty);
+                    highscores = GameServices.GetCoreService().DownloadHighscores(GameMode.Steam, this.difficulty);
                     title = "排名前" + Highscores2.Storage.MaxHighscoresPerGametypeOnline + " " + difficultyName + " 所有服务器的分数";
                 }
             }

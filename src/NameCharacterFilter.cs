@@ -6,13 +6,13 @@ using CommunityExpressNS.BigPicture;
 public sealed class NameCharacterFilter
 {
     // Sends the unlock of an achievement (AchievementIndex) to Steam.
-    public void method_0(int a_achievementIndex)
+    public void UnlockAchievement(int a_achievementIndex)
     {
         CommunityExpressNS.CommunityExpress.Instance.UnlockAchievement(((AchievementIndex)a_achievementIndex).ToString());
     }
 
     // Submits the score (the clone count) of the finished world to the leaderboard of its difficulty.
-    public void method_1(int a_score)
+    public void UploadScore(int a_score)
     {
         int minutes;
         int seconds;
@@ -21,7 +21,7 @@ public sealed class NameCharacterFilter
     }
 
     // Fetches the best scores of a difficulty from Steam.
-    public Highscores2.Highscore[] method_13(GameMode a_mode, GameDifficulty a_difficulty)
+    public Highscores2.Highscore[] DownloadHighscores(GameMode a_mode, GameDifficulty a_difficulty)
     {
         string leaderboard = GetLeaderboardName(a_difficulty);
         CommunityExpress.LeaderboardEntry[] entries = CommunityExpressNS.CommunityExpress.Instance.DownloadLeaderboardScores(leaderboard, Highscores2.Storage.MaxHighscoresPerGametypeOnline);

@@ -54,7 +54,7 @@ namespace Treasure_Hunt10
         {
             if (base.ProcessReward(rewardIndex))
             {
-                GameServices.GetCoreService().method_0(rewardIndex);
+                GameServices.GetCoreService().UnlockAchievement(rewardIndex);
                 SaveStorage.SaveProgression();
             }
         }
