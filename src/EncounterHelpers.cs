@@ -245,7 +245,7 @@ public static class EncounterHelpers
 		drawable.TintColor = tintColor;
 	}
 
-	public static void StepBack(IBuildable buildable)
+	public static void ConsumeClip(IBuildable buildable)
 	{
 		int tier = buildable.GetTier();
 		if (tier != GameTuning.RandomSeed)

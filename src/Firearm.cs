@@ -28,7 +28,7 @@ public sealed class Firearm : IBinaryWritable
 
     private double cooldown;
 
-    private bool firing;
+    private bool reloading;
 
     private static int version;
 
@@ -188,14 +188,14 @@ public sealed class Firearm : IBinaryWritable
         this.cooldown = value;
     }
 
-    public bool IsFiring()
+    public bool IsReloading()
     {
-        return this.firing;
+        return this.reloading;
     }
 
-    public void SetFiring(bool value)
+    public void SetReloading(bool value)
     {
-        this.firing = value;
+        this.reloading = value;
     }
 
     public void Update(GameTime gameTime)
@@ -204,30 +204,30 @@ public sealed class Firearm : IBinaryWritable
         this.cooldown = this.cooldown - totalMilliseconds;
         if (this.cooldown < 0)
         {
-            if (this.IsFiring())
+            if (this.IsReloading())
             {
-                this.SetFiring(false);
-                EncounterHelpers.StepBack(this.GetFirearm());
+                this.SetReloading(false);
+                EncounterHelpers.ConsumeClip(this.GetFirearm());
                 IBuildable weapon = this.GetFirearm();
                 weapon.SetStack(this.GetFirearm().GetSlot());
                 return;
             }
             if (this.GetFirearm().GetStack() == 0 && this.GetFirearm().GetTier() > 0)
             {
-                this.StartCooldown();
+                this.StartReload();
                 return;
             }
         }
     }
 
-    public void StartCooldown()
+    public void StartReload()
     {
-        if (this.IsFiring())
+        if (this.IsReloading())
         {
             return;
         }
         this.cooldown = (double)this.GetFirearm().GetCharge();
-        this.SetFiring(true);
+        this.SetReloading(true);
         if ((int)this.GetShotKind() >= 4 && (int)this.GetShotKind() <= 37)
         {
             GameAudio.Instance.PlaySoundEffect(0x2c);

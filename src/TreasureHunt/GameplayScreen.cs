@@ -761,7 +761,7 @@ namespace TreasureHunt
                     || input.IsNewMouseButtonPress(GameTuning.SecondaryMouseButton);
                 if (wasRightStickIdle && isRightStickActive)
                 {
-                    hero.GetActiveGun().StartCooldown();
+                    hero.GetActiveGun().StartReload();
                 }
                 float horizontal = sticks.Left.X;
                 float vertical = sticks.Left.Y;

@@ -409,7 +409,7 @@ namespace TreasureHunt
             {
                 spriteBatch.DrawString(SpriteFontSmall, "大炮", ms_ammoLeftPos + new Vector2(0, 4f) + ms_HudOffset, Color.Yellow, 0, Vector2.Zero, ms_fontScale, SpriteEffects.None, 1f);
             }
-            else if (m_hero.GetActiveGun().IsFiring())
+            else if (m_hero.GetActiveGun().IsReloading())
             {
                 m_greyTextColor.G = (byte)(DateTime.Now.Millisecond * 0.255f);
                 spriteBatch.DrawString(SpriteFontSmall, "重新读取中...", ms_ammoLeftPos + new Vector2(0, 4f) + ms_HudOffset, m_greyTextColor, 0, Vector2.Zero, ms_fontScale, SpriteEffects.None, 1f);

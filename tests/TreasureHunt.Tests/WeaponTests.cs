@@ -107,18 +107,18 @@ public sealed class WeaponTests : IDisposable
         int clips = gun.GetFirearm().GetTier();
         for (int i = 0; i < clip; i++)
         {
-            Assert.False(gun.IsFiring());
+            Assert.False(gun.IsReloading());
             m_game.Press(Keys.LeftControl);
         }
         Assert.Equal(0, gun.GetFirearm().GetStack());
-        for (int i = 0; i < 20 && !gun.IsFiring(); i++)
+        for (int i = 0; i < 20 && !gun.IsReloading(); i++)
         {
             m_game.Frames(1);
         }
-        Assert.True(gun.IsFiring());
+        Assert.True(gun.IsReloading());
         m_game.Press(Keys.LeftControl);
         Assert.Equal(0, gun.GetFirearm().GetStack());
-        for (int i = 0; i < 100 && gun.IsFiring(); i++)
+        for (int i = 0; i < 100 && gun.IsReloading(); i++)
         {
             m_game.Frames(1);
         }
@@ -127,9 +127,9 @@ public sealed class WeaponTests : IDisposable
 
         m_game.Press(Keys.LeftControl);
         m_game.Press(Keys.R);
-        Assert.True(gun.IsFiring());
+        Assert.True(gun.IsReloading());
         Assert.Equal(clip - 1, gun.GetFirearm().GetStack());
-        for (int i = 0; i < 100 && gun.IsFiring(); i++)
+        for (int i = 0; i < 100 && gun.IsReloading(); i++)
         {
             m_game.Frames(1);
         }
