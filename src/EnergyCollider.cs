@@ -108,7 +108,7 @@ public class EnergyCollider : Collider, IDamageable, IFrameProgress, ITargeted, 
 			return false;
 		}
 		TreasureHero hero = (TreasureHero)((LevelBase)GetOwner().GetLevel()).CurrentHero;
-		hero.RecordActiveGunUse();
+		hero.RecordKill();
 		GetOwner().DespawnWithSound(this);
 		SetDisabled(true);
 		if (deathIndex > 0) {

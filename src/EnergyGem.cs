@@ -220,7 +220,7 @@ public struct EnergyGem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
             bag.RemoveCommandSlotByIndex(gem.GetAmount());
             treasureHero.SetEnergy(treasureHero.Energy() + gem.GetHealthRestore());
             GameAudio.Instance.PlaySoundEffect(0x3f);
-            treasureHero.SetStepCount(treasureHero.StepCount() + 1);
+            treasureHero.SetGemsRecycled(treasureHero.GemsRecycled() + 1);
         }
         else
         {

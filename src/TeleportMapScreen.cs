@@ -472,7 +472,7 @@ public sealed class TeleportMapScreen : GameScreen
             array[width + 1] = this.blockedColor;
             Texture2D texture2D = new Texture2D(graphicsDevice, width, height);
             texture2D.SetData<Color>(array);
-            this.hero.SetWaterCount(this.portalSpots.Count);
+            this.hero.SetPortalsActivated(this.portalSpots.Count);
             return texture2D;
         }
 

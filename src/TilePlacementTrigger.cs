@@ -31,7 +31,7 @@ public sealed class TilePlacementTrigger : PlatformBase.HeroContactTrigger
 		GameAudio.Instance.PlaySoundEffect(70);
 		if (chest.GetChestKind() >= ChestActor.ChestKind.Big && chest.GetChestKind() <= ChestActor.ChestKind.BigDiamond)
 		{
-			hero.SetGemCount(hero.GemCount() + 1);
+			hero.SetBigChestsOpened(hero.BigChestsOpened() + 1);
 		}
 	}
 }

@@ -76,20 +76,20 @@ public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
     private int slotCount = 4;
     private int maxTile = 1;
     private int deathCount;
-    private int gemCount;
+    private int bigChestsOpened;
     private double trailTimer = 500.0;
     private int treasureCount;
     private int metalSales;
     private int gemSales;
     private int weaponSales;
-    private int jumpCount;
-    private int shotCount;
-    private int hitCount;
-    private int fallCount;
-    private int climbCount;
-    private int waterCount;
-    private int comboCount;
-    private int stepCount;
+    private int killCount;
+    private int pistolKills;
+    private int shotgunKills;
+    private int machineGunKills;
+    private int bazookaKills;
+    private int portalsActivated;
+    private int bulletsFired;
+    private int gemsRecycled;
     public static int GemTarget = 0;
     private static int fxCounter = 0;
     private int airJumps = -1;
@@ -221,7 +221,7 @@ public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
             {
                 float num = 1f;
                 gun.Fire(this.CurrentLevel().GetActorGroup(), true, this, base.Direction, num, charged, EncounterHelpers.GetEntryAfter(this.GetProgressionStage()));
-                this.SetComboCount(this.ComboCount() + 1);
+                this.SetBulletsFired(this.BulletsFired() + 1);
                 int index = (int) gun.GetFirearm().GetState();
                 if (index > 3)
                 {
@@ -236,25 +236,25 @@ public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
         }
     }
 
-    public void RecordActiveGunUse()
+    public void RecordKill()
     {
-        this.SetJumpCount(this.JumpCount() + 1);
+        this.SetKillCount(this.KillCount() + 1);
         switch (this.ActiveGunSlot())
         {
             case ItemKind.Pistol:
-                this.SetShotCount(this.ShotCount() + 1);
+                this.SetPistolKills(this.PistolKills() + 1);
                 break;
 
             case ItemKind.Shotgun:
-                this.SetHitCount(this.HitCount() + 1);
+                this.SetShotgunKills(this.ShotgunKills() + 1);
                 break;
 
             case ItemKind.MachineGun:
-                this.SetFallCount(this.FallCount() + 1);
+                this.SetMachineGunKills(this.MachineGunKills() + 1);
                 break;
 
             case ItemKind.Bazooka:
-                this.SetClimbCount(this.ClimbCount() + 1);
+                this.SetBazookaKills(this.BazookaKills() + 1);
                 break;
         }
         GameServices.GetAchievementManager().CheckStatsRewards(this);
@@ -1233,21 +1233,21 @@ public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
         this.deathCount = value;
     }
 
-    public int GemCount()
+    public int BigChestsOpened()
     {
-        return this.gemCount;
+        return this.bigChestsOpened;
     }
 
-    public void SetGemCount(int value)
+    public void SetBigChestsOpened(int value)
     {
-        this.gemCount = value;
-        if (this.gemCount == GetGemTarget())
+        this.bigChestsOpened = value;
+        if (this.bigChestsOpened == GetBigChestCount())
         {
             GameServices.GetAchievementManager().GrantTreasureHunterReward();
         }
     }
 
-    public static int GetGemTarget()
+    public static int GetBigChestCount()
     {
         return GemTarget;
     }
@@ -1301,85 +1301,85 @@ public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
         GameServices.GetAchievementManager().CheckMilestoneReward4(this.weaponSales);
     }
 
-    public int JumpCount()
+    public int KillCount()
     {
-        return this.jumpCount;
+        return this.killCount;
     }
 
-    public void SetJumpCount(int value)
+    public void SetKillCount(int value)
     {
-        this.jumpCount = value;
+        this.killCount = value;
     }
 
-    public int ShotCount()
+    public int PistolKills()
     {
-        return this.shotCount;
+        return this.pistolKills;
     }
 
-    public void SetShotCount(int value)
+    public void SetPistolKills(int value)
     {
-        this.shotCount = value;
+        this.pistolKills = value;
     }
 
-    public int HitCount()
+    public int ShotgunKills()
     {
-        return this.hitCount;
+        return this.shotgunKills;
     }
 
-    public void SetHitCount(int value)
+    public void SetShotgunKills(int value)
     {
-        this.hitCount = value;
+        this.shotgunKills = value;
     }
 
-    public int FallCount()
+    public int MachineGunKills()
     {
-        return this.fallCount;
+        return this.machineGunKills;
     }
 
-    public void SetFallCount(int value)
+    public void SetMachineGunKills(int value)
     {
-        this.fallCount = value;
+        this.machineGunKills = value;
     }
 
-    public int ClimbCount()
+    public int BazookaKills()
     {
-        return this.climbCount;
+        return this.bazookaKills;
     }
 
-    public void SetClimbCount(int value)
+    public void SetBazookaKills(int value)
     {
-        this.climbCount = value;
+        this.bazookaKills = value;
     }
 
-    public int WaterCount()
+    public int PortalsActivated()
     {
-        return this.waterCount;
+        return this.portalsActivated;
     }
 
-    public void SetWaterCount(int value)
+    public void SetPortalsActivated(int value)
     {
-        this.waterCount = value;
-        GameServices.GetAchievementManager().CheckMilestoneReward10(this.waterCount);
+        this.portalsActivated = value;
+        GameServices.GetAchievementManager().CheckMilestoneReward10(this.portalsActivated);
     }
 
-    public int ComboCount()
+    public int BulletsFired()
     {
-        return this.comboCount;
+        return this.bulletsFired;
     }
 
-    public void SetComboCount(int value)
+    public void SetBulletsFired(int value)
     {
-        this.comboCount = value;
+        this.bulletsFired = value;
     }
 
-    public int StepCount()
+    public int GemsRecycled()
     {
-        return this.stepCount;
+        return this.gemsRecycled;
     }
 
-    public void SetStepCount(int value)
+    public void SetGemsRecycled(int value)
     {
-        this.stepCount = value;
+        this.gemsRecycled = value;
     }
 
     public int WarningLevel()
@@ -1540,40 +1540,40 @@ public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
     {
         writer.Write(this.GetPlayedTime());
         writer.Write(this.deathCount);
-        writer.Write(this.gemCount);
+        writer.Write(this.bigChestsOpened);
         writer.Write(GemTarget);
         writer.Write(this.treasureCount);
         writer.Write(this.metalSales);
         writer.Write(this.gemSales);
         writer.Write(this.weaponSales);
-        writer.Write(this.jumpCount);
-        writer.Write(this.shotCount);
-        writer.Write(this.hitCount);
-        writer.Write(this.fallCount);
-        writer.Write(this.climbCount);
-        writer.Write(this.waterCount);
-        writer.Write(this.comboCount);
-        writer.Write(this.stepCount);
+        writer.Write(this.killCount);
+        writer.Write(this.pistolKills);
+        writer.Write(this.shotgunKills);
+        writer.Write(this.machineGunKills);
+        writer.Write(this.bazookaKills);
+        writer.Write(this.portalsActivated);
+        writer.Write(this.bulletsFired);
+        writer.Write(this.gemsRecycled);
     }
 
     private void ReadStats(BinaryReader reader)
     {
         this.SetPlayedTime(reader.ReadInt64());
         this.deathCount = reader.ReadInt32();
-        this.gemCount = reader.ReadInt32();
+        this.bigChestsOpened = reader.ReadInt32();
         GemTarget = reader.ReadInt32();
         this.treasureCount = reader.ReadInt32();
         this.metalSales = reader.ReadInt32();
         this.gemSales = reader.ReadInt32();
         this.weaponSales = reader.ReadInt32();
-        this.jumpCount = reader.ReadInt32();
-        this.shotCount = reader.ReadInt32();
-        this.hitCount = reader.ReadInt32();
-        this.fallCount = reader.ReadInt32();
-        this.climbCount = reader.ReadInt32();
-        this.waterCount = reader.ReadInt32();
-        this.comboCount = reader.ReadInt32();
-        this.stepCount = reader.ReadInt32();
+        this.killCount = reader.ReadInt32();
+        this.pistolKills = reader.ReadInt32();
+        this.shotgunKills = reader.ReadInt32();
+        this.machineGunKills = reader.ReadInt32();
+        this.bazookaKills = reader.ReadInt32();
+        this.portalsActivated = reader.ReadInt32();
+        this.bulletsFired = reader.ReadInt32();
+        this.gemsRecycled = reader.ReadInt32();
     }
 
     private void UpdateFreedCount()

@@ -61,35 +61,35 @@ namespace Treasure_Hunt10
 
         public void CheckStatsRewards(TreasureHero hero)
         {
-            if (hero.JumpCount() >= GameTuning.StartingGold)
+            if (hero.KillCount() >= GameTuning.StartingGold)
             {
                 GrantReward(5);
             }
 
             if (hero.ActiveGunSlot() == ItemKind.Pistol)
             {
-                if (hero.ShotCount() >= GameTuning.UpgradeCostBase)
+                if (hero.PistolKills() >= GameTuning.UpgradeCostBase)
                 {
                     GrantReward(6);
                 }
             }
             else if (hero.ActiveGunSlot() == ItemKind.Shotgun)
             {
-                if (hero.HitCount() >= GameTuning.RepairCost)
+                if (hero.ShotgunKills() >= GameTuning.RepairCost)
                 {
                     GrantReward(7);
                 }
             }
             else if (hero.ActiveGunSlot() == ItemKind.MachineGun)
             {
-                if (hero.FallCount() >= GameTuning.SellCostBase)
+                if (hero.MachineGunKills() >= GameTuning.SellCostBase)
                 {
                     GrantReward(8);
                 }
             }
             else if (hero.ActiveGunSlot() == ItemKind.Bazooka)
             {
-                if (hero.ClimbCount() >= GameTuning.RentCost)
+                if (hero.BazookaKills() >= GameTuning.RentCost)
                 {
                     GrantReward(9);
                 }

@@ -231,7 +231,7 @@ public sealed class MonsterTests : IDisposable
         m_game.Hold(10);
         m_game.Hold(1, KeyBindings.Keys[3]);
         EnergyCollider turret = SpawnAt(hero, (int)HeroKind.TurretRight, new Point(floor.X + 3, floor.Y));
-        int kills = hero.JumpCount();
+        int kills = hero.KillCount();
         for (int i = 0; i < 600 && Spawns(hero).GetActiveEnemies().Contains(turret); i++)
         {
             // Hit, the turret turns and shoots back: the hero is kept alive, the kill is the point here.
@@ -241,7 +241,7 @@ public sealed class MonsterTests : IDisposable
 
         Assert.DoesNotContain(turret, Spawns(hero).GetActiveEnemies());
         Assert.DoesNotContain(turret, hero.CurrentLevel().LayerObjectsList);
-        Assert.Equal(kills + 1, hero.JumpCount());
+        Assert.Equal(kills + 1, hero.KillCount());
         Assert.Contains(hero.CurrentLevel().GetEffectManager().GetCasings(), c => c is CashPickup);
     }
 
