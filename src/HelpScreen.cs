@@ -225,7 +225,7 @@ internal sealed class HelpScreen : MenuScreen
 
     public static void UpdateTimedHelp(TreasureHero gameInfo)
     {
-        if (gameInfo.Upgrades()[(int)EHelpMode.VisitedNBlocks] == TutorialStatus.On && gameInfo.TileIndex() > 1)
+        if (gameInfo.TutorialStates()[(int)EHelpMode.VisitedNBlocks] == TutorialStatus.On && gameInfo.TileIndex() > 1)
         {
             if (HomeLevel.GetActiveSlot() == -1)
                 return;
@@ -237,7 +237,7 @@ internal sealed class HelpScreen : MenuScreen
             }
         }
 
-        if (gameInfo.Upgrades()[(int)EHelpMode.VisitTipMan] == TutorialStatus.On && gameInfo.TileIndex() > 1)
+        if (gameInfo.TutorialStates()[(int)EHelpMode.VisitTipMan] == TutorialStatus.On && gameInfo.TileIndex() > 1)
         {
             if (++ms_newWeaponTypeFrames >= ms_newWeaponTypeDelay)
             {
@@ -249,7 +249,7 @@ internal sealed class HelpScreen : MenuScreen
 
     public static void UpdateBadBeltHelp(TreasureHero gameInfo)
     {
-        if (gameInfo.Upgrades()[(int)EHelpMode.BadBelt] == TutorialStatus.On)
+        if (gameInfo.TutorialStates()[(int)EHelpMode.BadBelt] == TutorialStatus.On)
         {
             if (++ms_badBeltFrames >= ms_badBeltDelay && gameInfo.TileIndex() > 2 && gameInfo.Difficulty() < gameInfo.SlotCount())
             {
@@ -275,7 +275,7 @@ internal sealed class HelpScreen : MenuScreen
         TreasureHero gameInfo,
         EHelpMode helpMode)
     {
-        if (gameInfo.Upgrades()[(int)helpMode] != TutorialStatus.Never)
+        if (gameInfo.TutorialStates()[(int)helpMode] != TutorialStatus.Never)
         {
             if (IsModeEnabled(helpMode))
             {
@@ -472,7 +472,7 @@ internal sealed class HelpScreen : MenuScreen
             this.MenuEntries.Add(menuButtonContinue);
         }
 
-        if (GetSaveData().Upgrades()[(int)GetMode()] == TutorialStatus.On)
+        if (GetSaveData().TutorialStates()[(int)GetMode()] == TutorialStatus.On)
         {
             MenuEntryIconWithText menuButtonContinue = new MenuEntryIconWithText(
                     this.Content.Load<Texture2D>("textures/frontend/helpIconKill"),
@@ -533,7 +533,7 @@ internal sealed class HelpScreen : MenuScreen
 
     void OnContinueNeverSelected(object sender, PlayerIndexEventArgs e)
     {
-        GetSaveData().Upgrades()[(int)GetMode()] = TutorialStatus.Never;
+        GetSaveData().TutorialStates()[(int)GetMode()] = TutorialStatus.Never;
 
         OnContinueSelected(sender, e);
     }

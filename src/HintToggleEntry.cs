@@ -23,7 +23,7 @@ public sealed class HintToggleEntry : MenuEntryText
     private static string BuildText(TreasureHero hero)
     {
         string text = string.Empty;
-        TutorialProgress progress = HelpScreen.GetTutorialProgress(hero.Upgrades());
+        TutorialProgress progress = HelpScreen.GetTutorialProgress(hero.TutorialStates());
         switch (progress)
         {
             case TutorialProgress.On:
@@ -41,14 +41,14 @@ public sealed class HintToggleEntry : MenuEntryText
 
     private void OnSelected(object sender, PlayerIndexEventArgs e)
     {
-        TutorialProgress progress = HelpScreen.GetTutorialProgress(this.hero.Upgrades());
+        TutorialProgress progress = HelpScreen.GetTutorialProgress(this.hero.TutorialStates());
         if (progress == TutorialProgress.Never)
         {
-            this.hero.LoadUpgrades();
+            this.hero.SetTutorialFlags();
         }
         else
         {
-            this.hero.SaveUpgrades();
+            this.hero.MarkTutorialsSeen();
         }
         base.Text = HintToggleEntry.BuildText(this.hero);
     }

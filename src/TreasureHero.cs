@@ -406,12 +406,12 @@ public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
     }
 
 
-    public void LoadUpgrades()
+    public void SetTutorialFlags()
     {
         HelpScreen.SetTutorialFlags(ref this.tutorialStates);
     }
 
-    public void SaveUpgrades()
+    public void MarkTutorialsSeen()
     {
         HelpScreen.MarkTutorialsSeen(ref this.tutorialStates);
     }
@@ -1158,7 +1158,7 @@ public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
         return this.coinLossDisplay;
     }
 
-    public TutorialStatus[] Upgrades()
+    public TutorialStatus[] TutorialStates()
     {
         return this.tutorialStates;
     }

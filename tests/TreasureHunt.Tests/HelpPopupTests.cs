@@ -99,7 +99,7 @@ public sealed class HelpPopupTests
         m_game.Frames(50);
         m_game.Press(Keys.Q);
         Assert.True(help.IsExiting);
-        Assert.Equal(TutorialStatus.Never, m_game.Hero.Upgrades()[(int)TreasureHunt.EHelpMode.Gem]);
+        Assert.Equal(TutorialStatus.Never, m_game.Hero.TutorialStates()[(int)TreasureHunt.EHelpMode.Gem]);
 
         TreasureHunt.GameplayScreen.ms_displayGardenHelp = TreasureHunt.EHelpMode.Gem;
         PutHero(ground.X, ground.Y - 100);

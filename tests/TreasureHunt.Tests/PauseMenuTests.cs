@@ -75,7 +75,7 @@ public sealed class PauseMenuTests
         m_game.Press(Keys.Down);
         m_game.Press(Keys.Enter);
         Assert.Equal("提示" + HintToggleEntry.NotDisplayedText, ((MenuEntryText)GameHarness.Entries(pause)[2]).Text);
-        Assert.Equal(TutorialStatus.Never, m_game.Hero.Upgrades()[(int)TreasureHunt.EHelpMode.Garden]);
+        Assert.Equal(TutorialStatus.Never, m_game.Hero.TutorialStates()[(int)TreasureHunt.EHelpMode.Garden]);
         m_game.Press(Keys.Escape);
         TreasureHunt.GameplayScreen.ms_displayGardenHelp = TreasureHunt.EHelpMode.Garden;
         m_game.Frames(3);
@@ -86,7 +86,7 @@ public sealed class PauseMenuTests
         m_game.Press(Keys.Down);
         m_game.Press(Keys.Down);
         m_game.Press(Keys.Enter);
-        Assert.Equal(TutorialStatus.On, m_game.Hero.Upgrades()[(int)TreasureHunt.EHelpMode.Garden]);
+        Assert.Equal(TutorialStatus.On, m_game.Hero.TutorialStates()[(int)TreasureHunt.EHelpMode.Garden]);
         m_game.Press(Keys.Down);
         m_game.Press(Keys.Enter);
         Assert.IsType<KeyboardControlsScreen>(m_game.Top);
