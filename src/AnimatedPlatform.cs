@@ -118,14 +118,14 @@ public class AnimatedPlatform : TexturedPlatform, ITargeted
 		this.CurrentAnimator().SetTint(EncounterHelpers.GetColor(index));
 	}
 
-	public override void SetVolume(int volume)
+	public override void SetDamageLevel(int level)
 	{
 		if (this.motionKind == TexturedPlatform.MotionKind.ElectricBlock)
 		{
-			this.speed = GameTuning.GetScaledStat(volume, StatIndex.Speed) * GameTuning.RecoilAmount;
+			this.speed = GameTuning.GetScaledStat(level, StatIndex.Speed) * GameTuning.RecoilAmount;
 			return;
 		}
-		this.speed = GameTuning.GetScaledStat(volume, StatIndex.Speed) * GameTuning.SpreadRate;
+		this.speed = GameTuning.GetScaledStat(level, StatIndex.Speed) * GameTuning.SpreadRate;
 	}
 
 	public virtual TintedObject GetTarget()

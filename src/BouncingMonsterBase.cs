@@ -18,7 +18,7 @@ public class BouncingMonsterBase : EnergyCollider
         ((BouncingPositionUpdater)base.PositionUpdater).ResetSpeed();
         base.Lock(a_poolIndex, a_objectIndex);
     }
-    public override void SetVolume(int level)
+    public override void SetDamageLevel(int level)
     {
         this.baseScale = (float)GameTuning.GetScaledStat(level, StatIndex.AnimationUp) * (float)GameTuning.FadeAmount;
     }
@@ -26,7 +26,7 @@ public class BouncingMonsterBase : EnergyCollider
     {
         return false;
     }
-    public override float GetVolume()
+    public override float GetContactDamage()
     {
         return this.baseScale;
     }
@@ -36,6 +36,6 @@ public class BouncingMonsterBase : EnergyCollider
     }
     public override void OnHitBy(TreasureHero hero)
     {
-        hero.TakeDamage(this.GetVolume());
+        hero.TakeDamage(this.GetContactDamage());
     }
 }

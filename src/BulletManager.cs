@@ -705,7 +705,7 @@ public sealed class GridBulletManager : BulletManager
             Point cellPosition = CaveBankManager.CellToWorld(current2.Position);
             gClass2.LocalPosition = new Vector2((float)cellPosition.X, (float)cellPosition.Y);
             gClass2.PictureTex = gClass.GetBlockTexture(current2.Block);
-            ((IVolumeControl)gClass2).SetVolume(0);
+            ((IContactDamage)gClass2).SetDamageLevel(0);
             ((CaveBankManager)base.GetLevel().CurrentBankManager).LoadCollidable(gClass2);
         }
         this.changedCells.Clear();

@@ -7,9 +7,9 @@ using Base;
 using PlatformBase;
 using TreasureHunt;
 
-public sealed partial class CaveDigger : RotationActor, ITargeted, IVolumeControl
+public sealed partial class CaveDigger : RotationActor, ITargeted, IContactDamage
 {
-	float m_volume;
+	float m_contactDamage;
 	TintedObject m_animator;
 
 	public static string[][] texturePaths = { new string[] { "textures/sprites/Traps/caveDigger" },
@@ -88,14 +88,14 @@ public sealed partial class CaveDigger : RotationActor, ITargeted, IVolumeContro
 		return bRet;
 	}
 
-	public void SetVolume(int levelDepth)
+	public void SetDamageLevel(int levelDepth)
 	{
-		m_volume = GameTuning.GetScaledStat(levelDepth, StatIndex.Speed) * GameTuning.DriftRate;
+		m_contactDamage = GameTuning.GetScaledStat(levelDepth, StatIndex.Speed) * GameTuning.DriftRate;
 	}
 
-	public float GetVolume()
+	public float GetContactDamage()
 	{
-		return m_volume;
+		return m_contactDamage;
 	}
 
 	public void SetIndex(int index_a)

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using PlatformBase;
 
 // Token: 0x0200048B RID: 1163
-public sealed partial class ChaserBullet : Bullet, ITargeted, IVolumeControl
+public sealed partial class ChaserBullet : Bullet, ITargeted, IContactDamage
 {
     // Token: 0x04002407 RID: 9223
     private float m_rotation;
@@ -97,13 +97,13 @@ public sealed partial class ChaserBullet : Bullet, ITargeted, IVolumeControl
     }
 
     // Token: 0x06001FDB RID: 8155 RVA: 0x000109E3 File Offset: 0x0000EBE3
-    public void SetVolume(int _volume)
+    public void SetDamageLevel(int _volume)
     {
         this.m_rotation = GameTuning.GetScaledStat(_volume, StatIndex.Power) * GameTuning.FreezeRate;
     }
 
     // Token: 0x06001FDC RID: 8156 RVA: 0x000BFFE8 File Offset: 0x000BE1E8
-    public float GetVolume()
+    public float GetContactDamage()
     {
         return this.m_rotation;
     }

@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework.Content;
 using PlatformBase;
 
 // Token: 0x0200048C RID: 1164
-public sealed class ChaserGroup : IChaser, ITargeted, IVolumeControl
+public sealed class ChaserGroup : IChaser, ITargeted, IContactDamage
 {
     // Token: 0x040023F3 RID: 9203
     private ContentManager m_contentManager;
@@ -54,16 +54,16 @@ public sealed class ChaserGroup : IChaser, ITargeted, IVolumeControl
     }
 
     // Token: 0x06001FE7 RID: 8167 RVA: 0x000E31A4 File Offset: 0x000E13A4
-    public void SetVolume(int _volume)
+    public void SetDamageLevel(int level)
     {
         for (int i = 0; i < this.m_chaserInfoArray.Length; i++)
         {
-            ((IVolumeControl)this.m_chaserInfoArray[i].CurrentMovable).SetVolume(_volume);
+            ((IContactDamage)this.m_chaserInfoArray[i].CurrentMovable).SetDamageLevel(level);
         }
     }
 
     // Token: 0x06001FE8 RID: 8168 RVA: 0x00002058 File Offset: 0x00000258
-    public float GetVolume()
+    public float GetContactDamage()
     {
         return 0f;
     }

@@ -6,7 +6,7 @@ using PlatformanceBase;
 using PlatformBase;
 
 // Token: 0x0200048F RID: 1167
-public sealed class ChaserGroupSet : Drawable, ITargeted, IVolumeControl
+public sealed class ChaserGroupSet : Drawable, ITargeted, IContactDamage
 {
     // Token: 0x0400240D RID: 9229
     private TexturedChaserGroup[] m_clusters;
@@ -37,16 +37,16 @@ public sealed class ChaserGroupSet : Drawable, ITargeted, IVolumeControl
     }
 
     // Token: 0x06002003 RID: 8195 RVA: 0x000E31B4 File Offset: 0x000E13B4
-    public void SetVolume(int _volume)
+    public void SetDamageLevel(int level)
     {
         foreach (TexturedChaserGroup _class in this.m_clusters)
         {
-            _class.SetVolume(_volume);
+            _class.SetDamageLevel(level);
         }
     }
 
     // Token: 0x06002004 RID: 8196 RVA: 0x00002058 File Offset: 0x00000258
-    public float GetVolume()
+    public float GetContactDamage()
     {
         return 0f;
     }

@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Base;
 
-public class EnergyCollider : Collider, IDamageable, IFrameProgress, ITargeted, IVolumeControl {
+public class EnergyCollider : Collider, IDamageable, IFrameProgress, ITargeted, IContactDamage {
 	private DrawHandler drawBaseHandler;
 	private Point gridPosition;
 	private Point targetCell;
@@ -66,10 +66,10 @@ public class EnergyCollider : Collider, IDamageable, IFrameProgress, ITargeted, 
 		health = GetMaxHealth();
 	}
 
-	public virtual void SetVolume(int value) {
+	public virtual void SetDamageLevel(int value) {
 	}
 
-	public virtual float GetVolume() {
+	public virtual float GetContactDamage() {
 		return 0f;
 	}
 

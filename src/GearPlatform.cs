@@ -45,7 +45,7 @@ public sealed class GearPlatform : EnergyCollider
         ((PatrolWalker)base.PositionUpdater).ResetDirection();
         base.Lock(a_poolIndex, a_objectIndex);
     }
-    public override void SetVolume(int level)
+    public override void SetDamageLevel(int level)
     {
         this.baseScale = (float)GameTuning.GetScaledStat(level, StatIndex.AnimationUp) * (float)GameTuning.ImpactRate;
     }
@@ -63,13 +63,13 @@ public sealed class GearPlatform : EnergyCollider
     {
         return false;
     }
-    public override float GetVolume()
+    public override float GetContactDamage()
     {
         return this.baseScale;
     }
     public override void OnHitBy(TreasureHero hero)
     {
-        hero.TakeDamage(this.GetVolume());
+        hero.TakeDamage(this.GetContactDamage());
     }
     public override bool ParentOnDownCollision()
     {

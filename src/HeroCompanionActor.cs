@@ -47,12 +47,12 @@ public class HeroCompanionActor : EnergyCollider
     base.Lock(a_poolIndex, a_objectIndex);
   }
 
-  public override void SetVolume(int volume)
+  public override void SetDamageLevel(int volume)
   {
     this.baseScale = GameTuning.GetScaledStat(volume, StatIndex.Power) * GameTuning.DecayRate;
   }
 
-  public override float GetVolume()
+  public override float GetContactDamage()
   {
     return this.baseScale;
   }
@@ -64,7 +64,7 @@ public class HeroCompanionActor : EnergyCollider
 
   public override void OnHitBy(TreasureHero hero)
   {
-    hero.TakeDamage(this.GetVolume());
+    hero.TakeDamage(this.GetContactDamage());
     this.SetActivated(true);
   }
 

@@ -30,7 +30,7 @@ public sealed class PlatformLayer : LevelObjectBank
 				circularPositionUpdaterParams.DistanceToParentPivot = ((i % 2 == 0) ? num2 : (num2 + 2f * (float)CaveBankManager.roomWidth));
 				((PlatformBase.CircularPositionUpdater)trap.PositionUpdater).Set(circularPositionUpdaterParams);
 				trap.Parent = GameObjectPools.PrimaryMovable;
-				trap.SetVolume(0);
+				trap.SetDamageLevel(0);
 				base.LayerObjectsList.Add(trap);
 			}
 			break;
@@ -44,7 +44,7 @@ public sealed class PlatformLayer : LevelObjectBank
 			ushort num3 = CaveBankManager.GetDepthAt(worldPosition);
 			ushort num4 = CaveBankManager.GetDepthAt(new Microsoft.Xna.Framework.Point(worldPosition.X + 3000, worldPosition.Y));
 			ushort num5 = (num3 > num4) ? num3 : num4;
-			chasers.SetVolume((int)num5);
+			chasers.SetDamageLevel((int)num5);
 			chasers.SetIndex((int)num5);
 			break;
 		}

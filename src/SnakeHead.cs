@@ -186,12 +186,12 @@ public sealed class SnakeHead : BouncingMonsterBase
 		}
 	}
 
-	public override void SetVolume(int levelDepth)
+	public override void SetDamageLevel(int levelDepth)
 	{
-		base.SetVolume(levelDepth);
+		base.SetDamageLevel(levelDepth);
 		for (int i = 0; i < m_numLinks; i++)
 		{
-			m_links[i].SetVolume(levelDepth);
+			m_links[i].SetDamageLevel(levelDepth);
 		}
 	}
 	

@@ -57,7 +57,7 @@ public sealed class SnakeLink : EnergyCollider
 		GetOwner2().UpdateLinks(damage);
 	}
 
-	public override void SetVolume(int levelDepth)
+	public override void SetDamageLevel(int levelDepth)
 	{
 		baseScale = GameTuning.GetScaledStat(levelDepth, StatIndex.Speed) * GameTuning.FadeAmount;
 	}
@@ -67,7 +67,7 @@ public sealed class SnakeLink : EnergyCollider
 		return false;
 	}
 
-	public override float GetVolume()
+	public override float GetContactDamage()
 	{
 		return baseScale;
 	}
@@ -79,7 +79,7 @@ public sealed class SnakeLink : EnergyCollider
 
 	public override void OnHitBy(TreasureHero hero_a)
 	{
-		hero_a.TakeDamage(GetVolume());
+		hero_a.TakeDamage(GetContactDamage());
 		GetOwner2().SetPositionUpdaterEnabled();
 	}
 

@@ -42,7 +42,7 @@ public sealed class SpawnManager : BulletManager {
 			((HomeLevel)GetLevel2().CurrentLevel).AddCollider(enemy);
 			((LevelBase)GetLevel2().CurrentLevel).LayerObjectsList.Add(enemy);
 			enemy.SetIndex(level);
-			enemy.SetVolume(level);
+			enemy.SetDamageLevel(level);
 			enemy.SetFrame(level);
 			if (kind == 0 || kind == 1) {
 				((Turret)enemy).SetHorizontalFacing(((kind == 0) ? HorizontalDirection.Left : HorizontalDirection.Right));

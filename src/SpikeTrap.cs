@@ -5,9 +5,9 @@ using Microsoft.Xna.Framework.Content;
 using Base;
 using PlatformBase;
 
-public sealed partial class SpikeTrap : Obstacle, ITargeted, IVolumeControl
+public sealed partial class SpikeTrap : Obstacle, ITargeted, IContactDamage
 {
-	float m_volume;
+	float m_contactDamage;
 	DrawHandler drawModelDlgt;
 	TintedObject m_backAndFrontTex;
 	
@@ -77,14 +77,14 @@ public sealed partial class SpikeTrap : Obstacle, ITargeted, IVolumeControl
 		base.Draw(spriteBatch_a, displayWindow_a);
 	}
 	
-	public void SetVolume(int levelDepth)
+	public void SetDamageLevel(int levelDepth)
 	{
-		m_volume = GameTuning.GetScaledStat(levelDepth, StatIndex.Speed) * GameTuning.BurnRate;
+		m_contactDamage = GameTuning.GetScaledStat(levelDepth, StatIndex.Speed) * GameTuning.BurnRate;
 	}
 
-	public float GetVolume()
+	public float GetContactDamage()
 	{
-		return m_volume;
+		return m_contactDamage;
 	}
 
 	public void SetIndex(int index_a)

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 using PlatformBase;
 
 // Token: 0x020004C7 RID: 1223
-public sealed class TexturedChaserGroup : IChaser, ITargeted, IVolumeControl
+public sealed class TexturedChaserGroup : IChaser, ITargeted, IContactDamage
 {
     // Token: 0x04002473 RID: 9331
     private ContentManager m_contentManager;
@@ -65,16 +65,16 @@ public sealed class TexturedChaserGroup : IChaser, ITargeted, IVolumeControl
     }
 
     // Token: 0x060020FD RID: 8445 RVA: 0x000E5ED8 File Offset: 0x000E40D8
-    public void SetVolume(int _volume)
+    public void SetDamageLevel(int level)
     {
         for (int i = 0; i < this.m_chaserInfoArray.Length; i++)
         {
-            ((IVolumeControl)this.m_chaserInfoArray[i].CurrentMovable).SetVolume(_volume);
+            ((IContactDamage)this.m_chaserInfoArray[i].CurrentMovable).SetDamageLevel(level);
         }
     }
 
     // Token: 0x060020FE RID: 8446 RVA: 0x00002058 File Offset: 0x00000258
-    public float GetVolume()
+    public float GetContactDamage()
     {
         return 0f;
     }

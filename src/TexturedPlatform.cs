@@ -10,7 +10,7 @@ using PlatformBase;
 using PlatformanceBase;
 using TreasureHunt;
 
-public partial class TexturedPlatform : PlatformBase.Platform, IVolumeControl 
+public partial class TexturedPlatform : PlatformBase.Platform, IContactDamage 
 {
     protected float speed;
 
@@ -146,12 +146,12 @@ public partial class TexturedPlatform : PlatformBase.Platform, IVolumeControl
         }
     }
 
-    public virtual void SetVolume(int volume)
+    public virtual void SetDamageLevel(int level)
     {
         this.speed = GameTuning.ChanceRoll;
     }
 
-    public virtual float GetVolume()
+    public virtual float GetContactDamage()
     {
         return this.speed;
     }

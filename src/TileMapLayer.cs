@@ -52,7 +52,7 @@ public sealed class TileMapLayer : LevelObjectBank
                     {
                         platform = (AnimatedPlatform)base.GetPool().GetLockObject(15);
                         int num = (int)((cell.GetStratum() < CaveBankManager.GetStratumCount() - 1) ? (cell.GetStratum() + 1u) : cell.GetStratum());
-                        ((IVolumeControl)platform).SetVolume(num);
+                        ((IContactDamage)platform).SetDamageLevel(num);
                         ((ITargeted)platform).SetIndex(cell.GetStratum());
                     }
                     else
@@ -60,7 +60,7 @@ public sealed class TileMapLayer : LevelObjectBank
                         TileKind lockObject = this.GetFloorKind(cell);
                         platform = (TexturedPlatform)base.GetPool().GetLockObject((int)lockObject);
                         ((Drawable)platform).PictureTex = base.GetPool().GetBlockTexture(cell.GetTerrain());
-                        ((IVolumeControl)platform).SetVolume(0);
+                        ((IContactDamage)platform).SetDamageLevel(0);
                     }
                     platform.LocalPosition = localPosition;
                     base.LayerObjectsList.Add(platform);
@@ -247,7 +247,7 @@ public sealed class TileMapLayer : LevelObjectBank
         }
         if (drawable != null)
         {
-            ((IVolumeControl)drawable).SetVolume(cell.GetStratum());
+            ((IContactDamage)drawable).SetDamageLevel(cell.GetStratum());
             if (drawable is ITargeted)
             {
                 ((ITargeted)drawable).SetIndex(cell.GetStratum());

@@ -299,7 +299,7 @@ public sealed class TreasureHero : Hero, IDamageable, IBinaryWritable
 
     public override bool HandleHit(Collidable a_collidable)
     {
-        this.TakeDamage(((IVolumeControl) a_collidable).GetVolume());
+        this.TakeDamage(((IContactDamage) a_collidable).GetContactDamage());
         return true;
     }
 

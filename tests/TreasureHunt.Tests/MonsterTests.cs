@@ -175,7 +175,7 @@ public sealed class MonsterTests : IDisposable
         ((BouncingPositionUpdater)beholder.PositionUpdater).Speed = Vector2.Zero;
         beholder.LocalPosition = new Vector2(hero.WorldPosition.X, hero.WorldPosition.Y);
         m_game.Hold(1);
-        double damage = beholder.GetVolume();
+        double damage = beholder.GetContactDamage();
         Assert.True(damage > 0f);
         double energy = hero.Energy();
         m_game.Hold(1);

@@ -1,0 +1,5 @@
+public interface IContactDamage
+{
+    void SetDamageLevel(int level);
+    float GetContactDamage();
+}

@@ -1,5 +1,0 @@
-public interface IVolumeControl
-{
-    void SetVolume(int volume);
-    float GetVolume();
-}
