@@ -121,7 +121,7 @@ public struct BackpackItem : IPlaceable, IDescriptible, IDescriptibleBase, IBina
 		if ((float)hero.Coins() >= cost)
 		{
 			hero.SetCoins(hero.Coins() - (int)cost);
-			hero.CurrentLevel().GetSecondarySlots().RemoveIndexedHandleByIndex(backpack.GetAmount());
+			hero.CurrentLevel().GetShopStock().RemoveIndexedHandleByIndex(backpack.GetAmount());
 			hero.CreateBag(backpack.GetItemCount());
 			GameAudio.Instance.PlaySoundEffect(61);
 			return;

@@ -153,7 +153,7 @@ public struct BeltItem : IPlaceable, Base.IDescriptible, Base.IDescriptibleBase,
 		if (hero.Coins() >= price)
 		{
 			hero.SetCoins(hero.Coins() - (int)price);
-			hero.CurrentLevel().GetSecondarySlots().RemoveSizedHandleByIndex(belt.GetAmount());
+			hero.CurrentLevel().GetShopStock().RemoveSizedHandleByIndex(belt.GetAmount());
 			hero.SetDifficulty(belt.GetLevel3());
 			GameAudio.Instance.PlaySoundEffect(SoundEffectsManager.SoundsCodes.SpendGold);
 			HelpScreen.TryShowShopHelp(GameServices.GetDynamicMenuManager().ScreenManager, playerIndex, hero);

@@ -175,7 +175,7 @@ public struct EnergyGem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
         if (treasureHero.Bag().AddCommandSlot((EnergyGem)item))
         {
             HomeLevel level = treasureHero.CurrentLevel();
-            level.GetPrimarySlots().RemoveCommandSlotByIndex(((EnergyGem)item).GetAmount());
+            level.GetSafeContents().RemoveCommandSlotByIndex(((EnergyGem)item).GetAmount());
             GameAudio.Instance.PlaySoundEffect(0x2d);
         }
         else
@@ -188,7 +188,7 @@ public struct EnergyGem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
     {
         TreasureHero treasureHero = (TreasureHero) hero;
         HomeLevel level = treasureHero.CurrentLevel();
-        if (level.GetPrimarySlots().AddCommandSlot((EnergyGem)item))
+        if (level.GetSafeContents().AddCommandSlot((EnergyGem)item))
         {
             SlotContainer bag = treasureHero.Bag();
             bag.RemoveCommandSlotByIndex(((EnergyGem)item).GetAmount());

@@ -19,9 +19,9 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 {
 	static int saveVersion = 0;
 
-	static int primarySlotCapacity = 100;
+	static int safeCapacity = 100;
 
-	static int secondarySlotCapacity = 50;
+	static int shopCapacity = 50;
 
 	static int tileCount = 0;
 
@@ -53,9 +53,9 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 	Movable postSaveArrow2;
 	Movable prePortalArrow;
 
-	SlotContainer primarySlots;
+	SlotContainer safeContents;
 
-	SlotContainer secondarySlots;
+	SlotContainer shopStock;
 
 	Movable homeBackground;
 
@@ -190,8 +190,8 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 		this.portal.SetLinkedPortal(linkedPortal);
 		linkedPortal.SetLinkedPortal(this.portal);
 		this.LoadHomeDecor(contentManager);
-		this.primarySlots = new SlotContainer(HomeLevel.primarySlotCapacity);
-		this.secondarySlots = new SlotContainer(HomeLevel.secondarySlotCapacity);
+		this.safeContents = new SlotContainer(HomeLevel.safeCapacity);
+		this.shopStock = new SlotContainer(HomeLevel.shopCapacity);
 		HelpScreen.ResetCounters();
 		if (SaveStorage.TreasureHuntData.Options.IncludesTutorialAtStart && (int)hero.HelpMode() < 9)
 		{
@@ -260,8 +260,8 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 		a_binaryWriter.Write(GameObjectPools.SecondaryPosition.X);
 		a_binaryWriter.Write(GameObjectPools.SecondaryPosition.Y);
 
-		this.GetPrimarySlots().BinaryWrite(a_binaryWriter);
-		this.GetSecondarySlots().BinaryWrite(a_binaryWriter);
+		this.GetSafeContents().BinaryWrite(a_binaryWriter);
+		this.GetShopStock().BinaryWrite(a_binaryWriter);
 
 		for (int i = 0; i < 9; i++)
 		{
@@ -299,10 +299,10 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 		GameObjectPools.SecondaryPosition.X = a_binaryReader.ReadSingle();
 		GameObjectPools.SecondaryPosition.Y = a_binaryReader.ReadSingle();
 
-		this.SetPrimarySlots(new SlotContainer());
-		this.GetPrimarySlots().BinaryRead(a_binaryReader);
-		this.SetSecondarySlots(new SlotContainer());
-		this.GetSecondarySlots().BinaryRead(a_binaryReader);
+		this.SetSafeContents(new SlotContainer());
+		this.GetSafeContents().BinaryRead(a_binaryReader);
+		this.SetShopStock(new SlotContainer());
+		this.GetShopStock().BinaryRead(a_binaryReader);
 		for (int i = 0; i < 9; i++)
 		{
 			HomeLevel.collectedItems[i] = a_binaryReader.ReadBoolean();
@@ -491,24 +491,24 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 		return this.spawnOffset;
 	}
 
-	public SlotContainer GetPrimarySlots()
+	public SlotContainer GetSafeContents()
 	{
-		return this.primarySlots;
+		return this.safeContents;
 	}
 
-	public void SetPrimarySlots(SlotContainer slots)
+	public void SetSafeContents(SlotContainer slots)
 	{
-		this.primarySlots = slots;
+		this.safeContents = slots;
 	}
 
-	public SlotContainer GetSecondarySlots()
+	public SlotContainer GetShopStock()
 	{
-		return this.secondarySlots;
+		return this.shopStock;
 	}
 
-	public void SetSecondarySlots(SlotContainer slots)
+	public void SetShopStock(SlotContainer slots)
 	{
-		this.secondarySlots = slots;
+		this.shopStock = slots;
 	}
 
 	public PlatformBase.Movable GetHomeBackground()

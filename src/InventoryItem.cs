@@ -422,7 +422,7 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
       
 			HomeLevel armoryItemPortrait = ((TreasureHero)a_hero).CurrentLevel();
 
-			SlotContainer createdPartsDescriptions = armoryItemPortrait.GetPrimarySlots();
+			SlotContainer createdPartsDescriptions = armoryItemPortrait.GetSafeContents();
 
             createdPartsDescriptions.RemoveSensorUnitByIndex(((InventoryItem)a_descriptible).GetAmount());
             GameAudio.Instance.PlaySoundEffect(45);
@@ -435,7 +435,7 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
 
     private static void Inventory_StoreAction_Equpment(PlayerIndex? a_playerIndex, IDescriptible a_descriptible, HeroBase a_hero)
     {
-        SlotContainer createdPartsDescriptions=((TreasureHero)a_hero).CurrentLevel().GetPrimarySlots();
+        SlotContainer createdPartsDescriptions=((TreasureHero)a_hero).CurrentLevel().GetSafeContents();
         if (createdPartsDescriptions.AddSensorUnit((InventoryItem)a_descriptible))
         {
             SlotContainer inventory_part = ((TreasureHero)a_hero).Bag();
@@ -461,7 +461,7 @@ public struct InventoryItem : IPlaceable, IDescriptible, IDescriptibleBase, IBin
 
 		
 
-			heroData.CurrentLevel().GetSecondarySlots().RemoveSensorUnitByIndex(wigDescription.GetAmount());
+			heroData.CurrentLevel().GetShopStock().RemoveSensorUnitByIndex(wigDescription.GetAmount());
 			SlotContainer inventory_part = heroData.Bag();
 			inventory_part.AddSensorUnit(wigDescription);
             inventory_part.OnCleared();

@@ -320,7 +320,7 @@ public sealed partial class InventoryScreen : GameScreen
 		this.DrawContainerCount(spriteBatch, InventoryScreen.BagCountPosition, this.hero.Bag());
 		if (this.GetScreenMode() == MenuKind.Storage)
 		{
-			this.DrawContainerCount(spriteBatch, InventoryScreen.SafeCountPosition, this.homeLevel.GetPrimarySlots());
+			this.DrawContainerCount(spriteBatch, InventoryScreen.SafeCountPosition, this.homeLevel.GetSafeContents());
 		}
 		if (this.GetScreenMode() == MenuKind.Inventory)
 		{
@@ -520,14 +520,14 @@ public sealed partial class InventoryScreen : GameScreen
 		this.ApplyScrollKeys(this.GetBagControl());
 		if (this.GetScreenMode() == MenuKind.Storage)
 		{
-			upDown = ((this.homeLevel.GetPrimarySlots().GetAllocatedCount() != 0) ? 0 : -1);
-			this.SetSecondaryControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, this.homeLevel.GetPrimarySlots(), this.secondaryControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.Inventory, this.hero, false));
+			upDown = ((this.homeLevel.GetSafeContents().GetAllocatedCount() != 0) ? 0 : -1);
+			this.SetSecondaryControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, this.homeLevel.GetSafeContents(), this.secondaryControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.Inventory, this.hero, false));
 			this.ApplyScrollKeys(this.GetSecondaryControl());
 		}
 		else if (this.GetScreenMode() == MenuKind.Shop)
 		{
-			upDown = ((this.homeLevel.GetSecondarySlots().GetAllocatedCount() != 0) ? 0 : -1);
-			this.SetSecondaryControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, this.homeLevel.GetSecondarySlots(), this.secondaryControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.Shop, this.hero, false));
+			upDown = ((this.homeLevel.GetShopStock().GetAllocatedCount() != 0) ? 0 : -1);
+			this.SetSecondaryControl(new SaveListControl(base.ScreenManager.GraphicsDevice, base.ScreenManager.Game.Content, this.mediumFont, InventoryScreen.DefaultPlayerIndex.Value, 1f, InventoryScreen.ControlScale, this.homeLevel.GetShopStock(), this.secondaryControlPosition, InventoryScreen.ControlRowHeight, upDown, ControlKind.Shop, this.hero, false));
 			this.ApplyScrollKeys(this.GetSecondaryControl());
 		}
 		this.SubscribeEvents();

@@ -548,7 +548,7 @@ public static class ItemHelpers
 		if (bag.AddStateBlock(new Firearm((IBuildable)item)))
 		{
 			HomeLevel level = ((TreasureHero)hero).CurrentLevel();
-			SlotContainer levelSlots = level.GetPrimarySlots();
+			SlotContainer levelSlots = level.GetSafeContents();
 			levelSlots.RemoveStateBlockByIndex(((IPlaceable)item).GetAmount());
 			GameAudio.Instance.PlaySoundEffect(45);
 			HelpScreen.TryShowSafeHelp(GameServices.GetDynamicMenuManager().ScreenManager, playerIndex, (TreasureHero)hero);
@@ -568,7 +568,7 @@ public static class ItemHelpers
 		if (treasureHero.Coins() >= price && !treasureHero.CheckFullBag())
 		{
 			treasureHero.SetCoins(treasureHero.Coins() - (int)price);
-			treasureHero.CurrentLevel().GetSecondarySlots().RemoveStateBlockByIndex(((IPlaceable)buildable).GetAmount());
+			treasureHero.CurrentLevel().GetShopStock().RemoveStateBlockByIndex(((IPlaceable)buildable).GetAmount());
 			bag.AddStateBlock(new Firearm(buildable));
 			bag.OnCleared();
 			GameAudio.Instance.PlaySoundEffect(61);
@@ -582,7 +582,7 @@ public static class ItemHelpers
 	private static void StoreItem(PlayerIndex? playerIndex, IDescriptible item, HeroBase hero)
 	{
 		HomeLevel level = ((TreasureHero)hero).CurrentLevel();
-		SlotContainer levelSlots = level.GetPrimarySlots();
+		SlotContainer levelSlots = level.GetSafeContents();
 		if (levelSlots.AddStateBlock(new Firearm((IBuildable)item)))
 		{
 			SlotContainer bag = ((TreasureHero)hero).Bag();

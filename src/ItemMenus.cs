@@ -105,7 +105,7 @@ public static class ItemMenus
 		SlotContainer bag = ((TreasureHero)heroBase).Bag();
 		if (bag.AddQueuedState(new Firearm((IBuildable)item)))
 		{
-			SlotContainer levelSlots = ((TreasureHero)heroBase).CurrentLevel().GetPrimarySlots();
+			SlotContainer levelSlots = ((TreasureHero)heroBase).CurrentLevel().GetSafeContents();
 			levelSlots.RemoveQueuedStateByIndex(((IPlaceable)item).GetAmount());
 			GameAudio.Instance.PlaySoundEffect(SoundEffectsManager.SoundsCodes.Buy);
 			return;
@@ -122,7 +122,7 @@ public static class ItemMenus
 		if (hero.Coins() >= price && !hero.CheckFullBag())
 		{
 			hero.SetCoins(hero.Coins() - (int)price);
-			hero.CurrentLevel().GetSecondarySlots().RemoveQueuedStateByIndex(cannon.GetAmount());
+			hero.CurrentLevel().GetShopStock().RemoveQueuedStateByIndex(cannon.GetAmount());
 			bag.AddQueuedState(new Firearm(cannon));
 			bag.OnCleared();
 			GameAudio.Instance.PlaySoundEffect(SoundEffectsManager.SoundsCodes.SpendGold);
@@ -133,7 +133,7 @@ public static class ItemMenus
 
 	private static void StoreItem(PlayerIndex? playerIndex, Base.IDescriptible item, HeroBase heroBase)
 	{
-		SlotContainer levelSlots = ((TreasureHero)heroBase).CurrentLevel().GetPrimarySlots();
+		SlotContainer levelSlots = ((TreasureHero)heroBase).CurrentLevel().GetSafeContents();
 		if (levelSlots.AddQueuedState(new Firearm((IBuildable)item)))
 		{
 			SlotContainer bag = ((TreasureHero)heroBase).Bag();

@@ -206,7 +206,7 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 		if (bag.AddQueuedCommand((MetalItem)a_objectOfInterest))
 		{
 			HomeLevel level = ((TreasureHero)a_player).CurrentLevel();
-			SlotContainer slots = level.GetPrimarySlots();
+			SlotContainer slots = level.GetSafeContents();
 			slots.RemoveQueuedCommandByIndex(((MetalItem)a_objectOfInterest).GetAmount());
 			GameAudio.Instance.PlaySoundEffect(45);
 		}
@@ -219,7 +219,7 @@ public struct MetalItem : IPlaceable, IDescriptible, IDescriptibleBase, IBinaryW
 	private static void Store(System.Nullable<Microsoft.Xna.Framework.PlayerIndex> a_controllingPlayer, IDescriptible a_objectOfInterest, PlatformBase.HeroBase a_player)
 	{
 		HomeLevel level = ((TreasureHero)a_player).CurrentLevel();
-		SlotContainer slots = level.GetPrimarySlots();
+		SlotContainer slots = level.GetSafeContents();
 		if (slots.AddQueuedCommand((MetalItem)a_objectOfInterest))
 		{
 			SlotContainer bag = ((TreasureHero)a_player).Bag();

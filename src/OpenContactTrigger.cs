@@ -19,7 +19,7 @@ public sealed class OpenContactTrigger : HeroContactTrigger
         if (t_hero.HelpMode() == EHelpMode.Tuto_4_PreSafe)
         {
             HomeLevel t_bd30 = t_hero.CurrentLevel();
-            SlotContainer t_bd30Cage = t_bd30.GetPrimarySlots();
+            SlotContainer t_bd30Cage = t_bd30.GetSafeContents();
             if (t_bd30Cage.GetAllocatedCount() == 0)
             {
                 Firearm t_trace = new Firearm(

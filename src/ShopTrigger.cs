@@ -23,7 +23,7 @@ public sealed class ShopTrigger : PlatformBase.HeroContactTrigger
 	}
 	private static void StockShop(HomeLevel level, TreasureHero hero)
 	{
-		SlotContainer shop = level.GetSecondarySlots();
+		SlotContainer shop = level.GetShopStock();
 		shop.Compact();
 		ShopTrigger.AddSlotUpgrades(shop, hero);
 		ShopTrigger.AddCapacityUpgrades(shop, hero);
@@ -52,7 +52,7 @@ public sealed class ShopTrigger : PlatformBase.HeroContactTrigger
 	{
 		System.Collections.Generic.List<GameTuning.CodeValue> list = new System.Collections.Generic.List<GameTuning.CodeValue>();
 		hero.Bag().CollectCodes(ref list);
-		hero.CurrentLevel().GetPrimarySlots().CollectCodes(ref list);
+		hero.CurrentLevel().GetSafeContents().CollectCodes(ref list);
 		for (int i = 0; i < CaveBankManager.GetNegativeYields().Length; i++)
 		{
 			if (CaveBankManager.GetNegativeYields()[i] != 0 && !list.Contains(GameTuning.CodeValue.ITEM_DRAW_OVERLAY_ARROW_UP + (byte)i))
@@ -113,7 +113,7 @@ public sealed class ShopTrigger : PlatformBase.HeroContactTrigger
 	{
 		System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
 		hero.Bag().CollectSensorIndices(ref list);
-		hero.CurrentLevel().GetPrimarySlots().CollectSensorIndices(ref list);
+		hero.CurrentLevel().GetSafeContents().CollectSensorIndices(ref list);
 		if (hero.GetProgressionStage() > HairStyle.HatStartIndex)
 		{
 			int item = hero.GetProgressionStage() - HairStyle.HatStartIndex;

@@ -83,7 +83,7 @@ public sealed class TileMapLayer : LevelObjectBank
                             movable.LocalPosition = localPosition;
                             if ((int)cell.GetFrameA() == 7)
                             {
-                                ((SafeBox)movable).SetContents(((HomeLevel)((CaveBankManager)base.CurrentBankManager).CurrentLevel).GetPrimarySlots());
+                                ((SafeBox)movable).SetContents(((HomeLevel)((CaveBankManager)base.CurrentBankManager).CurrentLevel).GetSafeContents());
                             }
                             else if ((int)cell.GetFrameA() >= 8 && (int)cell.GetFrameA() <= 17)
                             {

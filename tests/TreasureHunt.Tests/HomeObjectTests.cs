@@ -152,7 +152,7 @@ public sealed class HomeObjectTests : IDisposable
         TreasureHero hero = StartGame();
         MetalItem metal = new MetalItem(new WeaponStats(4, 30));
         hero.Bag().AddQueuedCommand(metal);
-        SlotContainer safe = m_game.Level.GetPrimarySlots();
+        SlotContainer safe = m_game.Level.GetSafeContents();
         InventoryScreen screen = OpenAt(Near<SafeBox>(), MenuKind.Storage);
 
         Select(screen.GetBagControl(), item => item is MetalItem);
@@ -291,7 +291,7 @@ public sealed class HomeObjectTests : IDisposable
         int price = ((IPlaceable)gun).GetCost();
         Assert.Equal(3 * ((IPlaceable)gun).GetLevel(), price);
 
-        SlotContainer stock = m_game.Level.GetSecondarySlots();
+        SlotContainer stock = m_game.Level.GetShopStock();
         int guns = stock.GetCategoryCounts()[(int)SlotKind.Firearm];
         while (!hero.Bag().IsFull())
         {
@@ -345,7 +345,7 @@ public sealed class HomeObjectTests : IDisposable
     public void NothingComesBackFromTheSafeIntoAFullBag()
     {
         TreasureHero hero = StartGame();
-        m_game.Level.GetPrimarySlots().AddCommandSlot(new EnergyGem(new WeaponStats(2, 60)));
+        m_game.Level.GetSafeContents().AddCommandSlot(new EnergyGem(new WeaponStats(2, 60)));
         while (!hero.Bag().IsFull())
         {
             hero.Bag().AddQueuedCommand(new MetalItem(new WeaponStats(1, 10)));
@@ -354,7 +354,7 @@ public sealed class HomeObjectTests : IDisposable
         m_game.Press(Keys.Left);
         Select(screen.GetSecondaryControl(), item => item is EnergyGem);
         m_game.Press(Keys.Q);
-        Assert.Equal(1, m_game.Level.GetPrimarySlots().GetCategoryCounts()[(int)SlotKind.EnergyGem]);
+        Assert.Equal(1, m_game.Level.GetSafeContents().GetCategoryCounts()[(int)SlotKind.EnergyGem]);
         Assert.Equal(0, hero.Bag().GetCategoryCounts()[(int)SlotKind.EnergyGem]);
     }
 
