@@ -3,35 +3,35 @@ using System;
 
 public struct RewardCodeInfo
 {
-	public RewardCodeInfo(TreasureHunt.EDifficulty a_difficulty, String a_key, String a_seed, String a_code, ScreenManager a_screenManager, ItemBuffer a_handleParent, EntryKind a_characterSelected)
+	public RewardCodeInfo(TreasureHunt.EDifficulty a_difficulty, String a_key, String a_seed, String a_timestamp, ScreenManager a_screenManager, ItemBuffer a_handleParent, EntryKind a_characterSelected)
 	{
 		Difficulty	  = a_difficulty;
 		Key			  = a_key;
 		Seed		  = a_seed;
-		RawCode		  = a_code;
+		Timestamp		  = a_timestamp;
 		Screen		  = a_screenManager;
 		HandleParent	  = a_handleParent;
 		CharacterSelected = a_characterSelected;
-		CodePart3		  = String.Empty;
-		CodePart2		  = String.Empty;
-		CodePart1		  = String.Empty;
-		CodePart4		  = String.Empty;
-		CodePart5		  = String.Empty;
-		CodePart6		  = String.Empty;
+		Day		  = String.Empty;
+		Month		  = String.Empty;
+		Year		  = String.Empty;
+		Hour		  = String.Empty;
+		Minute		  = String.Empty;
+		Second		  = String.Empty;
 
-		this.ParseCode(RawCode);
+		this.ParseTimestamp(Timestamp);
 	}
 
-	private void ParseCode(String a_code)
+	private void ParseTimestamp(String a_timestamp)
 	{
-		if (a_code != String.Empty)
+		if (a_timestamp != String.Empty)
 		{
-			CodePart1 = a_code.Substring(0	, 4);
-			CodePart2 = a_code.Substring(4	, 2);
-			CodePart3 = a_code.Substring(6	, 2);
-			CodePart4 = a_code.Substring(8	, 2);
-			CodePart5 = a_code.Substring(10	, 2);
-			CodePart6 = a_code.Substring(12	, 2);
+			Year = a_timestamp.Substring(0	, 4);
+			Month = a_timestamp.Substring(4	, 2);
+			Day = a_timestamp.Substring(6	, 2);
+			Hour = a_timestamp.Substring(8	, 2);
+			Minute = a_timestamp.Substring(10	, 2);
+			Second = a_timestamp.Substring(12	, 2);
 		}
 	}
 
@@ -39,22 +39,22 @@ public struct RewardCodeInfo
 	{
 		Key = "T"
 						+ Seed
-						+ RawCode
+						+ Timestamp
 						+ DifficultyListControl.GetDifficultyCode(Difficulty);
 	}
 
 	public TreasureHunt.EDifficulty  Difficulty;
 	public String					 Key;
 	public String					 Seed;
-	public String					 RawCode;
+	public String					 Timestamp;
 	public ScreenManager		    Screen;
 	public ItemBuffer				 HandleParent;
 	public EntryKind				 CharacterSelected;
 
-	public String CodePart3;
-	public String CodePart2;
-	public String CodePart1;
-	public String CodePart4;
-	public String CodePart5;
-	public String CodePart6;
+	public String Day;
+	public String Month;
+	public String Year;
+	public String Hour;
+	public String Minute;
+	public String Second;
 }

@@ -90,8 +90,8 @@ public struct SaveSlot : IPlaceable, IDescriptible, IDescriptibleBase
         a_pos.Y += 90;
         if (GetSaveData().CharacterSelected == EntryKind.SavedGame)
         {
-            string text = GetSaveData().CodePart2 + "/" + GetSaveData().CodePart3 + "/" + GetSaveData().CodePart1;
-            string text2 = GetSaveData().CodePart4 + ":" + GetSaveData().CodePart5 + ":" + GetSaveData().CodePart6;
+            string text = GetSaveData().Month + "/" + GetSaveData().Day + "/" + GetSaveData().Year;
+            string text2 = GetSaveData().Hour + ":" + GetSaveData().Minute + ":" + GetSaveData().Second;
             string text3 = string.Empty;
             switch (GetSaveData().Difficulty)
             {

@@ -82,7 +82,7 @@ namespace Treasure_Hunt10
             {
                 str = CurrentSave.Key;
             }
-            CurrentSave.RawCode = DifficultyListControl.GetTimestampKey();
+            CurrentSave.Timestamp = DifficultyListControl.GetTimestampKey();
             CurrentSave.BuildKey();
             if (str == CurrentSave.Key)
             {

@@ -185,6 +185,6 @@ public sealed class SaveFolderNameTests
         Assert.Equal("20240709181502", parsedTime);
         Assert.Equal(TreasureHunt.EDifficulty.Ironman, parsedDifficulty);
         RewardCodeInfo row = new RewardCodeInfo(parsedDifficulty, save.Key, parsedName, parsedTime, null, null, EntryKind.SavedGame);
-        Assert.Equal(new[] { "2024", "07", "09", "18", "15", "02" }, new[] { row.CodePart1, row.CodePart2, row.CodePart3, row.CodePart4, row.CodePart5, row.CodePart6 });
+        Assert.Equal(new[] { "2024", "07", "09", "18", "15", "02" }, new[] { row.Year, row.Month, row.Day, row.Hour, row.Minute, row.Second });
     }
 }
