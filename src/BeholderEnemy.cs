@@ -225,7 +225,7 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
             this.AdvanceTileState();
             return;
         case BeholderVariant.Emperor:
-            SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetLight(8);
+            SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetMonsterCode(8);
             return;
         default:
             return;
@@ -241,9 +241,9 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
     {
         int monster_object = 0;
         int facing_dir = 0;
-        if (SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetLight() != 16)
+        if (SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetMonsterCode() != 16)
         {
-            BeholderEnemy.DecodeTileIndex((HeroKind)SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetLight(), ref monster_object, ref facing_dir);
+            BeholderEnemy.DecodeTileIndex((HeroKind)SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetMonsterCode(), ref monster_object, ref facing_dir);
         }
         switch (this.variant)
         {
@@ -262,7 +262,7 @@ public sealed partial class BeholderEnemy : BouncingMonsterBase
             monster_object++;
             break;
         }
-        SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetLight((byte)(18 + monster_object * 5 + facing_dir));
+        SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetMonsterCode((byte)(18 + monster_object * 5 + facing_dir));
     }
 
     public static string[][] GetPictureTexturePaths()

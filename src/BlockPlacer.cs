@@ -24,7 +24,7 @@ public sealed class BlockPlacer : Bullet2
 		this.OffsetAgainstVelocity(ref point);
 		if (!((TreasureHero) ((LevelBase) this.GetManager().GetLevel()).CurrentHero).IsOnTile(point))
 		{
-			int num = CaveBankManager.GetCellGrid()[point.X][point.Y].GetExtra();
+			int num = CaveBankManager.GetCellGrid()[point.X][point.Y].GetRoboDigPart();
 			bool flag = num != 10 && this.GetBlockKind() == (BlockType)(112 + num);
 			bool flag2 = num == 10 && (this.GetBlockKind() < BlockType.BuildDigger01 || this.GetBlockKind() > BlockType.BuildDigger10);
 			if (flag || flag2)

@@ -412,7 +412,7 @@ public class CaveBankManager : LevelBankManager
         {
             for (int j = 0; j < SaveStorage.World.height; j++)
             {
-                if (cells[i][j].GetFrameA() == 1 && cells[i][j].GetSurface() == MarkerState.None)
+                if (cells[i][j].GetObjectCode() == 1 && cells[i][j].GetSurface() == MarkerState.None)
                 {
                     cells[i][j].SetSurface(a_state);
                 }
@@ -489,9 +489,9 @@ public class CaveBankManager : LevelBankManager
         {
             for (int j = 0; j < SaveStorage.World.height; j++)
             {
-                if (cells[i][j].GetFrameA() == passage)
+                if (cells[i][j].GetObjectCode() == passage)
                 {
-                    cells[i][j].SetFrameA(54);
+                    cells[i][j].SetObjectCode(54);
                     cells[i][j].SetSurface(MarkerState.Shown);
                 }
             }
@@ -1171,7 +1171,7 @@ public class CaveBankManager : LevelBankManager
     private bool IsFreeCell(int a_x, int a_y)
     {
         TileCell cell = SaveStorage.World.cells[a_x][a_y];
-        return reachableCells[a_x][a_y] && RoomTemplate.Occupancy[a_x][a_y] == 0 && cell.GetTerrain() == BlockType.None && cell.GetFrameA() == 54 && cell.GetFrameB() == 58 && cell.GetLight() == 16 && cell.GetGemKind() == 10 && cell.GetMetalKind() == 10;
+        return reachableCells[a_x][a_y] && RoomTemplate.Occupancy[a_x][a_y] == 0 && cell.GetTerrain() == BlockType.None && cell.GetObjectCode() == 54 && cell.GetTrapCode() == 58 && cell.GetMonsterCode() == 16 && cell.GetGemKind() == 10 && cell.GetMetalKind() == 10;
     }
 
     private bool IsFloorCell(int a_x, int a_y)
@@ -1211,7 +1211,7 @@ public class CaveBankManager : LevelBankManager
             {
                 piece = FindCell(stratum, true, 0, gridWidth);
             }
-            cells[piece.X][piece.Y].SetFrameA((byte)(18 + stratum - 2));
+            cells[piece.X][piece.Y].SetObjectCode((byte)(18 + stratum - 2));
             cells[piece.X][piece.Y].SetSurface(MarkerState.UnitySolid);
             HomeLevel.GetSlotPoints()[stratum] = piece;
             for (int k = 0; k < 3; k++)
@@ -1219,12 +1219,12 @@ public class CaveBankManager : LevelBankManager
                 Point spot = FindCell(stratum, true, 0, gridWidth);
                 if (spot != Point.Zero)
                 {
-                    cells[spot.X][spot.Y].SetFrameA(1);
+                    cells[spot.X][spot.Y].SetObjectCode(1);
                 }
             }
         }
         Point portal = WorldToCell(new Point((int)PortalPosition.X, (int)PortalPosition.Y));
-        cells[portal.X][portal.Y].SetFrameA(1);
+        cells[portal.X][portal.Y].SetObjectCode(1);
         for (int i = borderSize; i < gridWidth - borderSize; i++)
         {
             for (int j = borderSize; j < gridHeight - borderSize; j++)
@@ -1239,7 +1239,7 @@ public class CaveBankManager : LevelBankManager
                 if (floor && roll < 25)
                 {
                     int kind = (roll < 15) ? 0 : ((roll < 21) ? 1 : (2 + m_random.Next(3)));
-                    cells[i][j].SetFrameA((byte)(8 + kind));
+                    cells[i][j].SetObjectCode((byte)(8 + kind));
                 }
                 else if (roll < 25 + 60 + stratum * 6)
                 {
@@ -1296,7 +1296,7 @@ public class CaveBankManager : LevelBankManager
         {
             code = 68 + 2 + m_random.Next(Math.Min(18, a_stratum * 2));
         }
-        cells[a_x][a_y].SetLight((byte)code);
+        cells[a_x][a_y].SetMonsterCode((byte)code);
     }
 
     private void PlaceTrap(int a_x, int a_y, int a_stratum, bool a_floor)
@@ -1342,7 +1342,7 @@ public class CaveBankManager : LevelBankManager
             }
             code = 22 + (length - 2) * 4 + direction;
         }
-        cells[a_x][a_y].SetFrameB((byte)code);
+        cells[a_x][a_y].SetTrapCode((byte)code);
         cells[a_x][a_y].SetTick((byte)(minCellValue + m_random.Next(cellValueRange)));
     }
 

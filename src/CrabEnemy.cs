@@ -184,7 +184,7 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
             this.AdvanceTileState();
             return;
         case CrabVariant.Emperor:
-            SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetLight(12);
+            SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetMonsterCode(12);
             return;
         default:
             return;
@@ -200,9 +200,9 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
     {
         int type = 0;
         int facing_dir = 0;
-        if (SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetLight() != 16)
+        if (SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetMonsterCode() != 16)
         {
-            CrabEnemy.DecodeTileIndex((HeroKind)SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetLight(), ref type, ref facing_dir);
+            CrabEnemy.DecodeTileIndex((HeroKind)SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].GetMonsterCode(), ref type, ref facing_dir);
         }
         switch (this.variant)
         {
@@ -221,7 +221,7 @@ public sealed partial class CrabEnemy : BouncingMonsterBase
             type++;
             break;
         }
-        SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetLight((byte)(43 + type * 5 + facing_dir));
+        SaveStorage.World.cells[this.GetGridPosition().X][this.GetGridPosition().Y].SetMonsterCode((byte)(43 + type * 5 + facing_dir));
     }
 
     public static string[][] GetPictureTexturePaths()

@@ -58,7 +58,7 @@ public class EnergyCollider : Collider, IDamageable, IFrameProgress, ITargeted, 
 	}
 
 	public virtual void ClearGridCell() {
-		SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetLight(this.GetCellType());
+		SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetMonsterCode(this.GetCellType());
 	}
 
 	public virtual void SetFrame(int level) {

@@ -27,7 +27,7 @@ public sealed class GemPickup : Bullet2
         {
             ((GridBulletManager)this.GetManager()).BlockCell(collidable);
             GameAudio.Instance.PlaySoundEffect(72);
-            int cellType = CaveBankManager.GetCellGrid()[cell.X][cell.Y].GetExtra();
+            int cellType = CaveBankManager.GetCellGrid()[cell.X][cell.Y].GetRoboDigPart();
             if (cellType != 10)
             {
                 HomeLevel.CompletionState = PendingAction.None;

@@ -151,7 +151,7 @@ public sealed class HomeLevel : DynamicLevel, IBinaryWritable
 			{
 				int num = point.X + i;
 				int num2 = point.Y + j;
-				byte b = CaveBankManager.GetCellGrid()[num][num2].GetExtra();
+				byte b = CaveBankManager.GetCellGrid()[num][num2].GetRoboDigPart();
 				if (b < 10)
 				{
 					HomeLevel.tileCount++;

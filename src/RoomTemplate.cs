@@ -301,91 +301,91 @@ public class RoomTemplate {
 				case TileKind.Platform_End:
 					break;
 				case TileKind.Grass_Default:
-					SaveStorage.World.cells[num][num2].SetLight(0);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(0);
 					break;
 				case TileKind.Ice_Default:
-					SaveStorage.World.cells[num][num2].SetLight(1);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(1);
 					break;
 				case TileKind.BadLand_Default:
-					SaveStorage.World.cells[num][num2].SetLight(2);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(2);
 					break;
 				case TileKind.Jungle_Default:
-					SaveStorage.World.cells[num][num2].SetLight(4);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(4);
 					break;
 				case TileKind.Cloud_Default:
-					SaveStorage.World.cells[num][num2].SetLight(5);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(5);
 					break;
 				case TileKind.Desert_Default:
-					SaveStorage.World.cells[num][num2].SetLight(7);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(7);
 					break;
 				case TileKind.PalmTree_Default:
-					SaveStorage.World.cells[num][num2].SetLight(8);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(8);
 					break;
 				case TileKind.Plateau_Default:
-					SaveStorage.World.cells[num][num2].SetLight(9);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(9);
 					break;
 				case TileKind.Tree_Default:
-					SaveStorage.World.cells[num][num2].SetLight(11);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(11);
 					break;
 				case TileKind.SnowyTree_Default:
-					SaveStorage.World.cells[num][num2].SetLight(12);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(12);
 					break;
 				case TileKind.BadLandTree_Default:
-					SaveStorage.World.cells[num][num2].SetLight(13);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(13);
 					break;
 				case TileKind.DrylandTree_Default:
-					SaveStorage.World.cells[num][num2].SetLight(14);
+					SaveStorage.World.cells[num][num2].SetMonsterCode(14);
 					break;
 				case TileKind.Platform:
 				case TileKind.WaterPlatform:
 					SaveStorage.World.cells[num][num2].SetTerrain(BlockType.None);
-					SaveStorage.World.cells[num][num2].SetFrameA(52);
+					SaveStorage.World.cells[num][num2].SetObjectCode(52);
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
 					break;
 				case TileKind.LavaSource:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
-					SaveStorage.World.cells[num][num2].SetFrameA(2);
+					SaveStorage.World.cells[num][num2].SetObjectCode(2);
 					SaveStorage.World.cells[num][num2].SetGemKind(10);
 					break;
 				case TileKind.Torch:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
 					SaveStorage.World.cells[num][num2].SetGemKind(10);
-					SaveStorage.World.cells[num][num2].SetFrameA(3);
+					SaveStorage.World.cells[num][num2].SetObjectCode(3);
 					break;
 				case TileKind.Fire:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.Platform);
 					SaveStorage.World.cells[num][num2].SetGemKind(10);
-					SaveStorage.World.cells[num][num2].SetFrameA(4);
+					SaveStorage.World.cells[num][num2].SetObjectCode(4);
 					break;
 				case TileKind.WhiteTorch:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
 					SaveStorage.World.cells[num][num2].SetGemKind(10);
-					SaveStorage.World.cells[num][num2].SetFrameA(5);
+					SaveStorage.World.cells[num][num2].SetObjectCode(5);
 					break;
 				case TileKind.BlueTorch:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
 					SaveStorage.World.cells[num][num2].SetGemKind(10);
-					SaveStorage.World.cells[num][num2].SetFrameA(6);
+					SaveStorage.World.cells[num][num2].SetObjectCode(6);
 					break;
 				case TileKind.RedTorch:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
 					SaveStorage.World.cells[num][num2].SetGemKind(10);
-					SaveStorage.World.cells[num][num2].SetFrameA(7);
+					SaveStorage.World.cells[num][num2].SetObjectCode(7);
 					break;
 				case TileKind.Plant:
-					SaveStorage.World.cells[num][num2].SetFrameA(8);
+					SaveStorage.World.cells[num][num2].SetObjectCode(8);
 					break;
 				case TileKind.RockPlant:
-					SaveStorage.World.cells[num][num2].SetFrameA(9);
+					SaveStorage.World.cells[num][num2].SetObjectCode(9);
 					break;
 				case TileKind.LongGrass:
-					SaveStorage.World.cells[num][num2].SetFrameA(10);
+					SaveStorage.World.cells[num][num2].SetObjectCode(10);
 					break;
 				case TileKind.SpikyPlant:
-					SaveStorage.World.cells[num][num2].SetFrameA(11);
+					SaveStorage.World.cells[num][num2].SetObjectCode(11);
 					break;
 				case TileKind.ThornGrass:
-					SaveStorage.World.cells[num][num2].SetFrameA(12);
+					SaveStorage.World.cells[num][num2].SetObjectCode(12);
 					break;
 				case TileKind.Wall:
 					SaveStorage.World.cells[num][num2].SetGemKind(10);
@@ -435,7 +435,7 @@ public class RoomTemplate {
 				case TileKind.UndefinedFont7:
 				case TileKind.UndefinedFont8:
 				case TileKind.UndefinedFont9:
-					SaveStorage.World.cells[num][num2].SetExtra((byte)(tiles[l * width + k] - 185));
+					SaveStorage.World.cells[num][num2].SetRoboDigPart((byte)(tiles[l * width + k] - 185));
 					break;
 				case TileKind.FoliageSoft_Default_1:
 				case TileKind.FoliageSoft_Default_2:
@@ -447,7 +447,7 @@ public class RoomTemplate {
 				case TileKind.FoliageSoft_Default_8:
 				case TileKind.FoliageSoft_Default_9:
 				case TileKind.FoliageSoft_Default_10:
-					SaveStorage.World.cells[num][num2].SetExtra((byte)(tiles[l * width + k] - 195));
+					SaveStorage.World.cells[num][num2].SetRoboDigPart((byte)(tiles[l * width + k] - 195));
 					SaveStorage.World.cells[num][num2].SetTerrain((BlockType)(byte)(112 + (tiles[l * width + k] - 195)));
 					break;
 				case TileKind.TreeSoft_Default_1:
@@ -455,40 +455,40 @@ public class RoomTemplate {
 				case TileKind.TreeSoft_Default_3:
 				case TileKind.TreeSoft_Default_4:
 				case TileKind.TreeSoft_Default_5:
-					SaveStorage.World.cells[num][num2].SetFrameA((byte)(46 + (tiles[l * width + k] - 205)));
+					SaveStorage.World.cells[num][num2].SetObjectCode((byte)(46 + (tiles[l * width + k] - 205)));
 					break;
 				case TileKind.CoinEarth:
-					SaveStorage.World.cells[num][num2].SetFrameB(1);
+					SaveStorage.World.cells[num][num2].SetTrapCode(1);
 					break;
 				case TileKind.CoinSunken:
-					SaveStorage.World.cells[num][num2].SetFrameB(6);
+					SaveStorage.World.cells[num][num2].SetTrapCode(6);
 					break;
 				case TileKind.CoinSky:
-					SaveStorage.World.cells[num][num2].SetFrameB(8);
+					SaveStorage.World.cells[num][num2].SetTrapCode(8);
 					break;
 				case TileKind.CoinFloating:
-					SaveStorage.World.cells[num][num2].SetFrameB(14);
+					SaveStorage.World.cells[num][num2].SetTrapCode(14);
 					break;
 				case TileKind.CoinCastle:
-					SaveStorage.World.cells[num][num2].SetFrameB(15);
+					SaveStorage.World.cells[num][num2].SetTrapCode(15);
 					break;
 				case TileKind.CoinGrass:
-					SaveStorage.World.cells[num][num2].SetFrameB(16);
+					SaveStorage.World.cells[num][num2].SetTrapCode(16);
 					break;
 				case TileKind.CoinIce:
-					SaveStorage.World.cells[num][num2].SetFrameB(17);
+					SaveStorage.World.cells[num][num2].SetTrapCode(17);
 					break;
 				case TileKind.CoinDesert:
-					SaveStorage.World.cells[num][num2].SetFrameB(18);
+					SaveStorage.World.cells[num][num2].SetTrapCode(18);
 					break;
 				case TileKind.CoinSand:
-					SaveStorage.World.cells[num][num2].SetFrameB(19);
+					SaveStorage.World.cells[num][num2].SetTrapCode(19);
 					break;
 				case TileKind.CoinLava:
-					SaveStorage.World.cells[num][num2].SetFrameB(20);
+					SaveStorage.World.cells[num][num2].SetTrapCode(20);
 					break;
 				case TileKind.CoinOcean:
-					SaveStorage.World.cells[num][num2].SetFrameB(21);
+					SaveStorage.World.cells[num][num2].SetTrapCode(21);
 					break;
 				case TileKind.SandBlock:
 				case TileKind.SandDarkBlock:
@@ -501,10 +501,10 @@ public class RoomTemplate {
 				case TileKind.RedBlock:
 					SaveStorage.World.cells[num][num2].SetSurface(MarkerState.UnitySolid);
 					SaveStorage.World.cells[num][num2].SetGemKind(10);
-					SaveStorage.World.cells[num][num2].SetFrameA((byte)(tiles[l * width + k] - 66));
+					SaveStorage.World.cells[num][num2].SetObjectCode((byte)(tiles[l * width + k] - 66));
 					break;
 				case TileKind.IceBreakableBlock:
-					SaveStorage.World.cells[num][num2].SetFrameA(45);
+					SaveStorage.World.cells[num][num2].SetObjectCode(45);
 					break;
 				}
 			}

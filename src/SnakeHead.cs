@@ -251,7 +251,7 @@ public sealed class SnakeHead : BouncingMonsterBase
 
 	public override void ClearGridCell()
 	{
-		SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetLight((byte)(68 + GetActiveLinkCount()));
+		SaveStorage.World.cells[GetGridPosition().X][GetGridPosition().Y].SetMonsterCode((byte)(68 + GetActiveLinkCount()));
 	}
 	
 	public static string[] GetHeadTexturePaths()

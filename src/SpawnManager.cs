@@ -37,7 +37,7 @@ public sealed class SpawnManager : BulletManager {
 			enemy.SetGridPosition(gridPosition);
 			enemy.SetTargetCell(targetCell);
 			enemy.SetCellType((byte)kind);
-			SaveStorage.World.cells[gridPosition.X][gridPosition.Y].SetLight(16);
+			SaveStorage.World.cells[gridPosition.X][gridPosition.Y].SetMonsterCode(16);
 			this.GetActiveEnemies().Add(enemy);
 			((HomeLevel)GetLevel2().CurrentLevel).AddCollider(enemy);
 			((LevelBase)GetLevel2().CurrentLevel).LayerObjectsList.Add(enemy);

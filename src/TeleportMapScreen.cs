@@ -458,12 +458,12 @@ public sealed class TeleportMapScreen : GameScreen
                             array[j * width + i].G = (byte)((int)GameTuning.TertiaryPalette[paletteIndex].G + 60);
                             array[j * width + i].B = (byte)((int)GameTuning.TertiaryPalette[paletteIndex].B + 60);
                         }
-                        if (SaveStorage.World.cells[i][j].GetFrameA() == 1)
+                        if (SaveStorage.World.cells[i][j].GetObjectCode() == 1)
                         {
                             this.portalSpots.Add(CaveBankManager.CellToWorld(new Point(i, j)));
                         }
                     }
-                    if (SaveStorage.World.cells[i][j].GetFrameA() >= 10 && SaveStorage.World.cells[i][j].GetFrameA() <= 12)
+                    if (SaveStorage.World.cells[i][j].GetObjectCode() >= 10 && SaveStorage.World.cells[i][j].GetObjectCode() <= 12)
                     {
                         this.npcLocations.Add(CaveBankManager.CellToWorld(new Point(i, j)));
                     }
@@ -573,7 +573,7 @@ public sealed class TeleportMapScreen : GameScreen
                 {
                     for (int j = y - num; j <= y + num; j++)
                     {
-                        if (!this.caveBank.IsAreaClear(i, j, this.clearRadius) && SaveStorage.World.cells[i][j].GetFrameA() == 1)
+                        if (!this.caveBank.IsAreaClear(i, j, this.clearRadius) && SaveStorage.World.cells[i][j].GetObjectCode() == 1)
                         {
                             x = i;
                             y = j;

@@ -5,10 +5,10 @@ public struct TileCell {
 	private byte tick;
 	private byte gemKind;
 	private byte metalKind;
-	private byte light;
-	private byte frameA;
-	private byte frameB;
-	private byte extra;
+	private byte monsterCode;
+	private byte objectCode;
+	private byte trapCode;
+	private byte roboDigPart;
 	public PointGroup8 links;
 
 	public TileCell(int unused) {
@@ -18,24 +18,24 @@ public struct TileCell {
 		this.tick = 0;
 		this.gemKind = 10;
 		this.metalKind = 10;
-		this.light = 16;
-		this.frameA = 54;
-		this.frameB = 58;
-		this.extra = 10;
+		this.monsterCode = 16;
+		this.objectCode = 54;
+		this.trapCode = 58;
+		this.roboDigPart = 10;
 		this.links = default(PointGroup8);
 	}
 
-	public TileCell(BlockType terrain, MarkerState surface, byte stratum, byte tick, byte gemKind, byte metalKind, byte light, byte frameA, byte frameB, byte extra) {
+	public TileCell(BlockType terrain, MarkerState surface, byte stratum, byte tick, byte gemKind, byte metalKind, byte monsterCode, byte objectCode, byte trapCode, byte roboDigPart) {
 		this.terrain = terrain;
 		this.surface = surface;
 		this.stratum = stratum;
 		this.tick = tick;
 		this.gemKind = gemKind;
 		this.metalKind = metalKind;
-		this.light = light;
-		this.frameA = frameA;
-		this.frameB = frameB;
-		this.extra = extra;
+		this.monsterCode = monsterCode;
+		this.objectCode = objectCode;
+		this.trapCode = trapCode;
+		this.roboDigPart = roboDigPart;
 		this.links = default(PointGroup8);
 	}
 
@@ -87,41 +87,41 @@ public struct TileCell {
 		this.metalKind = value;
 	}
 
-	public byte GetLight() {
-		return this.light;
+	public byte GetMonsterCode() {
+		return this.monsterCode;
 	}
 
-	public void SetLight(byte value) {
-		this.light = value;
+	public void SetMonsterCode(byte value) {
+		this.monsterCode = value;
 	}
 
-	public byte GetFrameA() {
-		return this.frameA;
+	public byte GetObjectCode() {
+		return this.objectCode;
 	}
 
-	public void SetFrameA(byte value) {
+	public void SetObjectCode(byte value) {
 		if (value != 54) {
 			SetGemKind(10);
 		}
-		this.frameA = value;
+		this.objectCode = value;
 	}
 
-	public byte GetFrameB() {
-		return this.frameB;
+	public byte GetTrapCode() {
+		return this.trapCode;
 	}
 
-	public void SetFrameB(byte value) {
+	public void SetTrapCode(byte value) {
 		if (value != 58) {
 			SetMetalKind(10);
 		}
-		this.frameB = value;
+		this.trapCode = value;
 	}
 
-	public byte GetExtra() {
-		return this.extra;
+	public byte GetRoboDigPart() {
+		return this.roboDigPart;
 	}
 
-	public void SetExtra(byte value) {
-		this.extra = value;
+	public void SetRoboDigPart(byte value) {
+		this.roboDigPart = value;
 	}
 }

@@ -29,10 +29,10 @@ public sealed class TileGrid : IBinaryWritable {
 				data[offset++] = this.cells[i][j].GetTick();
 				data[offset++] = this.cells[i][j].GetGemKind();
 				data[offset++] = this.cells[i][j].GetMetalKind();
-				data[offset++] = this.cells[i][j].GetLight();
-				data[offset++] = this.cells[i][j].GetFrameA();
-				data[offset++] = this.cells[i][j].GetFrameB();
-				data[offset++] = this.cells[i][j].GetExtra();
+				data[offset++] = this.cells[i][j].GetMonsterCode();
+				data[offset++] = this.cells[i][j].GetObjectCode();
+				data[offset++] = this.cells[i][j].GetTrapCode();
+				data[offset++] = this.cells[i][j].GetRoboDigPart();
 			}
 		}
 		a_binaryWriter.Write(data, 0, length);

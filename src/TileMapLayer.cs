@@ -39,9 +39,9 @@ public sealed class TileMapLayer : LevelObjectBank
                 TileCell cell = CaveBankManager.GetCellGrid()[i][j];
                 localPosition.X = (float)(i * manager.GetTileSize());
                 localPosition.Y = (float)(j * manager.GetTileSize());
-                if ((int)cell.GetExtra() != 10)
+                if ((int)cell.GetRoboDigPart() != 10)
                 {
-                    RocketDigger rocket = (RocketDigger)base.GetPool().GetLockObject(185 + (int)cell.GetExtra());
+                    RocketDigger rocket = (RocketDigger)base.GetPool().GetLockObject(185 + (int)cell.GetRoboDigPart());
                     rocket.LocalPosition = localPosition;
                     base.LayerObjectsList.Add(rocket);
                 }
@@ -65,30 +65,30 @@ public sealed class TileMapLayer : LevelObjectBank
                     platform.LocalPosition = localPosition;
                     base.LayerObjectsList.Add(platform);
                 }
-                else if ((int)cell.GetFrameA() != 54)
+                else if ((int)cell.GetObjectCode() != 54)
                 {
-                    if ((int)cell.GetFrameA() != 52 && !this.TryPlaceHelpBlock(cell, localPosition))
+                    if ((int)cell.GetObjectCode() != 52 && !this.TryPlaceHelpBlock(cell, localPosition))
                     {
-                        if ((int)cell.GetFrameA() >= 36 && (int)cell.GetFrameA() <= 44 && HomeLevel.GetCollectedItems()[(int)(cell.GetFrameA() - 36)])
+                        if ((int)cell.GetObjectCode() >= 36 && (int)cell.GetObjectCode() <= 44 && HomeLevel.GetCollectedItems()[(int)(cell.GetObjectCode() - 36)])
                         {
-                            cell.SetFrameA((byte)(cell.GetFrameA() - 9));
+                            cell.SetObjectCode((byte)(cell.GetObjectCode() - 9));
                         }
-                        if ((int)cell.GetFrameA() < 18 || (int)cell.GetFrameA() > 26 || cell.GetStratum() == HomeLevel.GetActiveSlot())
+                        if ((int)cell.GetObjectCode() < 18 || (int)cell.GetObjectCode() > 26 || cell.GetStratum() == HomeLevel.GetActiveSlot())
                         {
-                            if ((int)cell.GetFrameA() == 6 && (int)base.GetHero().HelpMode() == 0)
+                            if ((int)cell.GetObjectCode() == 6 && (int)base.GetHero().HelpMode() == 0)
                             {
                                 localPosition += HomeLevel.StartOffset;
                             }
-                            Movable movable = (Movable)base.GetPool().GetLockObject(66 + (int)cell.GetFrameA());
+                            Movable movable = (Movable)base.GetPool().GetLockObject(66 + (int)cell.GetObjectCode());
                             movable.LocalPosition = localPosition;
-                            if ((int)cell.GetFrameA() == 7)
+                            if ((int)cell.GetObjectCode() == 7)
                             {
                                 ((SafeBox)movable).SetContents(((HomeLevel)((CaveBankManager)base.CurrentBankManager).CurrentLevel).GetSafeContents());
                             }
-                            else if ((int)cell.GetFrameA() >= 8 && (int)cell.GetFrameA() <= 17)
+                            else if ((int)cell.GetObjectCode() >= 8 && (int)cell.GetObjectCode() <= 17)
                             {
                                 ChestActor chest = (ChestActor)movable;
-                                if ((int)cell.GetFrameA() >= 13 && (int)cell.GetFrameA() <= 17)
+                                if ((int)cell.GetObjectCode() >= 13 && (int)cell.GetObjectCode() <= 17)
                                 {
                                     chest.SetOpen(true);
                                 }
@@ -100,7 +100,7 @@ public sealed class TileMapLayer : LevelObjectBank
                                 }
                                 chest.SetTilePosition(new Point(i, j));
                             }
-                            else if ((int)cell.GetFrameA() >= 18 && (int)cell.GetFrameA() <= 26)
+                            else if ((int)cell.GetObjectCode() >= 18 && (int)cell.GetObjectCode() <= 26)
                             {
                                 ((TreasurePiece)movable).SetGridPosition(new Point(i, j));
                             }
@@ -108,7 +108,7 @@ public sealed class TileMapLayer : LevelObjectBank
                         }
                     }
                 }
-                else if ((int)cell.GetFrameB() != 58)
+                else if ((int)cell.GetTrapCode() != 58)
                 {
                     this.PlaceEntity(ref cell, manager, i, j, localPosition);
                 }
@@ -130,13 +130,13 @@ public sealed class TileMapLayer : LevelObjectBank
                         block.SetGridY(j);
                         base.LayerObjectsList.Add(block);
                     }
-                    if ((int)cell.GetLight() != 16)
+                    if ((int)cell.GetMonsterCode() != 16)
                     {
                         tilePoint.X = i;
                         tilePoint.Y = j;
                         if ((int)cell.GetStratum() != 0)
                         {
-                            manager.GetLevelRegistry().SpawnAtCell((int)cell.GetLight(), tilePoint, cellPoint, (int)cell.GetStratum());
+                            manager.GetLevelRegistry().SpawnAtCell((int)cell.GetMonsterCode(), tilePoint, cellPoint, (int)cell.GetStratum());
                         }
                     }
                 }
@@ -146,11 +146,11 @@ public sealed class TileMapLayer : LevelObjectBank
 
     private bool TryPlaceHelpBlock(TileCell cell, Vector2 position)
     {
-        if ((int)cell.GetFrameA() < 46 || (int)cell.GetFrameA() > 50)
+        if ((int)cell.GetObjectCode() < 46 || (int)cell.GetObjectCode() > 50)
         {
             return false;
         }
-        int num = (int)(cell.GetFrameA() - 46);
+        int num = (int)(cell.GetObjectCode() - 46);
         EHelpMode ehelpMode = HelpScreen.GetPageMode(num);
         HomeLevel level = (HomeLevel)base.CurrentLevel;
         TreasureHero hero = base.GetHero();
@@ -173,7 +173,7 @@ public sealed class TileMapLayer : LevelObjectBank
     public void PlaceEntity(ref TileCell cell, CaveBankManager manager, int x, int y, Vector2 position)
     {
         Drawable drawable = null;
-        switch ((int)cell.GetFrameB())
+        switch ((int)cell.GetTrapCode())
         {
             case 0:
             case 1:
@@ -259,7 +259,7 @@ public sealed class TileMapLayer : LevelObjectBank
     public Drawable CreateBullet(ref TileCell cell, int x, int y, Vector2 position)
     {
         int width = CaveBankManager.roomWidth;
-        CaveDigger digger = (CaveDigger)base.GetPool().GetLockObject(123 + (int)cell.GetFrameB());
+        CaveDigger digger = (CaveDigger)base.GetPool().GetLockObject(123 + (int)cell.GetTrapCode());
         digger.LocalPosition = position + new Vector2((float)(width / 2), (float)(width / 2));
         digger.Speed = (float)(cell.GetTick() / 10);
         return digger;
@@ -270,17 +270,17 @@ public sealed class TileMapLayer : LevelObjectBank
         Vector2 localPosition = position;
         Vector2 lastPosition = position;
         int width = CaveBankManager.roomWidth;
-        this.GetMoveTarget((Direction)cell.GetFrameB(), position, ref lastPosition, width);
+        this.GetMoveTarget((Direction)cell.GetTrapCode(), position, ref lastPosition, width);
         TexturedPlatform platform = null;
         if (withOffset)
         {
-            platform = (LinearOffsetTrap)base.GetPool().GetLockObject(123 + (int)cell.GetFrameB());
+            platform = (LinearOffsetTrap)base.GetPool().GetLockObject(123 + (int)cell.GetTrapCode());
             localPosition += LinearOffsetTrap.StartOffset;
             lastPosition += LinearOffsetTrap.StartOffset;
         }
         else
         {
-            platform = (LinearTrap)base.GetPool().GetLockObject(123 + (int)cell.GetFrameB());
+            platform = (LinearTrap)base.GetPool().GetLockObject(123 + (int)cell.GetTrapCode());
         }
         platform.LocalPosition = localPosition;
         LinearPositionUpdaterParams data = new LinearPositionUpdaterParams(localPosition, (float)(cell.GetTick() * 2), localPosition, lastPosition, true);
@@ -293,9 +293,9 @@ public sealed class TileMapLayer : LevelObjectBank
         Vector2 localPosition = position;
         Vector2 lastPosition = position;
         int distance = CaveBankManager.roomWidth / 2;
-        this.GetMoveTarget((Direction)cell.GetFrameB(), position, ref lastPosition, distance);
+        this.GetMoveTarget((Direction)cell.GetTrapCode(), position, ref lastPosition, distance);
         localPosition += 2f * (lastPosition - localPosition);
-        SpikeTrap trap = (SpikeTrap)base.GetPool().GetLockObject(123 + (int)cell.GetFrameB());
+        SpikeTrap trap = (SpikeTrap)base.GetPool().GetLockObject(123 + (int)cell.GetTrapCode());
         trap.LocalPosition = localPosition;
         float num = (float)((int)cell.GetTick() - CaveBankManager.minCellValue) / (float)CaveBankManager.cellValueRange;
         TimedMoverParams data = new TimedMoverParams(localPosition, (float)GameTuning.KeyCost, localPosition, lastPosition, 
@@ -347,7 +347,7 @@ public sealed class TileMapLayer : LevelObjectBank
     public Drawable CreateFixedObject(ref TileCell cell, int x, int y, Vector2 position, CaveBankManager manager)
     {
         Vector2 offset = new Vector2(-7f, -7f);
-        ChaserGroup group = (ChaserGroup)base.GetPool().GetLockObject(123 + (int)cell.GetFrameB());
+        ChaserGroup group = (ChaserGroup)base.GetPool().GetLockObject(123 + (int)cell.GetTrapCode());
         group.SetPosition(position + offset);
         this.PlaceLaserPair(ref cell, x, y, manager);
         return group;
@@ -356,7 +356,7 @@ public sealed class TileMapLayer : LevelObjectBank
     public void PlaceLaserPair(ref TileCell cell, int x, int y, CaveBankManager manager)
     {
         Point offset = new Point(-10, -10);
-        int num = (int)(cell.GetFrameB() - 22);
+        int num = (int)(cell.GetTrapCode() - 22);
         int num2 = num / 4 + 2;
         int num3 = num % 4;
         int num4 = x;

@@ -22,7 +22,7 @@ public sealed class TilePlacementTrigger : PlatformBase.HeroContactTrigger
 	}
 	private static void OpenChest(ChestActor chest, TreasureHero hero)
 	{
-		SaveStorage.World.cells[chest.GetTilePosition().X][chest.GetTilePosition().Y].SetFrameA((byte)(13 + (byte)chest.GetChestKind()));
+		SaveStorage.World.cells[chest.GetTilePosition().X][chest.GetTilePosition().Y].SetObjectCode((byte)(13 + (byte)chest.GetChestKind()));
 		Microsoft.Xna.Framework.Point point = CaveBankManager.CellToWorld(chest.GetTilePosition());
 		point.X += CaveBankManager.roomWidth / 2;
 		point.Y += CaveBankManager.roomWidth / 3;

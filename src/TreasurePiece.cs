@@ -69,7 +69,7 @@ public sealed class TreasurePiece : SimpleCollisionActor, IDescriptible
         }
         TreasureHero caller = (TreasureHero)hero;
         TreasurePiece callee = (TreasurePiece)description;
-        SaveStorage.World.cells[callee.GetGridPosition().X][callee.GetGridPosition().Y].SetFrameA(54);
+        SaveStorage.World.cells[callee.GetGridPosition().X][callee.GetGridPosition().Y].SetObjectCode(54);
         GameAudio.Instance.PlaySoundEffect(0x43);
         if (isStartingSlot)
         {

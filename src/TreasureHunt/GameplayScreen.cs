@@ -239,7 +239,7 @@ namespace TreasureHunt
 
             // Obtient le point !
             Point portalCell = CaveBankManager.WorldToCell(new Point((int)CaveBankManager.PortalPosition.X, (int)CaveBankManager.PortalPosition.Y));
-            SaveStorage.World.cells[portalCell.X][portalCell.Y].SetFrameA(1);
+            SaveStorage.World.cells[portalCell.X][portalCell.Y].SetObjectCode(1);
 
             SaveStorage.LoadLevel(level);
 
@@ -553,7 +553,7 @@ namespace TreasureHunt
                 for (int y = a_leftUpCellCoord.Y - 1; y <= a_leftUpCellCoord.Y + cellRadius * CellGrid.GetRowCount() + 1; y++)
                 {
                     byte gemKind = caveBankManager.GetCellLayerA(x, y);
-                    byte itemCode = SaveStorage.World.cells[x][y].GetFrameA();
+                    byte itemCode = SaveStorage.World.cells[x][y].GetObjectCode();
                     bool isRoboPiece = itemCode >= 18 && itemCode <= 26 && HomeLevel.GetActiveSlot() == hero.TileIndex();
                     bool isChest = itemCode == 8 || itemCode == 9 || itemCode == 10;
                     bool isPortal = itemCode == 1;

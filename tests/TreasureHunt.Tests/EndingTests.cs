@@ -36,7 +36,7 @@ public sealed class EndingTests
             {
                 for (int y = origin.Y; y < origin.Y + TileMap.TileRows; y++)
                 {
-                    if (CaveBankManager.GetCellGrid()[x][y].GetExtra() < 10)
+                    if (CaveBankManager.GetCellGrid()[x][y].GetRoboDigPart() < 10)
                     {
                         CaveBankManager.GetCellGrid()[x][y].SetTerrain(BlockType.BuildColorTurquoise);
                     }

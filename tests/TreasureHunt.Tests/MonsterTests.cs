@@ -83,7 +83,7 @@ public sealed class MonsterTests : IDisposable
                     for (int j = -3; j <= 3 && fits; j++)
                     {
                         TileCell cell = SaveStorage.World.cells[x + i][y + j];
-                        fits = cell.GetLight() == NoMonster && cell.GetFrameB() == NoTrap && cell.GetFrameA() == NoObject
+                        fits = cell.GetMonsterCode() == NoMonster && cell.GetTrapCode() == NoTrap && cell.GetObjectCode() == NoObject
                             && cell.GetGemKind() == NoOre && cell.GetMetalKind() == NoOre;
                     }
                 }
@@ -131,7 +131,7 @@ public sealed class MonsterTests : IDisposable
         {
             for (int y = 20; y < CaveBankManager.GetGridHeight() - 20; y++)
             {
-                int light = SaveStorage.World.cells[x][y].GetLight();
+                int light = SaveStorage.World.cells[x][y].GetMonsterCode();
                 if (light >= 18 && light <= 42 && SaveStorage.World.cells[x][y].GetStratum() >= 2
                     && (code == Point.Zero || Math.Abs(x - entrance.X) + Math.Abs(y - entrance.Y) < Math.Abs(code.X - entrance.X) + Math.Abs(code.Y - entrance.Y)))
                 {
@@ -139,7 +139,7 @@ public sealed class MonsterTests : IDisposable
                 }
             }
         }
-        byte light0 = Cell(code).GetLight();
+        byte light0 = Cell(code).GetMonsterCode();
         Assert.Empty(Spawns(hero).GetActiveEnemies().Where(m => m.GetGridPosition() == code));
 
         PutHero(hero, new Point(code.X - 4, code.Y));
@@ -148,7 +148,7 @@ public sealed class MonsterTests : IDisposable
         EnergyCollider[] beholders = Spawns(hero).GetActiveEnemies().Where(m => m.GetGridPosition() == code).ToArray();
         Assert.NotEmpty(beholders);
         Assert.All(beholders, m => Assert.IsType<BeholderEnemy>(m));
-        Assert.Equal(NoMonster, Cell(code).GetLight());
+        Assert.Equal(NoMonster, Cell(code).GetMonsterCode());
         Point[] before = beholders.Select(m => m.WorldPosition).ToArray();
         hero.SetEnergy(hero.MaxEnergy());
         m_game.Hold(10);
@@ -159,7 +159,7 @@ public sealed class MonsterTests : IDisposable
         m_game.Hold(10);
         Assert.Empty(Spawns(hero).GetActiveEnemies().Where(m => m.GetGridPosition() == code));
         Assert.DoesNotContain(hero.CurrentLevel().LayerObjectsList, d => beholders.Contains(d));
-        Assert.Equal(light0, Cell(code).GetLight());
+        Assert.Equal(light0, Cell(code).GetMonsterCode());
     }
 
     [Fact]

@@ -33,7 +33,7 @@ public sealed class TeleportTests
         {
             for (int j = a_cell.Y - 8; j <= a_cell.Y + 8; j++)
             {
-                if (SaveStorage.World.cells[i][j].GetLight() != 16 || SaveStorage.World.cells[i][j].GetFrameB() != 58)
+                if (SaveStorage.World.cells[i][j].GetMonsterCode() != 16 || SaveStorage.World.cells[i][j].GetTrapCode() != 58)
                 {
                     return false;
                 }
@@ -88,7 +88,7 @@ public sealed class TeleportTests
             for (int j = 0; j < SaveStorage.World.height; j++)
             {
                 Point spot = new Point(i, j);
-                if (SaveStorage.World.cells[i][j].GetFrameA() == 1 && CaveBankManager.HasMarker(i, j) && spot != from && IsQuiet(spot)
+                if (SaveStorage.World.cells[i][j].GetObjectCode() == 1 && CaveBankManager.HasMarker(i, j) && spot != from && IsQuiet(spot)
                     && (target == Point.Zero || Vector2.Distance(spot.ToVector2(), from.ToVector2()) < Vector2.Distance(target.ToVector2(), from.ToVector2())))
                 {
                     target = spot;

@@ -173,7 +173,7 @@ public sealed class WeaponTests : IDisposable
         Point origin = TileMap.ComputeOrigin();
         Point center = new Point(origin.X + TileMap.TileColumns / 2, origin.Y + TileMap.TileRows / 2);
         TileCell[][] cells = SaveStorage.World.cells;
-        Point block = FindCell(center, 16, (x, y) => cells[x][y].GetExtra() == 0 && !Open(x, y) && !Open(x + 1, y)
+        Point block = FindCell(center, 16, (x, y) => cells[x][y].GetRoboDigPart() == 0 && !Open(x, y) && !Open(x + 1, y)
             && Open(x - 1, y) && Open(x - 2, y) && Open(x - 3, y) && Open(x - 3, y - 1) && !Open(x - 3, y + 1) && CaveBankManager.IsCellInRange(new Point(x, y)));
         PlaceHero(new Point(block.X - 3, block.Y));
         hero.HandleEntry(1f, 0f, 0f);

@@ -79,7 +79,7 @@ public sealed class WorldGeneratorTests
         {
             for (int j = 0; j < world.height; j++)
             {
-                byte code = world.cells[i][j].GetFrameA();
+                byte code = world.cells[i][j].GetObjectCode();
                 if (code == 1 || (code >= 18 && code <= 26))
                 {
                     spots++;
