@@ -22,6 +22,7 @@ public sealed class SizedPlatform : PlatformBase.Platform
     public SizedPlatform(ContentManager content, Texture2D texture, Texture2D collisionTexture, Color[] colorData, ClusterSet clusterSet, Collider collider, Vector2 position, int sizeIndex, int startFrame, bool animated)
         : base(content, texture, collisionTexture, colorData, clusterSet, collider)
     {
+        this.LocalPosition = position;
         this.SetupTextureUpdater(content, sizeIndex, startFrame, animated);
     }
 
